@@ -1,0 +1,84 @@
+namespace Renrero.Shared.Utilities
+{
+	using System;
+	using System.Runtime.InteropServices;
+	using System.Threading;
+	using System.Reflection;
+
+	/// <summary>
+	/// Guards against a second running copy with a named system mutex. Only the first creator gets
+	/// ownership.
+	/// </summary>
+	public class ProgramSingleton : IDisposable
+	{
+	    [DllImport("User32.Dll")]
+        public static extern IntPtr SendMessage(
+            IntPtr hWnd,
+            int msg,
+            int wParam,
+            int lParam);
+ 
+	    [DllImport("User32.Dll")]
+	    public static extern int RegisterWindowMessage(string lpString);
+
+		private Mutex _processSync;
+		private bool _owned = false;
+		
+		public ProgramSingleton()
+		{
+			// The mutex is named after the assembly, so every copy of the same program competes
+			// for the same mutex.
+			_processSync = new Mutex(true, Assembly.GetExecutingAssembly().GetName().Name, out _owned);
+		}
+		public ProgramSingleton(string identifier)
+		{
+			_processSync = new Mutex(true, identifier, out _owned);
+		}
+		~ProgramSingleton()
+		{
+			Release();
+		}
+		public bool IsSingleInstance
+		{ 
+			get { return _owned; }
+		}
+		/// <summary>
+		/// HWND_BROADCAST sends the message to all top-level windows. SendMessage waits until each
+		/// window has handled it.
+		/// </summary>
+		public void BroadcastMessage(int msg)
+		{
+			IntPtr HWND_BROADCAST = new IntPtr(0xffff);
+			SendMessage(HWND_BROADCAST, msg, 0, 0);   
+		}
+
+		/// <summary>
+		/// Only the owning instance releases, because ReleaseMutex throws when the calling thread
+		/// does not own the mutex.
+		/// </summary>
+		private void Release()
+		{
+			if(_owned)
+			{
+				_processSync.ReleaseMutex();
+				_owned = false;
+			}
+		}
+
+
+		#region IDisposable Members
+
+		public void Dispose()
+		{
+			// Ownership must be released before Close, or other copies would see the mutex as
+			// abandoned.
+			Release();			// Release the mutex first
+			_processSync.Close();
+			_processSync = null;
+
+			GC.SuppressFinalize(this);
+		}
+
+		#endregion
+	}
+}
