@@ -1,9 +1,4 @@
-using Microsoft.Office.Interop.Access.Dao;
-using UNIVERSAL_Calendar_2010_22.Runtime.Data_Access;
-using UNIVERSAL_Calendar_2010_22.DataStructures;
-using UNIVERSAL_Calendar_2010_22.Utils;
 using System.Windows.Forms;
-using Calendar_2010.Universal.Runtime.Data_Access;
 
 namespace DatabaseRepair
 {

@@ -23,7 +23,14 @@ namespace Renrero.Shared.Diagnostics
         WARN,
         ERROR,
         FATAL,
-        OFF
+        OFF,
+        // The names callers across the project use, each the level it means.
+        Trace = DEBUG, TRACE = DEBUG, Debug = DEBUG, DEBUGGING = DEBUG, DEBUG1 = DEBUG, DETAIL = DEBUG, SPEW = DEBUG,
+        Info = INFO, STATE = INFO, MESSAGE = INFO, IMPORTANT_INFO = INFO, MINOR = INFO,
+        Warn = WARN, Warning = WARN, WARNING = WARN,
+        Error = ERROR, MAJOR = ERROR, EXCEPTION = ERROR, Caught = ERROR,
+        CRITICAL = FATAL, BROKEN = FATAL,
+        NONE = OFF
     }
 
     public class Log
