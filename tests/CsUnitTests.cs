@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the first commit's csUnit test classes (compiled into this assembly from their folders):
+    /// every public parameterless method whose name starts with "test", each as its own case.
+    /// </summary>
+    public class CsUnitTests
+    {
+        public static IEnumerable<object[]> Methods()
+        {
+            return typeof(CsUnitTests).Assembly.GetTypes()
+                .Where(t => t.Namespace != "Tests" && t.Name.EndsWith("Test") && t.IsPublic)
+                .SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                .Where(m => m.GetParameters().Length == 0 && m.Name.StartsWith("test", StringComparison.OrdinalIgnoreCase))
+                .Select(m => new object[] { m.DeclaringType.FullName + "." + m.Name });
+        }
+
+        [Theory, MemberData(nameof(Methods))]
+        public void Runs(string name)
+        {
+            int dot = name.LastIndexOf('.');
+            Type type = typeof(CsUnitTests).Assembly.GetType(name.Substring(0, dot));
+            try { type.GetMethod(name.Substring(dot + 1)).Invoke(Activator.CreateInstance(type), null); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+    }
+}
