@@ -1,5 +1,5 @@
 // Stand-in for the component library's toolbar click event (Infragistics.Win.UltraWinToolbars.ToolClickEventArgs):
-// names the tool that was clicked.
+// names the tool that was clicked (the manager's tool of its Key).
 using System;
 
 namespace Infragistics.Win.UltraWinToolbars
