@@ -153,6 +153,7 @@ namespace Infragistics.Win.UltraWinToolbars
 			if (!menus.Contains(menu))
 				menus.Add(menu);
 			SyncItems(menu.Items);
+			menu.PerformLayout();
 		}
 
 		/// <summary>One item per tool of the list that has a tool of its key in Tools, with a separator before
