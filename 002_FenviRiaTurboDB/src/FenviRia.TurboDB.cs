@@ -180,7 +180,13 @@ namespace FenviRia.TurboDB
         /// <para>For performance reasons the changes to the database pages will not be written to disk.
         /// The data resides in the system buffers for a period of up to 30 seconds in most cases.</para>
         /// </summary>
-		Fast = 1
+		Fast = 1,
+
+        /// <summary>
+        /// <para>Changes are written to disk securely, but without waiting on every page while the
+        /// application works in the foreground.</para>
+        /// </summary>
+		IfForegroundHasStopped = 2
 	}
 
 /*--------------------------------------

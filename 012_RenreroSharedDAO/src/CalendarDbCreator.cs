@@ -94,6 +94,18 @@ namespace Renrero.Shared.DAO
                 this.m_driver.ExecuteCommand(command);
                 command = "CREATE INDEX calgrpIdx ON CalGroup (grp)";
                 this.m_driver.ExecuteCommand(command);
+                command = "CREATE TABLE Contact (   fname\t    VARCHAR(127),            lname\t    VARCHAR(127),            email\t    VARCHAR(255) NOT NULL,   importFrom       VARCHAR(127),            deleted          BOOLEAN\t\t   )";
+                this.m_driver.ExecuteCommand(command);
+                command = "CREATE INDEX contactIdx ON Contact (email)";
+                this.m_driver.ExecuteCommand(command);
+                command = "CREATE TABLE ContactGroup (   grid \t    GUID NOT NULL,                    grp \t\t    VARCHAR(255) NOT NULL            )";
+                this.m_driver.ExecuteCommand(command);
+                command = "CREATE INDEX contgrpidIdx ON ContactGroup (grid)";
+                this.m_driver.ExecuteCommand(command);
+                command = "CREATE TABLE ContactGroupLink (   grp \t\t    GUID NOT NULL,                    contact          VARCHAR(255) NOT NULL            )";
+                this.m_driver.ExecuteCommand(command);
+                command = "CREATE INDEX contgrplinkIdx ON ContactGroupLink (grp)";
+                this.m_driver.ExecuteCommand(command);
             }
         }
 

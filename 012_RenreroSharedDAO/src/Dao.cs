@@ -1,6 +1,7 @@
 namespace Renrero.Shared.DAO
 {
     using System;
+    using Renrero.Shared.Threading;
 
     public abstract class Dao
     {
@@ -73,6 +74,27 @@ namespace Renrero.Shared.DAO
             // Swaps double quotes for single quotes rather than escaping them, so the text stays
             // safe inside a literal quoted with double quotes.
             return source.Replace("\"", "'");
+        }
+
+        /// <summary>
+        /// Quotes the text and cuts it to the length of its column.
+        /// </summary>
+        public static string Quote(string source, int maxLength)
+        {
+            string quoted = Quote(source);
+            return quoted.Length > maxLength ? quoted.Substring(0, maxLength) : quoted;
+        }
+
+        /// <summary>
+        /// Runs the commands on the worker thread; with wait, returns once the queued work is done.
+        /// </summary>
+        protected void SaveBatchJob(bool wait, string sql)
+        {
+            ThreadManager.QueueWork(new ThreadedQuery(sql));
+            if (wait)
+            {
+                ThreadManager.WaitUntilEmpty();
+            }
         }
 
         public static string Quote(Guid guid)

@@ -179,6 +179,9 @@ namespace Renrero.Shared.Threading
 				else
 				{
 					retValue = (IThreadable) queue.Dequeue();
+					// Marked running before the queue lock is released, so that WaitUntilEmpty
+					// never sees an empty queue and an idle worker while this item is still to run.
+					Running = true;
 				}
 			}
 			return retValue;
