@@ -109,12 +109,17 @@ namespace Infragistics.Win.UltraWinToolbars
 				bar.Dispose();
 			}
 			bars.Clear();
+			if (!filtering)
+			{
+				Application.AddMessageFilter(this);
+				filtering = true;
+			}
 			UltraToolbarsDockArea top = dockAreas.Find(a => a.DockedPosition == DockedPosition.Top);
 			if (top == null)
 				return;
 			List<UltraToolbar> shown = toolbars.toolbars.FindAll(t => t.Visible);
 			shown.Sort((a, b) => a.DockedRow != b.DockedRow ? a.DockedRow.CompareTo(b.DockedRow) : a.DockedColumn.CompareTo(b.DockedColumn));
-			// A control docked later lies below the ones docked before it, so the last row is added first.
+			// The control added last docks outermost (at the top), so the rows are added from the last to the first.
 			for (int i = shown.Count - 1; i >= 0; i--)
 			{
 				UltraToolbar toolbar = shown[i];
@@ -133,11 +138,6 @@ namespace Infragistics.Win.UltraWinToolbars
 			foreach (ToolStrip bar in bars)
 				height += bar.PreferredSize.Height;
 			top.Height = height;
-			if (!filtering)
-			{
-				Application.AddMessageFilter(this);
-				filtering = true;
-			}
 		}
 
 		private void Fill(ToolStrip menu, PopupMenuTool popup)
