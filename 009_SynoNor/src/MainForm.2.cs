@@ -747,7 +747,7 @@ namespace SynoNor
 			this.browser.TabIndex = 0;
 			this.browser.MouseLeaveButton += new System.EventHandler(this.OnMouseLeaveButton);
 			this.browser.MouseEnterButton += new System.EventHandler(this.OnMouseEnterButton);
-			this.browser.UserInfoChanged += new Renrero.Shared.Utilities.User.OnUserInfoChanged(this.OnUserInfoChanged);
+			this.browser.UserInfoChanged += new Renrero.Shared.BaseLayer.Utilities.User.OnUserInfoChanged(this.OnUserInfoChanged);
 			// 
 			// properties
 			// 

@@ -34,6 +34,7 @@ using Renrero.Shared.CalendarAgent.UI.TimeslotTree;
 using Renrero.Shared.CalendarAgent.UI.Windows.Timeslots;
 using Renrero.Shared.CalendarAgent.UI.Printing;
 using Renrero.Shared.Utilities;
+using Renrero.Shared.BaseLayer.Utilities;
 using Renrero.Synchronize;
 using Tetris;
 namespace SynoNor

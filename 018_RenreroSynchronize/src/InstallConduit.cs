@@ -3,6 +3,7 @@ namespace Renrero.Synchronize
 	using System;
 	using Renrero.Shared.Diagnostics;
 	using Renrero.Shared.Utilities;
+	using Renrero.Shared.BaseLayer.Utilities;
 	using System.IO;
 	using Microsoft.Win32;
 	using System.Windows.Forms;

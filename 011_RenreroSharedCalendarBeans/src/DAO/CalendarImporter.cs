@@ -7,6 +7,7 @@ using Renrero.Shared.CalendarBeans.Appointments;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarBeans.Recurrence;
 using Renrero.Shared.Utilities;
+using Renrero.Shared.BaseLayer.Utilities;
 using Drive.Rdf;
 
 namespace Renrero.Shared.CalendarBeans.DAO {

@@ -72,7 +72,7 @@ namespace Renrero.Shared.CalendarBeans.Publisher
 			PublishingResponse resp = new PublishingResponse();
 			// Every public operation reports failure the same way: code -1 with a message, never
 			// an exception. The server signals success with code 0.
-			if(!Renrero.Shared.Utilities.Network.Available())
+			if(!Renrero.Shared.BaseLayer.Utilities.Network.Available())
 			{
 				resp.code = -1;
 				resp.message = "You must be connected first.";
@@ -99,7 +99,7 @@ namespace Renrero.Shared.CalendarBeans.Publisher
 		public PublishingResponse RemoveAttachment(string filepathhash, string filename, string calName)
 		{
 			PublishingResponse resp = new PublishingResponse();
-			if(!Renrero.Shared.Utilities.Network.Available())
+			if(!Renrero.Shared.BaseLayer.Utilities.Network.Available())
 			{
 				resp.code = -1;
 				resp.message = "You must be connected first.";
@@ -122,7 +122,7 @@ namespace Renrero.Shared.CalendarBeans.Publisher
 		public PublishingResponse SendAttachment(string filepathhash, string filepath, string calName)
 		{
 			PublishingResponse resp = new PublishingResponse();
-			if(!Renrero.Shared.Utilities.Network.Available())
+			if(!Renrero.Shared.BaseLayer.Utilities.Network.Available())
 			{
 				resp.code = -1;
 				resp.message = "You must be connected first.";
@@ -164,7 +164,7 @@ namespace Renrero.Shared.CalendarBeans.Publisher
 		public PublishingResponse SendAttachment(string encodedFile, string filepathhash, string filename, string calName)
 		{
 			PublishingResponse resp = new PublishingResponse();
-			if(!Renrero.Shared.Utilities.Network.Available())
+			if(!Renrero.Shared.BaseLayer.Utilities.Network.Available())
 			{
 				resp.code = -1;
 				resp.message = "You must be connected first.";
@@ -189,7 +189,7 @@ namespace Renrero.Shared.CalendarBeans.Publisher
 		public PublishingResponse RemoveCalendar(string calName)
 		{
 			PublishingResponse resp = new PublishingResponse();
-			if(!Renrero.Shared.Utilities.Network.Available())
+			if(!Renrero.Shared.BaseLayer.Utilities.Network.Available())
 			{
 				resp.code = -1;
 				resp.message = "You must be connected first.";
@@ -216,7 +216,7 @@ namespace Renrero.Shared.CalendarBeans.Publisher
 		public PublishingResponse SendSubscriptionList()
 		{
 			PublishingResponse resp = new PublishingResponse();
-			if(!Renrero.Shared.Utilities.Network.Available())
+			if(!Renrero.Shared.BaseLayer.Utilities.Network.Available())
 			{
 				resp.code = -1;
 				resp.message = "You must be connected first.";

@@ -21,7 +21,7 @@ namespace Renrero.Shared.GroupsBar
 	}
 
 	/// <summary>
-	/// No constructor is shown, so only the default one exists and all fields keep their defaults.
+	/// ShowMenu is false and Click is empty unless the three-argument constructor is used.
 	/// </summary>
 	public class GroupsBarItemSelectedEventArgs
 	{
@@ -31,6 +31,18 @@ namespace Renrero.Shared.GroupsBar
 		public bool ShowMenu {get {return this.showmenu;}}
 		private System.Drawing.Point click;
 		public System.Drawing.Point Click {get {return this.click;}}
+
+		public GroupsBarItemSelectedEventArgs(GroupsBarGroupItem _item)
+		{
+			this.item = _item;
+		}
+
+		public GroupsBarItemSelectedEventArgs(GroupsBarGroupItem _item, bool _showmenu, System.Drawing.Point _click)
+		{
+			this.item = _item;
+			this.showmenu = _showmenu;
+			this.click = _click;
+		}
 	}
 
 	/// <summary>

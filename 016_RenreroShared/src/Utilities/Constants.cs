@@ -3,7 +3,7 @@ namespace Renrero.Shared.Utilities
 	using System;
 	using System.Windows.Forms;
 	using Renrero.Shared;
-	using Renrero.Shared.UI;
+	using Renrero.Shared.BaseLayer.Utilities;
 	using System.Web;
 	using System.Text.RegularExpressions;
 
@@ -28,7 +28,11 @@ namespace Renrero.Shared.Utilities
 		public const string Domain = "calendarhub.example";
 		public const string SystemCalendarUrl = "webcal://feeds.calendarhub.example/Sherpa/attach.php?file=calendar.ics"; 
 
-		public static readonly string BaseLocalUri;
+		/// <summary>
+		/// The program's folder (where this library sits) as a file: address ending in '/'.
+		/// </summary>
+		public static readonly string BaseLocalUri = new Uri(ProgramFolder + System.IO.Path.DirectorySeparatorChar).ToString();
+		public static readonly string ImporterDllLocation = ProgramFolder;
 		public static string BaseUrl
 		{
 			get
@@ -63,13 +67,23 @@ namespace Renrero.Shared.Utilities
 				return BaseUrl + "/publish.php";
 			}
 		}
+		public static string InviteServer
+		{
+			get
+			{
+				return BaseUrl + "/invite.php";
+			}
+		}
  
 		public const string HelpPage = "http://www.vendorsite.example/support/";
 		public const string SearchPage = "http://www.findsite.example/";
 		public const string UpgradePage = "http://www.calendarhub.example/download.html";
 		public const string CommunityPage = "http://community.calendarhub.example";
- 		public static readonly string OfflinePage;
-		public static readonly string RegasmLocation;
+ 		public static readonly string OfflinePage = BaseLocalUri + "offline.html";
+		/// <summary>
+		/// The folder of the running framework, which holds regasm.
+		/// </summary>
+		public static readonly string RegasmLocation = System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory().TrimEnd('\\', '/');
 
 		public const string UserCookie = "TimeCueUser";
 		public const string PasswordCookie = "TimeCuePassword";
@@ -151,6 +165,13 @@ namespace Renrero.Shared.Utilities
 
 
 
+		}
+		private static string ProgramFolder
+		{
+			get
+			{
+				return System.IO.Path.GetDirectoryName(typeof(Constants).Assembly.Location);
+			}
 		}
 		public static string WindowsDir
 		{

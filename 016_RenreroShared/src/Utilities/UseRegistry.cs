@@ -13,9 +13,13 @@ namespace Renrero.Shared.Utilities
 	{
 
 		/// <summary>
-		/// Any other value falls back to CurrentUser in every helper.
+		/// Any other value falls back to CurrentUser in every helper. The other names callers use
+		/// mean the hive of the value's other writer or reader: PalmJustCreated is read and written
+		/// under LocalMachine and ApplicationData, the old-conduit backup is saved under
+		/// HKEY_LOCAL_MACHINE and looked for and removed under CURRENT_USER.
 		/// </summary>
-		public enum KeyType {ClassesRoot=0, CurrentUser=1, LocalMachine=2};
+		public enum KeyType {ClassesRoot=0, CurrentUser=1, LocalMachine=2,
+			HKEY_LOCAL_MACHINE=LocalMachine, CURRENT_USER=LocalMachine, ApplicationData=LocalMachine};
 		
 		private UseRegistry()
 		{ }

@@ -9,7 +9,8 @@ using Renrero.Shared.CalendarBeans.Groups;
 using Renrero.Shared.CalendarBeans.Publisher;
 using Renrero.Shared.Diagnostics;
 using Renrero.Shared.Utilities;
-using Network=Renrero.Shared.Utilities.Network;
+using Renrero.Shared.BaseLayer.Utilities;
+using Network=Renrero.Shared.BaseLayer.Utilities.Network;
 
 namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 {
