@@ -1,7 +1,7 @@
 // Stand-in for the IE browser ActiveX control (AxSHDocVw.AxWebBrowser) on plain WinForms: no browser
-// engine. It fetches the address it is sent, shows what comes back as text, keeps the cookies the
-// responses set and reports them through Document, and raises BeforeNavigate/NavigateComplete to the
-// sinks advised on its connection point.
+// engine. It fetches the address it is sent (from the message loop, as the real one does), shows
+// what comes back as text, keeps the cookies the responses set and reports them through Document,
+// and raises BeforeNavigate/NavigateComplete to the sinks advised on its connection point.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -22,14 +22,21 @@ namespace AxSHDocVw
 		private int current = -1;
 		private CookieContainer cookies = new CookieContainer();
 		private object document;
+		private string pendingUrl;
+		private int pendingIndex;
 
 		public AxWebBrowser()
 		{
 			page.Multiline = true;
 			page.ReadOnly = true;
 			page.ScrollBars = ScrollBars.Both;
-			page.Dock = DockStyle.Fill;
 			Controls.Add(page);
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			page.Size = ClientSize;
 		}
 
 		public AxHost.State OcxState { get { return null; } set { } }
@@ -46,36 +53,33 @@ namespace AxSHDocVw
 
 		public void Navigate(string URL, ref object Flags, ref object TargetFrameName, ref object PostData, ref object Headers)
 		{
-			if (Load(URL))
-			{
-				history.RemoveRange(current + 1, history.Count - current - 1);
-				history.Add(URL);
-				current++;
-				Complete(URL);
-			}
+			Start(URL, -1);
 		}
 
 		public void Refresh2(ref object Level)
 		{
-			if (current >= 0 && Load(LocationURL))
-				Complete(LocationURL);
+			if (current >= 0)
+				Start(LocationURL, current);
 		}
 
 		public void GoBack()
 		{
 			if (current <= 0)
 				throw new InvalidOperationException("no previous page");
-			Go(current - 1);
+			Start((string)history[current - 1], current - 1);
 		}
 
 		public void GoForward()
 		{
 			if (current >= history.Count - 1)
 				throw new InvalidOperationException("no next page");
-			Go(current + 1);
+			Start((string)history[current + 1], current + 1);
 		}
 
-		public void Stop() { }
+		public void Stop()
+		{
+			pendingUrl = null;
+		}
 
 		public void ExecWB(SHDocVw.OLECMDID cmdID, SHDocVw.OLECMDEXECOPT cmdexecopt, ref object pvaIn, ref object pvaOut)
 		{
@@ -99,13 +103,39 @@ namespace AxSHDocVw
 			e.Graphics.DrawString(page.Text, page.Font, Brushes.Black, e.MarginBounds);
 		}
 
-		private void Go(int index)
+		// As in the real control, a navigation runs later from the message loop (once the window
+		// exists); a newer one, or Stop, replaces one that has not started. index is the history
+		// entry it goes to, -1 for a new one.
+		private void Start(string url, int index)
 		{
-			if (Load((string)history[index]))
+			pendingUrl = url;
+			pendingIndex = index;
+			if (IsHandleCreated)
+				BeginInvoke(new MethodInvoker(Run));
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			if (pendingUrl != null)
+				BeginInvoke(new MethodInvoker(Run));
+		}
+
+		private void Run()
+		{
+			string url = pendingUrl;
+			int index = pendingIndex;
+			pendingUrl = null;
+			if (url == null || !Load(url))
+				return;
+			if (index < 0)
 			{
-				current = index;
-				Complete(LocationURL);
+				history.RemoveRange(current + 1, history.Count - current - 1);
+				history.Add(url);
+				index = history.Count - 1;
 			}
+			current = index;
+			Complete(url);
 		}
 
 		// Asks the sinks first; a cancelled navigation loads nothing.
