@@ -8,7 +8,8 @@ namespace Tetris
 
 		private const string HighScoresFile = "highscores.dat";
 
-		private HighScoreEntry[] highScores;
+		// Until a saved list is loaded, the table holds MaxHighScores empty entries.
+		private HighScoreEntry[] highScores = new HighScoreEntry[ MaxHighScores ];
 
 		/// <summary>
 		/// File layout: entry count (-1 when the list is null), then per entry a flag for whether a
