@@ -316,6 +316,7 @@ namespace Renrero.Synchronize
 			Palm,
 			Outlook,
 			OutlookExpress,
+			PALM = Palm,
 		}
 
 		/// <summary>
