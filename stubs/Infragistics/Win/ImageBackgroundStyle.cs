@@ -1,8 +1,0 @@
-// Stand-in for the component library's background-image layout (Infragistics.Win.ImageBackgroundStyle).
-namespace Infragistics.Win
-{
-	public enum ImageBackgroundStyle
-	{
-		Stretched
-	}
-}
