@@ -21,12 +21,16 @@ namespace Tests
                 .Select(m => new object[] { m.DeclaringType.FullName + "." + m.Name });
         }
 
+        static Dictionary<Type, object> instances = new Dictionary<Type, object>();
+
         [Theory, MemberData(nameof(Methods))]
         public void Runs(string name)
         {
             int dot = name.LastIndexOf('.');
             Type type = typeof(CsUnitTests).Assembly.GetType(name.Substring(0, dot));
-            try { type.GetMethod(name.Substring(dot + 1)).Invoke(Activator.CreateInstance(type), null); }
+            // As in csUnit, a class's tests share one instance and run in the order they are written.
+            if (!instances.ContainsKey(type)) instances[type] = Activator.CreateInstance(type);
+            try { type.GetMethod(name.Substring(dot + 1)).Invoke(instances[type], null); }
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
     }

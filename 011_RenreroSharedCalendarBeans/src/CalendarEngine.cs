@@ -12,7 +12,7 @@ using Renrero.Shared.CalendarBeans.DAO;
 using Renrero.Shared.Utilities;
 using System.Security.Cryptography;
 using Renrero.Synchronize;
-using Renrero.Synchronize.SyncInfo;
+using DeviceName = Renrero.Synchronize.SyncInfo.DeviceName;
 
 namespace Renrero.Shared.CalendarBeans
 {
@@ -343,11 +343,9 @@ namespace Renrero.Shared.CalendarBeans
 					
 				// add a welcome message
 				DateTime welcomeDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 12, 0, 0);
-				// The welcome appointment is built against Home but added to Work, so it is Work's
-				// appointment list that holds it.
 				ICAppointment welcomeMessage = new ICAppointment("Welcome to eventSherpa", welcomeDate, welcomeDate.AddHours(4) , false, defaultCal2);
 				
-				workCal.Appointments.Add(welcomeMessage);
+				defaultCal2.Appointments.Add(welcomeMessage);
 
 				// subscribe to the first calendar
 				defaultCal.SubscribedLocation = "webcal://calendars.example/feeds/attach.php?file=calendar.ics";
@@ -558,6 +556,18 @@ namespace Renrero.Shared.CalendarBeans
 		}
 
 		/// add a calendar 
+		// Returns:
+		//	every calendar of every group
+		//
+		public ICCalendars GetCalendars()
+		{
+			ICCalendars calendars = new ICCalendars();
+			foreach (ICGroup group in Groups)
+				foreach (ICCalendar calendar in group.Calendars)
+					calendars.Add(calendar);
+			return calendars;
+		}
+
 		// Parameters:
 		// 	group and calendar
 		// Returns:

@@ -123,9 +123,9 @@ namespace Renrero.Shared.CalendarBeans
 		/////////////////////////////////////
 		public void SaveAll()
 		{
-			// Nothing is written unless both caches have been loaded. A group failure is logged
-			// after contacts are saved and is not rolled back.
-			if(contacts != null && groups != null)
+			// Nothing is written unless a cache has been loaded; the other is loaded to be saved with
+			// it. A group failure is logged after contacts are saved and is not rolled back.
+			if(contacts != null || groups != null)
 			{
 				if(!ContactDAO.Instance.Save(this.AllContacts))
 				{

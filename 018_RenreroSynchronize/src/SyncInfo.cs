@@ -16,6 +16,7 @@ namespace Renrero.Synchronize
 		{
 			Calendar,
 			Contact,
+			None,
 		};
 
 		//Unique identifier for device that are not possible

@@ -7,7 +7,6 @@ using Renrero.Shared.CalendarBeans.Recurrence;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarBeans.DAO;
 using Renrero.Shared.CalendarBeans.SyncCals;
-using Renrero.Shared.ContactBeans.Contacts;
 using Renrero.Synchronize;
 using Renrero.Shared.CalendarBeans.ICalParser;
 
@@ -19,7 +18,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 		private Attachments attachments;
 		private Guid copy;
 		private ICCalendar calendar;
-		private ContactProxy organizer;
+		private Invitee organizer;
 		private int sequence;
 		private string status;
 		private Guid id;
@@ -136,7 +135,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			get{return syncInfo;}
 		}
 
-		public ContactProxy Organizer
+		public Invitee Organizer
 		{
 			get	{
 				return organizer;
@@ -571,7 +570,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			}
 			if(appt.Organizer != null)
 			{
-				if(Organizer == null || Organizer.ID != appt.Organizer.ID)
+				if(Organizer == null || !Organizer.Equals(appt.Organizer))
 				{
 					Organizer = appt.Organizer;
 				}
@@ -796,15 +795,15 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			}
 
 			// An ORGANIZER line is written only when the organizer has an email address.
-			if(Organizer != null && Organizer.Contact.Emails.GetEmail().Length > 0)
+			if(Organizer != null && Organizer.Email.Length > 0)
 			{
-				if(Organizer.Contact.DisplayName.Length > 0)
+				if(Organizer.Name.Length > 0)
 				{			
-					iCal.AppendFormat("ORGANIZER;CN={0}:MAILTO:{1}\r\n", ICalUtil.Quote(Organizer.Contact.DisplayName), Organizer.Contact.Emails.GetEmail());
+					iCal.AppendFormat("ORGANIZER;CN={0}:MAILTO:{1}\r\n", ICalUtil.Quote(Organizer.Name), Organizer.Email);
 				}
 				else
 				{
-					iCal.AppendFormat("ORGANIZER:MAILTO:{0}\r\n", Organizer.Contact.Emails.GetEmail());
+					iCal.AppendFormat("ORGANIZER:MAILTO:{0}\r\n", Organizer.Email);
 				}				
 			}
 
@@ -936,7 +935,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				ICRecurrence.Freq recurrFreq = PalmConvert.RepeatType2Freq(data.RepeatType);
 				// A MonthDay repeat becomes one day spec, such as the second Friday. A Week repeat
 				// becomes the days from the weekly mask.
-				if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.MonthDay) ) //well this means get the first day from *, 2nd friday from *
+				if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDay) ) //well this means get the first day from *, 2nd friday from *
 				{
 					//gets the days of week for the repeat events
 					DayOfWeek dayOfWeek = PalmConvert.PalmDay2DayOfWeek(data.RepeatDay);					
@@ -945,7 +944,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 					ICDaySpec daySpec = new ICDaySpec(dayOfWeek,modifier);
 					days.Add(daySpec);
 				}
-				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.Week) )
+				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.epdRepeatWeekly) )
 				{
 					days = PalmConvert.DaysMask2Days(data.DaysMaskForWeeklyRepeat);
 				}
@@ -1035,7 +1034,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				data.RepeatFrequency = (short) RecurrenceRule.Interval;
 				data.RepeatType = PalmConvert.Freq2RepeatType(RecurrenceRule.Frequency, RecurrenceRule);
 				
-				if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.MonthDay))
+				if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDay))
 				{
 					if(RecurrenceRule.Days != null && RecurrenceRule.Days.Length > 1)
 					{						
@@ -1052,7 +1051,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 					data.RepeatDay = dayDay; //the day of the week to be displayed on the cal
 					data.WeekIndexForMonthlyRepeatByDay = daySpecMonthModifier;
 				}
-				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.MonthDate)) 
+				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDate)) 
 				{
 					if(RecurrenceRule.MonthDays != null && RecurrenceRule.MonthDays.Length > 0)
 					{
@@ -1075,7 +1074,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 					}
 					
 				}
-				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.Year)) 
+				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.epdRepeatYearly)) 
 				{
 					if( (RecurrenceRule.Months != null && RecurrenceRule.Months.Length > 0) //January yearly set day to for instance Aug 2
 						|| ( RecurrenceRule.MonthDays!= null && RecurrenceRule.MonthDays.Length > 0 ) // Apr2 yearly set day to for instance Aug 2

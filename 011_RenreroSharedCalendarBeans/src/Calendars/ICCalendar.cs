@@ -9,7 +9,6 @@ using Renrero.Synchronize;
 using Renrero.Shared.Diagnostics;
 
 using Renrero.Shared.CalendarBeans.Recurrence;
-using Renrero.Shared.CalendarBeans.Queries;
 using Renrero.Shared.CalendarBeans.Groups;
 using Renrero.Shared.CalendarBeans.Appointments;
 using Renrero.Shared.CalendarBeans.DAO;

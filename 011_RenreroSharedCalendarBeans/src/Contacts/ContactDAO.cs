@@ -37,7 +37,9 @@ namespace Renrero.Shared.CalendarBeans.Contacts
 
 		protected virtual bool Load ( Hashtable contacts, string query )
 		{
-			// Returns false when the table is empty as well as when the query fails.
+			// Returns false when the table is empty as well as when the query fails. Saves still
+			// queued are waited for, so they are read back.
+			ThreadManager.WaitUntilEmpty();
 			DataTable results = Driver.Select(query);
 			if( results != null && results.Rows.Count > 0 )
 			{
@@ -50,7 +52,8 @@ namespace Renrero.Shared.CalendarBeans.Contacts
 					if( importFrom == "" ) c = new Contact();
 					else c = new ImportedContact();
 
-					if( c.Read(row) )
+					// Contacts stored as deleted stay out of the list.
+					if( c.Read(row) && !c.Deleted )
 					{
 						// Keyed by email, so a later row with the same email replaces the earlier
 						// one.

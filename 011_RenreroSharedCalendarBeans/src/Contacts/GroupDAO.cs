@@ -126,6 +126,7 @@ namespace Renrero.Shared.CalendarBeans.Contacts
 		public void LoadAll(GroupList groups)
 		{
 			Log.Dump();
+			ThreadManager.WaitUntilEmpty();
 			DataTable table = Driver.LoadTable("ContactGroup");
 			if( table != null )
 			{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Renrero.Shared.CalendarBeans.Recurrence;
-using Renrero.Shared.CalendarBeans.Events;
 
 namespace Renrero.Shared.CalendarBeans.Recurrence
 {

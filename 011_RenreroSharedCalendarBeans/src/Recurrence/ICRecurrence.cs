@@ -483,9 +483,9 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
         {
             if (row["freq"] is string)
             {
-                // Parsing ignores case but throws on a name that is not a Freq member. Columns
-                // that are DBNull or of another type keep their defaults.
-                freq = (Freq)Enum.Parse(typeof(Freq), (string)row["freq"], true);
+                // LookupFreq reads the names FreqString writes, NEVER included. Columns that are
+                // DBNull or of another type keep their defaults.
+                freq = LookupFreq((string)row["freq"]);
             }
 
             // The interval and count are read only when the column holds Int16. Other integer

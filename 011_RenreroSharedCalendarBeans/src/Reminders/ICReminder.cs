@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using Renrero.Shared.ContactBeans.Contacts;
 using Renrero.Shared.DAO;
 using Renrero.Shared.CalendarBeans.Appointments;
 using Renrero.Shared.CalendarBeans.DAO;
@@ -286,6 +285,8 @@ namespace Renrero.Shared.CalendarBeans.Reminders
                             return appointmentStart.AddHours(-val);
                         case ICDisplayIntervalUnits.Minutes:
                             return appointmentStart.AddMinutes(-val);
+                        case ICDisplayIntervalUnits.Weeks:
+                            return appointmentStart.AddDays(-7 * val);
                         case ICDisplayIntervalUnits.Months:
                             return appointmentStart.AddMonths(-(int)Math.Min(val, Int32.MaxValue));
                     }
@@ -483,7 +484,7 @@ namespace Renrero.Shared.CalendarBeans.Reminders
 			contacts.AddRange(array);
 		}
 
-		public void AppendContact(ContactProxy contact)
+		public void AppendContact(Invitee contact)
 		{
 			if(!contacts.Contains(contact))
 			{
@@ -517,6 +518,9 @@ namespace Renrero.Shared.CalendarBeans.Reminders
                     case ICDisplayIntervalUnits.Days:
                         iCal.AppendFormat("-P{0}D\r\n", DisplayInterval);
                         break;
+                    case ICDisplayIntervalUnits.Weeks:
+                        iCal.AppendFormat("-P{0}W\r\n", DisplayInterval);
+                        break;
                     case ICDisplayIntervalUnits.Months:
                         // iCalendar durations have no month unit, so months are converted to the
                         // exact day count back from this owner's start; for example, 1 month
@@ -540,9 +544,9 @@ namespace Renrero.Shared.CalendarBeans.Reminders
                 else if (SendEmail)
                 {
                     iCal.Append("ACTION:EMAIL\r\n");
-                    foreach (ContactProxy proxy in contacts)
+                    foreach (Invitee proxy in contacts)
                     {
-                        iCal.AppendFormat("ATTENDEE:MAILTO:{0}\r\n", proxy.Contact.Emails.GetEmail());
+                        iCal.AppendFormat("ATTENDEE:MAILTO:{0}\r\n", proxy.Email);
                     }
                 }
                 iCal.Append("END:VALARM\r\n");

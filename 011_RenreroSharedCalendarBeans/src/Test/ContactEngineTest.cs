@@ -147,9 +147,9 @@ namespace Renrero.Shared.CalendarBeans.Test
 				{
 					Assert.True(gg.EmailList.Count == 2);
 					Contact cc=null;
-					foreach(Contact c3 in gg.EmailList)
+					foreach(string c3 in gg.EmailList)
 					{
-						cc = c3;
+						cc = new Contact(c3);
 						break;
 					}
 

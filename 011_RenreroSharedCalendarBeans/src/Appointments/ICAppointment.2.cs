@@ -1,0 +1,100 @@
+using System;
+using System.Text;
+using Renrero.Shared.CalendarBeans.Contacts;
+using Renrero.Shared.CalendarBeans.ICalParser;
+
+namespace Renrero.Shared.CalendarBeans.Appointments
+{
+	/// <summary>
+	/// The invitation half of an appointment: who is invited, when the invitation went out, and the iCalendar
+	/// text that carries an invitation or a reply.
+	/// </summary>
+	public partial class ICAppointment
+	{
+		private Invitees invitees = new Invitees();
+		private DateTime inviteDate = DateTime.MinValue;
+		private string inviteMethod = "REQUEST";
+
+		public Invitees Invitees
+		{
+			get { return invitees; }
+		}
+
+		public DateTime InviteDate
+		{
+			get { return inviteDate; }
+			set { inviteDate = value; }
+		}
+
+		public void AddInvitee(Contact contact)
+		{
+			if (!invitees.Contains(contact))
+			{
+				invitees.Add(new Invitee(contact.FirstName, contact.LastName, contact.Email));
+				Database = true;
+			}
+		}
+
+		/// <summary>
+		/// An all-day event covers whole days, its end the midnight after its last day; a timed event ends at
+		/// least an hour after it starts.
+		/// </summary>
+		public void SetReasonableStartAndEndTimes()
+		{
+			if (allDayEvent)
+			{
+				start = start.Date;
+				DateTime lastDay = end.TimeOfDay > TimeSpan.Zero ? end.Date.AddDays(1) : end.Date;
+				end = lastDay > start ? lastDay : start.AddDays(1);
+			}
+			else if (end <= start)
+			{
+				end = start.AddHours(1);
+			}
+		}
+
+		/// <summary>The invitees' addresses, comma separated; unsentOnly leaves out those who have answered.</summary>
+		public string ToAttendeeString(bool unsentOnly)
+		{
+			StringBuilder to = new StringBuilder();
+			foreach (Invitee invitee in invitees)
+			{
+				if (unsentOnly && invitee.Status != Invitee.PartStatus.NeedsAction && invitee.Status != Invitee.PartStatus.Pending)
+					continue;
+				if (to.Length > 0)
+					to.Append(", ");
+				to.Append(invitee.Email);
+			}
+			return to.ToString();
+		}
+
+		/// <summary>A calendar holding this event and its attendees, as an invitation (or, for a reply copy, a reply).</summary>
+		public string ToICalFragment()
+		{
+			StringBuilder attendees = new StringBuilder();
+			foreach (Invitee invitee in invitees)
+			{
+				attendees.AppendFormat("ATTENDEE;PARTSTAT={0}", invitee.StatusString);
+				if (invitee.Name.Length > 0)
+					attendees.AppendFormat(";CN={0}", ICalUtil.Quote(invitee.Name));
+				attendees.AppendFormat(":MAILTO:{0}\r\n", invitee.Email);
+			}
+			StringBuilder iCal = new StringBuilder();
+			iCal.Append("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//Renrero\\, Inc//Sherap 1.0//EN\r\n");
+			iCal.AppendFormat("METHOD:{0}\r\n", inviteMethod);
+			iCal.Append(ToICal().Replace("END:VEVENT\r\n", attendees + "END:VEVENT\r\n"));
+			iCal.Append("END:VCALENDAR\r\n");
+			return ICalUtil.FoldLines(iCal);
+		}
+
+		/// <summary>The event as the organizer gets it back: the same event, with only this invitee and its answer.</summary>
+		public ICAppointment CreateInviteReplyCopy(Invitee invitee)
+		{
+			ICAppointment reply = new ICAppointment(this);
+			reply.uid = uid;
+			reply.inviteMethod = "REPLY";
+			reply.invitees.Add(new Invitee(invitee));
+			return reply;
+		}
+	}
+}
