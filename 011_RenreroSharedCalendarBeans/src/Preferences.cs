@@ -28,10 +28,46 @@ namespace Renrero.Shared.CalendarBeans
 		private int alarmTime;
 		private ICDisplayIntervalUnits alarmDuration;
 		/// <summary>
-		/// Opened by the Save methods and then reused. None of the Get methods opens it, so until a
-		/// Save has run on this instance every load returns false and the fields keep their values.
+		/// Opened by the constructor when an earlier run saved preferences, else by the first Save,
+		/// and then reused. While it is not open every load returns false and the fields keep their values.
 		/// </summary>
 		private RegistryKey key;
+		private bool askDefault = true;
+
+		/// <summary>
+		/// Starts from the defaults and reads what an earlier run saved.
+		/// </summary>
+		private Preferences()
+		{
+			startTime = DefaultStartTime;
+			alarmTime = DefaultAlarmTime;
+			alarmDuration = DefaultAlarmDuration;
+			key = Registry.CurrentUser.OpenSubKey(@"Software\Renrero\Sherpa\preferences", true);
+			GetAllPreferencesFromRegistry();
+			GetUpdateFromRegistry();
+			GetUpdateIntervalFromRegistry();
+			if (key != null && key.GetValue("askDefault") is int)
+				askDefault = (int)key.GetValue("askDefault") != 0;
+		}
+
+		/// <summary>
+		/// Whether the program still asks which calendar new appointments go to by default.
+		/// </summary>
+		public bool AskDefault
+		{
+			get { return askDefault; }
+			set { askDefault = value; }
+		}
+
+		/// <summary>
+		/// Saves every preference to the registry.
+		/// </summary>
+		public void Save()
+		{
+			SaveAllPreferencesToRegistry();
+			if (key != null)
+				key.SetValue("askDefault", askDefault ? 1 : 0);
+		}
 
 
 		/// <summary>

@@ -76,13 +76,13 @@ namespace Renrero.Shared.DAO
                 this.m_driver.ExecuteCommand(command);
                 command = "CREATE INDEX attachIdx ON Attachment (event)";
                 this.m_driver.ExecuteCommand(command);
-                command = "CREATE TABLE EventAttendee (   atid\t\t    GUID NOT NULL,                 status           ENUM(\"None\", \"Pending\", \"Declined\", \"Accepted\" ),   attendee         GUID NOT NULL,                 event            GUID NOT NULL                )";
+                command = "CREATE TABLE EventAttendee (   atid\t\t    GUID NOT NULL,                 status           ENUM(\"NeedsAction\", \"Declined\", \"Accepted\", \"Tentative\", \"Delegated\", \"Pending\" ),   attendee         VARCHAR(255) NOT NULL,                 event            GUID NOT NULL                )";
                 this.m_driver.ExecuteCommand(command);
                 command = "CREATE INDEX evattidIdx ON EventAttendee (atid)";
                 this.m_driver.ExecuteCommand(command);
                 command = "CREATE INDEX evattIdx ON EventAttendee (event)";
                 this.m_driver.ExecuteCommand(command);
-                command = "CREATE TABLE AlarmAttendee (   atid\t\t    GUID NOT NULL,                 attendee         GUID NOT NULL,                 event            GUID NOT NULL                )";
+                command = "CREATE TABLE AlarmAttendee (   atid\t\t    GUID NOT NULL,                 attendee         VARCHAR(255) NOT NULL,                 event            GUID NOT NULL                )";
                 this.m_driver.ExecuteCommand(command);
                 command = "CREATE INDEX eventalarmidIdx ON AlarmAttendee (atid)";
                 this.m_driver.ExecuteCommand(command);

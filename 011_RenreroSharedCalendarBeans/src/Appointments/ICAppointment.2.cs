@@ -28,9 +28,14 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 
 		public void AddInvitee(Contact contact)
 		{
-			if (!invitees.Contains(contact))
+			AddInvitee(new Invitee(contact.FirstName, contact.LastName, contact.Email));
+		}
+
+		public void AddInvitee(Invitee invitee)
+		{
+			if (!invitees.ContainsAttendeeWithEmail(invitee.Email))
 			{
-				invitees.Add(new Invitee(contact.FirstName, contact.LastName, contact.Email));
+				invitees.Add(invitee);
 				Database = true;
 			}
 		}

@@ -176,9 +176,9 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
                 // later-starting zone holds, which also covers the wrap past the year end in the
                 // northern hemisphere.
                 if (time >= last && time < first)
-                    return thisDaylightStart == first;
+                    return thisDaylightStart == last;
 
-                return thisDaylightStart == last;
+                return thisDaylightStart == first;
             }
 
 
