@@ -990,6 +990,11 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 					// because a month is not a fixed number of days.
 					data.AlarmAdvanceTime = PalmConvert.Months2Days(-1 * Reminder.DisplayInterval, StartDateTime);
 				}
+				else if(Reminder.DisplayIntervalUnits.Equals(ICDisplayIntervalUnits.Weeks))
+				{
+					// The handheld has no week unit: weeks go as days.
+					data.AlarmAdvanceTime = 7 * Reminder.DisplayInterval;
+				}
 				else
 				{
 					data.AlarmAdvanceTime = Reminder.DisplayInterval;
