@@ -29,6 +29,8 @@ namespace Tests
             int dot = name.LastIndexOf('.');
             Type type = typeof(CsUnitTests).Assembly.GetType(name.Substring(0, dot));
             // As in csUnit, a class's tests share one instance and run in the order they are written.
+            // The first commit's web-service tests call the service as the logged-in user: the stand-in server's account.
+            if (type.Namespace.EndsWith("WebServices.Test")) WebServicesTests.LogIn();
             if (!instances.ContainsKey(type)) instances[type] = Activator.CreateInstance(type);
             try { type.GetMethod(name.Substring(dot + 1)).Invoke(instances[type], null); }
             catch (TargetInvocationException e) { throw e.InnerException; }

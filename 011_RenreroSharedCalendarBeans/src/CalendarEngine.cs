@@ -555,6 +555,23 @@ namespace Renrero.Shared.CalendarBeans
 			return NewCalendar(group, ICCalendar.Types.Standard);
 		}
 
+		/// <summary>
+		/// This installation's identifier, made on first use and kept in the registry; the update check sends it.
+		/// </summary>
+		public Guid UniqueIdentifier
+		{
+			get
+			{
+				object id = UseRegistry.GetFromRegistry(UseRegistry.KeyType.CurrentUser, Constants.RegistryRoot, "UniqueIdentifier");
+				if (id == null)
+				{
+					id = Guid.NewGuid().ToString();
+					UseRegistry.WriteToRegistry(UseRegistry.KeyType.CurrentUser, Constants.RegistryRoot, "UniqueIdentifier", id);
+				}
+				return new Guid((string)id);
+			}
+		}
+
 		/// add a calendar 
 		// Returns:
 		//	every calendar of every group

@@ -57,13 +57,29 @@ namespace Renrero.Shared.CalendarBeans.DAO {
 		/// <param name="calendar">The calendar to populate.</param>
 		/// <returns>The result of the import.</returns>
 		public static CalendarImporterResult ImportCalendar(string url, ICCalendarBean calendar) {
+			return ImportCalendar(url, calendar, System.DateTime.MinValue);
+		}
+
+		/// <summary>
+		/// Fetches a calendar as a new calendar named after its address, asking the server only for a copy
+		/// changed since modified (MinValue: any copy). A refusal from the server (401, 304) is thrown.
+		/// </summary>
+		public static ICCalendar ImportCalendar(string url, string userid, string password, System.DateTime modified) {
+			ICCalendar calendar = new ICCalendar(Network.CalNameFromURI(url), userid, password);
+			CalendarImporterResult result = ImportCalendar(url, calendar, modified);
+			if (result.NestedException is WebException)
+				throw result.NestedException;
+			return result.Successful ? calendar : null;
+		}
+
+		private static CalendarImporterResult ImportCalendar(string url, ICCalendarBean calendar, System.DateTime modified) {
 			WebResponse resp = null;
 			StreamReader sr = null;
 			CalendarImporterResult ret;
 			try {
-			        // A second character of ':' is taken as a drive letter, so "C:\cal.ics" is
-			        // read as a local file without any network check.
-			        if(url.Length > 2 && url[1] == ':') {
+			        // A file that exists here, or a second character of ':' taken as a drive letter
+			        // ("C:\cal.ics"), is read as a local file without any network check.
+			        if(File.Exists(url) || (url.Length > 2 && url[1] == ':')) {
 				    sr = new StreamReader(url);
 				}else{
 				    if(url.StartsWith("webcal")){
@@ -73,6 +89,9 @@ namespace Renrero.Shared.CalendarBeans.DAO {
 					return new CalendarImporterResult("You must be connected to load that calendar.");
 				    }
 				    WebRequest req = WebRequest.Create(url);
+				    if(modified != System.DateTime.MinValue && req is HttpWebRequest){
+					((HttpWebRequest)req).IfModifiedSince = modified;
+				    }
 				    // Credentials are sent only when both username and password are non-empty.
 				    if(((ICCalendarBean)calendar).AuthenticationUsername.Length > 0 && ((ICCalendarBean)calendar).AuthenticationPassword.Length > 0) {
 					req.Credentials = new NetworkCredential(((ICCalendarBean)calendar).AuthenticationUsername, ((ICCalendarBean)calendar).AuthenticationPassword);

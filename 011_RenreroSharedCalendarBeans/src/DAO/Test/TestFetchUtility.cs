@@ -18,20 +18,22 @@ namespace Renrero.Shared.CalendarBeans.DAO.Test
     }
 
     /// <summary>
-    /// The fetch is asynchronous and TestFetchProgress.InvokeIt never calls the delegate, so
-    /// finishedTheCall and its asserts do not run from this test.
+    /// The fetch is asynchronous: the test waits until TestFetchProgress.InvokeIt has run
+    /// finishedTheCall, and fails with what its asserts threw.
     /// </summary>
     public void testLocalFetch()
     {
-
+      TestFetchProgress progress = new TestFetchProgress();
       FetchUtility.Fetch(
-        "file://c:/prj/Shared/CalendarBeans/ICalParser/testcases/Home.ics", 
+        new Uri(System.IO.Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../011_RenreroSharedCalendarBeans/src/ICalParser/testcases/Home.ics")).ToString(), 
         "", 
         "", 
         "",
         DateTime.MinValue,
         new FetchUtility.FinishedFetchingDelegate(this.finishedTheCall), 
-        new TestFetchProgress());
+        progress);
+      while (!progress.Finished) System.Threading.Thread.Sleep(10);
+      if (progress.Error != null) throw progress.Error;
     }
 
     /// <summary>
@@ -65,12 +67,15 @@ namespace Renrero.Shared.CalendarBeans.DAO.Test
     }
 
     /// <summary>
-    /// Only logs; the delegate passed in is never called.
+    /// Calls the delegate on the fetching thread and keeps what it threw.
     /// </summary>
     public void InvokeIt(Delegate del, object[] args)
     {
       Console.Out.WriteLine("TestFetchProgress.InvokeIt()");
+      try { del.DynamicInvoke(args); } catch (System.Reflection.TargetInvocationException e) { Error = e.InnerException; }
+      Finish();
     }
+    public Exception Error;
 
     /// <summary>
     /// Always returns fixed credentials and never cancels, so a 401 would make OnFetch retry
