@@ -11,6 +11,7 @@ using Renrero.Shared.CalendarBeans.Groups;
 using Renrero.Shared.CalendarBeans.Recurrence;
 using Renrero.Shared.CalendarBeans.Reminders;
 using Renrero.Shared.DAO;
+using Renrero.Synchronize;
 using Xunit;
 
 namespace Tests
@@ -324,6 +325,41 @@ namespace Tests
             Assert.Equal(new DateTime(2026, 7, 1, 14, 0, 0), paris.ToLocalTime(new DateTime(2026, 7, 1, 12, 0, 0), ICTimeZone.GMT));
             Assert.Null(TimeZoneDAO.Instance.Load("Nowhere/City"));
             Assert.Equal("GMT", ((ICTimeZone)TimeZoneDAO.Instance.Load()).Tzid);
+        }
+
+        [Fact]
+        public void PalmSyncFindsItsCalendarAndItems()
+        {
+            CalendarEngine engine = FreshEngine();
+            engine.Device = SyncInfo.DeviceName.Palm;
+            ICCalendar palm = (ICCalendar)engine.CreateList();
+            Assert.Equal(ICCalendar.Types.Palm, palm.Type);
+            ICAppointment item = (ICAppointment)engine.CreateItem();
+            item.Subject = "From the handheld";
+            item.StartDateTime = new DateTime(2026, 2, 3, 10, 0, 0);
+            item.EndDateTime = item.StartDateTime.AddHours(1);
+            item.SetID(SyncInfo.DeviceName.Palm, "42");
+            palm.Add(item);
+            Assert.True(engine.SaveAll(palm));
+
+            engine = Reloaded();
+            engine.Device = SyncInfo.DeviceName.Palm;
+            palm = (ICCalendar)engine.CreateList();
+            Assert.Equal(0, palm.Appointments.Count);
+            SyncDevice device = new SyncDevice(SyncInfo.DeviceName.Palm);
+            Assert.Equal("From the handheld", ((ICAppointment)engine.GetItem("42", device)).Subject);
+            Assert.Equal("", ((ICAppointment)engine.GetItem("43", device)).Subject);
+            engine.LoadModified(palm, device);
+            Assert.Equal("From the handheld", Only(palm).Subject);
+        }
+
+        [Fact]
+        public void DurationsAreReadAsICalendarWritesThem()
+        {
+            Assert.Equal(new TimeSpan(1, 30, 0), CalendarDAO.ParseDuration("PT1H30M"));
+            Assert.Equal(new TimeSpan(-7, 0, 0, 0), CalendarDAO.ParseDuration("-P1W"));
+            Assert.Equal(new TimeSpan(1, 2, 0, 5), CalendarDAO.ParseDuration("P1DT2H5S"));
+            Assert.Throws<FormatException>(() => CalendarDAO.ParseDuration("1 hour"));
         }
     }
 }

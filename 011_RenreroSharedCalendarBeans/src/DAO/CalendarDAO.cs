@@ -397,8 +397,7 @@ namespace Renrero.Shared.CalendarBeans.DAO
 		/// <summary>The calendar's appointment that the device knows by this id; null when there is none.</summary>
 		public object GetAppointment(ICCalendar calendar, string syncid, SyncDevice device)
 		{
-			string column = device.DeviceName == SyncInfo.DeviceName.Outlook ? "outlookid" : "palmid";
-			DataTable rows = Select("SELECT * FROM Event WHERE calendar = :p0 AND " + column + " = :p1", calendar.ID, syncid);
+			DataTable rows = Select("SELECT * FROM Event WHERE calendar = :p0 AND " + device.Idcol + " = :p1", calendar.ID, syncid);
 			if (rows.Rows.Count == 0)
 				return null;
 			ICAppointment appointment = new ICAppointment(calendar);
@@ -409,8 +408,7 @@ namespace Renrero.Shared.CalendarBeans.DAO
 		/// <summary>Fills the list with its calendar's appointments that changed for the device.</summary>
 		public void LoadModified(ICAppointments appointments, SyncDevice device)
 		{
-			string column = device.DeviceName == SyncInfo.DeviceName.Outlook ? "outlook" : "palm";
-			foreach (DataRow row in Select("SELECT * FROM Event WHERE calendar = :p0 AND " + column + " = True", appointments.Calendar.ID).Rows)
+			foreach (DataRow row in Select("SELECT * FROM Event WHERE calendar = :p0 AND " + device.Dirtycol + " = True", appointments.Calendar.ID).Rows)
 			{
 				ICAppointment appointment = new ICAppointment(appointments.Calendar);
 				Read(appointment, row);
