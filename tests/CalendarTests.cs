@@ -143,6 +143,13 @@ namespace Tests
             Assert.Equal("bob@work.example", reply.ToAttendeeString(false));
             Assert.True(Find(engine, "Home").Appointments.Cast<ICAppointment>().Any(a => a.AllDayEvent && a.StartDateTime == start.Date));
 
+            meeting.Invitees.Remove(ann);
+            meeting.Invitees.Add(new Invitee("cy@work.example"));
+            engine.SaveAll();
+            engine = Reloaded();
+            work = Find(engine, "Work");
+            meeting = Only(work);
+            Assert.Equal("cy@work.example", meeting.ToAttendeeString(true));
             meeting.EndDateTime = start.AddHours(2);
             ICCalendar home2 = Find(engine, "Home");
             engine.MoveAppointment(meeting, home2);

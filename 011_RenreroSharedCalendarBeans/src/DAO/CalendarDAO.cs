@@ -203,7 +203,7 @@ namespace Renrero.Shared.CalendarBeans.DAO
 					calendar.Method, colour.IsEmpty ? -1 : colour.R, (int)colour.G, (int)colour.B, (int)calendar.Type, calendar.Type == ICCalendar.Types.Palm,
 					calendar.GroupId, calendar.TZ == null ? null : (object)calendar.TZ.ID, calendar.Web, calendar.Checked, (int)calendar.ListOrder, calendar.ShareSubscribed);
 			foreach (ICAppointment appointment in calendar.Appointments)
-				if (appointment.Database)
+				if (appointment.Database || appointment.Invitees.DirtyDatabaseChildren.Count > 0 || appointment.Invitees.DeletedDatabaseChildren.Count > 0)
 					saved &= Save(appointment);
 			if (saved)
 				calendar.Database = false;
