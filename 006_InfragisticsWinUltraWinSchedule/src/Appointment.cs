@@ -296,7 +296,6 @@ namespace Infragistics.Win.UltraWinSchedule
         public TimeSpan StartTime
         {
             get { return model.StartTime; }
-			set { model.StartTime = value; }
         }
 
         /// <summary>
@@ -305,7 +304,6 @@ namespace Infragistics.Win.UltraWinSchedule
         public TimeSpan EndTime
         {
             get { return model.EndTime; }
-			set { model.EndTime = value; }
         }
 
         #region Attachments
@@ -442,12 +440,9 @@ namespace Infragistics.Win.UltraWinSchedule
 
         private TimeElapsedEventHandler timeElapsedEventHandler = null;
 
-        // for replacement for our use on Appts.ShowConfirmationDialog/CalendarInfo.CopyAppts and CalendarInfo.MoveAppts
-        internal AppointmentDialog apptDialog = null;
 
         private bool isBeingReparented = false; 
 
-        internal ReminderDialog reminderDialog = null;
         private int originalIndex = 0;
 
         #endregion // Private vars
@@ -634,9 +629,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.visible = true;
 			this.action = null;
             this.timeElapsedEventHandler = null;
-            this.apptDialog = null;
             this.isBeingReparented = false;
-            this.reminderDialog = null;
             this.originalIndex = 0;
 
 			this.Reset( );
@@ -982,6 +975,16 @@ namespace Infragistics.Win.UltraWinSchedule
         /// <summary>
         /// Returns whether to serialize the BarColor property.
         /// </summary>
+		protected bool ShouldSerializeAllDayEvent()
+		{
+			return allDayEvent;
+		}
+
+		protected bool ShouldSerializeLocked()
+		{
+			return locked;
+		}
+
 		protected bool ShouldSerializeBarColor()
 		{
 			return barColor != Appointment.barColorDefault;

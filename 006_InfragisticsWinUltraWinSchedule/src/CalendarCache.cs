@@ -1,7 +1,6 @@
 using System;
 using Renrero.Shared.CalendarBeans.Calendars;
 using System.Collections;
-using Renrero.Shared.CalendarBeans.Common.Locale;
 
 namespace Infragistics.Win.UltraWinSchedule
 {

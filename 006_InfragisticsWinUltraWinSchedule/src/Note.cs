@@ -395,6 +395,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
+		/// Returns true if the Locked property differs from its default value.
+		/// </summary>
+		protected bool ShouldSerializeLocked()
+		{
+			return this.locked != lockedDefault;
+		}
+
+		/// <summary>
 		/// Resets the Locked property to its default value.
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Advanced)]

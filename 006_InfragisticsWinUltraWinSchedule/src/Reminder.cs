@@ -402,6 +402,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
+		/// Returns true if the <see cref="Enabled"/> property differs from its default value.
+		/// </summary>
+		protected bool ShouldSerializeEnabled()
+		{
+			return this.enabled != enabledDefault;
+		}
+
+		/// <summary>
 		/// Resets the <see cref="Enabled"/> property to its default value.
 		/// </summary>
 		[ EditorBrowsable( EditorBrowsableState.Advanced ) ]

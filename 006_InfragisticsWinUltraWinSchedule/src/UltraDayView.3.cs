@@ -544,7 +544,7 @@ namespace Infragistics.Win.UltraWinSchedule
                 return ((AppointmentUIElement)element).Appointment;
 
             if (element.GetType() == typeof(AllDayEventUIElement))
-                return ((AllDayEventUIElement)element).AllDayEvent;
+                return ((AllDayEventUIElement)element).AllDayEvent as Appointment;
 
 			return null;
 		}
@@ -693,14 +693,7 @@ namespace Infragistics.Win.UltraWinSchedule
                     sourceType == typeof(Week) 
                     ||
                     sourceType == typeof(Year) 
-                    ||
-                    sourceType == typeof(MonthOfYear) 
-                    ||
-                    sourceType == typeof(WeekOfYear) 
-                    ||
-                    sourceType == typeof(DayOfYear) 
-                    ||
-                    sourceType == typeof(DayOfMonth) )
+ )
 				{
 					this.ControlUIElement.Invalidate();
 					return;

@@ -1,4 +1,3 @@
-using CalendarBeans;
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinScrollBar;

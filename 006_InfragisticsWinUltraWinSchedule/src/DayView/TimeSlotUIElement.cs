@@ -1,4 +1,5 @@
 using System;
+using UltraCalendarBase = Infragistics.Win.UltraWinSchedule.UltraDayView;
 using Infragistics.Win;
 using System.Windows.Forms;
 using System.Drawing;

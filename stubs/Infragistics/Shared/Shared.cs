@@ -28,10 +28,17 @@ namespace Infragistics.Shared
 			return null;
 		}
 
-		/// <summary>This change or the first one down its trigger chain whose source is the object, else null.</summary>
+		/// <summary>This change or the first one down its trigger chain whose source is the object, else null;
+		/// for null, the change at the end of the chain (the one that started it all).</summary>
 		public PropChangeInfo FindTrigger(object source)
 		{
-			for (PropChangeInfo p = this; p != null; p = p.Trigger)
+			PropChangeInfo p = this;
+			if (source == null)
+			{
+				while (p.Trigger != null) p = p.Trigger;
+				return p;
+			}
+			for (; p != null; p = p.Trigger)
 				if (p.Source == source) return p;
 			return null;
 		}
@@ -42,12 +49,12 @@ namespace Infragistics.Shared
 	/// <summary>An object that tells its listeners of its changes and of those of the sub-objects it listens to.</summary>
 	public abstract class SubObjectBase : IDisposable
 	{
-		object tag;
+		/// <summary>The value of Tag.</summary>
+		protected object tagValue;
 		bool disposed;
 		PropChangeEventHandler handler;
 
 		public event PropChangeEventHandler SubObjectPropChanged;
-		public event EventHandler Disposed;
 
 		/// <summary>The handler to hook on a sub-object: its changes come to OnSubObjectPropChanged.</summary>
 		protected PropChangeEventHandler SubObjectPropChangeHandler
@@ -61,9 +68,9 @@ namespace Infragistics.Shared
 			NotifyPropChange(propChange.PropId, propChange);
 		}
 
-		protected virtual void NotifyPropChange(Enum propId) { NotifyPropChange(propId, null); }
+		public void NotifyPropChange(Enum propId) { NotifyPropChange(propId, null); }
 
-		protected virtual void NotifyPropChange(Enum propId, PropChangeInfo trigger)
+		public virtual void NotifyPropChange(Enum propId, PropChangeInfo trigger)
 		{
 			PropChangeEventHandler h = SubObjectPropChanged;
 			if (h != null) h(new PropChangeInfo(this, propId, trigger));
@@ -71,32 +78,30 @@ namespace Infragistics.Shared
 
 		public object Tag
 		{
-			get { return tag; }
-			set { tag = value; }
+			get { return tagValue; }
+			set { tagValue = value; }
 		}
 
-		protected bool ShouldSerializeTag() { return tag != null && tag.GetType().IsSerializable; }
-		public void ResetTag() { tag = null; }
+		protected bool ShouldSerializeTag() { return tagValue != null && tagValue.GetType().IsSerializable; }
+		public void ResetTag() { tagValue = null; }
 
 		protected void SerializeTag(SerializationInfo info)
 		{
-			if (ShouldSerializeTag()) info.AddValue("Tag", tag);
+			if (ShouldSerializeTag()) info.AddValue("Tag", tagValue);
 		}
 
 		protected void DeserializeTag(SerializationEntry entry)
 		{
-			if (entry.Name == "Tag") tag = entry.Value;
+			if (entry.Name == "Tag") tagValue = entry.Value;
 		}
 
-		public bool IsDisposed { get { return disposed; } }
+		public bool Disposed { get { return disposed; } }
 
 		public void Dispose()
 		{
 			if (disposed) return;
 			disposed = true;
 			OnDispose();
-			EventHandler h = Disposed;
-			if (h != null) h(this, EventArgs.Empty);
 			SubObjectPropChanged = null;
 		}
 
@@ -211,6 +216,14 @@ namespace Infragistics.Shared
 
 		public bool IsEnabled(int eventId) { return !allDisabled && !disabled[eventId]; }
 		public void SetEnabled(int eventId, bool enabled) { disabled[eventId] = !enabled; }
+		/// <summary>Whether all the events are enabled.</summary>
+		public bool IsEnabled(int[] eventIds)
+		{
+			foreach (int id in eventIds) if (!IsEnabled(id)) return false;
+			return true;
+		}
+
+		public void SetEnabled(int[] eventIds, bool enabled) { foreach (int id in eventIds) SetEnabled(id, enabled); }
 		public bool InProgress(int eventId) { return inProgress[eventId] > 0; }
 		public void IncrementInProgress(int eventId) { inProgress[eventId]++; }
 		public void DecrementInProgress(int eventId) { if (inProgress[eventId] > 0) inProgress[eventId]--; }
@@ -307,9 +320,9 @@ namespace Infragistics.Shared.Serialization
 			return entry.Value;
 		}
 
-		public static string GetAssemblyName(Type type)
+		public static string GetAssemblyName(object obj)
 		{
-			return type.Assembly.FullName;
+			return obj.GetType().Assembly.FullName;
 		}
 	}
 }

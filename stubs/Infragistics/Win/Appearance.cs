@@ -116,10 +116,10 @@ namespace Infragistics.Win
 		public FontData FontData { get { return fontData ?? (fontData = new FontData()); } }
 		public bool HasFontData { get { return fontData != null && fontData.SetFlags != 0; } }
 
-		/// <summary>The base font with this data's font settings, or the base font itself when none is set.</summary>
+		/// <summary>A new font: the base font with this data's font settings; null when none is set.</summary>
 		public Font CreateFont(Font baseFont)
 		{
-			return (fontData == null ? null : fontData.CreateFont(baseFont)) ?? baseFont;
+			return fontData == null ? null : fontData.CreateFont(baseFont);
 		}
 
 		/// <summary>Copies the values of source that are set and asked for into target, clearing their flags in requested.</summary>

@@ -473,7 +473,7 @@ namespace Infragistics.Win
 			AppearancePropFlags req = AppearancePropFlags.AllRender;
 			InitAppearance(ref app, ref req);
 			dp.AppearanceData = app;
-			Font font = app.CreateFont(controlFont);
+			Font font = app.CreateFont(controlFont) ?? controlFont;
 			dp.Font = font;
 			try
 			{
