@@ -149,7 +149,10 @@ namespace Tests
             engine = Reloaded();
             work = Find(engine, "Work");
             meeting = Only(work);
+            Assert.True(meeting.ContainsUnsentInvites);
             Assert.Equal("cy@work.example", meeting.ToAttendeeString(true));
+            meeting.SetUnsentInviteesToStatus(Invitee.PartStatus.Pending);
+            Assert.False(meeting.ContainsUnsentInvites);
             meeting.EndDateTime = start.AddHours(2);
             ICCalendar home2 = Find(engine, "Home");
             engine.MoveAppointment(meeting, home2);

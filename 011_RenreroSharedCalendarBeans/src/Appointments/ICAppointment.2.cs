@@ -58,13 +58,54 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			}
 		}
 
-		/// <summary>The invitees' addresses, comma separated; unsentOnly leaves out those who have answered.</summary>
+		/// <summary>Whether an invitee has not been sent the invitation yet.</summary>
+		public bool ContainsUnsentInvites
+		{
+			get
+			{
+				foreach (Invitee invitee in invitees)
+					if (invitee.Status == Invitee.PartStatus.NeedsAction)
+						return true;
+				return false;
+			}
+		}
+
+		/// <summary>Marks the invitees not sent the invitation yet, e.g. as pending once it has gone.</summary>
+		public void SetUnsentInviteesToStatus(Invitee.PartStatus status)
+		{
+			foreach (Invitee invitee in invitees)
+				if (invitee.Status == Invitee.PartStatus.NeedsAction)
+					invitee.Status = status;
+		}
+
+		public void InsertInvitee(int index, Invitee invitee)
+		{
+			invitees.Insert(index, invitee);
+			Database = true;
+		}
+
+		/// <summary>The event as an invitation describes it: subject, when, where and what.</summary>
+		public string InviteString
+		{
+			get
+			{
+				StringBuilder text = new StringBuilder(subject);
+				text.AppendFormat("\r\n{0:f} - {1:f}", start, end);
+				if (location.Length > 0)
+					text.Append("\r\n").Append(location);
+				if (description.Length > 0)
+					text.Append("\r\n").Append(description);
+				return text.ToString();
+			}
+		}
+
+		/// <summary>The invitees' addresses, comma separated; unsentOnly keeps those not sent the invitation yet.</summary>
 		public string ToAttendeeString(bool unsentOnly)
 		{
 			StringBuilder to = new StringBuilder();
 			foreach (Invitee invitee in invitees)
 			{
-				if (unsentOnly && invitee.Status != Invitee.PartStatus.NeedsAction && invitee.Status != Invitee.PartStatus.Pending)
+				if (unsentOnly && invitee.Status != Invitee.PartStatus.NeedsAction)
 					continue;
 				if (to.Length > 0)
 					to.Append(", ");
