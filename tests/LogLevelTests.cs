@@ -71,7 +71,11 @@ namespace Tests
             string domain = AppDomain.CurrentDomain.FriendlyName.Split(':')[0];
             string file = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
                 + @"\Renrero\Logs\" + domain + @"\" + DateTime.Now.ToString("yyyyMMdd") + ".log";
-            string[] lines = File.ReadAllLines(file).Where(l => l.Contains(marker)).ToArray();
+            // Other threads' entries may have reopened the log for writing already.
+            string text;
+            using (StreamReader reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                text = reader.ReadToEnd();
+            string[] lines = text.Split('\n').Where(l => l.Contains(marker)).ToArray();
             Assert.Equal(2, lines.Length);
             Assert.Contains("warning " + marker, lines[0]);
             Assert.Contains("error " + marker, lines[1]);
