@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
 using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinSchedule
@@ -316,34 +317,38 @@ namespace Infragistics.Win.UltraWinSchedule
 			: base(keyCode, actionCode, (int)stateDisallowed, (int)stateRequired, specialKeysDisallowed, specialKeysRequired) { }
 	}
 
-	/// <summary>The day view's keys: arrows move the selected slot (Shift extends it), Page Up/Down scroll, Home/End
-	/// go to the working hours, Delete deletes the selected appointments, F2/Enter/Escape edit.</summary>
+	/// <summary>The day view's keys: arrows move the selected slot (Shift extends it) or the selected all-day days,
+	/// Page Up/Down scroll, Home/End go to the working hours, Delete deletes the selected appointments, F2/Enter/Escape edit.</summary>
 	public class UltraDayViewKeyActionMappings : KeyActionMappingsBase
 	{
 		public UltraDayViewKeyActionMappings() : base(20) { }
 
 		public override void LoadDefaultMappings()
 		{
-			const UltraDayViewState edit = UltraDayViewState.AppointmentInEdit;
+			const UltraDayViewState edit = UltraDayViewState.AppointmentInEdit, day = UltraDayViewState.VisibleDaySelected;
 			const SpecialKeys alt = SpecialKeys.Alt, altCtrl = SpecialKeys.Alt | SpecialKeys.Ctrl;
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Down, UltraDayViewAction.NextTimeSlot, edit, 0, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Up, UltraDayViewAction.PreviousTimeSlot, edit, 0, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Right, UltraDayViewAction.NextVisibleDay, edit, 0, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Left, UltraDayViewAction.PreviousVisibleDay, edit, 0, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.PageUp, UltraDayViewAction.PageUp, edit, 0, alt, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.PageDown, UltraDayViewAction.PageDown, edit, 0, alt, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Home, UltraDayViewAction.FirstWorkingHourTimeSlot, edit, 0, alt, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.End, UltraDayViewAction.LastWorkingHourTimeSlot, edit, 0, alt, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Delete, UltraDayViewAction.DeleteSelectedAppointments, edit, UltraDayViewState.AppointmentsSelected, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.F2, UltraDayViewAction.EnterEditMode, edit, UltraDayViewState.AppointmentsSelected, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Enter, UltraDayViewAction.EndCurrentEditSaveChanges, 0, edit, altCtrl, 0));
-			Add(new KeyActionMapping(System.Windows.Forms.Keys.Escape, UltraDayViewAction.EndCurrentEditDiscardChanges, 0, edit, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Down, UltraDayViewAction.NextTimeSlot, edit | day, 0, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Up, UltraDayViewAction.PreviousTimeSlot, edit | day, 0, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Right, UltraDayViewAction.SameTimeSlotNextDay, edit | day, 0, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Left, UltraDayViewAction.SameTimeSlotPreviousDay, edit | day, 0, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Right, UltraDayViewAction.NextVisibleDay, edit, day, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Left, UltraDayViewAction.PreviousVisibleDay, edit, day, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.PageUp, UltraDayViewAction.PageUp, edit, 0, alt, 0));
+			Add(new KeyActionMapping(Keys.PageDown, UltraDayViewAction.PageDown, edit, 0, alt, 0));
+			Add(new KeyActionMapping(Keys.Home, UltraDayViewAction.FirstWorkingHourTimeSlot, edit, 0, alt, 0));
+			Add(new KeyActionMapping(Keys.End, UltraDayViewAction.LastWorkingHourTimeSlot, edit, 0, alt, 0));
+			Add(new KeyActionMapping(Keys.Delete, UltraDayViewAction.DeleteSelectedAppointments, edit, UltraDayViewState.AppointmentsSelected, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.F2, UltraDayViewAction.EnterEditMode, edit, UltraDayViewState.AppointmentsSelected, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Enter, UltraDayViewAction.EndCurrentEditSaveChanges, 0, edit, altCtrl, 0));
+			Add(new KeyActionMapping(Keys.Escape, UltraDayViewAction.EndCurrentEditDiscardChanges, 0, edit, altCtrl, 0));
 		}
 
 		protected override ActionStateMappingsCollection CreateActionStateMappingsCollection()
 		{
 			return new ActionStateMappingsCollection(new ActionStateMapping[]
 			{
+				new ActionStateMapping(UltraDayViewAction.NextVisibleDay, (long)UltraDayViewState.AppointmentInEdit, (long)UltraDayViewState.VisibleDaySelected),
+				new ActionStateMapping(UltraDayViewAction.PreviousVisibleDay, (long)UltraDayViewState.AppointmentInEdit, (long)UltraDayViewState.VisibleDaySelected),
 				new ActionStateMapping(UltraDayViewAction.DeleteSelectedAppointments, (long)UltraDayViewState.AppointmentInEdit, (long)UltraDayViewState.AppointmentsSelected),
 				new ActionStateMapping(UltraDayViewAction.EnterEditMode, (long)UltraDayViewState.AppointmentInEdit, (long)UltraDayViewState.AppointmentsSelected),
 				new ActionStateMapping(UltraDayViewAction.EndCurrentEditSaveChanges, 0, (long)UltraDayViewState.AppointmentInEdit),
