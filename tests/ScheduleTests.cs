@@ -205,6 +205,9 @@ namespace Tests
             Assert.Equal(first + SystemInformation.MouseWheelScrollLines, view.FirstVisibleTimeSlot.Index);
             Assert.Equal(1, scrolls);
             Assert.NotNull(Slot(view, Monday.AddMinutes(30 * view.FirstVisibleTimeSlot.Index)));
+            Rectangle bar = view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinScrollBar.ScrollBarUIElement)).Rect;
+            view.Click(new Point(bar.X + bar.Width / 2, bar.Bottom - 3));
+            Assert.Equal(first + SystemInformation.MouseWheelScrollLines + 1, view.FirstVisibleTimeSlot.Index);
 
             view.TimeSlotInterval = TimeSlotInterval.SixtyMinutes;
             Assert.Equal(24, view.TimeSlots.Count);

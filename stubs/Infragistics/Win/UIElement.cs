@@ -404,13 +404,12 @@ namespace Infragistics.Win
 
 		public void Invalidate() { Invalidate(false); }
 
-		/// <summary>Repaints the element's rectangle; with updateNow, at once.</summary>
-		public virtual void Invalidate(bool updateNow)
+		/// <summary>Has the element's rectangle repainted (with the child controls over it, when asked).</summary>
+		public virtual void Invalidate(bool invalidateChildren)
 		{
 			Control c = Control;
 			if (c == null || c.IsDisposed) return;
-			c.Invalidate(Rect);
-			if (updateNow && c.IsHandleCreated) c.Update();
+			c.Invalidate(Rect, invalidateChildren);
 		}
 
 		protected virtual void DrawBackColor(ref UIElementDrawParams drawParams) { drawParams.DrawBackColor(Rect); }
