@@ -19,8 +19,15 @@ namespace Tests
     /// The day view (006) on a calendar info whose appointments are the engine's (011), driven as a user does:
     /// mouse messages and keys go to the control, which routes them through its elements.
     /// </summary>
-    public class ScheduleTests
+    public class ScheduleTests : IDisposable
     {
+        Form form;
+
+        public void Dispose()
+        {
+            if (form != null) form.Dispose();
+        }
+
         /// <summary>A day view whose mouse and key handlers a test can call, as the window messages do.</summary>
         class View : UltraDayView
         {
@@ -57,10 +64,10 @@ namespace Tests
         }
 
         /// <summary>The day view on a form, showing the days from the first, with the engine's appointments.</summary>
-        static View Show(UltraCalendarInfo info, DateTime first, int days)
+        View Show(UltraCalendarInfo info, DateTime first, int days)
         {
             info.Appointments.LoadGroups(CalendarEngine.Instance.Groups);
-            Form form = new Form { ClientSize = new Size(760, 1400) };
+            form = new Form { ClientSize = new Size(760, 1400) };
             View view = new View { Dock = DockStyle.Fill, CalendarInfo = info, TimeSlotInterval = TimeSlotInterval.ThirtyMinutes };
             view.BeforeAppointmentEdited += (s, e) => e.Cancel = true;
             form.Controls.Add(view);
