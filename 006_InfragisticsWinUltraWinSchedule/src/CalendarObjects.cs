@@ -22,6 +22,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		public Month Month { get { return new Month(date.Year, date.Month); } }
 		public Week Week { get { return calendarInfo.GetWeek(date); } }
 		public bool Enabled { get { return calendarInfo.IsDateEnabled(date); } }
+		/// <summary>Whether this is the calendar's active day.</summary>
+		public bool Activated { get { return calendarInfo.ActiveDay == this; } }
 
 		/// <summary>Whether a selected date range holds the day; setting it adds or removes the day from the selection.</summary>
 		public bool Selected
@@ -46,13 +48,16 @@ namespace Infragistics.Win.UltraWinSchedule
 		public override string ToString() { return date.ToShortDateString(); }
 	}
 
-	/// <summary>The week (first day from the calendar's first visible day of the week) that holds a date.</summary>
-	public class Week
+	/// <summary>The week that holds a date, from the culture's first day of the week; it is selected when all its
+	/// days are.</summary>
+	public class Week : ISelectableItem
 	{
+		readonly UltraCalendarInfo calendarInfo;
 		readonly DateTime firstDate;
 
 		internal Week(UltraCalendarInfo calendarInfo, DateTime date)
 		{
+			this.calendarInfo = calendarInfo;
 			System.DayOfWeek first = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
 			date = date.Date;
 			firstDate = date.AddDays(-(((int)date.DayOfWeek - (int)first + 7) % 7));
@@ -60,11 +65,27 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public DateTime FirstDate { get { return firstDate; } }
 		public DateTime LastDate { get { return firstDate.AddDays(6); } }
-		public int Year { get { return LastDate.Year; } }
-		public int WeekNumber
+		/// <summary>The year the week counts in: that of its last day.</summary>
+		public Year Year { get { return new Year(LastDate.Year); } }
+		public int WeekNumber { get { return NumberOf(LastDate); } }
+
+		internal static int NumberOf(DateTime date)
 		{
-			get { return System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(firstDate, System.Globalization.CalendarWeekRule.FirstDay, firstDate.DayOfWeek); }
+			System.Globalization.DateTimeFormatInfo f = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat;
+			return f.Calendar.GetWeekOfYear(date, System.Globalization.CalendarWeekRule.FirstDay, f.FirstDayOfWeek);
 		}
+
+		bool ISelectableItem.IsSelected
+		{
+			get
+			{
+				for (int i = 0; i < 7; i++) if (!calendarInfo.SelectedDateRanges.Contains(firstDate.AddDays(i))) return false;
+				return true;
+			}
+		}
+		bool ISelectableItem.IsSelectable { get { return true; } }
+		bool ISelectableItem.IsDraggable { get { return false; } }
+		bool ISelectableItem.IsTabStop { get { return false; } }
 	}
 
 	public class Month

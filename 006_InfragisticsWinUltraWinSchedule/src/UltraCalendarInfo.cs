@@ -211,6 +211,14 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public Week GetWeek(DateTime date) { return new Week(this, date); }
 
+		/// <summary>The week of the number in the year.</summary>
+		public Week GetWeek(int weekNumber, int year)
+		{
+			DateTime date = new DateTime(year, 1, 1).AddDays(7 * (weekNumber - 1));
+			while (Week.NumberOf(date) < weekNumber && date.Year == year) date = date.AddDays(1);
+			return new Week(this, date);
+		}
+
 		public Day ActiveDay
 		{
 			get { return activeDay ?? (activeDay = GetDay(DateTime.Today, true)); }
@@ -257,6 +265,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			return DoesDateRangeHaveVisibleActivity(startDateTime, endDateTime, useTime);
 		}
+
+		internal bool DoesDateRangeHaveVisibleActivity(DateTime date) { return DoesDateRangeHaveVisibleActivity(date, date, false); }
+		internal bool DoesDateRangeHaveVisibleActivity(DateTime startDate, DateTime endDate) { return DoesDateRangeHaveVisibleActivity(startDate, endDate, false); }
 
 		/// <summary>Whether a visible appointment takes place in the range (whole days unless useTime).</summary>
 		protected virtual bool DoesDateRangeHaveVisibleActivity(DateTime startDateTime, DateTime endDateTime, bool useTime)

@@ -80,6 +80,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (Has(i)) holders[(int)i].Appearance.MergeData(ref appearance, ref requestedProps);
 		}
 
+		/// <summary>Weeks have no appearances of their own in this build: the day appearances stand.</summary>
+		public void ResolveWeekAppearance(int weekNumber, int year, ref AppearanceData appearance, ref AppearancePropFlags requestedProps) { }
+
 		/// <summary>Merges the day's appearances, the most specific first: selected, active, today, with activity,
 		/// then the plain day appearance.</summary>
 		public void ResolveDayAppearance(DateTime date, ref AppearanceData appearance, ref AppearancePropFlags requestedProps,

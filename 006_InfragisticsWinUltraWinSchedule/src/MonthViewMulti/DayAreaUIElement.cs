@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Infragistics.Win;
 using System.Drawing.Imaging;
-using DA=Infragistics.Shared.DesignerAttributes;
 
 
 

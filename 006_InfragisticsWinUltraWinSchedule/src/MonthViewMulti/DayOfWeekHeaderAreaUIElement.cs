@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Infragistics.Shared;
-using DA=Infragistics.Shared.DesignerAttributes;
 
 
 

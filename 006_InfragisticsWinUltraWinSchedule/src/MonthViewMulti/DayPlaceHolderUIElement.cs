@@ -3,7 +3,6 @@
 using System.Windows.Forms;
 
 using Infragistics.Shared;
-using DA=Infragistics.Shared.DesignerAttributes;
 
 
 

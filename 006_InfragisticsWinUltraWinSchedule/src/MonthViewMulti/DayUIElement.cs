@@ -7,7 +7,6 @@ using System.Drawing.Imaging;
 
 using Infragistics.Win;
 using Infragistics.Shared;
-using DA=Infragistics.Shared.DesignerAttributes;
 
 
 

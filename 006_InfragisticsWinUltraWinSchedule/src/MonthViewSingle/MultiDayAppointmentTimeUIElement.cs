@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Infragistics.Win.UltraWinSchedule.Clock;
 
 namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 {
@@ -284,7 +283,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 					time = appointment.EndDateTime;
 				// Clock mode draws an image of the time, using the resolved appearance, instead of
 				// text.
-				Image image = Clock.Clock.GetClockImage( time, appData );
+				Image image = Clock.GetClockImage( time, appData );
 
 				// Create the element that displays the image.
 				// 

@@ -942,7 +942,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             int offSetRight = -10;
             // Sunday and Thursday through Saturday move the bar 10 pixels right, keeping the width
             // 10 less; other days start at the left edge.
-            if (this.Date.DayOfWeek == DayOfWeek.Sunday || this.Date.DayOfWeek >= DayOfWeek.Thursday)
+            if (this.Date.DayOfWeek == System.DayOfWeek.Sunday || this.Date.DayOfWeek >= System.DayOfWeek.Thursday)
             {
                 offSetLeft = 10;
                 offSetRight = -10;
@@ -971,7 +971,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             
             int offSetLeft = 0;
             int offSetRight = -10;
-            if (this.Date.DayOfWeek == DayOfWeek.Sunday || this.Date.DayOfWeek >= DayOfWeek.Thursday)
+            if (this.Date.DayOfWeek == System.DayOfWeek.Sunday || this.Date.DayOfWeek >= System.DayOfWeek.Thursday)
             {
                 offSetLeft = 10;
                 offSetRight = -10;

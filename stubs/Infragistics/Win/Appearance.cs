@@ -79,7 +79,7 @@ namespace Infragistics.Win
 		AppearancePropFlags set;
 		Color backColor, backColor2, borderColor, foreColor;
 		GradientStyle backGradientStyle;
-		object image;
+		Image image;
 		Image imageBackground;
 		HAlign imageHAlign, textHAlign;
 		VAlign imageVAlign, textVAlign;
@@ -101,7 +101,7 @@ namespace Infragistics.Win
 		public GradientStyle BackGradientStyle { get { return backGradientStyle; } set { backGradientStyle = value; Set(AppearancePropFlags.BackGradientStyle); } }
 		public Color BorderColor { get { return borderColor; } set { borderColor = value; Set(AppearancePropFlags.BorderColor); } }
 		public Color ForeColor { get { return foreColor; } set { foreColor = value; Set(AppearancePropFlags.ForeColor); } }
-		public object Image { get { return image; } set { image = value; Set(AppearancePropFlags.Image); } }
+		public Image Image { get { return image; } set { image = value; Set(AppearancePropFlags.Image); } }
 		public Image ImageBackground { get { return imageBackground; } set { imageBackground = value; Set(AppearancePropFlags.ImageBackground); } }
 		public HAlign ImageHAlign { get { return imageHAlign; } set { imageHAlign = value; Set(AppearancePropFlags.ImageHAlign); } }
 		public VAlign ImageVAlign { get { return imageVAlign; } set { imageVAlign = value; Set(AppearancePropFlags.ImageVAlign); } }
@@ -164,6 +164,7 @@ namespace Infragistics.Win
 	public class Appearance : AppearanceBase
 	{
 		bool fontHooked;
+		object image;
 
 		public Appearance() { }
 
@@ -187,7 +188,17 @@ namespace Infragistics.Win
 		public Alpha BackColorAlpha { get { return data.BackColorAlpha; } set { data.BackColorAlpha = value; Changed(AppearancePropIds.BackColorAlpha); } }
 		public Color BorderColor { get { return data.BorderColor; } set { data.BorderColor = value; Changed(AppearancePropIds.BorderColor); } }
 		public Color ForeColor { get { return data.ForeColor; } set { data.ForeColor = value; Changed(AppearancePropIds.ForeColor); } }
-		public object Image { get { return data.Image; } set { data.Image = value; Changed(AppearancePropIds.Image); } }
+		/// <summary>The image as it was given (an image or an icon); elements draw it as an image.</summary>
+		public object Image
+		{
+			get { return image; }
+			set
+			{
+				image = value;
+				data.Image = value is Icon ? ((Icon)value).ToBitmap() : value as Image;
+				Changed(AppearancePropIds.Image);
+			}
+		}
 		public Image ImageBackground { get { return data.ImageBackground; } set { data.ImageBackground = value; Changed(AppearancePropIds.ImageBackground); } }
 		public ImageBackgroundStyle ImageBackgroundStyle { get; set; }
 		public HAlign TextHAlign { get { return data.TextHAlign; } set { data.TextHAlign = value; Changed(AppearancePropIds.TextHAlign); } }

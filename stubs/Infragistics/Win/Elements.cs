@@ -149,11 +149,17 @@ namespace Infragistics.Win
 	/// mouse, and the derived element follows the moves; the adjustable cursor shows over the area.</summary>
 	public abstract class AdjustableUIElement : UIElement
 	{
-		protected AdjustableUIElement(UIElement parent) : base(parent) { }
+		readonly bool leftRight, upDown;
 
-		public virtual bool Adjustable { get { return true; } }
+		protected AdjustableUIElement(UIElement parent, bool supportsLeftRightAdjustments, bool supportsUpDownAdjustments) : base(parent)
+		{
+			leftRight = supportsLeftRightAdjustments;
+			upDown = supportsUpDownAdjustments;
+		}
+
+		public virtual bool Adjustable { get { return leftRight || upDown; } }
 		public virtual bool PointInAdjustableArea(Point point) { return false; }
-		public virtual Cursor GetAdjustableCursor(Point point) { return Cursors.SizeWE; }
+		public virtual Cursor GetAdjustableCursor(Point point) { return leftRight ? Cursors.SizeWE : Cursors.SizeNS; }
 
 		protected override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
 		{

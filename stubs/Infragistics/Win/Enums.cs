@@ -44,7 +44,7 @@ namespace Infragistics.Win
 
 	/// <summary>Which appearance properties are asked for or set.</summary>
 	[Flags]
-	public enum AppearancePropFlags
+	public enum AppearancePropFlags : long
 	{
 		BackColor = 1, BackColor2 = 2, BackGradientStyle = 4, BackHatchStyle = 8, BorderColor = 0x10,
 		ForeColor = 0x20, Image = 0x40, ImageHAlign = 0x80, ImageVAlign = 0x100, TextHAlign = 0x200,

@@ -10,7 +10,7 @@ namespace Infragistics.Win
 {
 	public abstract class KeyActionMappingBase
 	{
-		protected KeyActionMappingBase(Keys keyCode, Enum actionCode, int stateDisallowed, int stateRequired, SpecialKeys specialKeysDisallowed, SpecialKeys specialKeysRequired)
+		protected KeyActionMappingBase(Keys keyCode, Enum actionCode, long stateDisallowed, long stateRequired, SpecialKeys specialKeysDisallowed, SpecialKeys specialKeysRequired)
 		{
 			KeyCode = keyCode; ActionCode = actionCode; StateDisallowed = stateDisallowed; StateRequired = stateRequired;
 			SpecialKeysDisallowed = specialKeysDisallowed; SpecialKeysRequired = specialKeysRequired;
@@ -18,8 +18,8 @@ namespace Infragistics.Win
 
 		public Keys KeyCode { get; set; }
 		public Enum ActionCode { get; set; }
-		public int StateDisallowed { get; set; }
-		public int StateRequired { get; set; }
+		public long StateDisallowed { get; set; }
+		public long StateRequired { get; set; }
 		public SpecialKeys SpecialKeysDisallowed { get; set; }
 		public SpecialKeys SpecialKeysRequired { get; set; }
 

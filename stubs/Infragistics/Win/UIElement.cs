@@ -50,6 +50,7 @@ namespace Infragistics.Win
 		public int Add(UIElement element) { return List.Add(element); }
 		public void Remove(UIElement element) { List.Remove(element); }
 		public bool Contains(UIElement element) { return List.Contains(element); }
+		public int IndexOf(UIElement element) { return List.IndexOf(element); }
 		public UIElement this[int index] { get { return (UIElement)List[index]; } }
 	}
 
@@ -118,6 +119,14 @@ namespace Infragistics.Win
 				Graphics.DrawImage(image, dest, 0, 0, scaleImage ? image.Width : dest.Width, scaleImage ? image.Height : dest.Height, GraphicsUnit.Pixel);
 			else
 				Graphics.DrawImage(image, dest, 0, 0, scaleImage ? image.Width : dest.Width, scaleImage ? image.Height : dest.Height, GraphicsUnit.Pixel, imageAttributes);
+		}
+
+		/// <summary>Draws the part of the image in the source rectangle into the destination rectangle.</summary>
+		public void DrawImage(Image image, Rectangle destRect, Rectangle srcRect, ImageAttributes imageAttributes)
+		{
+			if (image == null || destRect.Width <= 0 || destRect.Height <= 0) return;
+			if (imageAttributes == null) Graphics.DrawImage(image, destRect, srcRect, GraphicsUnit.Pixel);
+			else Graphics.DrawImage(image, destRect, srcRect.X, srcRect.Y, srcRect.Width, srcRect.Height, GraphicsUnit.Pixel, imageAttributes);
 		}
 
 		internal void DisposePens()
