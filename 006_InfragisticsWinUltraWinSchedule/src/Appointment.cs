@@ -205,6 +205,14 @@ namespace Infragistics.Win.UltraWinSchedule
         }
 
         /// <summary>
+        /// The people invited to the appointment (the model's).
+        /// </summary>
+        public Invitees Invitees
+        {
+            get { return model.Invitees; }
+        }
+
+        /// <summary>
         /// If this appointment is a recurrence of a recurring appointment,
         /// ie. IsRecurrence returns true, this will return the appointment
         /// that acts as a template for the recurrence.
@@ -972,19 +980,25 @@ namespace Infragistics.Win.UltraWinSchedule
 
         #endregion Calendar
 
-        /// <summary>
-        /// Returns whether to serialize the BarColor property.
-        /// </summary>
+		/// <summary>
+		/// Returns whether to serialize the AllDayEvent property.
+		/// </summary>
 		protected bool ShouldSerializeAllDayEvent()
 		{
 			return allDayEvent;
 		}
 
+		/// <summary>
+		/// Returns whether to serialize the Locked property.
+		/// </summary>
 		protected bool ShouldSerializeLocked()
 		{
 			return locked;
 		}
 
+        /// <summary>
+        /// Returns whether to serialize the BarColor property.
+        /// </summary>
 		protected bool ShouldSerializeBarColor()
 		{
 			return barColor != Appointment.barColorDefault;
