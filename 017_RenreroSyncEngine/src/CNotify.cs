@@ -127,8 +127,8 @@ namespace Renrero.SyncEngine
 						}
 					}
 
-					// factory is set only for "date"; for any other DB it stays null unless set
-					// elsewhere, and SyncRecords then receives null.
+					// Only the calendar ("date") has a factory; the contacts conduit ("addr") has none
+					// and syncs nothing.
 					if(Control.Instance().DB.Equals("date"))
 					{
 						//send message that we are engaging in the sync
@@ -137,6 +137,13 @@ namespace Renrero.SyncEngine
 						Log.WriteLine(LogLevel.STATE, " DateBook Sync "); 
 						factory = Renrero.Shared.CalendarBeans.CalendarEngine.Instance;
 						factory.Adapter = new DateBookAdapter();
+					}
+
+					if(factory == null)
+					{
+						Log.WriteLine(LogLevel.WARNING, " Nothing to synchronize for " + Control.Instance().DB);
+						Release();
+						return false;
 					}
 
 					CSyncRecord syncRecord = new CSyncRecord();
@@ -177,13 +184,13 @@ namespace Renrero.SyncEngine
 		}
 
 		/// <summary>
-		/// Disposes the factory and clears it so the next BeginProcess starts without it. The cast
-		/// throws if factory is null, and a throw from the catch block escapes BeginProcess.
+		/// Disposes the factory and clears it so the next BeginProcess starts without it.
 		/// </summary>
 		private void Release()
 		{
 			Control.Instance().Dispose();
-			((IDisposable)factory).Dispose();
+			if(factory != null)
+				((IDisposable)factory).Dispose();
 			factory = null;
 			GC.Collect();
 		}

@@ -102,9 +102,9 @@ namespace Renrero.Synchronize
 					installProcess.StartInfo.FileName = @Application.StartupPath + @"\PalmCOMInstaller.exe";
 				}
 
-				if (fromInstall)
+				if (silent)
 				{
-					// Only set when started with -i; without it the COM installer runs
+					// Only set when started with -s; without it the COM installer runs
 					// interactively.
 					installProcess.StartInfo.Arguments = "-s -a -s";
 				}

@@ -307,7 +307,8 @@ namespace Renrero.Shared.CalendarBeans.DAO
 			foreach (Attachment attachment in a.Attachments)
 				attachment.Database = false;
 			a.Attachments.Database = false;
-			a.RecurrenceRule.Dirty.Database = false;
+			if (a.RecurrenceRule != null)
+				a.RecurrenceRule.Dirty.Database = false;
 			a.Reminder.Database = false;
 			a.SyncInfo.Database = false;
 		}
@@ -408,7 +409,7 @@ namespace Renrero.Shared.CalendarBeans.DAO
 		/// <summary>Fills the list with its calendar's appointments that changed for the device.</summary>
 		public void LoadModified(ICAppointments appointments, SyncDevice device)
 		{
-			foreach (DataRow row in Select("SELECT * FROM Event WHERE calendar = :p0 AND " + device.Dirtycol + " = True", appointments.Calendar.ID).Rows)
+			foreach (DataRow row in Select("SELECT * FROM Event WHERE calendar = :p0 AND ( " + device.Dirtycol + " = True OR " + device.Deletedcol + " = True )", appointments.Calendar.ID).Rows)
 			{
 				ICAppointment appointment = new ICAppointment(appointments.Calendar);
 				Read(appointment, row);

@@ -1,0 +1,286 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+using PDDirectLib;
+using PDStandardLib;
+using Renrero.Shared.CalendarBeans;
+using Renrero.Shared.CalendarBeans.Appointments;
+using Renrero.Shared.CalendarBeans.Calendars;
+using Renrero.Shared.CalendarBeans.Recurrence;
+using Renrero.Shared.CalendarBeans.Reminders;
+using Renrero.Shared.DAO;
+using Renrero.SyncEngine;
+using Renrero.Synchronize;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Palm sync (017's conduit, 018's conduit management, 004's installer) on the Palm Desktop stand-in: the tests
+    /// are the HotSync host here, giving the conduit a handheld data file and a sync type, as stubs/HotSync does.
+    /// </summary>
+    public class SyncTests
+    {
+        static string Temp(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "syncTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+
+        /// <summary>An emptied calendar database, Palm Desktop's HotSync installed (HotSyncPath) and an empty handheld.</summary>
+        static void Fresh()
+        {
+            DBDriver.Database = Temp("calendar.tdbd");
+            foreach (string table in new[] { "Calendar", "Event", "EventException", "Attachment", "EventAttendee", "AlarmAttendee", "CalGroup" })
+                DBDriver.Instance.ClearTable(table);
+            CalendarEngine.Instance.Dispose();
+            CalendarEngine.Instance.Load();
+            string hotSync = Temp("HotSync.exe");
+            File.WriteAllText(hotSync, "");
+            using (RegistryKey core = Registry.CurrentUser.CreateSubKey(@"Software\U.S. Robotics\Pilot Desktop\Core"))
+                core.SetValue("HotSyncPath", hotSync);
+            Handheld.DataFile = Temp("handheld.xml");
+        }
+
+        /// <summary>A HotSync of the calendar conduit ("date") with the given sync type, as HotSync calls it.</summary>
+        static void HotSync(ESyncTypes type)
+        {
+            PDHotsyncInfo.Current = new PDHotsyncInfo();
+            PDHotsyncInfo.Current.SyncType = type;
+            PDHotsyncInfo.Current.CreatorID = new PDCondMgrClass().StringToCreatorID("date");
+            Assert.False(new CNotify().BeginProcess());
+        }
+
+        static PDDateBookDbHHRecordAdapter2 DateBook()
+        {
+            return (PDDateBookDbHHRecordAdapter2)new PDDatabaseQueryClass().OpenRecordDatabase("DatebookDB", "PDStandard.PDDateBookDbHHRecordAdapter2", EAccessModes.acmReadWrite);
+        }
+
+        static PDDateBookDbHHRecord2[] HHRecords()
+        {
+            PDDateBookDbHHRecordAdapter2 adapter = DateBook();
+            return Enumerable.Range(0, adapter.RecordCount).Select(i => (PDDateBookDbHHRecord2)adapter.ReadByIndex(i)).ToArray();
+        }
+
+        static PDDateBookDbHHRecord2 HHRecord(string description)
+        {
+            return HHRecords().Single(r => r.Description == description);
+        }
+
+        /// <summary>A record made or changed on the handheld (modified flag set).</summary>
+        static object OnHandheld(PDDateBookDbHHRecord2 record)
+        {
+            record.IsDirty = true;
+            return DateBook().Write(record);
+        }
+
+        static PDDateBookDbHHRecord2 NewRecord(string description, DateTime start)
+        {
+            PDDateBookDbHHRecord2 record = new PDDateBookDbHHRecord2Class();
+            record.Description = description;
+            record.StartTime = start;
+            record.EndTime = start.AddHours(1);
+            return record;
+        }
+
+        /// <summary>The Palm calendar's appointments as the program loads them.</summary>
+        static ICAppointment[] OnPC()
+        {
+            CalendarEngine.Instance.Dispose();
+            CalendarEngine.Instance.Load();
+            ICCalendar palm = CalendarEngine.Instance.Palm;
+            return palm == null ? new ICAppointment[0] : palm.Appointments.Cast<ICAppointment>().ToArray();
+        }
+
+        static ICAppointment PC(string subject)
+        {
+            return OnPC().Single(a => a.Subject == subject);
+        }
+
+        /// <summary>An appointment the user makes in the Palm calendar, saved as the program saves.</summary>
+        static ICAppointment AddOnPC(string subject, DateTime start)
+        {
+            OnPC();
+            ICCalendar palm = CalendarEngine.Instance.Palm;
+            ICAppointment a = new ICAppointment(palm);
+            a.AllDayEvent = false;
+            a.Subject = subject;
+            a.StartDateTime = start;
+            a.EndDateTime = start.AddHours(2);
+            palm.Add(a);
+            CalendarEngine.Instance.SaveAll();
+            return a;
+        }
+
+        [Fact]
+        public void FastSyncMovesNewChangedAndDeletedAppointmentsBothWays()
+        {
+            Fresh();
+            PDDateBookDbHHRecord2 dentist = NewRecord("Dentist", new DateTime(2026, 12, 15, 9, 30, 0));
+            dentist.IsAlarmSet = true;
+            dentist.AlarmAdvanceTime = 15;
+            dentist.AlarmAdvanceUnits = EPDAlarmAdvTimeUnits.epdMinutes;
+            OnHandheld(dentist);
+            PDDateBookDbHHRecord2 meeting = NewRecord("Team meeting", new DateTime(2026, 12, 14, 14, 0, 0));
+            meeting.IsEventRepeatable = true;
+            meeting.RepeatType = EPDRepeatType.epdRepeatWeekly;
+            meeting.RepeatFrequency = 1;
+            meeting.DaysMaskForWeeklyRepeat = 2;
+            OnHandheld(meeting);
+            HotSync(ESyncTypes.eSyncFast);
+
+            Assert.Equal(new[] { "Dentist", "Team meeting" }, OnPC().Select(a => a.Subject).OrderBy(s => s));
+            Assert.Equal(15, PC("Dentist").Reminder.DisplayInterval);
+            Assert.Equal(ICRecurrence.Freq.Weekly, PC("Team meeting").RecurrenceRule.Frequency);
+            Assert.All(HHRecords(), r => Assert.False(r.IsDirty));
+
+            // The user adds one on the PC and deletes another; the handheld changes the third.
+            AddOnPC("Lunch", new DateTime(2026, 12, 16, 12, 0, 0));
+            CalendarEngine.Instance.DeleteAppointment(CalendarEngine.Instance.Palm.Appointments.Cast<ICAppointment>().Single(a => a.Subject == "Team meeting"));
+            CalendarEngine.Instance.SaveAll();
+            dentist = HHRecord("Dentist");
+            dentist.Notes = "Bring the forms";
+            OnHandheld(dentist);
+            HotSync(ESyncTypes.eSyncFast);
+
+            Assert.Equal(new[] { "Dentist", "Lunch" }, HHRecords().Select(r => r.Description).OrderBy(s => s));
+            Assert.Equal(new DateTime(2026, 12, 16, 14, 0, 0), HHRecord("Lunch").EndTime);
+            Assert.Equal("Bring the forms", PC("Dentist").Description);
+            Assert.Equal(HHRecord("Lunch").UniqueId.ToString(), PC("Lunch").SyncInfo.PalmID);
+        }
+
+        /// <summary>The Palm calendar as the first sync makes it (CreateList), loaded as the program loads it.</summary>
+        static ICCalendar PalmCalendar()
+        {
+            CalendarEngine.Instance.CreateList();
+            OnPC();
+            return CalendarEngine.Instance.Palm;
+        }
+
+        [Fact]
+        public void SlowSyncComparesEveryRecordWhenTheFlagsCannotBeTrusted()
+        {
+            Fresh();
+            OnHandheld(NewRecord("Kept", new DateTime(2026, 12, 1, 8, 0, 0)));
+            object gone = OnHandheld(NewRecord("Gone", new DateTime(2026, 12, 2, 8, 0, 0)));
+            HotSync(ESyncTypes.eSyncFast);
+
+            // The handheld was synced elsewhere: one record purged, one added with no modified flag.
+            DateBook().Remove(gone);
+            DateBook().Write(NewRecord("Elsewhere", new DateTime(2026, 12, 3, 8, 0, 0)));
+            AddOnPC("Desktop", new DateTime(2026, 12, 4, 8, 0, 0));
+            HotSync(ESyncTypes.eSyncSlow);
+
+            Assert.Equal(new[] { "Desktop", "Elsewhere", "Kept" }, OnPC().Select(a => a.Subject).OrderBy(s => s));
+            Assert.Equal(new[] { "Desktop", "Elsewhere", "Kept" }, HHRecords().Select(r => r.Description).OrderBy(s => s));
+            Assert.Equal(HHRecord("Elsewhere").UniqueId.ToString(), PC("Elsewhere").SyncInfo.PalmID);
+        }
+
+        [Fact]
+        public void HandheldToPCReplacesThePalmCalendarWithTheHandheldsRecords()
+        {
+            Fresh();
+            PalmCalendar();
+            AddOnPC("Only on the PC", new DateTime(2026, 11, 30, 9, 0, 0));
+            PDDateBookDbHHRecord2 yoga = NewRecord("Yoga", new DateTime(2026, 12, 7, 18, 0, 0));
+            yoga.IsEventRepeatable = true;
+            yoga.RepeatType = EPDRepeatType.epdRepeatDaily;
+            yoga.RepeatFrequency = 2;
+            object skipped = new DateTime(2026, 12, 9);
+            object dates = new[] { (DateTime)skipped };
+            yoga.SetExceptionDates(ref dates);
+            yoga.IsAlarmSet = true;
+            yoga.AlarmAdvanceTime = 1;
+            yoga.AlarmAdvanceUnits = EPDAlarmAdvTimeUnits.epdHours;
+            OnHandheld(yoga);
+            PDDateBookDbHHRecord2 deleted = NewRecord("Deleted", new DateTime(2026, 12, 8, 8, 0, 0));
+            deleted.IsDeleted = true;
+            OnHandheld(deleted);
+            HotSync(ESyncTypes.eHandheldToPC);
+
+            ICAppointment onPC = OnPC().Single();
+            Assert.Equal("Yoga", onPC.Subject);
+            Assert.Equal(ICRecurrence.Freq.Daily, onPC.RecurrenceRule.Frequency);
+            Assert.Equal(2, onPC.RecurrenceRule.Interval);
+            Assert.True(onPC.RecurrenceRule.IsInExemptionList((DateTime)skipped));
+            Assert.Equal(1, onPC.Reminder.DisplayInterval);
+            Assert.Equal(new[] { "Yoga" }, HHRecords().Select(r => r.Description));
+        }
+
+        [Fact]
+        public void PCToHandheldReplacesTheHandheldsRecordsWithThePalmCalendar()
+        {
+            Fresh();
+            OnHandheld(NewRecord("Only on the handheld", new DateTime(2026, 12, 1, 8, 0, 0)));
+            PalmCalendar();
+            ICAppointment review = AddOnPC("Review", new DateTime(2026, 12, 10, 10, 0, 0));
+            review.Reminder.DisplayInterval = 30;
+            review.Reminder.DisplayIntervalUnits = ICDisplayIntervalUnits.Minutes;
+            review.Reminder.Enabled = true;
+            review.RecurrenceRule = new ICRecurrence(ICRecurrence.Freq.Weekly, 1);
+            CalendarEngine.Instance.SaveAll();
+            HotSync(ESyncTypes.eChooseCopyPCtoHandheld);
+
+            PDDateBookDbHHRecord2 onHandheld = HHRecords().Single();
+            Assert.Equal("Review", onHandheld.Description);
+            Assert.Equal(new DateTime(2026, 12, 10, 12, 0, 0), onHandheld.EndTime);
+            Assert.True(onHandheld.IsAlarmSet);
+            Assert.Equal(30, onHandheld.AlarmAdvanceTime);
+            Assert.True(onHandheld.IsEventRepeatable);
+            Assert.False(onHandheld.IsDirty);
+            Assert.Equal(onHandheld.UniqueId.ToString(), PC("Review").SyncInfo.PalmID);
+        }
+
+        static string Run(string program, string arguments)
+        {
+            string bin = Path.GetDirectoryName(typeof(SyncTests).Assembly.Location);
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, program) + "\" " + arguments);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        [Fact]
+        public void TheInstalledConduitIsRegisteredAndRunByHotSyncThenUninstalled()
+        {
+            Fresh();
+            string folder = Path.GetDirectoryName(InstallConduit.CheckForHotSync());
+            Run("SherpaConduitInstaller.exe", "-s");
+            Assert.True(new[] { "SyncEngine.dll", "CalendarBeans.dll", "Interop.PDDirectLib.dll", "ComStandard.dll", "ComDirect.dll" }.All(f => File.Exists(Path.Combine(folder, f))));
+            Assert.Equal(Path.Combine(folder, "SyncEngine.dll"), Registry.ClassesRoot.OpenSubKey(ConduitMgr.RenreroSyncID).GetValue("CodeBase"));
+            Assert.NotNull(Registry.ClassesRoot.OpenSubKey("PDDirect.PDUtility"));
+
+            // Palm's own Date Book conduit gives way to the calendar's, and comes back from its backup.
+            PDCondMgr manager = new PDCondMgrClass();
+            PDConduitInfo palms = new PDConduitInfoClass();
+            palms.CreatorID = manager.StringToCreatorID(ConduitMgr.CalendarID);
+            palms.DisplayName = "Date Book";
+            palms.COMClassID = "PalmDateBook.Conduit";
+            manager.RegisterConduit(palms);
+            InitSync sync = new InitSync();
+            Assert.False(sync.IsCalendarConduitRegistered());
+            Assert.True(sync.RegisterCalendarConduit());
+            Assert.True(sync.IsCalendarConduitRegistered());
+            Assert.True(sync.DoesBackupConduitExist());
+
+            OnHandheld(NewRecord("Dentist", new DateTime(2026, 12, 15, 9, 30, 0)));
+            Assert.Contains("date: eSyncFast done", Run("HotSync.exe", "-handheld \"" + Handheld.DataFile + "\" -type eSyncFast"));
+            Assert.False(HHRecord("Dentist").IsDirty);
+
+            Assert.True(sync.RestoreBackUpConduit(false));
+            Assert.Equal("Date Book", ((PDConduitInfo)manager.GetConduitInfo(palms.CreatorID)).DisplayName);
+            Assert.False(sync.DoesBackupConduitExist());
+
+            Run("SherpaConduitInstaller.exe", "-s -u");
+            Assert.False(File.Exists(Path.Combine(folder, "SyncEngine.dll")));
+        }
+    }
+}
