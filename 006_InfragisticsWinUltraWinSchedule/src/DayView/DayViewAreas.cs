@@ -95,7 +95,10 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			Rectangle r = RectInsideBorders;
 			int header = Math.Min(r.Height, DayView.DayHeaderHeight);
 
+			// the headers are DayHeaderHeight tall inside the area's borders
 			UIElement e = UIElement.ExtractExistingElement(old, typeof(DayHeaderAreaUIElement), true) ?? new DayHeaderAreaUIElement(this);
+			e.Rect = new Rectangle(r.X, r.Y, r.Width, header);
+			header = Math.Min(r.Height, header + e.Rect.Height - e.RectInsideBorders.Height);
 			e.Rect = new Rectangle(r.X, r.Y, r.Width, header);
 			ChildElements.Add(e);
 
