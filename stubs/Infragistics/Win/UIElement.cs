@@ -413,12 +413,15 @@ namespace Infragistics.Win
 
 		public void Invalidate() { Invalidate(false); }
 
-		/// <summary>Has the element's rectangle repainted (with the child controls over it, when asked).</summary>
+		/// <summary>Has the visible part of the element (inside its ancestors) repainted, with the child controls
+		/// over it when asked.</summary>
 		public virtual void Invalidate(bool invalidateChildren)
 		{
 			Control c = Control;
 			if (c == null || c.IsDisposed) return;
-			c.Invalidate(Rect, invalidateChildren);
+			Rectangle r = Rect;
+			for (UIElement e = parent; e != null; e = e.parent) r.Intersect(e.Rect);
+			if (!r.IsEmpty) c.Invalidate(r, invalidateChildren);
 		}
 
 		protected virtual void DrawBackColor(ref UIElementDrawParams drawParams) { drawParams.DrawBackColor(Rect); }
