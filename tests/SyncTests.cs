@@ -11,6 +11,8 @@ using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarBeans.Recurrence;
 using Renrero.Shared.CalendarBeans.Reminders;
 using Renrero.Shared.DAO;
+using Renrero.Shared.Diagnostics;
+using Renrero.Shared.Utilities;
 using Renrero.SyncEngine;
 using Renrero.Synchronize;
 using Xunit;
@@ -281,6 +283,72 @@ namespace Tests
 
             Run("SherpaConduitInstaller.exe", "-s -u");
             Assert.False(File.Exists(Path.Combine(folder, "SyncEngine.dll")));
+        }
+
+        [Fact]
+        public void TheConduitsSettingsDialogChoosesTheSyncTypeAndKeepsItOnlyAsDefault()
+        {
+            Fresh();
+            CNotify conduit = new CNotify();
+            int perm = (int)ESyncTypes.eSyncFast, temp = perm, now = perm, pref = 0;
+            Choose(ESyncTypes.eSyncSlow, false);
+            conduit.CfgConduit(0, 0, "user", "", ref perm, ref temp, ref now, ref pref);
+            Assert.Equal(new[] { (int)ESyncTypes.eSyncFast, (int)ESyncTypes.eSyncSlow, 0 }, new[] { perm, now, pref });
+            Choose(ESyncTypes.eHandheldToPC, true);
+            conduit.CfgConduit(0, 0, "user", "", ref perm, ref temp, ref now, ref pref);
+            Assert.Equal(new[] { (int)ESyncTypes.eHandheldToPC, (int)ESyncTypes.eHandheldToPC, 1 }, new[] { perm, now, pref });
+        }
+
+        /// <summary>Answers the settings dialog once it is open: the sync type, the default box, OK.</summary>
+        static void Choose(ESyncTypes type, bool asDefault)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                SyncForm form = System.Windows.Forms.Application.OpenForms.OfType<SyncForm>().FirstOrDefault();
+                if (form == null || !form.Visible)
+                    return;
+                timer.Dispose();
+                form.SyncType = type;
+                form.ChkDefault.Checked = asDefault;
+                ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void TheContactsConduitHasNoFactoryAndLeavesTheHandheldAsItIs()
+        {
+            Fresh();
+            OnHandheld(NewRecord("Dentist", new DateTime(2026, 12, 15, 9, 30, 0)));
+            PDHotsyncInfo.Current = new PDHotsyncInfo();
+            PDHotsyncInfo.Current.SyncType = ESyncTypes.eSyncFast;
+            PDHotsyncInfo.Current.CreatorID = new PDCondMgrClass().StringToCreatorID(ConduitMgr.ContactID);
+            Assert.False(new CNotify().BeginProcess());
+            Assert.True(HHRecord("Dentist").IsDirty);
+            Assert.Empty(OnPC());
+        }
+
+        [Fact]
+        public void TheConduitLogsAtTheLevelTheLogLevelToolSets()
+        {
+            Renrero.Shared.Diagnostics.LogLevel before = Log.LogLevel;
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Constants.PalmSyncRegistry))
+                key.SetValue("LogLevel", "ERROR");
+            try
+            {
+                Control.Instance().Dispose();
+                Control.Instance();
+                Assert.Equal(Renrero.Shared.Diagnostics.LogLevel.ERROR, Log.LogLevel);
+            }
+            finally
+            {
+                Control.Instance().Dispose();
+                Log.LogLevel = before;
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Constants.PalmSyncRegistry))
+                    key.DeleteValue("LogLevel");
+            }
         }
     }
 }
