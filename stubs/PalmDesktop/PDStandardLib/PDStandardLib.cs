@@ -110,7 +110,10 @@ namespace PDStandardLib
 			foreach (HHRecord r in records)
 			{
 				XmlElement e = doc.CreateElement(db);
+				ArrayList types = new ArrayList();
 				for (Type type = r.GetType(); type != typeof(object); type = type.BaseType)
+					types.Insert(0, type);
+				foreach (Type type in types)
 					foreach (FieldInfo f in type.GetFields(Fields | BindingFlags.DeclaredOnly))
 					{
 						object v = f.GetValue(r);
