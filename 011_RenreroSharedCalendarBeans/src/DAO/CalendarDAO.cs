@@ -406,7 +406,7 @@ namespace Renrero.Shared.CalendarBeans.DAO
 			return appointment;
 		}
 
-		/// <summary>Fills the list with its calendar's appointments that changed for the device.</summary>
+		/// <summary>Fills the list with its calendar's appointments that changed, or were deleted, for the device.</summary>
 		public void LoadModified(ICAppointments appointments, SyncDevice device)
 		{
 			foreach (DataRow row in Select("SELECT * FROM Event WHERE calendar = :p0 AND ( " + device.Dirtycol + " = True OR " + device.Deletedcol + " = True )", appointments.Calendar.ID).Rows)
