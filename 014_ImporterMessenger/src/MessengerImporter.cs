@@ -1,7 +1,6 @@
 using System;
 
 using Renrero.Shared.CalendarBeans.Contacts;
-using Renrero.Shared.CalendarBeans.Utility;
 
 using Renrero.Shared.Diagnostics;
 using Renrero.Shared;
@@ -64,7 +63,8 @@ namespace ImporterMessenger
 				foreach (DotMSN.Contact c in Messenger.AllowedList) {
 					Log.WriteLine(LogLevel.DEBUG," name is " + c);
 					Contact contact=ConvertToContact(c);
-					list.Add(contact);
+					if (contact!=null)
+						list.Add(contact);
 				}
 				// Closing and dropping the connection here leaves Dispose nothing to close.
 				messenger.CloseConnection();

@@ -98,6 +98,10 @@ namespace ImporterOutlookExpress
                 Renrero.Shared.SMessageBox.Show(" Outlook Express failed to open ");
                 Log.WriteLine(LogLevel.ERROR, "Unable to open outlook express");
                 Progress.Finish();
+                if (onFinished != null)
+                {
+                    onFinished(new FinishedImportingEventArgs(this));
+                }
                 return;
             }
 
@@ -124,8 +128,6 @@ namespace ImporterOutlookExpress
             }
 
 
-            // When the book fails to open, the early return above means onFinished is never
-            // raised; only Progress.Finish is called.
             if (onFinished != null)
             {
                 onFinished(new FinishedImportingEventArgs(this));
