@@ -53,7 +53,7 @@ namespace Tests
 
         static readonly DateTime Monday = new DateTime(2026, 6, 15);
 
-        static ICCalendar Home()
+        internal static ICCalendar Home()
         {
             DBDriver.Database = Path.Combine(Path.GetTempPath(), "scheduleTests" + Guid.NewGuid().ToString("N") + ".tdbd");
             foreach (string table in new[] { "Calendar", "Event", "EventException", "Attachment", "EventAttendee", "AlarmAttendee", "CalGroup" })

@@ -18,7 +18,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public UltraCalendarInfo CalendarInfo { get { return calendarInfo; } }
 		public DateTime Date { get { return date; } }
-		public System.DayOfWeek DayOfWeek { get { return date.DayOfWeek; } }
+		public DayOfWeek DayOfWeek { get { return calendarInfo.DaysOfWeek[date.DayOfWeek]; } }
 		public Month Month { get { return new Month(date.Year, date.Month); } }
 		public Week Week { get { return calendarInfo.GetWeek(date); } }
 		public bool Enabled { get { return calendarInfo.IsDateEnabled(date); } }
@@ -88,9 +88,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		bool ISelectableItem.IsTabStop { get { return false; } }
 	}
 
-	public class Month
+	/// <summary>A month; selectable as a whole where a view allows month selection.</summary>
+	public class Month : ISelectableItem
 	{
 		internal Month(int year, int month) { Year = new Year(year); MonthNumber = month; }
+		bool ISelectableItem.IsSelected { get { return false; } }
+		bool ISelectableItem.IsSelectable { get { return false; } }
+		bool ISelectableItem.IsDraggable { get { return false; } }
+		bool ISelectableItem.IsTabStop { get { return false; } }
 		public Year Year { get; private set; }
 		public int MonthNumber { get; private set; }
 		public int DaysInMonth { get { return DateTime.DaysInMonth(Year.YearNumber, MonthNumber); } }
@@ -271,6 +276,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		public void Clear() { Apply(s => s.ranges.Clear()); }
+
+		/// <summary>Makes the range from start to end the whole selection, as one change.</summary>
+		internal void SetRange(DateTime startDate, DateTime endDate) { Apply(s => { s.ranges.Clear(); s.ranges.Add(new DateRange(calendarInfo, startDate, endDate)); }); }
 
 		/// <summary>Makes the snapshot the selection, as a change made by the user.</summary>
 		public void ApplySelectionChange(SelectedDateRanges newRanges) { Apply(s => { s.ranges.Clear(); s.ranges.AddRange(newRanges.ranges); }); }

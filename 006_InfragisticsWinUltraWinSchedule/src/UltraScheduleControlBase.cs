@@ -59,6 +59,25 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public AppearancesCollection Appearances { get { return appearances ?? (appearances = new AppearancesCollection()); } }
 
+		AppearanceHolder viewAppearanceHolder;
+
+		/// <summary>The holder of the appearance of the month, week and year views, made on first use.</summary>
+		internal AppearanceHolder ViewAppearanceHolder
+		{
+			get
+			{
+				if (viewAppearanceHolder == null)
+				{
+					viewAppearanceHolder = new AppearanceHolder();
+					viewAppearanceHolder.SubObjectPropChanged += SubObjectPropChangeHandler;
+					viewAppearanceHolder.Collection = Appearances;
+				}
+				return viewAppearanceHolder;
+			}
+		}
+
+		internal bool HasViewAppearance { get { return viewAppearanceHolder != null && viewAppearanceHolder.HasAppearance; } }
+
 		/// <summary>Whether the control draws flat (thinner) header borders.</summary>
 		public bool FlatMode { get; set; }
 

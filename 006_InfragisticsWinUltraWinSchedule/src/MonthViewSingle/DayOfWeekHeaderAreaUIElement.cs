@@ -1,4 +1,5 @@
 using System;
+using DayOfWeekEnum = System.DayOfWeek;
 using System.Drawing;
 
 namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle

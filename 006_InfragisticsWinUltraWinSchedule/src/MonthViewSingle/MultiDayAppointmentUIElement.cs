@@ -350,8 +350,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				}
 				else
 				{
-					Infragistics.Win.UltraWinSchedule.WeekView.UltraWeekView weekView 
-						= (Infragistics.Win.UltraWinSchedule.WeekView.UltraWeekView)view;
+					Infragistics.Win.UltraWinSchedule.UltraWeekView weekView 
+						= (Infragistics.Win.UltraWinSchedule.UltraWeekView)view;
 
 					Infragistics.Win.UltraWinSchedule.WeekView.DayUIElement dayEl = 
 						weekView.GetDayUIElementFromPoint( args.X, args.Y );

@@ -59,9 +59,10 @@ namespace Infragistics.Win
 				f.LineAlignment = v == VAlign.Middle ? StringAlignment.Center : v == VAlign.Bottom ? StringAlignment.Far : StringAlignment.Near;
 				f.Trimming = StringTrimming.EllipsisCharacter;
 				if (!WrapText) f.FormatFlags |= StringFormatFlags.NoWrap;
-				if (!MultiLine) f.FormatFlags |= StringFormatFlags.LineLimit;
+				Font font = drawParams.Font ?? Control.DefaultFont;
+				if (!MultiLine && r.Height >= font.Height) f.FormatFlags |= StringFormatFlags.LineLimit;
 				using (SolidBrush b = new SolidBrush(color))
-					drawParams.Graphics.DrawString(MultiLine ? text : text.Replace("\r", "").Replace("\n", " "), drawParams.Font ?? Control.DefaultFont, b, r, f);
+					drawParams.Graphics.DrawString(MultiLine ? text : text.Replace("\r", "").Replace("\n", " "), font, b, r, f);
 			}
 		}
 	}

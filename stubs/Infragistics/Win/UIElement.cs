@@ -188,7 +188,8 @@ namespace Infragistics.Win
 	public abstract class UIElement : IDisposable
 	{
 		UIElement parent;
-		Rectangle rect;
+		/// <summary>The element's rectangle; an element may adjust it in place while it lays out its children.</summary>
+		protected Rectangle rectValue;
 		bool childrenDirty = true;
 		bool enabled = true;
 		object primaryContext;
@@ -206,11 +207,11 @@ namespace Infragistics.Win
 
 		public virtual Rectangle Rect
 		{
-			get { return rect; }
+			get { return rectValue; }
 			set
 			{
-				if (rect == value) return;
-				rect = value;
+				if (rectValue == value) return;
+				rectValue = value;
 				childrenDirty = true;
 			}
 		}
