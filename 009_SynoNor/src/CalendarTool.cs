@@ -4,20 +4,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 
-using Renrero.DAL;
-using Renrero.Diagnostics;
-using Renrero.Messages;
 using Renrero.Synchronize;
-using Renrero.Synchronize.Sony;
-using Renrero.Synchronize.Palm;
-using Renrero.Plumbing;
 using Renrero.Shared;
-using Renrero.Shared.Font;
 
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Calendars;
-using Renrero.Shared.CalendarBeans.Calendars.Events;
-using Renrero.Shared.CalendarBeans.Calendars.Tasks;
 using Renrero.Shared.CalendarBeans.Groups;
 
 using Renrero.Shared.CalendarAgent;

@@ -7,9 +7,6 @@ using System.Diagnostics;
 using Renrero.Shared;
 
 using Infragistics.Win.UltraWinSchedule;
-using Renrero.CalendarAgent;
-using Renrero.CalendarAgent.Messages;
-using Infragistics.Win.Printing;
 
 using Renrero.Shared.CalendarAgent.CalendarBar;
 using SynoNor.Components;
@@ -197,7 +194,7 @@ namespace SynoNor
 			this.browser = new Renrero.Shared.BrowserComponent();
 			this.properties = new SynoNor.Properties.Properties();
 			this.innerGuts = new System.Windows.Forms.Panel();
-			this.smartSplitter = new SynoNor.Components.SmartSplitter();
+			this.smartSplitter = new Renrero.Shared.Controls.SmartSplitter();
 			this.calPanel = new System.Windows.Forms.Panel();
 			this.calToolbarPanel = new System.Windows.Forms.Panel();
 			this.btnPublishSecure = new Renrero.Shared.BitmapButton();
@@ -216,13 +213,13 @@ namespace SynoNor
 			this.chStartDate = new System.Windows.Forms.ColumnHeader();
 			this.chText = new System.Windows.Forms.ColumnHeader();
 			this.searchResultsImages = new System.Windows.Forms.ImageList(this.components);
-			this.searchSplitter = new SynoNor.Components.SmartSplitter();
+			this.searchSplitter = new Renrero.Shared.Controls.SmartSplitter();
 			this.calViewPanel = new System.Windows.Forms.Panel();
 			this.paneDay = new Infragistics.Win.UltraWinSchedule.UltraDayView();
 			this.paneMonth = new Infragistics.Win.UltraWinSchedule.UltraMonthViewSingle();
 			this.paneWeek = new Infragistics.Win.UltraWinSchedule.UltraWeekView();
 			this.calendarTool = new CalendarTool();
-			this.buddy = new SynoNor.Components.SmartSplitterBuddy();
+			this.buddy = new Renrero.Shared.Controls.SmartSplitterBuddy();
 			this.toolbar = new System.Windows.Forms.Panel();
 			this.thinToolbarLine = new System.Windows.Forms.Panel();
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -1129,7 +1126,7 @@ namespace SynoNor
 			this.buddy.Name = "buddy";
 			this.buddy.Size = new System.Drawing.Size(12, 38);
 			this.buddy.Splitter = this.smartSplitter;
-			this.buddy.State = SynoNor.Components.SmartSplitter.ResizerState.Off;
+			this.buddy.State = Renrero.Shared.Controls.SmartSplitter.ResizerState.Off;
 			this.buddy.TabIndex = 1;
 			this.buddy.MouseEnter += new System.EventHandler(this.OnMouseEnterButton);
 			this.buddy.MouseLeave += new System.EventHandler(this.OnMouseLeaveButton);

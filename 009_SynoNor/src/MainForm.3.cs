@@ -18,6 +18,7 @@ using Renrero.Shared.CalendarBeans.Groups;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Synchronize;
 using Renrero.Shared.Diagnostics;
+using Day = Infragistics.Win.UltraWinSchedule.Day;
 
 namespace SynoNor
 {
@@ -334,7 +335,7 @@ namespace SynoNor
 					// index on the next line is then out of range.
 					for (i = 0; i < CalInfo.SelectedDateRanges[0].Days.Count; i++)
 					{
-						DayOfWeek d = CalInfo.SelectedDateRanges[0].Days[i].Date.DayOfWeek;
+						System.DayOfWeek d = CalInfo.SelectedDateRanges[0].Days[i].Date.DayOfWeek;
 						
 						if (paneDay.SelectedTimeSlotRange.StartDateTime.DayOfWeek == d)
 							break;

@@ -11,32 +11,17 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinEditors;
 using Renrero.Shared;
 using Renrero.Shared.Diagnostics;
-using Renrero.Shared.Drawing.Html;
 using Renrero.Shared.CalendarBeans;
-using Renrero.Shared.CalendarBeans.Colors;
-using Renrero.Shared.CalendarBeans.Finders;
-using Renrero.Shared.CalendarBeans.Filters;
-using Renrero.Shared.CalendarBeans.Surrogates;
 using Renrero.Shared.CalendarBeans.Calendars;
-using Renrero.Shared.CalendarBeans.Timeslots;
-using Renrero.Shared.CalendarBeans.Sync;
-using Renrero.Shared.CalendarBeans.Users;
 using Renrero.Shared.CalendarAgent;
 using Renrero.Shared.CalendarAgent.CalendarBar;
 using Renrero.Shared.CalendarAgent.Calendars;
 using Renrero.Shared.CalendarAgent.Calendars.Wizards;
 using Renrero.Shared.CalendarAgent.Filters;
-using Renrero.Shared.CalendarAgent.Timeslots;
-using Renrero.Shared.CalendarAgent.UI;
-using Renrero.Shared.CalendarAgent.UI.CalendarTree;
-using Renrero.Shared.CalendarAgent.UI.Appointments;
-using Renrero.Shared.CalendarAgent.UI.TimeslotTree;
-using Renrero.Shared.CalendarAgent.UI.Windows.Timeslots;
-using Renrero.Shared.CalendarAgent.UI.Printing;
 using Renrero.Shared.Utilities;
 using Renrero.Shared.BaseLayer.Utilities;
 using Renrero.Synchronize;
-using Tetris;
+using SynoNor.Components;
 namespace SynoNor
 {
 	/// <summary>
@@ -315,7 +300,7 @@ namespace SynoNor
 			calInfo.FinishedSubscribing(null);
 			if (Preferences.Instance.UpdateInterval != 0)
 			{
-				timerSubscribe.Interval = Preferences.Instance.UpdateInterval;
+				timerSubscribe.Interval = Preferences.Instance.UpdateInterval * 60000;
 				timerSubscribe.Start();
 			}
 		}
@@ -583,7 +568,7 @@ namespace SynoNor
 			}
 			else
 			{
-				timerSubscribe.Interval = Preferences.Instance.UpdateInterval;
+				timerSubscribe.Interval = Preferences.Instance.UpdateInterval * 60000;
 				timerSubscribe.Start();
 			}
 		}
@@ -784,7 +769,7 @@ namespace SynoNor
             }
             else if (Preferences.Instance.UpdateInterval != 0)
             {
-                timerSubscribe.Interval = Preferences.Instance.UpdateInterval;
+                timerSubscribe.Interval = Preferences.Instance.UpdateInterval * 60000;
                 timerSubscribe.Start();
             }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Infragistics.Shared;
@@ -12,15 +13,6 @@ using Renrero.Shared.CalendarAgent.Calendars;
 using Renrero.Shared.CalendarAgent.CalendarBar;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarBeans.Appointments;
-using Renrero.Shared.CalendarBeans.ListView;
-using Renrero.Shared.CalendarBeans.Privacy;
-using Renrero.Shared.Dialogs;
-using CalendarTransport = Renrero.Shared.CalendarBeans.CalendarTransport;
-using AbstractTransport = Renrero.Shared.CalendarBeans.AbstractTransport;
-using Palm.Conduit;
-using Renrero.Shared.CalendarBeans.Calendars.Plugins;
-using Renrero.Synchronize.Categories;
-using Point = Infragistics.Win.UltraWinSchedule.Point;
 
 namespace SynoNor
 {
@@ -96,6 +88,15 @@ namespace SynoNor
             {
                 CalInfo.MoveAppointment(e.Appointment, e.Calendar);
             }
+        }
+
+        private void properties_RequestContacts(object sender, System.EventArgs e)
+        {
+            // the contacts window, to drag contacts onto the invitees of the event shown
+            Appointment app = properties.View as Appointment;
+            if (app != null)
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.AppointmentDesc = app.Subject;
+            Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.ShowContactsApp();
         }
 
         public void ReloadAll(bool saveFirst)
@@ -466,6 +467,24 @@ namespace SynoNor
             printDocListView.DefaultPageSettings.Margins.Right = 75;
         }
 
+        private void OnBeginPrintList(object sender, System.Drawing.Printing.PrintEventArgs e)
+        {
+            // The report lists the selected days (the active day when none is selected), each with
+            // its events in order of their start.
+            page = 0;
+            last = null;
+            current = end = CalInfo.ActiveDay.Date;
+            if (CalInfo.SelectedDateRanges.Count > 0)
+            {
+                current = CalInfo.SelectedDateRanges[0].StartDate.Date;
+                end = CalInfo.SelectedDateRanges[CalInfo.SelectedDateRanges.Count - 1].EndDate.Date;
+            }
+            appList = new ArrayList(CalInfo.GetAppointmentsInRange(current, end));
+            appList.Sort(System.Collections.Generic.Comparer<Appointment>.Create((a, b) => a.StartDateTime.CompareTo(b.StartDateTime)));
+            titleLeft = "Events";
+            titleRight = current == end ? current.ToLongDateString() : current.ToLongDateString() + " - " + end.ToLongDateString();
+        }
+
         private void OnEndPrintList(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
         }
@@ -638,7 +657,7 @@ namespace SynoNor
             if (calendarTool.PaneYear.VisibleMonths != null && calendarTool.PaneYear.VisibleMonths.Count > 0)
             {
                 // The recurrence update is anchored on day 1 of the first visible month.
-                MonthViewMulti.VisibleMonth visibleMonth = (MonthViewMulti.VisibleMonth)calendarTool.PaneYear.VisibleMonths.All[0];
+                Infragistics.Win.UltraWinSchedule.MonthViewMulti.VisibleMonth visibleMonth = (Infragistics.Win.UltraWinSchedule.MonthViewMulti.VisibleMonth)calendarTool.PaneYear.VisibleMonths.All[0];
                 CalInfo.UpdateRecurring(new DateTime(visibleMonth.Month.Year.YearNumber, visibleMonth.Month.MonthNumber, 1));
             }
         }
@@ -694,6 +713,32 @@ namespace SynoNor
 
         private void timerPalmMsg_Tick(object sender, System.EventArgs e)
         {
+            timerPalmMsg.Stop();
+            ShowPalmJustCreatedMsg();
+        }
+
+        /// <summary>
+        /// The messages other programs broadcast to the calendar: a calendar subscribed by the subscribe
+        /// helper (reload), the Palm conduit about to sync (save, and say when) and done with the calendar
+        /// (reload, then tell of a new Palm calendar).
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == Renrero.Shared.Messages.Messages.MSG_SUBSCRIBED)
+            {
+                ReloadAll(false);
+            }
+            else if (m.Msg == Renrero.Shared.Messages.Messages.MSG_BEFORESYNCING)
+            {
+                OnTimerSave(this, EventArgs.Empty);
+                Microsoft.Win32.Registry.CurrentUser.CreateSubKey(Renrero.Shared.Utilities.Constants.SyncLastSave).SetValue("palm", DateTime.Now.ToString());
+            }
+            else if (m.Msg == Renrero.Shared.Messages.Messages.MSG_SYNCING && (int)m.WParam == (int)Renrero.Shared.Messages.Messages.Syncing.finishedCalendar)
+            {
+                ReloadAll(false);
+                timerPalmMsg.Start();
+            }
+            base.WndProc(ref m);
         }
     }
     #region InPlaceFilter

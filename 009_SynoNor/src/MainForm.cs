@@ -5,23 +5,17 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using Renrero.Shared.Utilities;
+using SynoNor.Components;
 using Renrero.Shared.CalendarAgent.Calendars;
 using Renrero.Shared.CalendarAgent.Filters;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Calendars;
-using Renrero.Shared.CalendarBeans.Exceptions;
-using Renrero.Shared.Properties;
 using Renrero.Shared.CalendarAgent.Reminders;
-using Renrero.Add_ins;
 using Microsoft.Win32;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win;
-using Infragistics.Win.UltraMessageBox;
 using Infragistics.Win.UltraWinSchedule;
 using Renrero.Synchronize;
-using Renrero.Synchronize.Backup;
-using Renrero.Synchronize.Asset;
-using Renrero.Components.Slider;
 using Renrero.Shared.Diagnostics;
 
 namespace SynoNor
@@ -70,12 +64,12 @@ namespace SynoNor
         private Renrero.Shared.BitmapButton btnAddCal;
         private Renrero.Shared.BitmapButton btnAddGroup;
         private CalendarTitle calendarTitle1;
-        private SynoNor.Components.SmartSplitter smartSplitter;
+        private Renrero.Shared.Controls.SmartSplitter smartSplitter;
         private System.Windows.Forms.Panel innerGuts;
         private System.Windows.Forms.Panel theGuts;
-        private SynoNor.Components.SmartSplitterBuddy buddy;
+        private Renrero.Shared.Controls.SmartSplitterBuddy buddy;
         private System.Windows.Forms.Panel searchSplitPanel;
-        private SynoNor.Components.SmartSplitter searchSplitter;
+        private Renrero.Shared.Controls.SmartSplitter searchSplitter;
         private System.Windows.Forms.TreeListView tlvSearchResults;
         private System.Windows.Forms.ColumnHeader chCalendar;
         private System.Windows.Forms.ColumnHeader chStartDate;
@@ -184,6 +178,7 @@ namespace SynoNor
 			// Calendar changes raised by the properties pane go to the same handler as those
 			// raised by CalInfo, so both sources refresh the form the same way.
 			properties.CalInfoCalendarChanged                 += new Renrero.Shared.CalendarAgent.Calendars.CalendarInfo.OnCalendarChanged( this.OnCalendarChanged );
+			properties.RequestContacts                        += new SynoNor.Properties.Properties.OnRequestContacts( this.properties_RequestContacts );
             this.CalInfo.AppointmentChanged                   += new CalendarInfo.OnAppointmentChanged( this.OnAppointmentChanged );
             this.calendarTool.SyncWithPalm                    += new CalendarInfo.OnSyncWithPalm       (this.OnSyncPalm         );
 
@@ -197,7 +192,7 @@ namespace SynoNor
 		
 			// Runs after ShowCalendar so the properties pane starts on the calendar selected in
 			// the calendar tool.
-			this.properties.View                               = this.calendarTool.Calendars.SelectedCalendar;
+			this.properties.View                               = this.calendarTool.SelectedCalendar;
 
 			// The creation filters must stay exactly these types, because the
 			// AppointmentToolbarAction hookups below cast to them; a different type throws

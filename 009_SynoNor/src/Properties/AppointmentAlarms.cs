@@ -30,12 +30,12 @@ namespace SynoNor.Properties
 				SetAppointment();		
 			}
 		}
-		public event OnAppointmentChanged AppointmentChanged 
+		public event Properties.OnAppointmentChanged AppointmentChanged 
 		{
 			add    { AppointmentChangedStorage += value; }
 			remove { AppointmentChangedStorage -= value; }
 		}
-		public event OnBeforeAppointmentChanged BeforeAppointmentChanged 
+		public event Properties.OnBeforeAppointmentChanged BeforeAppointmentChanged 
 		{
 			add    { BeforeAppointmentChangedStorage += value; }
 			remove { BeforeAppointmentChangedStorage -= value; }
@@ -284,9 +284,9 @@ namespace SynoNor.Properties
 		private void SetAppointment()
 		{
 			if (appointment == null ||
-				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Appointment ||
-				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.IpRoomCalendar ||
-				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.OnlineRoomCalendar)
+				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Standard ||
+				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Outlook ||
+				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Palm)
 				header1.Type = Header.Types.Appointment;
 			else
 				header1.Type = Header.Types.SecureAppointment;
@@ -370,7 +370,7 @@ namespace SynoNor.Properties
 				this.appointment.NotifyChangedReminder();
 					
 				if (AppointmentChangedStorage != null)
-					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(oldAppointment, Panes.Alarms));
+					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(oldAppointment, Properties.Panes.Alarms));
 
 				alarmChanged = false;
 			}

@@ -9,7 +9,6 @@ using System.Resources;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Appointments;
 using Infragistics.Win.UltraWinSchedule;
-using Renrero.Shared.CalendarBeans.Users;
 
 namespace SynoNor.Properties
 {
@@ -33,7 +32,7 @@ namespace SynoNor.Properties
 		}
 
 		private Properties.OnAppointmentChanged AppointmentChangedStorage;
-		public event OnAppointmentChanged AppointmentChanged 
+		public event Properties.OnAppointmentChanged AppointmentChanged 
 		{
 			add    { AppointmentChangedStorage += value; }
 			remove { AppointmentChangedStorage -= value; }
@@ -208,7 +207,7 @@ namespace SynoNor.Properties
 				}
 
 				if (AppointmentChangedStorage != null)
-					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Panes.Attachments));
+					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Properties.Panes.Attachments));
 
 				ShowAttachments();
 			}
@@ -222,7 +221,7 @@ namespace SynoNor.Properties
 				appointment.AppendAttachment(name);
 
 				if (AppointmentChangedStorage != null)
-					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Panes.Attachments));
+					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Properties.Panes.Attachments));
 
 
 				ShowAttachments();
@@ -250,7 +249,7 @@ namespace SynoNor.Properties
 				appointment.AppendAttachments(names);
 
 				if (AppointmentChangedStorage != null)
-					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Panes.Attachments));
+					AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Properties.Panes.Attachments));
 
 
 				ShowAttachments();
@@ -265,7 +264,7 @@ namespace SynoNor.Properties
 			}
 
 			if (AppointmentChangedStorage != null)
-				AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Panes.Attachments));
+				AppointmentChangedStorage(this, new AppointmentChangedEventArgs(appointment, Properties.Panes.Attachments));
 
 			ShowAttachments();
 		}
@@ -291,9 +290,9 @@ namespace SynoNor.Properties
 		private void SetAppointment()
 		{
 			if (appointment == null ||
-				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Appointment ||
-				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.IpRoomCalendar ||
-				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.OnlineRoomCalendar)
+				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Standard ||
+				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Outlook ||
+				appointment.Calendar.Type == Renrero.Shared.CalendarBeans.Calendars.ICCalendar.Types.Palm)
 				header1.Type = Header.Types.Appointment;
 			else
 				header1.Type = Header.Types.SecureAppointment;

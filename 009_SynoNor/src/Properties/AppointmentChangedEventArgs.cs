@@ -17,13 +17,13 @@ namespace SynoNor.Properties
 	public class AppointmentChangedEventArgs : EventArgs
 	{
 		private Appointment appointment = null;
-		private Panes pane;
+		private Properties.Panes pane;
 
 		public Appointment Appointment
 		{
 			get { return appointment; }
 		}
-		public Panes Pane
+		public Properties.Panes Pane
 		{
 			get { return pane; }
 		}
@@ -31,7 +31,7 @@ namespace SynoNor.Properties
 		/// <summary>
 		/// No null check is made, so Appointment is null when the caller passes null.
 		/// </summary>
-		public AppointmentChangedEventArgs(Appointment _appointment, Panes _pane)
+		public AppointmentChangedEventArgs(Appointment _appointment, Properties.Panes _pane)
 		{
 			appointment = _appointment;
 			pane = _pane;

@@ -26,7 +26,7 @@ namespace SynoNor.Properties
 	public class AppointmentInvitees : System.Windows.Forms.UserControl
 	{
 		public delegate void OnContactsClicked( object sender, EventArgs e );
-		public event OnAppointmentChanged AppointmentChanged;
+		public event Properties.OnAppointmentChanged AppointmentChanged;
 		public event OnContactsClicked ContactsClicked;
 
 		private const int tbHeight = 22;
@@ -39,7 +39,7 @@ namespace SynoNor.Properties
 		private InviteeItem editItem = null;
 		private Infragistics.Win.UltraWinSchedule.Appointment appointment;
         private AutoCompletionCollection completion = null;
-		private ComboBox tb;
+		private Renrero.Shared.ComboBox tb;
 		private InviterInterface	inviter = null;
 		private bool				updatingStatusKludge = false;
 		private bool				readOnly = false;
@@ -55,7 +55,7 @@ namespace SynoNor.Properties
 		private System.Windows.Forms.LinkLabel organizer;
 		private Renrero.Shared.GlassButton btnInviteeAdd;
 		private Renrero.Shared.GlassButton btnInviteeSend;
-		private Renrero.Shared.Header header1;
+		private SynoNor.Header header1;
 		private System.Windows.Forms.Label labelOrganizer;
 		private System.Windows.Forms.Label labelInviteDateTitle;
 		private System.Windows.Forms.Label inviteDate;
@@ -156,7 +156,7 @@ namespace SynoNor.Properties
 			this.labelOrganizer = new System.Windows.Forms.Label();
 			this.organizer = new System.Windows.Forms.LinkLabel();
 			this.labelInviteDateTitle = new System.Windows.Forms.Label();
-			this.header1 = new Renrero.Shared.Header();
+			this.header1 = new SynoNor.Header();
 			this.inviteDate = new System.Windows.Forms.Label();
 			this.hilightInviteDate = new System.Windows.Forms.Label();
 			this.panel1 = new System.Windows.Forms.Panel();
@@ -458,7 +458,7 @@ namespace SynoNor.Properties
 			
 				this.SetAppointment();
 				if (AppointmentChanged != null)
-					AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Panes.Invitees ) );
+					AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Properties.Panes.Invitees ) );
 			}
 		}
 
@@ -500,14 +500,14 @@ namespace SynoNor.Properties
 							SMessageBox.Show( "Succesfully sent invitations", "Send Invitation", MessageBoxButtons.OK );
 
 							// All the invitees should be ready for invite
-							this.appointment.Model.SetUnsentInviteesToStatus( Invitee.PartStatus.PENDING );
+							this.appointment.Model.SetUnsentInviteesToStatus( Invitee.PartStatus.Pending );
 
 							// Recreate the UI...
 							this.SetAppointment();
 							CalendarDAO.Instance.Save(this.appointment.Model);
 
 							if (AppointmentChanged != null)
-								AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Panes.Invitees ) );
+								AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Properties.Panes.Invitees ) );
 						}
 					}
 				}
@@ -588,7 +588,7 @@ namespace SynoNor.Properties
 
 				completion = new AutoCompletionCollection( ContactEngine.Instance.AllContacts );
 			
-				tb = new ComboBox();
+				tb = new Renrero.Shared.ComboBox();
 
 				tb.Location = item.Bounds.Location;
 				tb.Width = item.Bounds.Width;
@@ -619,7 +619,7 @@ namespace SynoNor.Properties
 			this.SetAppointment();
 
 			if (AppointmentChanged != null)
-				AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Panes.Invitees ) );
+				AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Properties.Panes.Invitees ) );
 		}
 
 		/// <summary>
@@ -770,7 +770,7 @@ namespace SynoNor.Properties
 			}
 
 			if (AppointmentChanged != null)
-				AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Panes.Invitees ) );
+				AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Properties.Panes.Invitees ) );
 
 		}
 
@@ -788,13 +788,13 @@ namespace SynoNor.Properties
 					this.DeleteAttendee();
 					break;
 				case "Accepted":
-					this.SetStatus( Invitee.PartStatus.ACCEPTED );
+					this.SetStatus( Invitee.PartStatus.Accepted );
 					break;
 				case "None":
-					this.SetStatus( Invitee.PartStatus.NONE );
+					this.SetStatus( Invitee.PartStatus.NeedsAction );
 					break;
 				case "Declined":
-					this.SetStatus( Invitee.PartStatus.DECLINED );
+					this.SetStatus( Invitee.PartStatus.Declined );
 					break;
 			}
 		}
@@ -835,10 +835,10 @@ namespace SynoNor.Properties
 					this.updatingStatusKludge = true;
 					switch (invitee.Invitee.Status)
 					{
-						case Invitee.PartStatus.ACCEPTED:
+						case Invitee.PartStatus.Accepted:
 							this.toolbarManager.OptionSets["InviteeStatus"].SelectedTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool) this.toolbarManager.Tools[ "Accepted" ];
 							break;
-						case Invitee.PartStatus.DECLINED:
+						case Invitee.PartStatus.Declined:
 							this.toolbarManager.OptionSets["InviteeStatus"].SelectedTool = (Infragistics.Win.UltraWinToolbars.StateButtonTool) this.toolbarManager.Tools[ "Declined" ];
 							break;
 						default:

@@ -11,6 +11,7 @@ namespace SynoNor.Properties {
 
 	using Infragistics.Win.UltraWinSchedule;
 	using Infragistics.Win.UltraWinEditors;
+	using DayOfWeek = System.DayOfWeek;
 
 	/// <summary>
 	/// Pane that edits an appointment's recurrence rule; every user edit writes into
@@ -20,8 +21,8 @@ namespace SynoNor.Properties {
 
 		#region Events
 
-		public event OnAppointmentChanged AppointmentChanged;
-		public event CalendarInfo.OnCalendarChanged CalendarChanged;
+		public event Properties.OnAppointmentChanged AppointmentChanged;
+		public event Renrero.Shared.CalendarAgent.Calendars.CalendarInfo.OnCalendarChanged CalendarChanged;
 
 		#endregion
 
@@ -60,10 +61,10 @@ namespace SynoNor.Properties {
 		private Infragistics.Win.UltraWinEditors.UltraNumericEditor txtRecurEvery;
 		private Infragistics.Win.UltraWinEditors.UltraComboEditor lstRecurType;
 		private Header header1;
-		private SynoNor.Properties.DayOfWeekSelector dayOfWeekSelector;
-		private SynoNor.Properties.MonthOfYearSelector monthOfYearSelector;
-		private SynoNor.Properties.RecuranceEnding recuranceEnding;
-		private SynoNor.Properties.DayOfMonthSelector dayOfMonthSelector;
+		private SynoNor.DayOfWeekSelector dayOfWeekSelector;
+		private SynoNor.MonthOfYearSelector monthOfYearSelector;
+		private SynoNor.RecuranceEnding recuranceEnding;
+		private SynoNor.DayOfMonthSelector dayOfMonthSelector;
 		private System.Windows.Forms.Label everyLabel;
 		private System.Windows.Forms.Label frequencyLabel;
 		private System.Windows.Forms.Label everyHilight;
@@ -159,11 +160,11 @@ namespace SynoNor.Properties {
 			this.txtRecurEvery = new Infragistics.Win.UltraWinEditors.UltraNumericEditor();
 			this.everyLabel = new System.Windows.Forms.Label();
 			this.lstRecurType = new Infragistics.Win.UltraWinEditors.UltraComboEditor();
-			this.header1 = new SynoNor.Properties.Header();
-			this.dayOfWeekSelector = new SynoNor.Properties.DayOfWeekSelector();
-			this.monthOfYearSelector = new SynoNor.Properties.MonthOfYearSelector();
-			this.recuranceEnding = new SynoNor.Properties.RecuranceEnding();
-			this.dayOfMonthSelector = new SynoNor.Properties.DayOfMonthSelector();
+			this.header1 = new SynoNor.Header();
+			this.dayOfWeekSelector = new SynoNor.DayOfWeekSelector();
+			this.monthOfYearSelector = new SynoNor.MonthOfYearSelector();
+			this.recuranceEnding = new SynoNor.RecuranceEnding();
+			this.dayOfMonthSelector = new SynoNor.DayOfMonthSelector();
 			this.frequencyLabel = new System.Windows.Forms.Label();
 			this.everyHilight = new System.Windows.Forms.Label();
 			this.eachHilight = new System.Windows.Forms.Label();
@@ -419,7 +420,7 @@ namespace SynoNor.Properties {
 			this.header1.Name = "header1";
 			this.header1.Size = new System.Drawing.Size(172, 48);
 			this.header1.TabIndex = 29;
-			this.header1.Type = SynoNor.Properties.Header.Types.Appointment;
+			this.header1.Type = SynoNor.Header.Types.Appointment;
 			// 
 			// dayOfWeekSelector
 			// 
@@ -430,7 +431,7 @@ namespace SynoNor.Properties {
 			this.dayOfWeekSelector.Name = "dayOfWeekSelector";
 			this.dayOfWeekSelector.Size = new System.Drawing.Size(96, 96);
 			this.dayOfWeekSelector.TabIndex = 3;
-			this.dayOfWeekSelector.AppointmentChanged += new SynoNor.Properties.OnAppointmentChanged(this.dayOfWeekSelector_AppointmentChanged);
+			this.dayOfWeekSelector.AppointmentChanged += new Properties.OnAppointmentChanged(this.dayOfWeekSelector_AppointmentChanged);
 			// 
 			// monthOfYearSelector
 			// 
@@ -441,7 +442,7 @@ namespace SynoNor.Properties {
 			this.monthOfYearSelector.Name = "monthOfYearSelector";
 			this.monthOfYearSelector.Size = new System.Drawing.Size(128, 96);
 			this.monthOfYearSelector.TabIndex = 4;
-			this.monthOfYearSelector.AppointmentChanged += new SynoNor.Properties.OnAppointmentChanged(this.monthOfYearSelector_AppointmentChanged);
+			this.monthOfYearSelector.AppointmentChanged += new Properties.OnAppointmentChanged(this.monthOfYearSelector_AppointmentChanged);
 			// 
 			// recuranceEnding
 			// 
@@ -455,7 +456,7 @@ namespace SynoNor.Properties {
 			this.recuranceEnding.Name = "recuranceEnding";
 			this.recuranceEnding.Size = new System.Drawing.Size(184, 100);
 			this.recuranceEnding.TabIndex = 8;
-			this.recuranceEnding.AppointmentChanged += new SynoNor.Properties.OnAppointmentChanged(this.recuranceEnding_AppointmentChanged);
+			this.recuranceEnding.AppointmentChanged += new Properties.OnAppointmentChanged(this.recuranceEnding_AppointmentChanged);
 			// 
 			// dayOfMonthSelector
 			// 
@@ -466,7 +467,7 @@ namespace SynoNor.Properties {
 			this.dayOfMonthSelector.Name = "dayOfMonthSelector";
 			this.dayOfMonthSelector.Size = new System.Drawing.Size(154, 112);
 			this.dayOfMonthSelector.TabIndex = 5;
-			this.dayOfMonthSelector.AppointmentChanged += new SynoNor.Properties.OnAppointmentChanged(this.dayOfMonthSelector_AppointmentChanged);
+			this.dayOfMonthSelector.AppointmentChanged += new Properties.OnAppointmentChanged(this.dayOfMonthSelector_AppointmentChanged);
 
 			// 
 			// frequencyLabel
@@ -558,7 +559,7 @@ namespace SynoNor.Properties {
 		private void SetAppointment () {
 			// A null appointment or a Global, Room or Unavailability calendar gets the plain
 			// header; every other calendar type gets the secure header.
-			if (appointment == null || appointment.Calendar.Type == ICCalendar.Types.Global || appointment.Calendar.Type == ICCalendar.Types.Room || appointment.Calendar.Type == ICCalendar.Types.Unavailability) {
+			if (appointment == null || appointment.Calendar.Type == ICCalendar.Types.Standard || appointment.Calendar.Type == ICCalendar.Types.Outlook || appointment.Calendar.Type == ICCalendar.Types.Palm) {
 				this.header1.Type = Header.Types.Appointment;
 			} else {
 				this.header1.Type = Header.Types.SecureAppointment;
@@ -600,8 +601,8 @@ namespace SynoNor.Properties {
 			txtRecurEvery.Value = rule.Interval;
 			
 			switch (rule.Frequency) {	
-				case ICRecurrence.Freq.WEEKLY: break;
-				case ICRecurrence.Freq.MONTHLY:
+				case ICRecurrence.Freq.Weekly: break;
+				case ICRecurrence.Freq.Monthly:
 					if (rule.IsMonthDaysSpecified ()) {
 						optRecurFollowing.Checked = true;
 						optRecurEvery.Checked = false;
@@ -610,7 +611,7 @@ namespace SynoNor.Properties {
 						optRecurEvery.Checked = true; 
 					} 
 					break;
-				case ICRecurrence.Freq.YEARLY:
+				case ICRecurrence.Freq.Yearly:
 					if (rule.IsDaySpecMonthly ()) chkOnEvery.Checked = true;
 					break;
 			}
@@ -650,7 +651,7 @@ namespace SynoNor.Properties {
 		public void LoadGuiView (ICRecurrence rule) {
 			InitGuiView ();
 			switch (rule.Frequency) {
-				case ICRecurrence.Freq.DAILY:
+				case ICRecurrence.Freq.Daily:
 					everyLabel.Visible = true;
 					txtRecurEvery.Visible = true;
 					txtRecurEvery.Enabled = true;
@@ -658,7 +659,7 @@ namespace SynoNor.Properties {
 					recuranceEnding.Enabled = true;
 					everyHilight.Visible = true;
 					break;
-				case ICRecurrence.Freq.WEEKLY:	
+				case ICRecurrence.Freq.Weekly:	
 					everyLabel.Visible = true;
 					txtRecurEvery.Visible = true;
 					txtRecurEvery.Enabled = true;												
@@ -668,7 +669,7 @@ namespace SynoNor.Properties {
 					dayOfWeekSelector.Enabled = true;
 					everyHilight.Visible = true;
 					break;
-				case ICRecurrence.Freq.MONTHLY:	
+				case ICRecurrence.Freq.Monthly:	
 					everyLabel.Visible = true;
 					txtRecurEvery.Visible = true;
 					txtRecurEvery.Enabled = true; 
@@ -690,7 +691,7 @@ namespace SynoNor.Properties {
 						lstRecurEveryItem.Enabled = true; lstRecurEveryType.Enabled = true;  
 					}
 					break;		
-				case ICRecurrence.Freq.YEARLY:	
+				case ICRecurrence.Freq.Yearly:	
 					lblRecurEvery.Text = "year(s) in:";
 					everyLabel.Visible = true;
 					txtRecurEvery.Visible = true;
@@ -758,11 +759,11 @@ namespace SynoNor.Properties {
 		/// </summary>
 		public void CreateLists () {
 			lstRecurType.Items.Clear ();
-			lstRecurType.Items.Add (ICRecurrence.Freq.NONE, "None");
-			lstRecurType.Items.Add (ICRecurrence.Freq.DAILY, "Daily");
-			lstRecurType.Items.Add (ICRecurrence.Freq.WEEKLY, "Weekly");
-			lstRecurType.Items.Add (ICRecurrence.Freq.MONTHLY, "Monthly");
-			lstRecurType.Items.Add (ICRecurrence.Freq.YEARLY, "Yearly");
+			lstRecurType.Items.Add (ICRecurrence.Freq.Unset, "None");
+			lstRecurType.Items.Add (ICRecurrence.Freq.Daily, "Daily");
+			lstRecurType.Items.Add (ICRecurrence.Freq.Weekly, "Weekly");
+			lstRecurType.Items.Add (ICRecurrence.Freq.Monthly, "Monthly");
+			lstRecurType.Items.Add (ICRecurrence.Freq.Yearly, "Yearly");
 		}
 
 		/// <summary>
@@ -855,7 +856,7 @@ namespace SynoNor.Properties {
 				// values are set.
 				LoadGuiView ();
 				LoadGuiValues ();
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 				// Only a frequency change also raises CalendarChanged.
 				if (this.CalendarChanged != null) CalendarChanged (this, new CalendarEventArgs (appointment.Calendar));
 
@@ -867,7 +868,7 @@ namespace SynoNor.Properties {
 				// The editor is limited to 1..365, so the interval written here stays in that
 				// range.
 				if (appointment.RecurrenceRule != null) appointment.RecurrenceRule.Interval = (int) txtRecurEvery.Value;		
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 		}
 
@@ -877,7 +878,7 @@ namespace SynoNor.Properties {
 					appointment.RecurrenceRule.MonthDays = null;		
 					appointment.RecurrenceRule.Days = null;
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 			// Runs even when messaging is halted or no appointment is set, so the view always
 			// follows the radio buttons.
@@ -894,7 +895,7 @@ namespace SynoNor.Properties {
 					appointment.RecurrenceRule.MonthDays = null;
 					appointment.RecurrenceRule.Days = new ICDaySpec[] {sp};
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 			LoadGuiView ();
 			LoadGuiValues (); 
@@ -908,7 +909,7 @@ namespace SynoNor.Properties {
 					if (chkOnEvery.Checked) appointment.RecurrenceRule.Days = new ICDaySpec[] { ICDaySpec.FirstSundayOfTheMonth ()};
 					else appointment.RecurrenceRule.Days = null;
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 			LoadGuiView ();
 			LoadGuiValues (); 
@@ -922,7 +923,7 @@ namespace SynoNor.Properties {
 					appointment.RecurrenceRule.Days = this.GetOnEveryRecurrence ();
 				}
 
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 			// Only the view is refreshed; reloading values here would set the lists again and
 			// re-enter this handler.
@@ -934,7 +935,7 @@ namespace SynoNor.Properties {
 				if (appointment.RecurrenceRule != null) {
 					appointment.RecurrenceRule.Days = this.GetOnEveryRecurrence ();
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 			LoadGuiView ();
 		}
@@ -944,7 +945,7 @@ namespace SynoNor.Properties {
 				if (appointment.RecurrenceRule != null) {
 					appointment.RecurrenceRule.Days = dayOfWeekSelector.Days;
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 		}
 
@@ -953,7 +954,7 @@ namespace SynoNor.Properties {
 				if (appointment.RecurrenceRule != null) {
 					appointment.RecurrenceRule.Months = monthOfYearSelector.Months;
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 		}
 
@@ -962,7 +963,7 @@ namespace SynoNor.Properties {
 				if (appointment.RecurrenceRule != null) {
 					appointment.RecurrenceRule.MonthDays = dayOfMonthSelector.Days;
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 		}
 
@@ -971,7 +972,7 @@ namespace SynoNor.Properties {
 				if (appointment.RecurrenceRule != null) {
 					appointment.RecurrenceRule.EndingOn = recuranceEnding.Date;
 				}
-				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Panes.Recurrance));
+				if (this.AppointmentChanged != null) AppointmentChanged (this, new AppointmentChangedEventArgs (appointment, Properties.Panes.Recurrance));
 			}
 		}
 

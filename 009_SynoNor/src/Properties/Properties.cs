@@ -7,15 +7,11 @@ using Renrero.Shared;
 using Renrero.Shared.CalendarAgent.Calendars.Wizards;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarBeans.Appointments;
-using Renrero.Shared.CalendarBeans.Appointments.Recurrance;
 using Renrero.Shared.CalendarBeans.Groups;
-using Renrero.Shared.CalendarBeans.Books;
-using Renrero.Shared.CalendarBeans.Viewables;
 using Renrero.Shared.CalendarAgent;
 using Renrero.Shared.CalendarAgent.Calendars;
 using Infragistics.Win.UltraWinSchedule;
 using Renrero.Shared.CalendarBeans;
-using Renrero.Shared.CalendarAgent.Groups;
 
 namespace SynoNor.Properties
 {
@@ -114,17 +110,19 @@ namespace SynoNor.Properties
 		private TabPage tabReoccur;
 		private TabPage tabDateRange;
 		private TabPage tabGroupInfo;
+		private TabPage tabInvitees;
 
-		private Renrero.Shared.CalendarBeans.Calendars.CalendarInfo calendarInfo;
-		private Renrero.Shared.CalendarBeans.Appointments.AppointmentInfo appointmentInfo;
-		private Renrero.Shared.CalendarBeans.Calendars.CalendarPublish calendarPublish;
-		private Renrero.Shared.CalendarBeans.Calendars.CalendarSubscribe calendarSubscribe;
+		private CalendarInfo calendarInfo;
+		private AppointmentInfo appointmentInfo;
+		private CalendarPublish calendarPublish;
+		private CalendarSubscribe calendarSubscribe;
 		
-		private Renrero.Shared.CalendarBeans.Appointments.AppointmentAttachments appointmentAttachments;
-		private Renrero.Shared.CalendarBeans.Appointments.AppointmentAlarms appointmentAlarms;
-		private Renrero.Shared.CalendarBeans.Appointments.AppointmentRecurrance appointmentRecurrance;
-		private Renrero.Shared.CalendarBeans.Groups.GroupInfo groupInfo;
-		private Renrero.Shared.CalendarBeans.Viewables.DateRangeInfo dateRangeInfo;
+		private AppointmentAttachments appointmentAttachments;
+		private AppointmentAlarms appointmentAlarms;
+		private AppointmentRecurrance appointmentRecurrance;
+		private GroupInfo groupInfo;
+		private DateRangeInfo dateRangeInfo;
+		private AppointmentInvitees appointmentInvitees;
 
 		private System.ComponentModel.IContainer components = null;
 
@@ -163,6 +161,13 @@ namespace SynoNor.Properties
             
 			LoadImages();
 
+			this.tabInvitees = new TabPage();
+			this.appointmentInvitees = new AppointmentInvitees();
+			this.appointmentInvitees.Dock = DockStyle.Fill;
+			this.tabInvitees.Controls.Add(this.appointmentInvitees);
+			this.appointmentInvitees.AppointmentChanged += new OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
+			this.appointmentInvitees.ContactsClicked += new AppointmentInvitees.OnContactsClicked(this.appointmentAlarms_RequestContacts);
+
 			// Calendar changes from these two editors are raised as CalInfoCalendarChanged, not
 			// CalendarChanged.
 			this.appointmentInfo.CalendarChanged+=new Renrero.Shared.CalendarAgent.Calendars.CalendarInfo.OnCalendarChanged(appointment_change);
@@ -188,23 +193,23 @@ namespace SynoNor.Properties
 		{
 			this.tabsControl = new System.Windows.Forms.TabControl();
 			this.tabCalendarInfo = new System.Windows.Forms.TabPage();
-			this.calendarInfo = new Renrero.Shared.CalendarBeans.Calendars.CalendarInfo();
+			this.calendarInfo = new CalendarInfo();
 			this.tabCalendarPublish = new System.Windows.Forms.TabPage();
-			this.calendarPublish = new Renrero.Shared.CalendarBeans.Calendars.CalendarPublish();
+			this.calendarPublish = new CalendarPublish();
 			this.tabEventInfo = new System.Windows.Forms.TabPage();
-			this.appointmentInfo = new Renrero.Shared.CalendarBeans.Appointments.AppointmentInfo();
+			this.appointmentInfo = new AppointmentInfo();
 			this.tabGroupInfo = new System.Windows.Forms.TabPage();
-			this.groupInfo = new Renrero.Shared.CalendarBeans.Groups.GroupInfo();
+			this.groupInfo = new GroupInfo();
 			this.tabAttachments = new System.Windows.Forms.TabPage();
-			this.appointmentAttachments = new Renrero.Shared.CalendarBeans.Appointments.AppointmentAttachments();
+			this.appointmentAttachments = new AppointmentAttachments();
 			this.tabAlarm = new System.Windows.Forms.TabPage();
-			this.appointmentAlarms = new Renrero.Shared.CalendarBeans.Appointments.AppointmentAlarms();
+			this.appointmentAlarms = new AppointmentAlarms();
 			this.tabSubscribe = new System.Windows.Forms.TabPage();
-			this.calendarSubscribe = new Renrero.Shared.CalendarBeans.Calendars.CalendarSubscribe();
+			this.calendarSubscribe = new CalendarSubscribe();
 			this.tabDateRange = new System.Windows.Forms.TabPage();
 			this.dateRangeInfo = new DateRangeInfo();
 			this.tabReoccur = new System.Windows.Forms.TabPage();
-			this.appointmentRecurrance = new Renrero.Shared.CalendarBeans.Appointments.AppointmentRecurrance();
+			this.appointmentRecurrance = new AppointmentRecurrance();
 			this.tabsControl.SuspendLayout();
 			this.tabCalendarInfo.SuspendLayout();
 			this.tabCalendarPublish.SuspendLayout();
@@ -258,7 +263,7 @@ namespace SynoNor.Properties
 			this.calendarInfo.Name = "calendarInfo";
 			this.calendarInfo.Size = new System.Drawing.Size(392, 509);
 			this.calendarInfo.TabIndex = 0;
-			this.calendarInfo.CalendarChanged += new Renrero.Shared.CalendarBeans.Calendars.CalendarInfo.OnCalendarChanged(this.calendarInfo_CalendarChanged);
+			this.calendarInfo.CalendarChanged += new OnCalendarChanged(this.calendarInfo_CalendarChanged);
 			// 
 			// tabCalendarPublish
 			// 
@@ -297,8 +302,8 @@ namespace SynoNor.Properties
 			this.appointmentInfo.ReadOnly = false;
 			this.appointmentInfo.Size = new System.Drawing.Size(392, 509);
 			this.appointmentInfo.TabIndex = 0;
-			this.appointmentInfo.BeforeAppointmentChanged += new Renrero.Shared.CalendarBeans.Appointments.AppointmentInfo.OnBeforeAppointmentChanged(this.allComponents_BeforeAppointmentChanged);
-			this.appointmentInfo.AppointmentChanged += new Renrero.Shared.CalendarBeans.Appointments.AppointmentInfo.OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
+			this.appointmentInfo.BeforeAppointmentChanged += new OnBeforeAppointmentChanged(this.allComponents_BeforeAppointmentChanged);
+			this.appointmentInfo.AppointmentChanged += new OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
 			this.appointmentInfo.AppointmentMoveCopy += new SynoNor.Properties.Properties.OnAppointmentMoveCopy(this.appointmentInfo_AppointmentMoveCopy);
 			// 
 			// tabGroupInfo
@@ -319,7 +324,7 @@ namespace SynoNor.Properties
 			this.groupInfo.Name = "groupInfo";
 			this.groupInfo.Size = new System.Drawing.Size(392, 509);
 			this.groupInfo.TabIndex = 0;
-			this.groupInfo.GroupChanged += new Renrero.Shared.CalendarBeans.Groups.GroupInfo.OnGroupChanged(this.groupInfo_GroupChanged);
+			this.groupInfo.GroupChanged += new OnGroupChanged(this.groupInfo_GroupChanged);
 			// 
 			// tabAttachments
 			// 
@@ -338,7 +343,7 @@ namespace SynoNor.Properties
 			this.appointmentAttachments.Name = "appointmentAttachments";
 			this.appointmentAttachments.Size = new System.Drawing.Size(392, 509);
 			this.appointmentAttachments.TabIndex = 0;
-			this.appointmentAttachments.AppointmentChanged += new Renrero.Shared.CalendarBeans.Appointments.AppointmentAttachments.OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
+			this.appointmentAttachments.AppointmentChanged += new OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
 			// 
 			// tabAlarm
 			// 
@@ -357,8 +362,8 @@ namespace SynoNor.Properties
 			this.appointmentAlarms.Name = "appointmentAlarms";
 			this.appointmentAlarms.Size = new System.Drawing.Size(392, 509);
 			this.appointmentAlarms.TabIndex = 0;
-			this.appointmentAlarms.BeforeAppointmentChanged += new Renrero.Shared.CalendarBeans.Appointments.AppointmentAlarms.OnBeforeAppointmentChanged(this.allComponents_BeforeAppointmentChanged);
-			this.appointmentAlarms.AppointmentChanged += new Renrero.Shared.CalendarBeans.Appointments.AppointmentAlarms.OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
+			this.appointmentAlarms.BeforeAppointmentChanged += new OnBeforeAppointmentChanged(this.allComponents_BeforeAppointmentChanged);
+			this.appointmentAlarms.AppointmentChanged += new OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
 		
 			// 
 			// tabSubscribe
@@ -378,7 +383,7 @@ namespace SynoNor.Properties
 			this.calendarSubscribe.Name = "calendarSubscribe";
 			this.calendarSubscribe.Size = new System.Drawing.Size(392, 509);
 			this.calendarSubscribe.TabIndex = 0;
-			this.calendarSubscribe.CalendarChanged += new Renrero.Shared.CalendarBeans.Calendars.CalendarSubscribe.OnCalendarChanged(this.calendarInfo_CalendarChanged);
+			this.calendarSubscribe.CalendarChanged += new OnCalendarChanged(this.calendarInfo_CalendarChanged);
 		
 			// 
 			// tabDateRange
@@ -400,7 +405,7 @@ namespace SynoNor.Properties
 			this.dateRangeInfo.Range = null;
 			this.dateRangeInfo.Size = new System.Drawing.Size(392, 509);
 			this.dateRangeInfo.TabIndex = 0;
-			this.dateRangeInfo.DateRangeChanged += new Renrero.Shared.CalendarBeans.Viewables.DateRangeInfo.OnDateRangeChanged(this.dateRangeInfo_DateRangeChanged);
+			this.dateRangeInfo.DateRangeChanged += new OnDateRangeChanged(this.dateRangeInfo_DateRangeChanged);
 			// 
 			// tabReoccur
 			// 
@@ -420,7 +425,7 @@ namespace SynoNor.Properties
 			this.appointmentRecurrance.Name = "appointmentRecurrance";
 			this.appointmentRecurrance.Size = new System.Drawing.Size(392, 509);
 			this.appointmentRecurrance.TabIndex = 0;
-			this.appointmentRecurrance.AppointmentChanged += new Renrero.Shared.CalendarBeans.Appointments.AppointmentRecurrance.OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
+			this.appointmentRecurrance.AppointmentChanged += new OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
 			// 
 			// Properties
 			// 
@@ -525,6 +530,8 @@ namespace SynoNor.Properties
 						tabsControl.TabPages.Add(tabAlarm);
 					}
 					tabsControl.TabPages.Add(tabReoccur);
+					tabsControl.TabPages.Add(tabAttachments);
+					tabsControl.TabPages.Add(tabInvitees);
 
 					break;
 				case eStati.GROUP:
@@ -586,6 +593,7 @@ namespace SynoNor.Properties
 
 				this.appointmentAlarms.Appointment = appointment;
 				this.appointmentInfo.Appointment = appointment;
+				this.appointmentInvitees.Appointment = appointment;
 
 				// An appointment from a subscribed calendar is shown read-only, with attachments
 				// and recurrence disabled.
@@ -891,6 +899,10 @@ namespace SynoNor.Properties
 				{
 					e.Graphics.DrawImage(attachmentsoff, r);
 				}
+			}
+			else if (p == tabInvitees)
+			{
+				e.Graphics.DrawImage(e.State == DrawItemState.Selected ? attendeeson : attendeesoff, r);
 			}
 			else if (p == tabReoccur)
 			{

@@ -327,16 +327,12 @@ namespace Infragistics.Win
 
 		#region Contexts and search
 
-		/// <summary>The primary context if it is of the type, else (when asked) that of the nearest ancestor.</summary>
+		/// <summary>The primary context if it is of the type, else (when asked) the parent's context of the type, as
+		/// the parent answers it (an element may answer for a type other than its primary context's).</summary>
 		public virtual object GetContext(Type type, bool checkParentElementContexts)
 		{
-			for (UIElement e = this; e != null; e = checkParentElementContexts ? e.parent : null)
-			{
-				if (e.primaryContext != null && (type == null || type.IsInstanceOfType(e.primaryContext)))
-					return e.primaryContext;
-				if (!checkParentElementContexts) break;
-			}
-			return null;
+			if (primaryContext != null && (type == null || type.IsInstanceOfType(primaryContext))) return primaryContext;
+			return checkParentElementContexts && parent != null ? parent.GetContext(type, true) : null;
 		}
 
 		public object GetContext(Type type) { return GetContext(type, true); }

@@ -1,0 +1,72 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Renrero.Shared.CalendarBeans.Groups;
+
+namespace SynoNor.Properties
+{
+	/// <summary>
+	/// The group tab of the properties pane: the group's title (a change is written into the group and raised
+	/// as GroupChanged) and its number of calendars.
+	/// </summary>
+	public class GroupInfo : UserControl
+	{
+		private ICGroup group;
+		private TextBox title;
+		private Label count;
+
+		public event Properties.OnGroupChanged GroupChanged;
+
+		public GroupInfo()
+		{
+			Header header = new Header();
+			header.Text = "Group";
+			Label titleLabel = new Label();
+			titleLabel.Text = "Name:";
+			titleLabel.Bounds = new Rectangle(8, 58, 88, 20);
+			title = new TextBox();
+			title.Name = "title";
+			title.Bounds = new Rectangle(100, 56, 176, 20);
+			title.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			count = new Label();
+			count.Bounds = new Rectangle(100, 84, 176, 20);
+			Controls.AddRange(new Control[] { header, titleLabel, title, count });
+			title.Leave += new EventHandler(OnEdited);
+			title.KeyDown += new KeyEventHandler(title_KeyDown);
+		}
+
+		public ICGroup Group
+		{
+			get { return group; }
+			set
+			{
+				group = value;
+				if (value != null)
+				{
+					title.Text = value.Title;
+					count.Text = value.Calendars.Count + " calendars";
+				}
+			}
+		}
+
+		public void SetFocus()
+		{
+			title.Focus();
+		}
+
+		private void title_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Enter)
+				OnEdited(sender, e);
+		}
+
+		private void OnEdited(object sender, EventArgs e)
+		{
+			if (group == null || title.Text.Trim().Length == 0 || group.Title == title.Text)
+				return;
+			group.Title = title.Text;
+			if (GroupChanged != null)
+				GroupChanged(this, new GroupChangedEventArgs(group));
+		}
+	}
+}
