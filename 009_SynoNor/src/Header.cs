@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace SynoNor
 {
 	/// <summary>
-	/// The title strip at the top of a properties panel: what the panel shows (a calendar, an event, or an
-	/// event of a calendar published with a password).
+	/// The title strip at the top of a properties panel: what the panel shows (a calendar or an event), with
+	/// an optional image before its text.
 	/// </summary>
 	public class Header : Label
 	{
