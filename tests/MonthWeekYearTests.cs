@@ -112,7 +112,7 @@ namespace Tests
             Assert.Equal(5, root.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.MonthAreaUIElement)).ChildElements.Count);
             MonthDay monday = Find<MonthDay>(root, d => d.Date == Monday);
             Assert.StartsWith("15|Dentist|", Texts(monday));
-            Assert.Equal(Monday, ((Day)Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.DayNumberUIElement>(monday, e => true).GetContext(typeof(Day))).Date);
+            Assert.Equal(Monday, ((Infragistics.Win.UltraWinSchedule.Day)Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.DayNumberUIElement>(monday, e => true).GetContext(typeof(Infragistics.Win.UltraWinSchedule.Day))).Date);
             Assert.Same(Of(info, dentist), view.GetAppointmentFromPoint(Center(Find<UIElement>(monday, e => e.SelectableItem is Appointment).Rect)));
 
             UIElement bar = Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.MultiDayAppointmentUIElement>(root, e => true);
