@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using Renrero.Shared;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Contacts;
@@ -29,11 +28,13 @@ namespace Tests
         class Progress : IFetchProgress
         {
             public bool Started, Asked;
+            public string Told;
             public bool Finished { get; private set; }
             public void Start() { Started = true; }
             public void Finish() { Finished = true; }
             public AuthorizeInfo Authorize(string message) { Asked = true; return new AuthorizeInfo { Userid = "ann", Password = "secret" }; }
-            public void InvokeIt(Delegate del, object[] args) { del.DynamicInvoke(args); }
+            /// <summary>The window runs the importer's message box on its own thread; here its text is kept.</summary>
+            public void InvokeIt(Delegate del, object[] args) { Told = (string)args[0]; }
         }
 
         static Hashtable LoadImporters()
@@ -57,7 +58,6 @@ namespace Tests
             Importer importer = (Importer)LoadImporters()[name];
             Progress progress = new Progress();
             ManualResetEvent done = new ManualResetEvent(false);
-            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
             importer.BeginImport(e =>
             {
                 foreach (ImportedContact ic in e.Importer.ContactList)
@@ -70,11 +70,7 @@ namespace Tests
                 e.Importer.Progress.Finish();
                 done.Set();
             }, progress);
-            // A message box the importer shows on its own thread is answered.
-            for (int i = 0; i < 300 && !done.WaitOne(100); i++)
-                foreach (Form box in Application.OpenForms.Cast<Form>().Except(before).ToArray())
-                    box.BeginInvoke(new MethodInvoker(box.Close));
-            Assert.True(done.WaitOne(0), name + " never reported finishing");
+            Assert.True(done.WaitOne(30000), name + " never reported finishing");
             Assert.True(progress.Started && progress.Finished);
             return importer;
         }
@@ -130,7 +126,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("DOTMSN_CONTACTS", missing);
             Environment.SetEnvironmentVariable("WAB_FILE", missing);
             Assert.False(((Importer)LoadImporters()["OutlookExpressImporter"]).IsInstalled());
-            Import("OutlookExpressImporter");
+            Assert.Contains("failed to open", ((Progress)Import("OutlookExpressImporter").Progress).Told);
             Import("MessengerImporter");
         }
     }

@@ -95,7 +95,7 @@ namespace ImporterOutlookExpress
            
             if (!IsInstalled())
             {
-                Renrero.Shared.SMessageBox.Show(" Outlook Express failed to open ");
+                Progress.InvokeIt(new Func<string, System.Windows.Forms.DialogResult>(Renrero.Shared.SMessageBox.Show), new object[] { " Outlook Express failed to open " });
                 Log.WriteLine(LogLevel.ERROR, "Unable to open outlook express");
                 Progress.Finish();
                 if (onFinished != null)
