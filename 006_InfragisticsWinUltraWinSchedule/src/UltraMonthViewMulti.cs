@@ -234,7 +234,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			foreach (Appointment a in CalendarInfo.GetAppointmentsInRange(date, date)) text += (text.Length > 0 ? "\n" : "") + a.Subject;
 			if (text.Length == 0) return;
 			toolTip.ToolTipText = text;
-			Point p = PointToScreen(PointToClient(MousePosition));
+			Point p = MousePosition;
 			toolTip.Show(new Rectangle(p.X, p.Y + 16, 160, 16));
 		}
 
