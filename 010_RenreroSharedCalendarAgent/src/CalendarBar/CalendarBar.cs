@@ -4,13 +4,10 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Renrero.Shared;
-using Renrero.Shared.WinFormsLib.Controls;
 using Renrero.Shared.CalendarBeans.Groups;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarAgent;
 using Renrero.Shared.CalendarAgent.Calendars;
-using Renrero.Shared.CalendarAgent.Calendars.Events;
-using Renrero.Shared.CalendarAgent.Calendars.Appointments;
 using Renrero.Shared.CalendarAgent.Calendars.Wizards;
 using Renrero.Shared.Diagnostics;
 
@@ -884,7 +881,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 					break;
 
 				case "CalendarRepublishSecure":
-					Publish(false,false);
+					Publish(true,false);
 					break;
 
 				case "CalendarUpdateSubscribed":
@@ -975,7 +972,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 				{
 					#region Calendar
 					
-					case ICCalendar.Types.Calendar:
+					case ICCalendar.Types.Standard:
 					
 						toolbarManager.Tools["CalendarAdd"].SharedProps.Visible = true;
 						toolbarManager.Tools["CalendarDelete"].SharedProps.Visible  = true;
@@ -1011,7 +1008,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
             
 					#region Appointment
             
-					case ICCalendar.Types.Appointment:
+					case ICCalendar.Types.Subscribed:
 						
 						toolbarManager.Tools["CalendarAdd"].SharedProps.Visible = true;
 						toolbarManager.Tools["CalendarDelete"].SharedProps.Visible  = true;
@@ -1026,7 +1023,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 					#endregion
 
 					#region UpdatableCalendar
-					case ICCalendar.Types.UpdatableCalendar:
+					case ICCalendar.Types.System:
 						toolbarManager.Tools["CalendarUpdateSubscribed"].SharedProps.Visible = true;
 						
 						toolbarManager.Tools["CalendarAdd"].SharedProps.Visible = true;
@@ -1036,8 +1033,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 						#endregion
 
 					#region "Private/Remembered Calendar"
-					case ICCalendar.Types.RemoteCalendar:
-					case ICCalendar.Types.RemoteCalendarWithPassword:
+					case ICCalendar.Types.Palm:
 
 						toolbarManager.Tools["CalendarAdd"].SharedProps.Visible = true;
 						toolbarManager.Tools["CalendarDelete"].SharedProps.Visible  = true;

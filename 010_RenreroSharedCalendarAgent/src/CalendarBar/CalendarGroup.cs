@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections;
-using Renrero.Shared.CalendarAgent.CalendarEditors;
+using Renrero.Shared.GroupsBar;
 using Renrero.Shared.CalendarBeans.Calendars;
 using Renrero.Shared.CalendarBeans.Groups;
 
@@ -193,7 +193,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 
 
         private OpenGroupButton openButton;
-        private Renrero.Shared.CalendarAgent.CalendarEditors.SelectableLabel lblName;
+        private SelectableLabel lblName;
         private System.ComponentModel.IContainer components;
 
 

@@ -7,7 +7,7 @@ using System.Resources;
 using System.Reflection;
 
 using Renrero.Shared.CalendarAgent.Filters;
-using Renrero.Shared.CalendarBeans.Collections;
+using Renrero.Shared.GroupsBar;
 using Renrero.Shared.CalendarBeans.Calendars;
 
 namespace Renrero.Shared.CalendarAgent.CalendarBar
@@ -103,7 +103,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		}
 		public bool Hidden
 		{
-			get {return this.Calendar.Type == ICCalendar.Types.Hidden;}
+			get {return this.Calendar.Type == ICCalendar.Types.Internal;}
 		}
 
 		// Properties
@@ -294,8 +294,8 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		{
 			// A finished publish or subscribe restores the normal icon, a failure goes to Failed,
 			// and any other update shows the sync icon meanwhile.
-			if(e.Type == UpdateEventArgs.Types.PublishFinish || e.Type == UpdateEventArgs.Types.SubscribeComplete) this.UpdateInfoPane();
-			else if(e.Type == UpdateEventArgs.Types.SubscribeFailed) this.Failed(e.Message);
+			if(e.Type == UpdateEventArgs.Types.Finished) this.UpdateInfoPane();
+			else if(e.Type == UpdateEventArgs.Types.NotFound) this.Failed(e.Message);
 			else
 			{
 				this.paneInfo.Image = sync;
@@ -384,7 +384,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			// The field is written directly, so assigning a calendar does not raise
 			// CalendarMarked.
 			this.marked = this.calendar.Checked;
-			if(this.calendar.Type == ICCalendar.Types.Hidden) this.Visible = false;
+			if(this.calendar.Type == ICCalendar.Types.Internal) this.Visible = false;
 		}
 		private void ResizeNameLabel()
 		{
@@ -434,8 +434,8 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			switch(this.calendar.Type)
 			{
 				// If it's a remote subscription, use the correct type
-				case ICCalendar.Types.WebCalSubscription: 
-				case ICCalendar.Types.WebDAVSubscription: this.paneInfo.Image = subscribe; break;
+				case ICCalendar.Types.Subscribed: 
+				case ICCalendar.Types.System: this.paneInfo.Image = subscribe; break;
 				// If it's internal to Outlook, then elect to show whether it is published
 				default: 
 					if(this.calendar.Published) 
@@ -490,11 +490,20 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		}
 	}
 	/// <summary>
-	/// The shown code gives this class no constructor, yet CalendarItem calls it with two and with
-	/// four arguments.
+	/// The calendar row that was chosen; a right click also asks for its menu at the given point.
 	/// </summary>
 	public class CalendarSelectedEventArgs
 	{
+		public CalendarSelectedEventArgs(CalendarItem _item, ICCalendar _calendar) : this(_item, _calendar, false, System.Drawing.Point.Empty)
+		{
+		}
+		public CalendarSelectedEventArgs(CalendarItem _item, ICCalendar _calendar, bool _showmenu, System.Drawing.Point _click)
+		{
+			item = _item;
+			calendar = _calendar;
+			showmenu = _showmenu;
+			click = _click;
+		}
 		// Members
 		private CalendarItem item;
 		private ICCalendar calendar;

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Renrero.Shared.GroupsBar;
 
 namespace Renrero.Shared.CalendarAgent.CalendarBar
 {
@@ -62,9 +63,9 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 					if(this.selector.Selected) this.BackColor = this.SelectedColour;
 					else this.BackColor = this.UnSelectedColour;
 				}
-				if(this.changeBoldness)
+				// The font is set only when the boldness changes: setting it repaints the label.
+				if(this.changeBoldness && this.Font.Bold != this.selector.Selected)
 				{
-					// Each repaint creates a new Font, and the previous one is never disposed.
 					if(this.selector.Selected) this.Font = new Font(this.Font, FontStyle.Bold);
 					else this.Font = new Font(this.Font, FontStyle.Regular);
 				}

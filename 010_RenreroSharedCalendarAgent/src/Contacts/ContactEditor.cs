@@ -12,7 +12,7 @@ namespace Renrero.Shared.CalendarAgent.Contacts
 	/// <summary>
 	/// Summary description for ContactEditor.
 	/// </summary>
-	public class ContactEditor : Renrero.Shared.CalendarAgent.Appointments.Editor
+	public class ContactEditor : Editor
 	{
 		/// <summary>
 		/// Null means no contact is shown; the fields are then empty, editable and raise no events.

@@ -6,7 +6,6 @@ namespace Renrero.Shared.CalendarAgent.Contacts
 	using System.Windows.Forms;
 	using Renrero.Shared.Diagnostics;
 	using Renrero.Shared.GroupsBar;
-	using Renrero.Shared.GroupsBar.Interfaces;
 	using Renrero.Shared.CalendarBeans.Contacts;
 
 	/// <summary>

@@ -12,11 +12,6 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
 
     using Infragistics.Win;
     using Infragistics.Win.UltraWinToolbars;
-    using Infragistics.Win.UltraWinEditors;
-    using Infragistics.Win.UltraWinStatusBar;
-    using Infragistics.Win.UltraWinDock;
-    using Infragistics.Win.UltraWinList;
-    using Infragistics.Win.UltraWinTree;
     using Infragistics.Win.UltraWinSchedule;
 
 
@@ -24,7 +19,6 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
     using Renrero.Shared.GroupsBar;
     using Renrero.Shared.Controls;
     using Renrero.Shared.Utilities;
-    using Renrero.Shared.Resources;
     using Renrero.Shared.Diagnostics;
     using Renrero.Shared.CalendarBeans;
     using Renrero.Shared.CalendarBeans.Contacts;
@@ -976,9 +970,9 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
         
         private void ContactsApp_Closing(object sender,System.ComponentModel.CancelEventArgs e)
         {
-            // The close is always cancelled. The window is hidden and kept alive so the single
-            // instance can be shown again; only Dispose ends it.
-            e.Cancel = true;
+            // The user's close is cancelled: the window is hidden and kept alive so the single
+            // instance can be shown again. A close with the owner or the program goes ahead.
+            e.Cancel = ((FormClosingEventArgs)e).CloseReason == CloseReason.UserClosing;
             this.CloseApp();
         }
         
@@ -1091,8 +1085,9 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
         {
             Log.WriteLine(LogLevel.INFO, "ContactsApp_Closing");
             this.Visible = false;
-            // Needs an owner form to be set. Focus returns to the owner once this window hides.
-            this.Owner.Focus();
+            // Focus returns to the owner, if any, once this window hides.
+            if (this.Owner != null)
+                this.Owner.Focus();
             this.Hidden = true;
             // Closing is the point where contacts and groups are written out.
             this.Save();

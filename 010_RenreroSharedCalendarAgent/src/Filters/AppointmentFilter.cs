@@ -564,7 +564,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 
 				// This branch expects the element's context to supply a Day, because its date
 				// decides which times are real.
-				Day day				= drawParams.Element.GetContext(typeof(Day)) as Day;
+				Infragistics.Win.UltraWinSchedule.Day day = drawParams.Element.GetContext(typeof(Infragistics.Win.UltraWinSchedule.Day)) as Infragistics.Win.UltraWinSchedule.Day;
 				// On a day after the appointment starts, DateTime.MinValue makes the shown start
 				// time midnight.
 				DateTime appttime	= data.StartDate == day.Date ? data.StartDateTime : DateTime.MinValue;

@@ -5,7 +5,6 @@ using Renrero.Shared.CalendarAgent.Appointments;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinSchedule;
-using Infragistics.Win.UltraWinEditors;
 
 namespace Renrero.Shared.CalendarAgent.Filters
 {
@@ -26,6 +25,10 @@ namespace Renrero.Shared.CalendarAgent.Filters
 			/// <summary>the large size</summary>
 			Large,
 		}
+		/// <summary>
+		/// the space reserved beside the buttons when opened
+		/// </summary>
+		public enum Actions { OpenSend = 40 }
 		/// <summary>
 		/// Appointment we are drawing a toolbar    for
 		/// </summary>

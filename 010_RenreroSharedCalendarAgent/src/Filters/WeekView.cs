@@ -6,7 +6,6 @@ namespace Renrero.Shared.CalendarAgent.Filters
 	using Infragistics.Win.UltraWinSchedule.MonthViewSingle;
 	using System.Drawing;
 	using System.Drawing.Imaging;
-	using Infragistics.Win.UltraWinToolbars;
 	using System.Windows.Forms;
 	using System.Reflection;
 

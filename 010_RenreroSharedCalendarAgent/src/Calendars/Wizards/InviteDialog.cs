@@ -16,9 +16,9 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
     {
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label inviteLabel;
-        private Renrero.Shared.CalendarAgent.Calendars.Wizards.ComboBox calendarComboBox;
+        private Renrero.Shared.ComboBox calendarComboBox;
         private System.Windows.Forms.Label emailLabel;
-        private Renrero.Shared.CalendarAgent.Calendars.Wizards.ComboBox attendeeComboBox;
+        private Renrero.Shared.ComboBox attendeeComboBox;
         private string originalText;
         private bool requestEvent;
         private System.Windows.Forms.CheckBox sendReply;
@@ -191,15 +191,15 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(InviteDialog));
             this.inviteLabel = new System.Windows.Forms.Label();
-            this.calendarComboBox = new Renrero.Shared.CalendarAgent.Calendars.Wizards.ComboBox();
+            this.calendarComboBox = new Renrero.Shared.ComboBox();
             this.label2 = new System.Windows.Forms.Label();
             this.emailLabel = new System.Windows.Forms.Label();
-            this.attendeeComboBox = new Renrero.Shared.CalendarAgent.Calendars.Wizards.ComboBox();
+            this.attendeeComboBox = new Renrero.Shared.ComboBox();
             this.sendReply = new System.Windows.Forms.CheckBox();
             this.messageTextBox = new System.Windows.Forms.TextBox();
-            this.accept = new Renrero.Shared.CalendarAgent.Calendars.Wizards.GlassButton();
-            this.decline = new Renrero.Shared.CalendarAgent.Calendars.Wizards.GlassButton();
-            this.cancel = new Renrero.Shared.CalendarAgent.Calendars.Wizards.GlassButton();
+            this.accept = new Renrero.Shared.GlassButton();
+            this.decline = new Renrero.Shared.GlassButton();
+            this.cancel = new Renrero.Shared.GlassButton();
             this.panel1 = new System.Windows.Forms.Panel();
             this.label1 = new System.Windows.Forms.Label();
             this.eventDescription = new System.Windows.Forms.Label();

@@ -490,7 +490,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 		{
 			// The same argument array is reused for the STOP notice at the end of this method.
 			object[] args = new object[1];
-			args[0] = UpdateEventArgs.Types.START;
+			args[0] = UpdateEventArgs.Types.Uploading;
 			control.Invoke(
 				new NotifyUpdateDelegate(cal.NotifyUpdate), args);
 
@@ -588,7 +588,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 					parg = new FinishedPublishingEventArgs(cal, e.Message, published,false);
 				}
 			}
-			args[0] = UpdateEventArgs.Types.STOP;
+			args[0] = UpdateEventArgs.Types.Finished;
 			control.Invoke(
 				new NotifyUpdateDelegate(cal.NotifyUpdate), args);
 
@@ -602,7 +602,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 			FinishedPublishingDelegate onFinished)
 		{
 			object[] args = new object[1];
-			args[0] = UpdateEventArgs.Types.START;
+			args[0] = UpdateEventArgs.Types.Uploading;
 			control.Invoke(
 				new NotifyUpdateDelegate(calendar.NotifyUpdate), args);
 
@@ -643,7 +643,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 						"Error unpublishing calendar, " + e.Message, false, true);
 				}
 			}
-			args[0] = UpdateEventArgs.Types.STOP;
+			args[0] = UpdateEventArgs.Types.Finished;
 			control.Invoke(
 				new NotifyUpdateDelegate(calendar.NotifyUpdate), args);
 
@@ -657,7 +657,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 		{
 			FinishedSubscribingEventArgs args;
 			object[] temp = new object[1];
-			temp[0] = UpdateEventArgs.Types.START;
+			temp[0] = UpdateEventArgs.Types.Downloading;
 			control.Invoke(
 				new NotifyUpdateDelegate(cal.NotifyUpdate), temp);
 			try
@@ -694,7 +694,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 						new object[]{cal, onFinished, control});
 					// Sends the STOP notice before returning early so that every START sent above
 					// gets a matching STOP.
-					temp[0] = UpdateEventArgs.Types.STOP;
+					temp[0] = UpdateEventArgs.Types.Finished;
 					control.Invoke(
 						new NotifyUpdateDelegate(cal.NotifyUpdate), temp);
 					return;
@@ -708,7 +708,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 			{
 				args = new FinishedSubscribingEventArgs(cal, false);
 			}
-			temp[0] = UpdateEventArgs.Types.STOP;
+			temp[0] = UpdateEventArgs.Types.Finished;
 			control.Invoke(
 				new NotifyUpdateDelegate(cal.NotifyUpdate), temp);
 			if (onFinished != null)
