@@ -463,10 +463,10 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			{
 				CalendarDragObject drag = (CalendarDragObject)e.Data.GetData(typeof(CalendarDragObject));
 
-				// Adds to this group before removing from the source without a database write, so
-				// the calendar is never absent from both groups. The dragged row goes to the top.
-				this.AddItem(drag.Item.Calendar, 0);
+				// Removes from the source without a database write, then adds to this group, so a
+				// calendar dropped on its own group stays in it. The dragged row goes to the top.
 				drag.Group.RemoveItem(drag.Item, false);
+				this.AddItem(drag.Item.Calendar, 0);
                 Open = true;
 			}
 			LightenDivider();

@@ -337,11 +337,11 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			base.OnDragDrop (e);
 			if(e.Data.GetDataPresent(typeof(Renrero.Shared.CalendarAgent.CalendarBar.CalendarDragObject)))
 			{
-				// The item is first inserted before this one and only then removed from its source
-				// group; the false passed to RemoveItem is not explained by the code shown.
+				// The item is removed from its source group without a database write, then added
+				// next to this one, so a calendar dropped in its own group keeps its place there.
 				CalendarDragObject t = (CalendarDragObject)e.Data.GetData(typeof(Renrero.Shared.CalendarAgent.CalendarBar.CalendarDragObject));
-				this.Group.AddItem(t.Item.Calendar, this);
 				t.Group.RemoveItem(t.Item, false);
+				this.Group.AddItem(t.Item.Calendar, this);
 			}
 			// Runs whether or not the data was a calendar, so the divider never stays dark after a
 			// drop.

@@ -1,0 +1,407 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinSchedule;
+using Infragistics.Win.UltraWinToolbars;
+using Renrero.Shared;
+using Renrero.Shared.BaseLayer.Utilities;
+using Renrero.Shared.CalendarAgent.CalendarBar;
+using Renrero.Shared.CalendarAgent.Calendars;
+using Renrero.Shared.CalendarAgent.Calendars.Wizards;
+using Renrero.Shared.CalendarAgent.Filters;
+using Renrero.Shared.CalendarAgent.Reminders;
+using Renrero.Shared.CalendarBeans;
+using Renrero.Shared.CalendarBeans.Appointments;
+using Renrero.Shared.CalendarBeans.Calendars;
+using Renrero.Shared.CalendarBeans.Groups;
+using Renrero.Shared.CalendarBeans.Recurrence;
+using Renrero.Shared.CalendarBeans.Reminders;
+using Renrero.Shared.DAO;
+using Renrero.Shared.Utilities;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// 010 (CalendarAgent) as the main window joins it: CalendarInfo on the engine (011) bound to the views (006),
+    /// the calendar bar, the filters, publishing and subscribing against the stand-in server, reminders and the
+    /// contacts window, driven as a user drives them.
+    /// </summary>
+    public class CalendarAgentTests : IDisposable
+    {
+        Form form = new Form { ClientSize = new Size(900, 1200) };
+
+        public void Dispose()
+        {
+            form.Dispose();
+        }
+
+        /// <summary>A calendar info on an emptied calendar database, loaded as at the program's start.</summary>
+        static CalendarInfo Fresh()
+        {
+            DBDriver.Database = Path.Combine(Path.GetTempPath(), "agentTests" + Guid.NewGuid().ToString("N") + ".tdbd");
+            foreach (string table in new[] { "Calendar", "Event", "EventException", "Attachment", "EventAttendee", "AlarmAttendee", "CalGroup" })
+                DBDriver.Instance.ClearTable(table);
+            CalendarEngine.Instance.Dispose();
+            CalendarEngine.Instance.Load();
+            return new CalendarInfo(CalendarEngine.Instance.Groups);
+        }
+
+        static ICCalendar Cal(string name)
+        {
+            return CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Single(c => c.Name == name);
+        }
+
+        static string[] Shown(CalendarInfo info, DateTime day)
+        {
+            return info.Appointments.Cast<Appointment>().Where(a => a.Visible && a.StartDateTime.Date == day.Date)
+                .Select(a => a.Subject).OrderBy(s => s).ToArray();
+        }
+
+        // Delivers a user's press, click or drop to a control's protected or private handler.
+        static void Raise(object target, string handler, params object[] args)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null)
+                .Invoke(target, args);
+        }
+
+        static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        /// <summary>Answers the next dialog of type T as a user does, while the code waits for it.</summary>
+        static Timer Answer<T>(Action<T> answer, string type = null) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (type == null || f.GetType().Name == type));
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                answer(dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < deadline)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>A day view whose mouse handlers a test can call, as the window messages do.</summary>
+        class View : UltraDayView
+        {
+            public void Click(Point p)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+            }
+        }
+
+        View DayView(CalendarInfo info, DateTime day)
+        {
+            View view = new View { Dock = DockStyle.Fill, CalendarInfo = info, TimeSlotInterval = TimeSlotInterval.ThirtyMinutes };
+            view.DrawFilter = new Renrero.Shared.CalendarAgent.Filters.DayView();
+            view.CreationFilter = new DayCreator();
+            form.Controls.Add(view);
+            info.SelectedDateRanges.Clear();
+            info.SelectedDateRanges.Add(day, day);
+            form.Show();
+            Application.DoEvents();
+            return view;
+        }
+
+        CalendarBar Bar(CalendarInfo info)
+        {
+            CalendarBar bar = new CalendarBar { Dock = DockStyle.Left, Width = 200 };
+            form.Controls.Add(bar);
+            bar.HookUp(info);
+            form.Show();
+            Application.DoEvents();
+            return bar;
+        }
+
+        static CalendarItem Item(CalendarBar bar, string name)
+        {
+            return Field<ArrayList>(bar, "groups").Cast<CalendarGroup>().SelectMany(g => g.Items.Cast<CalendarItem>()).Single(i => i.Calendar.Name == name);
+        }
+
+        static CalendarGroup GroupOf(CalendarBar bar, ICGroup group)
+        {
+            return bar.FindGroup(group.ID);
+        }
+
+        [Fact]
+        public void CalendarInfoLoadsEveryGroupsCalendarsIntoTheViews()
+        {
+            Fresh();
+            ICAppointment dentist = CalendarEngine.Instance.NewAppointment(Cal("Work"), new DateTime(2026, 6, 15, 9, 0, 0), new DateTime(2026, 6, 15, 10, 0, 0), false);
+            dentist.Subject = "Dentist";
+            CalendarInfo info = new CalendarInfo(CalendarEngine.Instance.Groups);
+            View view = DayView(info, new DateTime(2026, 6, 15));
+
+            int models = CalendarEngine.Instance.Groups.Cast<ICGroup>().SelectMany(g => g.Calendars.Cast<ICCalendar>()).Sum(c => c.Appointments.Count);
+            Assert.Equal(models, info.Appointments.Count);
+            Assert.Same(dentist, info.AppointmentForModel(dentist).Model);
+            Assert.Contains("Dentist", Shown(info, new DateTime(2026, 6, 15)));
+            Assert.NotNull(view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), info.AppointmentForModel(dentist)));
+        }
+
+        [Fact]
+        public void AppointmentsAddedEditedCopiedMovedAndDeletedThroughCalendarInfoChangeTheEngineAndTheView()
+        {
+            CalendarInfo info = Fresh();
+            DateTime day = new DateTime(2026, 6, 16);
+            ICCalendar home = Cal("Home"), work = Cal("Work");
+            int changed = 0;
+            info.CalendarChanged += delegate { changed++; };
+
+            Appointment a = info.AddAppointment(home, day.AddHours(9), day.AddHours(10), false, "Dentist");
+            Assert.Contains(a.Model, home.Appointments.Cast<ICAppointment>());
+            Assert.Equal(new[] { "Dentist" }, Shown(info, day));
+
+            a.Subject = "Dentist moved";
+            Assert.Equal("Dentist moved", a.Model.Subject);
+
+            info.CopyAppointment(a, work);
+            Assert.Equal("Dentist moved", work.Appointments.Cast<ICAppointment>().Single(m => m.StartDateTime == day.AddHours(9)).Subject);
+            Assert.Equal(2, Shown(info, day).Length);
+
+            info.MoveAppointment(a, work);
+            Assert.DoesNotContain(a.Model, home.Appointments.Cast<ICAppointment>());
+            Assert.Contains(a.Model, work.Appointments.Cast<ICAppointment>());
+            Assert.Same(work, a.Calendar);
+
+            info.DeleteAppointment(a);
+            Assert.DoesNotContain(a.Model, work.Appointments.Cast<ICAppointment>());
+            Assert.Single(Shown(info, day));
+            Assert.True(changed >= 5);
+
+            ICAppointment standup = new ICAppointment("Standup", day.AddHours(8), day.AddHours(8.5), false, home);
+            standup.RecurrenceRule = new ICRecurrence(ICRecurrence.Freq.Daily, 1);
+            info.AddAppointment(new Appointment(standup) { Calendar = home });
+            info.UpdateRecurring(day);
+            Assert.Contains("Standup", Shown(info, day.AddDays(2)));
+            Appointment occurrence = info.Appointments.Cast<Appointment>().Single(x => x.Subject == "Standup" && x.StartDateTime.Date == day.AddDays(2));
+            info.DeleteRecurrence(occurrence);
+            Assert.Equal(1, standup.RecurrenceRule.Exemptions.Count);
+            Assert.DoesNotContain("Standup", Shown(info, day.AddDays(2)));
+        }
+
+        [Fact]
+        public void CalendarsAndGroupsAreAddedAndDeletedThroughTheBar()
+        {
+            CalendarInfo info = Fresh();
+            CalendarBar bar = Bar(info);
+            ICGroup group = info.NewGroup();
+            Assert.Contains(group, CalendarEngine.Instance.Groups.Cast<ICGroup>());
+            Assert.NotNull(GroupOf(bar, group));
+
+            ICCalendar trips = new ICCalendar("Trips");
+            info.AddCalendar(group, trips);
+            Assert.Contains(trips, group.Calendars.Cast<ICCalendar>());
+            Assert.Same(trips, Item(bar, "Trips").Calendar);
+            info.AddAppointment(trips, new DateTime(2026, 6, 17, 9, 0, 0), new DateTime(2026, 6, 17, 10, 0, 0), false, "Flight");
+            Assert.Contains("Flight", Shown(info, new DateTime(2026, 6, 17)));
+
+            info.DeleteCalendar(trips);
+            Assert.DoesNotContain(trips, CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>());
+            Assert.Empty(Shown(info, new DateTime(2026, 6, 17)));
+
+            // A group with calendars asks first; the user says yes.
+            info.AddCalendar(group, new ICCalendar("Trips 2"));
+            using (Answer<Form>(box => box.DialogResult = DialogResult.Yes, "MessageBoxForm"))
+                info.RemoveGroup(group);
+            Assert.DoesNotContain(group, CalendarEngine.Instance.Groups.Cast<ICGroup>());
+            Assert.Null(GroupOf(bar, group));
+        }
+
+        [Fact]
+        public void TheTickBoxHidesAndShowsACalendar()
+        {
+            CalendarInfo info = Fresh();
+            DateTime day = new DateTime(2026, 6, 18);
+            info.AddAppointment(Cal("Home"), day.AddHours(9), day.AddHours(10), false, "Dentist");
+            CalendarBar bar = Bar(info);
+            ColouredCheckBox box = Field<ColouredCheckBox>(Item(bar, "Home"), "cb");
+
+            Raise(box, "OnClick", EventArgs.Empty);
+            Assert.False(Cal("Home").Checked);
+            Assert.Empty(Shown(info, day));
+
+            Raise(box, "OnClick", EventArgs.Empty);
+            Assert.True(Cal("Home").Checked);
+            Assert.Equal(new[] { "Dentist" }, Shown(info, day));
+        }
+
+        [Fact]
+        public void SearchFillsTheResultListAndPagesThroughARecurrence()
+        {
+            CalendarInfo info = Fresh();
+            DateTime day = new DateTime(2026, 6, 1, 8, 0, 0);
+            ICAppointment standup = CalendarEngine.Instance.NewAppointment(Cal("Home"), day, day.AddMinutes(30), false);
+            standup.Subject = "Standup";
+            standup.RecurrenceRule = new ICRecurrence(ICRecurrence.Freq.Daily, 1);
+            TreeListView list = new TreeListView();
+            form.Controls.Add(list);
+            form.Show();
+            // As the main window does: a row that expands shows its next dates.
+            list.BeforeExpand += (s, e) => info.GetSearchResultItems((CalendarSearchResult)e.Item, 10);
+
+            info.Search(new SearchCriteria("standup"), list);
+            CalendarSearchResult hit = (CalendarSearchResult)list.Items.Cast<TreeListViewItem>().Single();
+            Assert.Same(standup, hit.Appointment);
+
+            hit.Selected = true;
+            Raise(list, "OnKeyDown", new KeyEventArgs(Keys.Right));
+            Assert.Equal(11, hit.Items.Count);
+            DateTime first = ((CalendarSearchResult)hit.Items[0]).Appointment.StartDateTime;
+            DateTime last = ((CalendarSearchResult)hit.Items[9]).Appointment.StartDateTime;
+            Assert.Equal(first.AddDays(9), last);
+            Assert.IsType<MoreItemBottom>(hit.Items[10]);
+            Assert.Equal(12, ((ListView)list).Items.Count);
+
+            info.GetSearchResultItems(((MoreItemBottom)hit.Items[10]).Item, 10);
+            Assert.IsType<MoreItemTop>(hit.Items[0]);
+            Assert.True(((CalendarSearchResult)hit.Items[1]).Appointment.StartDateTime >= last);
+
+            MoreItemTop top = (MoreItemTop)hit.Items[0];
+            top.Item.Pop();
+            top.Item.Pop();
+            info.GetSearchResultItems(top.Item, 10);
+            Assert.Equal(first, ((CalendarSearchResult)hit.Items[0]).Appointment.StartDateTime);
+
+            Raise(list, "OnKeyDown", new KeyEventArgs(Keys.Left));
+            Assert.Single(((ListView)list).Items);
+        }
+
+        [Fact]
+        public void ADueReminderAppearsInTheReminderViewAndChoosingItRaisesAlarmAppointmentSelected()
+        {
+            Fresh();
+            ICAppointment model = CalendarEngine.Instance.NewAppointment(Cal("Home"), DateTime.Now.AddMinutes(2).AddSeconds(1), DateTime.Now.AddMinutes(30), false);
+            model.Subject = "Call Bob";
+            model.Reminder.Enabled = true;
+            model.Reminder.DisplayInterval = 2;
+            model.Reminder.DisplayIntervalUnits = ICDisplayIntervalUnits.Minutes;
+            CalendarInfo info = new CalendarInfo(CalendarEngine.Instance.Groups);
+            DayView(info, DateTime.Today);
+            Appointment selected = null;
+            info.AlarmAppointmentSelected += (s, e) => selected = e.Appointment;
+
+            ReminderView balloon = null;
+            WaitFor(() => (balloon = Application.OpenForms.OfType<ReminderView>().FirstOrDefault(f => f.Visible)) != null);
+            ListView rows = balloon.Controls.OfType<ListView>().Single();
+            Assert.Equal("Call Bob", rows.Items.Cast<ListViewItem>().Single().Text);
+
+            rows.Items[0].Selected = true;
+            Raise(rows, "OnDoubleClick", EventArgs.Empty);
+            Assert.Same(info.AppointmentForModel(model), selected);
+            Assert.Same(selected, info.SelectedAppointment);
+
+            balloon.Controls.OfType<Button>().Single(b => b.Text == "Dismiss").PerformClick();
+            Assert.True(info.AppointmentForModel(model).ReminderDismissed);
+            Assert.False(balloon.Visible);
+        }
+
+        static bool Offered(CalendarBar bar, string key)
+        {
+            return Field<UltraToolbarsManager>(bar, "toolbarManager").Tools[key].SharedProps.Visible;
+        }
+
+        static void Choose(CalendarBar bar, string key)
+        {
+            Raise(bar, "toolbarManager_ToolClick", bar, new ToolClickEventArgs(Field<UltraToolbarsManager>(bar, "toolbarManager").Tools[key]));
+        }
+
+        static void Press(CalendarItem item, int clicks)
+        {
+            Raise(item.Controls.OfType<SelectableLabel>().Single(), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, clicks, 2, 2, 0));
+        }
+
+        [Fact]
+        public void TheCalendarBarSelectsOffersCommandsPerKindReordersMovesAndAsksForProperties()
+        {
+            CalendarInfo info = Fresh();
+            CalendarEngine.Instance.NewCalendar(CalendarEngine.Instance.DefaultGroup, ICCalendar.Types.Palm).Name = "Palm";
+            info = new CalendarInfo(CalendarEngine.Instance.Groups);
+            CalendarBar bar = Bar(info);
+            ICCalendar selected = null;
+            object properties = null;
+            bar.CalendarSelected += (s, e) => selected = e.Calendar;
+            bar.ShowProperties += (s, e) => properties = e.Object;
+
+            Press(Item(bar, "Home"), 1);
+            Assert.Same(Cal("Home"), selected);
+            Assert.Same(Item(bar, "Home"), bar.SelectedCalendar);
+            Assert.True(Offered(bar, "CalendarPublish"));
+            Assert.True(Offered(bar, "CalendarDelete"));
+            Assert.False(Offered(bar, "CalendarSynchronize"));
+
+            Press(Item(bar, "eventSherpa"), 1);
+            Assert.True(Offered(bar, "CalendarUpdateSubscribed"));
+            Assert.False(Offered(bar, "CalendarDelete"));
+            Assert.False(Offered(bar, "CalendarPublish"));
+            Press(Item(bar, "Palm"), 1);
+            Assert.True(Offered(bar, "CalendarSynchronize"));
+            Assert.True(Offered(bar, "CalendarPublish"));
+            bool synced = false;
+            bar.SyncWithPalm += delegate { synced = true; };
+            Choose(bar, "CalendarSynchronize");
+            Assert.True(synced);
+
+            Press(Item(bar, "Work"), 2);
+            Assert.Same(Cal("Work"), properties);
+
+            // Dragging Work onto Home puts it before Home; dragging it onto another group moves it there.
+            CalendarItem work = Item(bar, "Work"), home = Item(bar, "Home");
+            CalendarGroup from = work.Group;
+            Raise(home, "OnDragDrop", new DragEventArgs(new DataObject(new CalendarDragObject(from, work)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Equal(from.Controls.IndexOf(Item(bar, "Home")) + 1, from.Controls.IndexOf(Item(bar, "Work")));
+            Assert.Contains(Cal("Work"), from.Group.Calendars.Cast<ICCalendar>());
+
+            ICGroup other = info.NewGroup();
+            CalendarGroup target = GroupOf(bar, other);
+            work = Item(bar, "Work");
+            Raise(target, "OnDragDrop", new DragEventArgs(new DataObject(new CalendarDragObject(work.Group, work)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Same(target, Item(bar, "Work").Group);
+            Assert.Contains(Cal("Work"), other.Calendars.Cast<ICCalendar>());
+            Assert.DoesNotContain(Cal("Work"), from.Group.Calendars.Cast<ICCalendar>());
+        }
+
+        [Fact]
+        public void TheFiltersDrawOnTheViewsAndTheAppointmentToolbarButtonsRaiseAppointmentToolbarAction()
+        {
+            CalendarInfo info = Fresh();
+            DateTime day = new DateTime(2026, 6, 15);
+            Appointment a = info.AddAppointment(Cal("Home"), day.AddHours(9), day.AddHours(11), false, "Dentist");
+            View view = DayView(info, day);
+            AppointmentToolbarEventArgs action = null;
+            ((DayCreator)view.CreationFilter).AppointmentToolbarAction += (s, e) => action = e;
+            using (Bitmap picture = new Bitmap(view.Width, view.Height))
+                view.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+
+            UIElement element = view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), a);
+            AppointmentToolButton menu = element.ChildElements.OfType<AppointmentToolButton>().First(b => b.Style == AppointmentToolButton.Styles.Menu);
+            view.Click(new Point(menu.Rect.X + menu.Rect.Width / 2, menu.Rect.Y + menu.Rect.Height / 2));
+            Assert.NotNull(action);
+            Assert.Same(a, action.Appointment);
+            Assert.True(action.AppointmentMenu);
+        }
+    }
+}
