@@ -459,7 +459,7 @@ namespace SynoNor.Properties
 			{
 				case eStati.CALENDAR:
 					eStatus = status;
-					tabsControl.TabPages.Clear();
+					ClearTabs();
 					tabsControl.TabPages.Add(tabCalendarInfo);
 
                     // view must already hold the ICCalendar, because SetView assigns it before it
@@ -506,7 +506,7 @@ namespace SynoNor.Properties
 
 					eStatus = status;
 
-					tabsControl.TabPages.Clear();
+					ClearTabs();
 					tabsControl.TabPages.Add(tabEventInfo);
 
 					// An appointment with no calendar is treated as unsubscribed and gets the
@@ -543,7 +543,7 @@ namespace SynoNor.Properties
 						return;
 					eStatus = status;
 
-					tabsControl.TabPages.Clear();
+					ClearTabs();
 					tabsControl.TabPages.Add(tabGroupInfo);
 					break;
 				case eStati.NONE:
@@ -552,7 +552,7 @@ namespace SynoNor.Properties
 
 					eStatus = status;
 
-					tabsControl.TabPages.Clear();
+					ClearTabs();
 					break;
 				case eStati.DATE_RANGE:
 					if (status == eStatus)
@@ -560,7 +560,7 @@ namespace SynoNor.Properties
 
 					eStatus = status;
 
-					tabsControl.TabPages.Clear();
+					ClearTabs();
 					tabsControl.TabPages.Add(tabDateRange);
 					break;
 
@@ -570,6 +570,17 @@ namespace SynoNor.Properties
 			// resizing.
 			SetTabSize();
 
+		}
+
+		/// <summary>
+		/// Mono's TabControl fails when the page that holds the focus is the last one removed, so the focus
+		/// goes to the tabs first (the editor left commits its edit).
+		/// </summary>
+		private void ClearTabs()
+		{
+			if (tabsControl.ContainsFocus)
+				tabsControl.Focus();
+			tabsControl.TabPages.Clear();
 		}
 
 		private void SetView(Object _view)

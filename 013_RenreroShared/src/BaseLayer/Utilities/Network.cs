@@ -9,13 +9,13 @@ namespace Renrero.Shared.BaseLayer.Utilities
 		private Network() {}
 
 		/// <summary>
-		/// Local paths pass through unchanged: "file:" URLs, and anything whose second character is
-		/// ':', such as a drive path like "C:\x".
+		/// Local paths pass through unchanged: "file:" URLs, anything whose second character is
+		/// ':', such as a drive path like "C:\x", and a path from the root, like "/home/x".
 		/// </summary>
 		public static string Urlize( string url )
 		{
 			if( url.StartsWith( "file:" ) || 
-			    ( url.Length > 2 && url[1] == ':' ) )
+			    ( url.Length > 2 && url[1] == ':' ) || url.StartsWith( "/" ) )
 				return url;
 
 			if( url.StartsWith( "webcal://" ) )

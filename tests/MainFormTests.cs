@@ -1,0 +1,358 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinSchedule;
+using Infragistics.Win.UltraWinToolbars;
+using Renrero.Shared.CalendarBeans;
+using Renrero.Shared.CalendarBeans.Appointments;
+using Renrero.Shared.CalendarBeans.Calendars;
+using Renrero.Shared.DAO;
+using SynoNor;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The main window (009) as the program starts it (the engine loaded, then MainForm), used through its
+    /// menus, panes and properties pane, on a calendar database of its own.
+    /// </summary>
+    public class MainFormTests : IDisposable
+    {
+        readonly MainForm form;
+
+        public MainFormTests()
+        {
+            DBDriver.Database = Path.Combine(Path.GetTempPath(), "mainForm" + Guid.NewGuid().ToString("N") + ".tdbd");
+            foreach (string table in new[] { "Calendar", "Event", "EventException", "Attachment", "EventAttendee", "AlarmAttendee", "CalGroup" })
+                DBDriver.Instance.ClearTable(table);
+            form = Start();
+        }
+
+        static MainForm Start()
+        {
+            CalendarEngine.Instance.Dispose();
+            CalendarEngine.Instance.Load();
+            MainForm started = new MainForm();
+            started.Show();
+            return started;
+        }
+
+        public void Dispose()
+        {
+            form.Close();
+            form.Dispose();
+        }
+
+        T Get<T>(string field)
+        {
+            return (T)typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        object Call(string method, params object[] args)
+        {
+            return typeof(MainForm).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(form, args);
+        }
+
+        /// <summary>Clicks the menu item of a tool, as the user does.</summary>
+        void Menu(string key)
+        {
+            ToolStripMenuItem item = Items(form.MainMenuStrip.Items).First(i => i.Tag is ToolBase && ((ToolBase)i.Tag).Key == key);
+            item.PerformClick();
+        }
+
+        /// <summary>Clicks a tool of a popup menu (the panes' context menus), as the user does.</summary>
+        void Popup(string popup, string key)
+        {
+            UltraToolbarsManager manager = Get<UltraToolbarsManager>("toolbarManager");
+            manager.ShowPopup(popup);
+            ContextMenuStrip menu = ((System.Collections.Generic.List<ToolStrip>)typeof(UltraToolbarsManager).GetField("menus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)).OfType<ContextMenuStrip>().Last();
+            ToolStripMenuItem item = Items(menu.Items).First(i => ((ToolBase)i.Tag).Key == key);
+            menu.Close();
+            item.PerformClick();
+        }
+
+        static System.Collections.Generic.IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem menu = item as ToolStripMenuItem;
+                if (menu == null)
+                    continue;
+                yield return menu;
+                foreach (ToolStripMenuItem inner in Items(menu.DropDownItems))
+                    yield return inner;
+            }
+        }
+
+        /// <summary>Acts on the next dialog of type T as soon as it shows (a modal dialog would wait for the user).</summary>
+        static void WhenShown<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                act(dialog);
+            };
+            timer.Start();
+        }
+
+        /// <summary>Runs the message loop (the background jobs answer through it) until the condition holds,
+        /// for 20 seconds at the most.</summary>
+        static void RunUntil(Func<bool> done)
+        {
+            ApplicationContext context = new ApplicationContext();
+            DateTime end = DateTime.Now.AddSeconds(20);
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            string shown = null;
+            timer.Tick += delegate
+            {
+                // a message box the job shows (its failure) closes, and the test fails with it
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    shown = box.Controls.Cast<Control>().Aggregate(box.Text, (text, c) => text + " " + c.Text);
+                    box.Close();
+                }
+                if (done() || shown != null || DateTime.Now > end)
+                    context.ExitThread();
+            };
+            timer.Start();
+            Application.Run(context);
+            timer.Dispose();
+            Assert.Null(shown);
+            Assert.True(done());
+        }
+
+        static ICCalendar Calendar(string name)
+        {
+            return CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Single(c => c.Name == name);
+        }
+
+        static T Child<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).First();
+        }
+
+        SynoNor.Properties.Properties Pane
+        {
+            get { return Get<SynoNor.Properties.Properties>("properties"); }
+        }
+
+        T Panel<T>(string field)
+        {
+            return (T)typeof(SynoNor.Properties.Properties).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Pane);
+        }
+
+        static void Edited(Control panel)
+        {
+            panel.GetType().GetMethod("OnEdited", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { panel, EventArgs.Empty });
+        }
+
+        /// <summary>Makes an event on the Home calendar through the properties pane's new-event tab, as after
+        /// selecting a range in a view.</summary>
+        Appointment NewEvent(string subject, DateTime start, DateTime end, bool allDay)
+        {
+            Get<CalendarTool>("calendarTool").SelectCalendar(Calendar("Home"));
+            Pane.SetDateRangeInfoPane(new SynoNor.Properties.ICDateRange(start, end), allDay, true);
+            SynoNor.Properties.DateRangeInfo range = Panel<SynoNor.Properties.DateRangeInfo>("dateRangeInfo");
+            Child<TextBox>(range, "subject").Text = subject;
+            Child<Button>(range, "create").PerformClick();
+            return form.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == subject);
+        }
+
+        [Fact]
+        public void StartsOnTheMonthWithTodayInThePropertiesPane()
+        {
+            Assert.Equal(Views.Month, Get<Views>("view"));
+            Assert.True(Get<UltraMonthViewSingle>("paneMonth").Visible);
+            Assert.Equal(DateTime.Today, ((SynoNor.Properties.ICDateRange)Pane.View).StartDate.Date);
+            Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "Welcome to eventSherpa");
+        }
+
+        [Fact]
+        public void ViewsTodayAndPreviousNext()
+        {
+            Menu("ViewDay");
+            Assert.Equal(Views.Day, Get<Views>("view"));
+            Assert.True(Get<UltraDayView>("paneDay").Visible);
+            Menu("ViewWeek");
+            Assert.True(Get<UltraWeekView>("paneWeek").Visible);
+            Menu("ViewWorkweek");
+            Assert.Equal(Views.WorkWeek, Get<Views>("view"));
+            Assert.True(Get<UltraDayView>("paneDay").Visible);
+            Menu("ViewMonth");
+            Assert.True(Get<UltraMonthViewSingle>("paneMonth").Visible);
+
+            CalendarTitle title = Get<CalendarTitle>("calendarTitle1");
+            Child<Button>(title, "btnNext").PerformClick();
+            Assert.Equal(DateTime.Today.AddMonths(1), form.CalInfo.ActiveDay.Date);
+            Menu("ViewDay");
+            Child<Button>(title, "btnPrev").PerformClick();
+            Assert.Equal(DateTime.Today.AddMonths(1).AddDays(-1), form.CalInfo.ActiveDay.Date);
+            Menu("ViewToday");
+            Assert.Equal(DateTime.Today, form.CalInfo.ActiveDay.Date);
+        }
+
+        [Fact]
+        public void NewEventIsEditedInThePropertiesPaneAndKeptAcrossARestart()
+        {
+            DateTime start = DateTime.Today.AddDays(1).AddHours(9);
+            Appointment app = NewEvent("Dentist", start, start.AddHours(1), false);
+            Assert.Same(app, Pane.View);
+
+            SynoNor.Properties.AppointmentInfo info = Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo");
+            Child<TextBox>(info, "subject").Text = "Dentist (moved)";
+            Child<DateTimePicker>(info, "startTime").Value = start.AddHours(2);
+            Child<DateTimePicker>(info, "endTime").Value = start.AddHours(3);
+            Edited(info);
+            Assert.Equal("Dentist (moved)", app.Subject);
+            Assert.Equal(start.AddHours(2), app.StartDateTime);
+            Child<CheckBox>(info, "allDay").Checked = true;
+            Assert.True(app.AllDayEvent);
+
+            Get<Timer>("timerSave").Enabled = false;
+            Call("OnTimerSave", this, EventArgs.Empty);
+            form.Close();
+            MainForm again = Start();
+            try
+            {
+                ICAppointment kept = Calendar("Home").Appointments.Cast<ICAppointment>().Single(a => a.Subject == "Dentist (moved)");
+                Assert.True(kept.AllDayEvent);
+                Assert.Equal(start.Date, kept.StartDateTime.Date);
+            }
+            finally
+            {
+                again.Close();
+            }
+        }
+
+        [Fact]
+        public void DeleteFromTheMenuAndARepeatingEventWithItsDialog()
+        {
+            Appointment single = NewEvent("Lunch", DateTime.Today.AddHours(12), DateTime.Today.AddHours(13), false);
+            form.CalInfo.SelectedAppointment = single;
+            Popup("AppointmentMenu", "AppointmentDelete");
+            Assert.DoesNotContain(Calendar("Home").Appointments.Cast<ICAppointment>(), a => a.Subject == "Lunch");
+
+            Appointment series = NewEvent("Standup", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
+            SynoNor.Properties.AppointmentRecurrance recurrence = Panel<SynoNor.Properties.AppointmentRecurrance>("appointmentRecurrance");
+            Child<Infragistics.Win.UltraWinEditors.UltraComboEditor>(recurrence, "lstRecurType").SelectedIndex = 1;
+            Assert.True(series.Recurs);
+            Appointment tomorrow = form.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Standup" && a.StartDateTime.Date == DateTime.Today.AddDays(1));
+            Assert.True(tomorrow.IsRecurrence);
+
+            form.CalInfo.SelectedAppointment = tomorrow;
+            WhenShown<SynoNor.Dialogs.ModRecurrenceDialog>(d => { Child<RadioButton>(d, "rbAll").Checked = true; Child<Button>(d, "ok").PerformClick(); });
+            Popup("AppointmentMenu", "AppointmentDelete");
+            Assert.DoesNotContain(Calendar("Home").Appointments.Cast<ICAppointment>(), a => a.Subject == "Standup");
+        }
+
+        [Fact]
+        public void AlarmIsSetInItsPane()
+        {
+            Appointment app = NewEvent("Call", DateTime.Today.AddDays(2).AddHours(15), DateTime.Today.AddDays(2).AddHours(16), false);
+            SynoNor.Properties.AppointmentAlarms alarms = Panel<SynoNor.Properties.AppointmentAlarms>("appointmentAlarms");
+            Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
+            Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
+            Assert.True(app.Reminder.Enabled);
+            Assert.Equal(30, app.Reminder.DisplayInterval);
+        }
+
+        [Fact]
+        public void GroupAndCalendarFromTheMenus()
+        {
+            int groups = CalendarEngine.Instance.Groups.Count;
+            Menu("GroupAdd");
+            Assert.Equal(groups + 1, CalendarEngine.Instance.Groups.Count);
+            Get<CalendarTool>("calendarTool").SelectCalendar(Calendar("Home"));
+            Menu("CalendarAdd");
+            Assert.Contains(CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>(), c => c.Name == "New Calendar");
+        }
+
+        [Fact]
+        public void QuickAndAdvancedSearchFillTheResults()
+        {
+            NewEvent("Dentist", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
+            ListView results = Get<ListView>("tlvSearchResults");
+            Get<TextBox>("searchTextBox").Text = "welcome";
+            Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome to eventSherpa"));
+
+            WhenShown<AdvancedSearch>(d => { Child<TextBox>(d, "text").Text = "dentist"; Child<Button>(d, "ok").PerformClick(); });
+            Menu("SearchAdvanced");
+            Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Dentist"));
+            Assert.DoesNotContain(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome"));
+        }
+
+        [Fact]
+        public void PrintPreviewListsTheSelectedDaysEvents()
+        {
+            NewEvent("Dentist", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
+            // as the preview dialog prints its pages (its page settings need a printer, which this machine lacks)
+            System.Drawing.Bitmap sheet = new System.Drawing.Bitmap(850, 1100);
+            System.Drawing.Printing.PrintPageEventArgs page = new System.Drawing.Printing.PrintPageEventArgs(System.Drawing.Graphics.FromImage(sheet),
+                new System.Drawing.Rectangle(75, 75, 700, 950), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
+            Call("OnBeginPrintList", this, new System.Drawing.Printing.PrintEventArgs());
+            Call("OnPrintPageList", this, page);
+            Assert.False(page.HasMorePages);
+            Assert.Equal(1, Get<int>("page"));
+            Assert.Equal(DateTime.Today.ToLongDateString(), Get<string>("titleRight"));
+            Assert.Contains(Get<ArrayList>("appList").Cast<Appointment>(), a => a.Subject == "Dentist");
+        }
+
+        [Fact]
+        public void OptionsSetTheUpdateIntervalInMinutes()
+        {
+            WhenShown<Settings>(d => { Child<NumericUpDown>(d, "updateInterval").Value = 5; Child<Button>(d, "ok").PerformClick(); });
+            Menu("Preferences");
+            Assert.Equal(5, Preferences.Instance.UpdateInterval);
+            Assert.Equal(5 * 60000, Get<Timer>("timerSubscribe").Interval);
+        }
+
+        [Fact]
+        public void AboutShowsTheVersion()
+        {
+            string text = null;
+            WhenShown<SynoNor.Dialogs.AboutWindow>(d => { text = Child<Label>(d, "text").Text; d.Close(); });
+            Menu("HelpAbout");
+            Assert.Contains(Renrero.Shared.Utilities.Constants.Version, text);
+        }
+
+        [Fact]
+        public void PublishToTheServerThenSubscribeToIt()
+        {
+            Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
+            Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
+            NewEvent("Party", DateTime.Today.AddDays(3).AddHours(20), DateTime.Today.AddDays(3).AddHours(23), false);
+            WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishedName>(d => d.AcceptButton.PerformClick());
+            Menu("CalendarPublish");
+            // the web tab shows the published calendar's settings page
+            RunUntil(() => Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab == 1);
+            Assert.True(Calendar("Home").Published);
+
+            // the address the server gives a published calendar of this user
+            string url = "http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/";
+            WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.SubscribeDialog>(d => { d.CalendarURL = url; d.DialogResult = DialogResult.OK; });
+            Menu("Subscribe");
+            RunUntil(() => CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Any(c => c.Subscribed && c.Appointments.Cast<ICAppointment>().Any(a => a.Subject == "Party")));
+        }
+
+        [Fact]
+        public void ImportAnICalendarFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "import" + Guid.NewGuid().ToString("N") + ".ics");
+            File.WriteAllText(file, "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nX-WR-CALNAME:Holidays\r\nBEGIN:VEVENT\r\nUID:1@example\r\nDTSTART:20270101T100000\r\nDTEND:20270101T110000\r\nSUMMARY:New Year walk\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            Call("ImportCalendar", file);
+            RunUntil(() => form.CalInfo.Appointments.Cast<Appointment>().Any(a => a.Subject == "New Year walk"));
+        }
+    }
+}
