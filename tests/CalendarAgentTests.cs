@@ -40,6 +40,7 @@ namespace Tests
         public void Dispose()
         {
             form.Dispose();
+            Application.DoEvents();
         }
 
         /// <summary>A calendar info on an emptied calendar database, loaded as at the program's start.</summary>
@@ -331,16 +332,17 @@ namespace Tests
 
         static void Press(CalendarItem item, int clicks)
         {
-            Raise(item.Controls.OfType<SelectableLabel>().Single(), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, clicks, 2, 2, 0));
+            Raise(Field<SelectableLabel>(item, "lblName"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, clicks, 2, 2, 0));
         }
 
         [Fact]
         public void TheCalendarBarSelectsOffersCommandsPerKindReordersMovesAndAsksForProperties()
         {
             CalendarInfo info = Fresh();
-            CalendarEngine.Instance.NewCalendar(CalendarEngine.Instance.DefaultGroup, ICCalendar.Types.Palm).Name = "Palm";
-            info = new CalendarInfo(CalendarEngine.Instance.Groups);
             CalendarBar bar = Bar(info);
+            ICCalendar palm = new ICCalendar("Palm");
+            palm.Type = ICCalendar.Types.Palm;
+            info.AddCalendar(CalendarEngine.Instance.DefaultGroup, palm);
             ICCalendar selected = null;
             object properties = null;
             bar.CalendarSelected += (s, e) => selected = e.Calendar;
@@ -402,6 +404,80 @@ namespace Tests
             Assert.NotNull(action);
             Assert.Same(a, action.Appointment);
             Assert.True(action.AppointmentMenu);
+        }
+
+        [Fact]
+        public void PubSubUtilityPublishesUnpublishesSubscribesUpdatesImportsAndSendsTheListAgainstTheServer()
+        {
+            CalendarInfo info = Fresh();
+            WebServicesTests.LogIn();
+            CalendarBar bar = Bar(info);
+            ICCalendar home = Cal("Home");
+            info.AddAppointment(home, new DateTime(2026, 6, 15, 9, 0, 0), new DateTime(2026, 6, 15, 10, 0, 0), false, "Budget");
+            string name = "Agent" + Guid.NewGuid().ToString("N").Substring(0, 8), url = Constants.CalendarPage(name);
+            Press(Item(bar, "Home"), 1);
+            FinishedPublishingEventArgs published = null;
+            bar.FinishedPublishing += (s, e) => published = e;
+            bar.FinishedUnPublishing += (s, e) => published = e;
+            Func<HttpStatusCode> fetch = () =>
+            {
+                try { new WebClient().DownloadString(url); return HttpStatusCode.OK; }
+                catch (WebException e) { return e.Response == null ? 0 : ((HttpWebResponse)e.Response).StatusCode; }
+            };
+
+            // Publish with a password, asking the name to publish under; then re-publish with the password.
+            using (Answer<PublishedName>(d => { d.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = name; ((Button)d.AcceptButton).PerformClick(); }))
+                Choose(bar, "CalendarPublishSecure");
+            WaitFor(() => published != null);
+            Assert.True(home.Published && home.Secure);
+            Assert.Equal(HttpStatusCode.Unauthorized, fetch());
+            published = null;
+            Choose(bar, "CalendarRepublishSecure");
+            WaitFor(() => published != null);
+            Assert.True(home.Secure);
+            Assert.Equal(HttpStatusCode.Unauthorized, fetch());
+
+            // Subscribing to it asks for the user name and password (401), then subscribes.
+            FinishedSubscribingEventArgs subscribed = null;
+            PubSubUtility.FinishedSubscribingDelegate done = (s, e) => subscribed = e;
+            using (Answer<WebAuthentication>(d => { d.Controls.Find("user", true)[0].Text = "tester"; d.Controls.Find("pass", true)[0].Text = "secret"; ((Button)d.Controls.Find("ok", true)[0]).PerformClick(); }))
+            {
+                PubSubUtility.Instance.Subscribe(url, CalendarEngine.Instance.DefaultGroup, true, true, done, form);
+                WaitFor(() => subscribed != null);
+            }
+            ICCalendar copy = subscribed.Calendar;
+            Assert.True(subscribed.Succeeded && copy.Subscribed);
+            Assert.Contains("Budget", copy.Appointments.Cast<ICAppointment>().Select(a => a.Subject));
+            int before = copy.Appointments.Count;
+
+            // The published calendar changes; updating the subscription brings the change.
+            info.AddAppointment(home, new DateTime(2026, 6, 16, 9, 0, 0), new DateTime(2026, 6, 16, 10, 0, 0), false, "Review");
+            published = null;
+            Choose(bar, "CalendarRepublishSecure");
+            WaitFor(() => published != null);
+            subscribed = null;
+            PubSubUtility.Instance.UpdateSubscribed(copy, done, form);
+            WaitFor(() => subscribed != null);
+            Assert.True(subscribed.Succeeded);
+            Assert.Equal(before + 1, copy.Appointments.Count);
+
+            FinishedSendingSubscribedListEventArgs sent = null;
+            PubSubUtility.Instance.SendSubscriptionList((s, e) => sent = e, form);
+            WaitFor(() => sent != null);
+            Assert.Contains("subscribed: " + copy.Name, new WebClient().DownloadString(Constants.Homepage));
+
+            published = null;
+            Choose(bar, "CalendarUnpublish");
+            WaitFor(() => published != null);
+            Assert.False(home.Published);
+            Assert.Equal(HttpStatusCode.NotFound, fetch());
+
+            // Import of a calendar file into a group.
+            subscribed = null;
+            string file = ICalTests.TempFile("agent.ics", "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nX-WR-CALNAME:Holidays\r\nBEGIN:VEVENT\r\nUID:h1\r\nDTSTART:20260704T100000\r\nDTEND:20260704T110000\r\nSUMMARY:Picnic\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            PubSubUtility.Instance.Import(file, CalendarEngine.Instance.DefaultGroup, done, form);
+            WaitFor(() => subscribed != null);
+            Assert.Equal(new[] { "Picnic" }, subscribed.Calendar.Appointments.Cast<ICAppointment>().Select(a => a.Subject));
         }
     }
 }
