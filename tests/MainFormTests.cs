@@ -251,7 +251,7 @@ namespace Tests
             Assert.True(tomorrow.IsRecurrence);
 
             form.CalInfo.SelectedAppointment = tomorrow;
-            WhenShown<SynoNor.Dialogs.ModRecurrenceDialog>(d => { Child<RadioButton>(d, "rbAll").Checked = true; Child<Button>(d, "ok").PerformClick(); });
+            WhenShown<SynoNor.Dialogs.ModRecurrenceDialog>(d => { Child<RadioButton>(d, "rbAll").Checked = true; d.DialogResult = DialogResult.OK; });
             Popup("AppointmentMenu", "AppointmentDelete");
             Assert.DoesNotContain(Calendar("Home").Appointments.Cast<ICAppointment>(), a => a.Subject == "Standup");
         }
@@ -287,7 +287,7 @@ namespace Tests
             Get<TextBox>("searchTextBox").Text = "welcome";
             Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome to eventSherpa"));
 
-            WhenShown<AdvancedSearch>(d => { Child<TextBox>(d, "text").Text = "dentist"; Child<Button>(d, "ok").PerformClick(); });
+            WhenShown<AdvancedSearch>(d => { Child<TextBox>(d, "text").Text = "dentist"; d.DialogResult = DialogResult.OK; });
             Menu("SearchAdvanced");
             Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Dentist"));
             Assert.DoesNotContain(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome"));
@@ -312,7 +312,7 @@ namespace Tests
         [Fact]
         public void OptionsSetTheUpdateIntervalInMinutes()
         {
-            WhenShown<Settings>(d => { Child<NumericUpDown>(d, "updateInterval").Value = 5; Child<Button>(d, "ok").PerformClick(); });
+            WhenShown<Settings>(d => { Child<NumericUpDown>(d, "updateInterval").Value = 5; d.DialogResult = DialogResult.OK; });
             Menu("Preferences");
             Assert.Equal(5, Preferences.Instance.UpdateInterval);
             Assert.Equal(5 * 60000, Get<Timer>("timerSubscribe").Interval);
@@ -353,6 +353,48 @@ namespace Tests
             File.WriteAllText(file, "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nX-WR-CALNAME:Holidays\r\nBEGIN:VEVENT\r\nUID:1@example\r\nDTSTART:20270101T100000\r\nDTEND:20270101T110000\r\nSUMMARY:New Year walk\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
             Call("ImportCalendar", file);
             RunUntil(() => form.CalInfo.Appointments.Cast<Appointment>().Any(a => a.Subject == "New Year walk"));
+        }
+
+        [Fact]
+        public void DayViewZoomsInAndOut()
+        {
+            Menu("ViewDay");
+            UltraDayView day = Get<UltraDayView>("paneDay");
+            TimeSlotInterval before = day.TimeSlotInterval;
+            Get<Button>("zoomInButton").PerformClick();
+            Assert.True(day.TimeSlotInterval < before);
+            Get<Button>("zoomOutButton").PerformClick();
+            Assert.Equal(before, day.TimeSlotInterval);
+        }
+
+        [Fact]
+        public void OnlineContentOpensTheWebTab()
+        {
+            Menu("ViewHomepage");
+            Assert.Equal(1, Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab);
+            Menu("ViewToday");
+            Assert.Equal(0, Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab);
+        }
+
+        [Fact]
+        public void TheConduitsMessageBeforeASyncSavesAndSaysWhen()
+        {
+            NewEvent("Before sync", DateTime.Today.AddHours(8), DateTime.Today.AddHours(9), false);
+            DateTime asked = DateTime.Now.AddSeconds(-1);
+            Message before = Message.Create(form.Handle, Renrero.Shared.Messages.Messages.MSG_BEFORESYNCING, IntPtr.Zero, IntPtr.Zero);
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { before });
+            string saved = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Renrero.Shared.Utilities.Constants.SyncLastSave).GetValue("palm");
+            Assert.True(DateTime.Parse(saved) >= asked);
+            form.Close();
+            MainForm again = Start();
+            try
+            {
+                Assert.Contains(Calendar("Home").Appointments.Cast<ICAppointment>(), a => a.Subject == "Before sync");
+            }
+            finally
+            {
+                again.Close();
+            }
         }
     }
 }
