@@ -134,7 +134,7 @@ namespace Tests
 
         static ICCalendar Calendar(string name)
         {
-            return CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Single(c => c.Name == name);
+            return CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Single(c => c.Name == name && !c.Subscribed);
         }
 
         static T Child<T>(Control parent, string name) where T : Control
@@ -328,7 +328,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PublishToTheServerThenSubscribeToIt()
+        public void PublishSubscribeRepublishAndUpdateAgainstTheServer()
         {
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
@@ -344,6 +344,15 @@ namespace Tests
             WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.SubscribeDialog>(d => { d.CalendarURL = url; d.DialogResult = DialogResult.OK; });
             Menu("Subscribe");
             RunUntil(() => CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Any(c => c.Subscribed && c.Appointments.Cast<ICAppointment>().Any(a => a.Subject == "Party")));
+
+            // a new event re-published with all (F10) reaches the subscribed copy when it is updated (F9)
+            Menu("ViewToday");
+            NewEvent("After party", DateTime.Today.AddDays(4).AddHours(10), DateTime.Today.AddDays(4).AddHours(11), false);
+            DateTime published = Calendar("Home").LastPublished;
+            Menu("ToolsPublish");
+            RunUntil(() => Calendar("Home").LastPublished > published);
+            Menu("ToolsUpdate");
+            RunUntil(() => CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().Any(c => c.Subscribed && c.Appointments.Cast<ICAppointment>().Any(a => a.Subject == "After party")));
         }
 
         [Fact]

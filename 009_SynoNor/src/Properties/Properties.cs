@@ -573,13 +573,14 @@ namespace SynoNor.Properties
 		}
 
 		/// <summary>
-		/// Mono's TabControl fails when the page that holds the focus is the last one removed, so the focus
-		/// goes to the tabs first (the editor left commits its edit).
+		/// Mono's TabControl fails when the page that holds the active control is the last one removed, so the
+		/// tabs become the active control first (the editor left commits its edit).
 		/// </summary>
 		private void ClearTabs()
 		{
-			if (tabsControl.ContainsFocus)
-				tabsControl.Focus();
+			foreach (ContainerControl container in new ContainerControl[] { this, FindForm() })
+				if (container != null && container.ActiveControl != null && tabsControl.Contains(container.ActiveControl))
+					container.ActiveControl = tabsControl;
 			tabsControl.TabPages.Clear();
 		}
 
