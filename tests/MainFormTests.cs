@@ -405,5 +405,18 @@ namespace Tests
                 again.Close();
             }
         }
+
+        [Fact]
+        public void AnInternetShortcutDroppedOnTheAttachmentsTabAttachesItsAddress()
+        {
+            Appointment app = NewEvent("Concert", DateTime.Today.AddDays(5).AddHours(19), DateTime.Today.AddDays(5).AddHours(22), false);
+            string shortcut = Path.Combine(Path.GetTempPath(), "tickets" + Guid.NewGuid().ToString("N") + ".url");
+            File.WriteAllText(shortcut, "[InternetShortcut]\r\nURL=http://www.calendarhost.example/tickets.html\r\n");
+            SynoNor.Properties.AppointmentAttachments attachments = Panel<SynoNor.Properties.AppointmentAttachments>("appointmentAttachments");
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { shortcut });
+            attachments.GetType().GetMethod("lstAttachments_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(attachments, new object[] { attachments, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
+            Assert.Equal(new Uri("http://www.calendarhost.example/tickets.html"), app.Attachments.Cast<Attachment>().Single().File);
+        }
     }
 }

@@ -112,13 +112,10 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 		public string FileName
 		{
 			get {	
-				// For C:\docs\a.txt the last backslash is at 7, giving a.txt.
-				int i = file.LocalPath.LastIndexOf( "\\" );
-				if (i > 0 ) {
-					return file.LocalPath.Substring( i+1, file.LocalPath.Length - (i+1) );
-				} else {
-					return file.LocalPath.Substring( i, file.LocalPath.Length - i );
-				}
+				// For C:\docs\a.txt the last backslash is at 7, giving a.txt; a web address's path, like
+				// /a.txt, ends at its last slash.
+				int i = file.LocalPath.LastIndexOfAny( new char[] { '\\', '/' } );
+				return file.LocalPath.Substring( i+1, file.LocalPath.Length - (i+1) );
 			}
 		}
 
