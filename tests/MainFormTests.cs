@@ -418,5 +418,19 @@ namespace Tests
                 .Invoke(attachments, new object[] { attachments, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
             Assert.Equal(new Uri("http://www.calendarhost.example/tickets.html"), app.Attachments.Cast<Attachment>().Single().File);
         }
+
+        [Fact]
+        public void PublishWithAPasswordKeepsTheCalendarFromOthers()
+        {
+            Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
+            Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
+            NewEvent("Private", DateTime.Today.AddDays(6).AddHours(20), DateTime.Today.AddDays(6).AddHours(21), false);
+            WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishedName>(d => d.AcceptButton.PerformClick());
+            Menu("CalendarPublishSecure");
+            RunUntil(() => Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab == 1);
+            Assert.True(Calendar("Home").Published && Calendar("Home").Secure);
+            System.Net.WebException refused = Assert.Throws<System.Net.WebException>(() => new System.Net.WebClient().DownloadString("http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/"));
+            Assert.Equal(System.Net.HttpStatusCode.Unauthorized, ((System.Net.HttpWebResponse)refused.Response).StatusCode);
+        }
     }
 }
