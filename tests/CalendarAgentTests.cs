@@ -14,6 +14,10 @@ using Renrero.Shared.BaseLayer.Utilities;
 using Renrero.Shared.CalendarAgent.CalendarBar;
 using Renrero.Shared.CalendarAgent.Calendars;
 using Renrero.Shared.CalendarAgent.Calendars.Wizards;
+using Renrero.Shared.CalendarAgent.Contacts;
+using Renrero.Shared.CalendarBeans.Contacts;
+using GroupsBarGroup = Renrero.Shared.GroupsBar.GroupsBarGroup;
+using GroupsBarDragObject = Renrero.Shared.GroupsBar.GroupsBarDragObject;
 using Renrero.Shared.CalendarAgent.Filters;
 using Renrero.Shared.CalendarAgent.Reminders;
 using Renrero.Shared.CalendarBeans;
@@ -478,6 +482,70 @@ namespace Tests
             PubSubUtility.Instance.Import(file, CalendarEngine.Instance.DefaultGroup, done, form);
             WaitFor(() => subscribed != null);
             Assert.Equal(new[] { "Picnic" }, subscribed.Calendar.Appointments.Cast<ICAppointment>().Select(a => a.Subject));
+        }
+
+        [Fact]
+        public void TheContactsWindowAddsEditsAndDeletesContactsAndGroupsAndDragsContactsBetweenGroups()
+        {
+            Fresh();
+            ContactEngine.Instance.Reset();
+            ContactsApp app = ContactsApp.Instance;
+            try
+            {
+                app.ShowContactsApp();
+                Application.DoEvents();
+                Renrero.Shared.GroupsBar.GroupsBar bar = Field<Renrero.Shared.GroupsBar.GroupsBar>(app, "groupsBar1");
+                PermGroup all = Field<PermGroup>(app, "allContacts");
+
+                // A new contact in All Contacts, typed into the editor and saved when the editor is left.
+                all.Select();
+                Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+                ContactEditor editor = Field<ContactEditor>(app, "contactEditor");
+                Field<System.Windows.Forms.TextBox>(editor, "tbFName").Text = "Ann";
+                Field<System.Windows.Forms.TextBox>(editor, "tbLName").Text = "Lee";
+                Field<System.Windows.Forms.TextBox>(editor, "tbEmailAddress").Text = "ann@mail.example";
+                Raise(app, "contactEditor_Leave", editor, EventArgs.Empty);
+                Contact ann = ContactEngine.Instance.LookupContact("ann@mail.example");
+                Assert.Equal("Ann", ann.FirstName);
+                Assert.StartsWith("Ann Lee", bar.SelectedGroupItem.LabelName);
+
+                // A new group, renamed in its editor.
+                Raise(app, "bmbAddGroup_Click", app, EventArgs.Empty);
+                GroupsBarGroup friends = bar.SelectedGroup;
+                GroupEditor groupEditor = Field<GroupEditor>(app, "groupEditor");
+                groupEditor.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "Friends";
+                Raise(app, "groupEditor_Leave", groupEditor, EventArgs.Empty);
+                Assert.Equal("Friends", ((Group)friends.Group).Name);
+                Assert.Contains((Group)friends.Group, ContactEngine.Instance.AllGroups.Cast<Group>());
+
+                // Ann dragged from All Contacts onto Friends.
+                ContactGroupItem annItem = all.Items.Cast<ContactGroupItem>().Single(c => c.Contact == ann);
+                GroupsBarDragObject drag = new GroupsBarDragObject(all, annItem) { NewGroup = friends };
+                Raise(app, "group_GroupsBarItemDragDrop", friends, new DragEventArgs(new DataObject(drag), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+                Assert.True(((Group)friends.Group).Contains(ann));
+                ContactGroupItem inFriends = friends.Items.Cast<ContactGroupItem>().Single();
+                Assert.Same(ann, inFriends.Contact);
+
+                // Removed from Friends (still a contact), then the group deleted, then the contact deleted.
+                app.DeleteGroupItem(friends, inFriends, false);
+                Assert.False(((Group)friends.Group).Contains(ann));
+                Assert.NotNull(ContactEngine.Instance.LookupContact("ann@mail.example"));
+                bar.SelectedGroupItem = null;
+                bar.SelectedGroup = friends;
+                Raise(app, "bmbDelete_Click", app, EventArgs.Empty);
+                Assert.DoesNotContain((Group)friends.Group, ContactEngine.Instance.AllGroups.Cast<Group>());
+
+                all.Select();
+                bar.SelectedGroupItem = all.Items.Cast<ContactGroupItem>().Single(c => c.Contact == ann);
+                app.DeleteGroupItem(all, (ContactGroupItem)bar.SelectedGroupItem, false);
+                Assert.True(ContactEngine.Instance.LookupContact("ann@mail.example") == null || ContactEngine.Instance.LookupContact("ann@mail.example").Deleted);
+            }
+            finally
+            {
+                // The user's close only hides the window, so it can be shown again.
+                app.Close();
+                Assert.False(app.Visible || app.IsDisposed);
+            }
         }
     }
 }

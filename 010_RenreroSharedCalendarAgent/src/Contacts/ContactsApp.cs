@@ -808,7 +808,7 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Contact Manager";
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.ContactsApp_Closing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ContactsApp_Closing);
             this.Load += new System.EventHandler(this.ContactsApp_Load);
             ((System.ComponentModel.ISupportInitialize)(this.toolbarManager)).EndInit();
             this.Form1_Fill_Panel.ResumeLayout(false);

@@ -81,7 +81,8 @@ namespace Renrero.Shared.GroupsBar
                         BackColor = UnSelectedColour;
                     }
                 }
-                if (changeBoldness)
+                // The font is set only when the boldness changes: setting it repaints the label.
+                if (changeBoldness && Font.Bold != selector.Selected)
                 {
                     if (selector.Selected)
                     {
