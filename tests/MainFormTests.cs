@@ -327,16 +327,22 @@ namespace Tests
             Assert.Contains(Renrero.Shared.Utilities.Constants.Version, text);
         }
 
-        [Fact]
-        public void PublishSubscribeRepublishAndUpdateAgainstTheServer()
+        /// <summary>Publishes the Home calendar from the Calendars menu as the test account, under its own name.</summary>
+        void PublishHome(string key)
         {
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
-            NewEvent("Party", DateTime.Today.AddDays(3).AddHours(20), DateTime.Today.AddDays(3).AddHours(23), false);
             WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishedName>(d => d.AcceptButton.PerformClick());
-            Menu("CalendarPublish");
+            Menu(key);
             // the web tab shows the published calendar's settings page
             RunUntil(() => Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab == 1);
+        }
+
+        [Fact]
+        public void PublishSubscribeRepublishAndUpdateAgainstTheServer()
+        {
+            NewEvent("Party", DateTime.Today.AddDays(3).AddHours(20), DateTime.Today.AddDays(3).AddHours(23), false);
+            PublishHome("CalendarPublish");
             Assert.True(Calendar("Home").Published);
 
             // the address the server gives a published calendar of this user
@@ -422,12 +428,8 @@ namespace Tests
         [Fact]
         public void PublishWithAPasswordKeepsTheCalendarFromOthers()
         {
-            Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
-            Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
             NewEvent("Private", DateTime.Today.AddDays(6).AddHours(20), DateTime.Today.AddDays(6).AddHours(21), false);
-            WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishedName>(d => d.AcceptButton.PerformClick());
-            Menu("CalendarPublishSecure");
-            RunUntil(() => Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab == 1);
+            PublishHome("CalendarPublishSecure");
             Assert.True(Calendar("Home").Published && Calendar("Home").Secure);
             System.Net.WebException refused = Assert.Throws<System.Net.WebException>(() => new System.Net.WebClient().DownloadString("http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/"));
             Assert.Equal(System.Net.HttpStatusCode.Unauthorized, ((System.Net.HttpWebResponse)refused.Response).StatusCode);
