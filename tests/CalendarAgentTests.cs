@@ -408,6 +408,23 @@ namespace Tests
             Assert.NotNull(action);
             Assert.Same(a, action.Appointment);
             Assert.True(action.AppointmentMenu);
+
+            // The month, week and year views with their filters, as the main window sets them: each draws.
+            Control[] views =
+            {
+                new UltraMonthViewSingle { CalendarInfo = info, DrawFilter = new SingleMonthView(), CreationFilter = new SingleMonthCreator() },
+                new UltraWeekView { CalendarInfo = info, DrawFilter = new Renrero.Shared.CalendarAgent.Filters.WeekView(), CreationFilter = new WeekCreator() },
+                new UltraMonthViewMulti { CalendarInfo = info, DrawFilter = new MultiMonthView() },
+            };
+            foreach (Control other in views)
+            {
+                form.Controls.Clear();
+                other.Dock = DockStyle.Fill;
+                form.Controls.Add(other);
+                Application.DoEvents();
+                using (Bitmap picture = new Bitmap(other.Width, other.Height))
+                    other.DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+            }
         }
 
         [Fact]
