@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
+using Renrero.Shared.CalendarAgent.Contacts;
 using Renrero.Shared;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Contacts;
@@ -117,6 +120,33 @@ namespace Tests
             Contact contact = ContactEngine.Instance.LookupContact(ann);
             Assert.Equal(new[] { "Ann", "Lee", "OutlookExpressImporter" }, new[] { contact.FirstName, contact.LastName, contact.ImportedFrom });
             Assert.Equal(new[] { "Carl", "" }, new[] { ContactEngine.Instance.LookupContact(carl).FirstName, ContactEngine.Instance.LookupContact(carl).LastName });
+        }
+
+        [Fact]
+        public void TheContactsWindowsImportMenuRunsAnImporter()
+        {
+            DBDriver.Database = Path.Combine(Path.GetTempPath(), "importerTests" + Guid.NewGuid().ToString("N") + ".tdbd");
+            string ann = Mail("ann");
+            Book("WAB_FILE", "Name\tSurname\tHomeEmail", "Ann\tLee\t" + ann);
+            ContactsApp app = ContactsApp.Instance;
+            try
+            {
+                app.ShowContactsApp();
+                Application.DoEvents();
+                ToolStripMenuItem menu = app.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Import");
+                ToolStripMenuItem item = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => ((ToolBase)i.Tag).Key == "OutlookExpressImporter");
+                Assert.True(item.Enabled);
+                item.PerformClick();
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (ContactEngine.Instance.LookupContact(ann) == null && DateTime.Now < end)
+                    Application.DoEvents();
+                Assert.Equal("Lee", ContactEngine.Instance.LookupContact(ann).LastName);
+                Assert.Contains(ann, ((Importer)app.Importers["OutlookExpressImporter"]).Group.Items.Cast<object>());
+            }
+            finally
+            {
+                app.Close();
+            }
         }
 
         [Fact]

@@ -77,6 +77,9 @@ namespace Renrero.Applications.CalendarDownload
 	Log.AutoFlush = true;
 	Log.WriteLine(LogLevel.INFO, "Calendar Subscribe started");
 
+	// the groups the subscribe dialog offers, as the calendar program keeps them
+	Renrero.Shared.CalendarBeans.CalendarEngine.Instance.LoadGroups();
+
 	app = new CalendarDownload();
 	Application.Run(app);
 	Log.WriteLine(LogLevel.INFO, "Download application shutting down");
@@ -102,7 +105,8 @@ namespace Renrero.Applications.CalendarDownload
 			       "Calendar Download",
 			       MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
-	  this.Close();
+	  // Closed once Load has returned: Mono shows the minimized form after Load, which fails on a form already closed.
+	  this.BeginInvoke(new MethodInvoker(this.Close));
 	  return;
 	}
 
@@ -140,7 +144,7 @@ namespace Renrero.Applications.CalendarDownload
 	else
 	{
 	  // close the form
-	  this.Close();
+	  this.BeginInvoke(new MethodInvoker(this.Close));
 	  return;
 	}
 
@@ -153,7 +157,7 @@ namespace Renrero.Applications.CalendarDownload
 		       "Calendar Download",
 		       MessageBoxButtons.OK, MessageBoxIcon.Warning); 
 
-	this.Close();
+	this.BeginInvoke(new MethodInvoker(this.Close));
       }      
     }
 
