@@ -350,5 +350,59 @@ namespace Tests
                     key.DeleteValue("LogLevel");
             }
         }
+
+        [Fact]
+        public void TheMainWindowsPalmMenuRegistersTheCalendarConduitAndStartsHotSync()
+        {
+            Fresh();
+            Run("SherpaConduitInstaller.exe", "-s");
+            SynoNor.MainForm form = new SynoNor.MainForm();
+            form.Show();
+            string shown = null;
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += delegate
+            {
+                System.Windows.Forms.Form box = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box == null)
+                    return;
+                shown = box.Text;
+                box.Close();
+            };
+            try
+            {
+                Func<string, object> field = name => typeof(SynoNor.MainForm).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                Assert.True(((Infragistics.Win.UltraWinToolbars.UltraToolbarsManager)field("toolbarManager")).Tools["ToolsSync"].SharedProps.Enabled);
+                Assert.True(((SynoNor.CalendarTool)field("calendarTool")).CalendarBarSyncMenuItemSharedProps.Enabled);
+                System.Windows.Forms.ToolStripMenuItem withPalm = null;
+                Action<System.Windows.Forms.ToolStripItemCollection> find = null;
+                find = items =>
+                {
+                    foreach (System.Windows.Forms.ToolStripMenuItem item in items.OfType<System.Windows.Forms.ToolStripMenuItem>())
+                    {
+                        if (item.Tag is Infragistics.Win.UltraWinToolbars.ToolBase && ((Infragistics.Win.UltraWinToolbars.ToolBase)item.Tag).Key == "ToolsSyncPalm")
+                            withPalm = item;
+                        find(item.DropDownItems);
+                    }
+                };
+                find(form.MainMenuStrip.Items);
+                Assert.True(withPalm.Enabled);
+                answer.Start();
+                withPalm.PerformClick();
+                Assert.Equal("Palm HotSync", shown);
+                Assert.Equal("True", Registry.CurrentUser.OpenSubKey(PDHotSyncUtility.State).GetValue("Running"));
+                Assert.True(new InitSync().IsCalendarConduitRegistered());
+                OnHandheld(NewRecord("Dentist", new DateTime(2026, 12, 15, 9, 30, 0)));
+                Assert.Contains("date: eSyncFast done", Run("HotSync.exe", "-handheld \"" + Handheld.DataFile + "\" -type eSyncFast"));
+                Assert.False(HHRecord("Dentist").IsDirty);
+            }
+            finally
+            {
+                answer.Dispose();
+                form.Close();
+                form.Dispose();
+                Run("SherpaConduitInstaller.exe", "-s -u");
+            }
+            Assert.Equal("False", Registry.CurrentUser.OpenSubKey(PDHotSyncUtility.State).GetValue("Running"));
+        }
     }
 }

@@ -2,7 +2,8 @@
 // Desktop's COM libraries ComStandard.dll and ComDirect.dll (here the stand-ins of stubs/PalmDesktop, put in the
 // HotSync folder by stubs/PalmCOMInstaller): each public class gets the ProgID the library gives it, the library's
 // name less "Lib" and the class name (PDStandard.PDDateBookDbHHRecord2), under HKEY_CLASSES_ROOT with the library's
-// path. /u removes them; /s (silent) is accepted. Exit code 0 on success, errors on standard error.
+// path and, in its CLSID key, the class id. /u removes them; /s (silent) is accepted. Exit code 0 on success, errors
+// on standard error.
 using System;
 using System.IO;
 using System.Reflection;
@@ -26,7 +27,10 @@ class RegSvr32
 					if (unregister)
 						Registry.ClassesRoot.DeleteSubKeyTree(progId, false);
 					else using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(progId))
+					{
 						key.SetValue("InprocServer32", file);
+						key.CreateSubKey("CLSID").SetValue("", type.GUID.ToString("B"));
+					}
 				}
 			return 0;
 		}
