@@ -432,7 +432,9 @@ namespace Renrero.Synchronize
 			Process[] processes = Process.GetProcesses();
 
 			foreach(Process p in processes) {
-				string name = p.ProcessName;
+				string name;
+				// A process that ends during the scan has no name to read any more.
+				try { name = p.ProcessName; } catch (InvalidOperationException) { continue; }
 
 				// Matches the process name case-insensitively against "hotsync" only.
 				if (name.ToLower().Equals("hotsync")) {
