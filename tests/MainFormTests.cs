@@ -203,6 +203,16 @@ namespace Tests
         }
 
         [Fact]
+        public void MonthPaneHasARowForEveryWeekOfTheMonthFromMonday()
+        {
+            Menu("ViewMonth");
+            UltraMonthViewSingle month = Get<UltraMonthViewSingle>("paneMonth");
+            Call("SelectDate", new DateTime(2026, 3, 10));
+            Assert.Equal(new DateTime(2026, 2, 23), month.FirstVisibleDay.Date);
+            Assert.Equal(6, month.VisibleWeeks);
+        }
+
+        [Fact]
         public void NewEventIsEditedInThePropertiesPaneAndKeptAcrossARestart()
         {
             DateTime start = DateTime.Today.AddDays(1).AddHours(9);

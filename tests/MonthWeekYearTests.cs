@@ -105,13 +105,15 @@ namespace Tests
             ICAppointment trip = Add(home, Monday.AddDays(2), Monday.AddDays(4), true, "Trip");
             for (int i = 0; i < 8; i++) Add(home, Monday.AddDays(1).AddHours(8 + i), Monday.AddDays(1).AddHours(9 + i), false, "Call " + i);
             UltraCalendarInfo info = new UltraCalendarInfo();
+            info.Holidays.Add(new Holiday(Monday, Monday, "Feast"));
+            info.Holidays.Add(new Holiday(Monday.AddDays(4), Monday.AddDays(5), "Fair"));
             Month view = Show(new Month(), info, new Size(700, 500));
             view.ScrollDayIntoView(new DateTime(2026, 6, 1), true);
 
             UIElement root = view.UIElement;
             Assert.Equal(5, root.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.MonthAreaUIElement)).ChildElements.Count);
             MonthDay monday = Find<MonthDay>(root, d => d.Date == Monday);
-            Assert.StartsWith("15|Dentist|", Texts(monday));
+            Assert.StartsWith("15|Feast|Dentist|", Texts(monday));
             Assert.Equal(Monday, ((Infragistics.Win.UltraWinSchedule.Day)Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.DayNumberUIElement>(monday, e => true).GetContext(typeof(Infragistics.Win.UltraWinSchedule.Day))).Date);
             Assert.Same(Of(info, dentist), view.GetAppointmentFromPoint(Center(Find<UIElement>(monday, e => e.SelectableItem is Appointment).Rect)));
 
@@ -120,6 +122,7 @@ namespace Tests
             MonthDay wednesday = Find<MonthDay>(root, d => d.Date == Monday.AddDays(2)), thursday = Find<MonthDay>(root, d => d.Date == Monday.AddDays(3));
             Assert.True(bar.Rect.Left < wednesday.Rect.Left + 5 && bar.Rect.Right > thursday.Rect.Left + thursday.Rect.Width / 2 && bar.Rect.Right <= thursday.Rect.Right);
             Assert.Null(view.GetAppointmentFromPoint(Center(Find<MonthDay>(root, d => d.Date == Monday.AddDays(4)).Rect)));
+            Assert.NotNull(Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.MultiDayHolidayUIElement>(Find<MonthDay>(root, d => d.Date == Monday.AddDays(5)), e => !e.HasStartDate && e.HasEndDate));
 
             UIElement more = Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.MoreActivityIndicatorUIElement>(root, e => true);
             Assert.True(Find<MonthDay>(root, d => d.Date == Monday.AddDays(1)).Rect.Contains(more.Rect));

@@ -258,8 +258,9 @@ namespace SynoNor
 			DateTime firstOfMonth = new DateTime(date.Year, date.Month, 1);
 
 			// first we find out when is the first day of the week and
-			// how this is mapped to a DayOfWeek number 0 to 6
-			int intFDOW = (int)firstOfMonth.DayOfWeek;
+			// how this is mapped to a number 0 to 6 (the month pane's weeks start on Monday,
+			// its weekend compressed into the last column)
+			int intFDOW = ((int)firstOfMonth.DayOfWeek + 6) % 7;
             // then find out how many days are in the first week
 			int intDaysInFirst = 7 - intFDOW;
 			// now find out  the total number of days in the month
@@ -271,8 +272,8 @@ namespace SynoNor
 			int intWeekLines = intDaysRemainder / 7;
 
 			// Row count is the partial first week, plus the full weeks after it, plus one row for
-			// the days left over. Example: a 31-day month whose 1st is a Wednesday (3) gives 4
-			// days in the first row and 31-4-1 = 26, 26/7 = 3, so 3+2 = 5 rows. The -1 makes a
+			// the days left over. Example: a 31-day month whose 1st is a Wednesday (2) gives 5
+			// days in the first row and 31-5-1 = 25, 25/7 = 3, so 3+2 = 5 rows. The -1 makes a
 			// remainder of exactly 7 days count as one row, not two.
 			if (this.paneMonth.VisibleWeeks != (intWeekLines + 2))
 			{

@@ -299,6 +299,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				this.RectInsideBorders.Top + DAYNUMBER_BORDER_PADDING, 
 				this.RectInsideBorders.Width - ( DAYNUMBER_BORDER_PADDING * 2),
 				12);
+			this.AddHolidayUIElements();
 
 			// Get the day if it exists, because the day could have appointments in it,
 			// so we want to draw them.

@@ -49,6 +49,28 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			multiDayActivityArea = new Rectangle(area.Left, area.Top + height, area.Width, area.Height - height);
 			usedMultiDaySlots++;
 		}
+
+		/// <summary>The holidays that take in the day, at the top of its free area before its own appointments; one
+		/// of several days shows here as its piece for this day.</summary>
+		void AddHolidayUIElements()
+		{
+			UltraMonthViewSingle monthView = (UltraMonthViewSingle)Control;
+			if (monthView.ActivityDisplayStyle == ActivityDisplayStyleEnum.None) return;
+			foreach (Holiday holiday in monthView.CalendarInfo.Holidays)
+			{
+				if (!holiday.Visible || date < holiday.StartDate.Date || date > holiday.EndDate.Date) continue;
+				int height = monthView.GetHolidayRectHeight(holiday);
+				if (MultiDayActivityArea.Height < height) { ((WeekUIElement)Parent).AddMoreActivityUIElement(this); return; }
+				UIElement element = monthView.IsMultiDayHoliday(holiday)
+					? (UIElement)new MultiDayHolidayUIElement(this, holiday, date == holiday.StartDate.Date, date == holiday.EndDate.Date)
+					: new SingleDayHolidayUIElement(this, holiday);
+				Rectangle rect = new Rectangle(MultiDayActivityArea.Location, new Size(MultiDayActivityArea.Width, height));
+				rect.Inflate(-monthView.GetDefaultPaddingConst(), 0);
+				element.Rect = rect;
+				ChildElements.Add(element);
+				DecreaseMultiDayActivityAreaHeight(height + monthView.GetInterActivityPaddingConst());
+			}
+		}
 	}
 
 	public partial class DayOfWeekHeaderAreaUIElement
