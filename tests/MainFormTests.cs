@@ -95,7 +95,7 @@ namespace Tests
             timer.Interval = 100;
             timer.Tick += delegate
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !(f is MainForm));
                 if (dialog == null)
                     return;
                 timer.Stop();
@@ -307,16 +307,23 @@ namespace Tests
         public void PrintPreviewListsTheSelectedDaysEvents()
         {
             NewEvent("Dentist", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
-            // as the preview dialog prints its pages (its page settings need a printer, which this machine lacks)
-            System.Drawing.Bitmap sheet = new System.Drawing.Bitmap(850, 1100);
-            System.Drawing.Printing.PrintPageEventArgs page = new System.Drawing.Printing.PrintPageEventArgs(System.Drawing.Graphics.FromImage(sheet),
-                new System.Drawing.Rectangle(75, 75, 700, 950), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
-            Call("OnBeginPrintList", this, new System.Drawing.Printing.PrintEventArgs());
-            Call("OnPrintPageList", this, page);
-            Assert.False(page.HasMorePages);
-            Assert.Equal(1, Get<int>("page"));
+            int pages = 0;
+            Get<System.Drawing.Printing.PrintDocument>("printDocListView").EndPrint += (s, e) => pages = Get<int>("page");
+            WhenShown<PrintPreviewDialog>(d => { RunUntil(() => pages > 0); d.Close(); });
+            Menu("PrintPreview");
+            Assert.Equal(1, pages);
             Assert.Equal(DateTime.Today.ToLongDateString(), Get<string>("titleRight"));
             Assert.Contains(Get<ArrayList>("appList").Cast<Appointment>(), a => a.Subject == "Dentist");
+        }
+
+        [Fact]
+        public void PrintSendsTheListToThePrinterChosenInThePrintDialog()
+        {
+            int pages = 0;
+            Get<System.Drawing.Printing.PrintDocument>("printDocListView").EndPrint += (s, e) => pages = Get<int>("page");
+            WhenShown<Form>(d => ((Button)d.AcceptButton).PerformClick());
+            Menu("Print");
+            Assert.Equal(1, pages);
         }
 
         [Fact]
