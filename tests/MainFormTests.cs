@@ -65,9 +65,10 @@ namespace Tests
         }
 
         /// <summary>Clicks a tool of a popup menu (the panes' context menus), as the user does.</summary>
-        void Popup(string popup, string key)
+        void Popup(string popup, string key, Control owner = null)
         {
-            UltraToolbarsManager manager = Get<UltraToolbarsManager>("toolbarManager");
+            UltraToolbarsManager manager = owner == null ? Get<UltraToolbarsManager>("toolbarManager")
+                : (UltraToolbarsManager)owner.GetType().GetField("toolbarManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
             manager.ShowPopup(popup);
             ContextMenuStrip menu = ((System.Collections.Generic.List<ToolStrip>)typeof(UltraToolbarsManager).GetField("menus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager)).OfType<ContextMenuStrip>().Last();
             ToolStripMenuItem item = Items(menu.Items).First(i => ((ToolBase)i.Tag).Key == key);
@@ -450,6 +451,23 @@ namespace Tests
             Assert.True(Calendar("Home").Published && Calendar("Home").Secure);
             System.Net.WebException refused = Assert.Throws<System.Net.WebException>(() => new System.Net.WebClient().DownloadString("http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/"));
             Assert.Equal(System.Net.HttpStatusCode.Unauthorized, ((System.Net.HttpWebResponse)refused.Response).StatusCode);
+
+            Popup("CalendarMenu", "CalendarUnpublish", Get<CalendarTool>("calendarTool").Calendars);
+            RunUntil(() => !Calendar("Home").Published);
+        }
+
+        [Fact]
+        public void ExportFromTheCalendarBarWritesTheCalendarFile()
+        {
+            NewEvent("Dentist", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
+            string file = Path.Combine(Path.GetTempPath(), "export" + Guid.NewGuid().ToString("N") + ".ics");
+            WhenShown<Form>(d =>
+            {
+                d.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            Popup("CalendarMenu", "Export", Get<CalendarTool>("calendarTool").Calendars);
+            Assert.Contains("SUMMARY:Dentist", File.ReadAllText(file));
         }
     }
 }
