@@ -268,15 +268,28 @@ namespace Tests
         }
 
         [Fact]
-        public void AlarmIsSetInItsPane()
+        public void AlarmIsSetInItsPaneAndItsBalloonLeadsToTheEvent()
         {
-            Appointment app = NewEvent("Call", DateTime.Today.AddDays(2).AddHours(15), DateTime.Today.AddDays(2).AddHours(16), false);
+            DateTime start = DateTime.Now.AddMinutes(30).AddSeconds(2);
+            Appointment app = NewEvent("Call", start, start.AddHours(1), false);
             SynoNor.Properties.AppointmentAlarms alarms = Panel<SynoNor.Properties.AppointmentAlarms>("appointmentAlarms");
             Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
             Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
             typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
             Assert.True(app.Reminder.Enabled);
             Assert.Equal(30, app.Reminder.DisplayInterval);
+
+            // the balloon shows when the alarm is due; choosing the event there selects it on its day
+            Menu("ViewMonth");
+            Call("SelectDate", start.Date.AddDays(-40));
+            Renrero.Shared.CalendarAgent.Reminders.ReminderView balloon = null;
+            RunUntil(() => (balloon = Application.OpenForms.OfType<Renrero.Shared.CalendarAgent.Reminders.ReminderView>().FirstOrDefault(f => f.Visible)) != null);
+            ListView rows = balloon.Controls.OfType<ListView>().Single();
+            rows.Items.Cast<ListViewItem>().Single(r => r.Text == "Call").Selected = true;
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rows, new object[] { EventArgs.Empty });
+            Assert.Same(app, form.CalInfo.SelectedAppointment);
+            Assert.Equal(start.Date, form.CalInfo.ActiveDay.Date);
+            balloon.Controls.OfType<Button>().Single(b => b.Text == "Dismiss").PerformClick();
         }
 
         [Fact]
