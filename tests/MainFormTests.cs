@@ -422,6 +422,31 @@ namespace Tests
             Assert.Equal(0, Get<SynoNor.Components.CalendarTabs>("calendarTabs1").CurrentTab);
         }
 
+        void Send(int message, Renrero.Shared.Messages.Messages.Syncing wParam)
+        {
+            Message m = Message.Create(form.Handle, message, (IntPtr)(int)wParam, IntPtr.Zero);
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { m });
+        }
+
+        [Fact]
+        public void TheSubscribeHelpersAndTheConduitsMessagesReloadTheCalendarsAndTellOfANewPalmCalendar()
+        {
+            int reloads = 0;
+            form.CalInfo.Reloaded += (s, e) => reloads++;
+            Send(Renrero.Shared.Messages.Messages.MSG_SUBSCRIBED, 0);
+            Assert.Equal(1, reloads);
+
+            Renrero.Shared.Utilities.UseRegistry.WriteToRegistry(Renrero.Shared.Utilities.UseRegistry.KeyType.LocalMachine, "Software\\Renrero\\synoNor\\palmCalendar", "PalmJustCreated", true);
+            Send(Renrero.Shared.Messages.Messages.MSG_SYNCING, Renrero.Shared.Messages.Messages.Syncing.finishedCalendar);
+            Assert.Equal(2, reloads);
+            Assert.True(Get<Timer>("timerPalmMsg").Enabled);
+            string told = null;
+            WhenShown<Form>(d => { told = d.Text; d.Close(); });
+            Call("timerPalmMsg_Tick", this, EventArgs.Empty);
+            Assert.Equal("Palm Calendar", told);
+            Assert.Equal("False", Renrero.Shared.Utilities.UseRegistry.GetFromRegistry(Renrero.Shared.Utilities.UseRegistry.KeyType.LocalMachine, "Software\\Renrero\\synoNor\\palmCalendar", "PalmJustCreated"));
+        }
+
         [Fact]
         public void TheConduitsMessageBeforeASyncSavesAndSaysWhen()
         {

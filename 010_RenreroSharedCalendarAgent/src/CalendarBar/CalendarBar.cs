@@ -618,6 +618,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			{
 				this.Controls.Remove (group);
 				groups.Remove(group);
+				group.Dispose();
 			}
 		}
 
