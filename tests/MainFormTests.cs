@@ -175,6 +175,8 @@ namespace Tests
         {
             Assert.Equal(Views.Month, Get<Views>("view"));
             Assert.True(Get<UltraMonthViewSingle>("paneMonth").Visible);
+            DateTime first = DateTime.Today.AddDays(1 - DateTime.Today.Day);
+            Assert.InRange(first - Get<UltraMonthViewSingle>("paneMonth").FirstVisibleDay.Date, TimeSpan.Zero, TimeSpan.FromDays(6));
             Assert.Equal(DateTime.Today, ((SynoNor.Properties.ICDateRange)Pane.View).StartDate.Date);
             Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "Welcome to eventSherpa");
         }

@@ -63,14 +63,16 @@ namespace Infragistics.Win.UltraWinSchedule
 		public int ScrollChangeSmall { get; set; } = 1;
 		public int ScrollChangeLarge { get { return visibleWeeks; } }
 
-		/// <summary>The first day shown: the first day of the week of the top row.</summary>
+		/// <summary>The first day shown: the first day of the week of the top row; at first, the week of the first
+		/// of the active day's month.</summary>
 		public Day FirstVisibleDay { get { return CalendarInfo.GetDay(GetFirstVisibleDayAsDateTime(), true); } }
 
 		internal DateTime GetFirstVisibleDayAsDateTime()
 		{
 			if (firstVisibleDay == DateTime.MinValue)
 			{
-				firstVisibleDay = WeekStart(CalendarInfo.ActiveDay.Date);
+				DateTime active = CalendarInfo.ActiveDay.Date;
+				firstVisibleDay = WeekStart(active.AddDays(1 - active.Day));
 				SyncScrollBar();
 			}
 			return firstVisibleDay;
