@@ -374,11 +374,13 @@ namespace Tests
             Press(Item(bar, "Work"), 2);
             Assert.Same(Cal("Work"), properties);
 
-            // Dragging Work onto Home puts it before Home; dragging it onto another group moves it there.
+            // Dragging Work onto Home puts it right after (under) Home, the group's name above them; dragging it
+            // onto another group moves it there.
             CalendarItem work = Item(bar, "Work"), home = Item(bar, "Home");
             CalendarGroup from = work.Group;
             Raise(home, "OnDragDrop", new DragEventArgs(new DataObject(new CalendarDragObject(from, work)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
             Assert.Equal(from.Controls.IndexOf(Item(bar, "Home")) + 1, from.Controls.IndexOf(Item(bar, "Work")));
+            Assert.True(Item(bar, "Work").Top > Item(bar, "Home").Top && Item(bar, "Home").Top >= 20);
             Assert.Contains(Cal("Work"), from.Group.Calendars.Cast<ICCalendar>());
 
             ICGroup other = info.NewGroup();

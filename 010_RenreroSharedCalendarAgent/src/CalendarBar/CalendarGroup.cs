@@ -253,7 +253,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
             this.lblName.Name = "lblName";
             this.lblName.SelectedColour = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(246)), ((System.Byte)(211)));
             this.lblName.Selector = null;
-            this.lblName.Size = new System.Drawing.Size(127, 12);
+            this.lblName.Size = new System.Drawing.Size(127, 16);
             this.lblName.TabIndex = 1;
             this.lblName.Text = "Name";
             this.lblName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -344,12 +344,12 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			this.Group.Add(calendar);
 
 			CalendarItem item = new CalendarItem(calendar);
-			item.Dock = DockStyle.Top;
+			item.Dock = DockStyle.Bottom;
 
 			//Manage collections
 			this.Controls.Add(item);
-			// With DockStyle.Top, child order decides stacking, so the index sets the row's
-			// position in the group.
+			// Docked to the bottom, under the group's name, child order decides stacking: a higher
+			// index is lower in the group.
 			this.Controls.SetChildIndex(item, index);
 			items.Add(item);
 	
