@@ -653,7 +653,7 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
             this.label2.BackColor = System.Drawing.Color.White;
             this.label2.Location = new System.Drawing.Point(8, 7);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(167, 12);
+            this.label2.Size = new System.Drawing.Size(167, 14);
             this.label2.TabIndex = 7;
             this.label2.Text = "Add Invitees to event :";
 
@@ -663,7 +663,7 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
             this.label1.BackColor = System.Drawing.Color.White;
             this.label1.Location = new System.Drawing.Point(123, 56);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(52, 12);
+            this.label1.Size = new System.Drawing.Size(52, 14);
             this.label1.TabIndex = 6;
 
             // 

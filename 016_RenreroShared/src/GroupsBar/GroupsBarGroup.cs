@@ -86,7 +86,7 @@ namespace Renrero.Shared.GroupsBar
 			this.lblName.Name = "lblName";
 			this.lblName.SelectedColour = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(246)), ((System.Byte)(211)));
 			this.lblName.Selector = null;
-			this.lblName.Size = new System.Drawing.Size(127, 12);
+			this.lblName.Size = new System.Drawing.Size(127, 16);
 			this.lblName.TabIndex = 1;
 			this.lblName.Text = "Name";
 			this.lblName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;

@@ -231,7 +231,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
             // 
             this.label2.Location = new System.Drawing.Point(4, 135);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(310, 12);
+            this.label2.Size = new System.Drawing.Size(310, 14);
             this.label2.TabIndex = 5;
             this.label2.Text = "If you accept this event, add it to which Calendar?";
             this.label2.Click += new System.EventHandler(this.label2_Click);
@@ -240,7 +240,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
             // 
             this.emailLabel.Location = new System.Drawing.Point(4, 188);
             this.emailLabel.Name = "emailLabel";
-            this.emailLabel.Size = new System.Drawing.Size(74, 12);
+            this.emailLabel.Size = new System.Drawing.Size(74, 14);
             this.emailLabel.TabIndex = 8;
             this.emailLabel.Text = "Your email?";
             this.emailLabel.Visible = false;
