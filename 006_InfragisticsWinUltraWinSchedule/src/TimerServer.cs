@@ -6,7 +6,8 @@ namespace Infragistics.Win.UltraWinSchedule
 {
 	/// <summary>
 	/// Calls the handlers attached to it at their times (the reminders of appointments). A handler is called once its
-	/// time has come, on the thread it was attached from when that thread runs a message loop; it is called again at
+	/// time has come, on the thread of the program's first open window (reminders open windows), else through the
+	/// synchronization context of the thread it was first attached from; it is called again at
 	/// the time it sets in NextNotification of the event arguments. Setting TimerServer.NextNotification asks for a
 	/// call of every handler at that time, for a reminder whose time has changed.
 	/// </summary>
@@ -61,6 +62,10 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		static void Fire()
 		{
+			System.Windows.Forms.Form window = System.Windows.Forms.Application.OpenForms.Count > 0 ? System.Windows.Forms.Application.OpenForms[0] : null;
+			if (window != null && window.IsHandleCreated)
+				try { window.BeginInvoke(new System.Windows.Forms.MethodInvoker(Notify)); return; }
+				catch (InvalidOperationException) { }
 			SynchronizationContext c = context;
 			if (c != null && !(c.GetType() == typeof(SynchronizationContext))) c.Post(delegate { Notify(); }, null);
 			else Notify();
