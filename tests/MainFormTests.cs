@@ -206,6 +206,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AnEventClickedInTheMonthShowsInThePropertiesPane()
+        {
+            Appointment app = NewEvent("Dentist", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
+            Call("SelectAppointment", (Appointment)null);
+            Call("SelectDate", DateTime.Today);
+            Assert.IsType<SynoNor.Properties.ICDateRange>(Pane.View);
+            UltraMonthViewSingle month = Get<UltraMonthViewSingle>("paneMonth");
+            month.Refresh();
+            Infragistics.Win.UIElement shown = month.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.SingleDayAppointmentUIElement), app);
+            System.Drawing.Point at = new System.Drawing.Point(shown.Rect.X + shown.Rect.Width / 2, shown.Rect.Y + shown.Rect.Height / 2);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(month, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+            Assert.Same(app, Pane.View);
+        }
+
+        [Fact]
         public void MonthPaneHasARowForEveryWeekOfTheMonthFromMonday()
         {
             Menu("ViewMonth");

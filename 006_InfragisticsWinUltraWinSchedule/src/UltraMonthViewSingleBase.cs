@@ -138,8 +138,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			return null;
 		}
 
-		/// <summary>A press on an appointment selects it (with Ctrl, adds or removes it); a press on a day makes it the
-		/// active day and the selection (with Shift, the range from the active day).</summary>
+		/// <summary>A press on an appointment selects it (with Ctrl, adds or removes it), and its day becomes the active
+		/// day and the selection; a press on a day makes it the active day and the selection (with Shift, the range
+		/// from the active day).</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
@@ -154,6 +155,8 @@ namespace Infragistics.Win.UltraWinSchedule
 					if ((ModifierKeys & Keys.Control) == 0) info.SelectedAppointments.Clear();
 					info.SelectedAppointments.Add(appointment);
 				}
+				Day on = GetDayFromPoint(e.X, e.Y);
+				if (on != null) { info.ActiveDay = on; info.SelectedDateRanges.SetRange(on.Date, on.Date); }
 				return;
 			}
 			Day day = GetDayFromPoint(e.X, e.Y);
