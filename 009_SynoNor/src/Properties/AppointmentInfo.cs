@@ -35,6 +35,8 @@ namespace SynoNor.Properties
 
 		public AppointmentInfo()
 		{
+			// laid out for the pane's width, as the other tabs are
+			Size = new Size(172, 400);
 			header = new Header();
 			header.Type = Header.Types.Appointment;
 			subject = Field("subject", "Subject:", 56, new TextBox());
@@ -43,20 +45,15 @@ namespace SynoNor.Properties
 			calendar.DropDownStyle = ComboBoxStyle.DropDownList;
 			calendar.DisplayMember = "Name";
 			startDate = Field("startDate", "Start:", 140, Picker(DateTimePickerFormat.Short));
-			startTime = Picker(DateTimePickerFormat.Time);
-			endDate = Field("endDate", "End:", 168, Picker(DateTimePickerFormat.Short));
-			endTime = Picker(DateTimePickerFormat.Time);
-			startDate.Width = endDate.Width = 100;
-			startTime.Bounds = new Rectangle(184, 140, 90, 20);
-			endTime.Bounds = new Rectangle(184, 168, 90, 20);
-			startTime.Name = "startTime";
-			endTime.Name = "endTime";
-			allDay = Field("allDay", "", 196, new CheckBox());
+			startTime = Field("startTime", "", 164, Picker(DateTimePickerFormat.Time));
+			endDate = Field("endDate", "End:", 192, Picker(DateTimePickerFormat.Short));
+			endTime = Field("endTime", "", 216, Picker(DateTimePickerFormat.Time));
+			allDay = Field("allDay", "", 244, new CheckBox());
 			allDay.Text = "All day event";
-			notes = Field("notes", "Notes:", 224, new TextBox());
+			notes = Field("notes", "Notes:", 272, new TextBox());
 			notes.Multiline = true;
 			notes.Height = 120;
-			Controls.AddRange(new Control[] { header, startTime, endTime });
+			Controls.Add(header);
 
 			subject.Leave += new EventHandler(OnEdited);
 			subject.KeyDown += new KeyEventHandler(subject_KeyDown);
@@ -74,9 +71,9 @@ namespace SynoNor.Properties
 		{
 			Label label = new Label();
 			label.Text = text;
-			label.Bounds = new Rectangle(8, top + 2, 68, 20);
+			label.Bounds = new Rectangle(6, top + 2, 60, 20);
 			control.Name = name;
-			control.Bounds = new Rectangle(80, top, 196, 20);
+			control.Bounds = new Rectangle(68, top, 96, 20);
 			control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			Controls.Add(label);
 			Controls.Add(control);

@@ -17,6 +17,7 @@ namespace SynoNor.Properties
 
 		public CalendarPane()
 		{
+			Size = new Size(172, 300);
 			Controls.Add(new Header());
 		}
 
@@ -39,15 +40,20 @@ namespace SynoNor.Properties
 		{
 		}
 
+		/// <summary>A field across the pane, its label (if any) on the line above it.</summary>
 		protected T Field<T>(string name, string text, int top, T control) where T : Control
 		{
-			Label label = new Label();
-			label.Text = text;
-			label.Bounds = new Rectangle(8, top + 2, 88, 20);
+			if (text.Length > 0)
+			{
+				Label label = new Label();
+				label.Text = text;
+				label.Bounds = new Rectangle(8, top, 156, 16);
+				Controls.Add(label);
+				top += 16;
+			}
 			control.Name = name;
-			control.Bounds = new Rectangle(100, top, 176, 20);
+			control.Bounds = new Rectangle(8, top, 156, 20);
 			control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			Controls.Add(label);
 			Controls.Add(control);
 			return control;
 		}
@@ -72,10 +78,10 @@ namespace SynoNor.Properties
 		public CalendarInfo()
 		{
 			name = Field("name", "Name:", 56, new TextBox());
-			description = Field("description", "Description:", 84, new TextBox());
+			description = Field("description", "Description:", 96, new TextBox());
 			description.Multiline = true;
 			description.Height = 80;
-			kind = Field("kind", "Kind:", 172, new Label());
+			kind = Field("kind", "Kind:", 200, new Label());
 			name.Leave += new EventHandler(OnEdited);
 			name.KeyDown += new KeyEventHandler(name_KeyDown);
 			description.Leave += new EventHandler(OnEdited);
@@ -127,9 +133,10 @@ namespace SynoNor.Properties
 		{
 			location = Field("location", "Published at:", 56, new Label());
 			location.Height = 40;
-			secure = Field("secure", "Password:", 100, new Label());
-			published = Field("published", "Last published:", 124, new Label());
-			autoPublish = Field("autoPublish", "", 148, new CheckBox());
+			secure = Field("secure", "Password:", 116, new Label());
+			published = Field("published", "Last published:", 156, new Label());
+			autoPublish = Field("autoPublish", "", 196, new CheckBox());
+			autoPublish.Height = 32;
 			autoPublish.Text = "Publish changes automatically";
 			autoPublish.CheckedChanged += new EventHandler(autoPublish_CheckedChanged);
 		}
@@ -164,10 +171,10 @@ namespace SynoNor.Properties
 		{
 			location = Field("location", "Address:", 56, new Label());
 			location.Height = 40;
-			refreshed = Field("refreshed", "Last updated:", 100, new Label());
-			autoRefresh = Field("autoRefresh", "", 124, new CheckBox());
+			refreshed = Field("refreshed", "Last updated:", 116, new Label());
+			autoRefresh = Field("autoRefresh", "", 156, new CheckBox());
 			autoRefresh.Text = "Update automatically";
-			refresh = Field("refresh", "Update:", 148, new ComboBox());
+			refresh = Field("refresh", "Update:", 180, new ComboBox());
 			refresh.DropDownStyle = ComboBoxStyle.DropDownList;
 			refresh.Items.AddRange(Enum.GetNames(typeof(ICCalendar.eRefresh)));
 			autoRefresh.CheckedChanged += new EventHandler(OnEdited);

@@ -20,22 +20,24 @@ namespace SynoNor.Properties
 
 		public DateRangeInfo()
 		{
+			Size = new Size(172, 160);
 			Header header = new Header();
 			header.Text = "New Event";
 			when = new Label();
 			when.Name = "when";
-			when.Bounds = new Rectangle(8, 56, 268, 36);
+			when.Bounds = new Rectangle(8, 56, 156, 36);
+			when.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			Label subjectLabel = new Label();
 			subjectLabel.Text = "Subject:";
-			subjectLabel.Bounds = new Rectangle(8, 98, 68, 20);
+			subjectLabel.Bounds = new Rectangle(6, 98, 60, 20);
 			subject = new TextBox();
 			subject.Name = "subject";
-			subject.Bounds = new Rectangle(80, 96, 196, 20);
+			subject.Bounds = new Rectangle(68, 96, 96, 20);
 			subject.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			create = new Button();
 			create.Name = "create";
 			create.Text = "Create";
-			create.Bounds = new Rectangle(200, 124, 76, 23);
+			create.Bounds = new Rectangle(88, 124, 76, 23);
 			create.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			Controls.AddRange(new Control[] { header, when, subjectLabel, subject, create });
 			subject.KeyDown += new KeyEventHandler(subject_KeyDown);

@@ -19,17 +19,19 @@ namespace SynoNor.Properties
 
 		public GroupInfo()
 		{
+			Size = new Size(172, 120);
 			Header header = new Header();
 			header.Text = "Group";
 			Label titleLabel = new Label();
 			titleLabel.Text = "Name:";
-			titleLabel.Bounds = new Rectangle(8, 58, 88, 20);
+			titleLabel.Bounds = new Rectangle(6, 58, 60, 20);
 			title = new TextBox();
 			title.Name = "title";
-			title.Bounds = new Rectangle(100, 56, 176, 20);
+			title.Bounds = new Rectangle(68, 56, 96, 20);
 			title.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			count = new Label();
-			count.Bounds = new Rectangle(100, 84, 176, 20);
+			count.Bounds = new Rectangle(68, 84, 96, 20);
+			count.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			Controls.AddRange(new Control[] { header, titleLabel, title, count });
 			title.Leave += new EventHandler(OnEdited);
 			title.KeyDown += new KeyEventHandler(title_KeyDown);
