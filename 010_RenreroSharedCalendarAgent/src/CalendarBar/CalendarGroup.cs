@@ -399,6 +399,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 
 			this.Controls.Remove(item);
 			items.Remove(item);
+			item.Dispose();
             // Setting Open recomputes the height after the removal and leaves the group expanded.
             Open = true;
             this.Cursor = Cursors.Default;

@@ -262,6 +262,7 @@ namespace Renrero.Shared.GroupsBar
 			{
 				this.Controls.Remove(group);
 				groups.Remove(group);
+				group.Dispose();
 			}
 		}
 
