@@ -133,6 +133,8 @@ namespace Tests
             {
                 app.ShowContactsApp();
                 Application.DoEvents();
+                // the window finds its importers when it loads; another test may have loaded it before the book was there
+                typeof(ContactsApp).GetMethod("EnableImporters", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(app, null);
                 ToolStripMenuItem menu = app.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Import");
                 ToolStripMenuItem item = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => ((ToolBase)i.Tag).Key == "OutlookExpressImporter");
                 Assert.True(item.Enabled);

@@ -111,7 +111,9 @@ namespace Tests
             view.ScrollDayIntoView(new DateTime(2026, 6, 1), true);
 
             UIElement root = view.UIElement;
-            Assert.Equal(5, root.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.MonthAreaUIElement)).ChildElements.Count);
+            UIElement area = Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.MonthAreaUIElement>(root, e => true);
+            area.VerifyChildElements(false);
+            Assert.Equal(5, area.ChildElements.Count);
             MonthDay monday = Find<MonthDay>(root, d => d.Date == Monday);
             Assert.StartsWith("15|Feast|Dentist|", Texts(monday));
             Assert.Equal(Monday, ((Infragistics.Win.UltraWinSchedule.Day)Find<Infragistics.Win.UltraWinSchedule.MonthViewSingle.DayNumberUIElement>(monday, e => true).GetContext(typeof(Infragistics.Win.UltraWinSchedule.Day))).Date);
