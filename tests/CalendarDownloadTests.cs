@@ -62,6 +62,7 @@ namespace Tests
             Run("\"" + new Uri(file) + "\"", "Subscribe to Calendar");
 
             string feed = name + ".ics";
+            Directory.CreateDirectory(Path.Combine(bin, "feeds"));
             File.WriteAllText(Path.Combine(bin, "feeds", feed), string.Format(ics, name + "News", "Launch"));
             Run("webcal://feeds.calendarhub.example/Sherpa/attach.php?file=" + feed, "Subscribe to Calendar");
 
