@@ -189,6 +189,7 @@ namespace Tests
             Assert.True(Get<UltraDayView>("paneDay").Visible);
             Menu("ViewWeek");
             Assert.True(Get<UltraWeekView>("paneWeek").Visible);
+            Assert.Equal(Get<Panel>("calViewPanel").ClientSize, Get<UltraWeekView>("paneWeek").Size);
             Menu("ViewWorkweek");
             Assert.Equal(Views.WorkWeek, Get<Views>("view"));
             Assert.True(Get<UltraDayView>("paneDay").Visible);

@@ -1032,9 +1032,7 @@ namespace SynoNor
 			// 
 			// paneDay
 			// 
-			this.paneDay.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+			this.paneDay.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.paneDay.AutoAppointmentDialog = false;
 			this.paneDay.BorderStyle = Infragistics.Win.UIElementBorderStyle.None;
 			this.paneDay.IdleTimeBarColor = System.Drawing.Color.Transparent;
@@ -1052,9 +1050,7 @@ namespace SynoNor
 			// 
 			// paneMonth
 			// 
-			this.paneMonth.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+			this.paneMonth.Dock = System.Windows.Forms.DockStyle.Fill;
 			_Appearance_56.BackColor = System.Drawing.Color.White;
 			_Appearance_56.BackColor2 = System.Drawing.Color.White;
 			_Appearance_56.BackColorDisabled2 = System.Drawing.Color.White;
@@ -1082,9 +1078,7 @@ namespace SynoNor
 			// 
 			// paneWeek
 			// 
-			this.paneWeek.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+			this.paneWeek.Dock = System.Windows.Forms.DockStyle.Fill;
 			_Appearance_57.FontData.Name = "Verdana";
 			_Appearance_57.FontData.SizeInPoints = 8F;
 			this.paneWeek.Appearance = _Appearance_57;
