@@ -341,7 +341,14 @@ namespace Tests
             NewEvent("Dentist", DateTime.Today.AddHours(9), DateTime.Today.AddHours(10), false);
             int pages = 0;
             Get<System.Drawing.Printing.PrintDocument>("printDocListView").EndPrint += (s, e) => pages = Get<int>("page");
-            WhenShown<PrintPreviewDialog>(d => { RunUntil(() => pages > 0); d.Close(); });
+            // the preview closes once it has made its pages (at the latest after 20 seconds)
+            DateTime end = DateTime.Now.AddSeconds(20);
+            WhenShown<PrintPreviewDialog>(d =>
+            {
+                Timer made = new Timer { Interval = 100 };
+                made.Tick += delegate { if (pages > 0 || DateTime.Now > end) { made.Dispose(); d.Close(); } };
+                made.Start();
+            });
             Menu("PrintPreview");
             Assert.Equal(1, pages);
             Assert.Equal(DateTime.Today.ToLongDateString(), Get<string>("titleRight"));
