@@ -39,18 +39,18 @@ namespace SynoNor.Properties
 			Size = new Size(172, 400);
 			header = new Header();
 			header.Type = Header.Types.Appointment;
-			subject = Field("subject", "Subject:", 56, new TextBox());
-			location = Field("location", "Location:", 84, new TextBox());
-			calendar = Field("calendar", "Calendar:", 112, new ComboBox());
+			subject = Field(this, "subject", "Subject:", 56, new TextBox());
+			location = Field(this, "location", "Location:", 84, new TextBox());
+			calendar = Field(this, "calendar", "Calendar:", 112, new ComboBox());
 			calendar.DropDownStyle = ComboBoxStyle.DropDownList;
 			calendar.DisplayMember = "Name";
-			startDate = Field("startDate", "Start:", 140, Picker(DateTimePickerFormat.Short));
-			startTime = Field("startTime", "", 164, Picker(DateTimePickerFormat.Time));
-			endDate = Field("endDate", "End:", 192, Picker(DateTimePickerFormat.Short));
-			endTime = Field("endTime", "", 216, Picker(DateTimePickerFormat.Time));
-			allDay = Field("allDay", "", 244, new CheckBox());
+			startDate = Field(this, "startDate", "Start:", 140, Picker(DateTimePickerFormat.Short));
+			startTime = Field(this, "startTime", "", 164, Picker(DateTimePickerFormat.Time));
+			endDate = Field(this, "endDate", "End:", 192, Picker(DateTimePickerFormat.Short));
+			endTime = Field(this, "endTime", "", 216, Picker(DateTimePickerFormat.Time));
+			allDay = Field(this, "allDay", "", 244, new CheckBox());
 			allDay.Text = "All day event";
-			notes = Field("notes", "Notes:", 272, new TextBox());
+			notes = Field(this, "notes", "Notes:", 272, new TextBox());
 			notes.Multiline = true;
 			notes.Height = 120;
 			Controls.Add(header);
@@ -67,7 +67,8 @@ namespace SynoNor.Properties
 			calendar.SelectionChangeCommitted += new EventHandler(calendar_SelectionChangeCommitted);
 		}
 
-		private T Field<T>(string name, string text, int top, T control) where T : Control
+		/// <summary>A labelled field of a pane tab: the label on the left, the control across the rest.</summary>
+		internal static T Field<T>(Control owner, string name, string text, int top, T control) where T : Control
 		{
 			Label label = new Label();
 			label.Text = text;
@@ -75,8 +76,8 @@ namespace SynoNor.Properties
 			control.Name = name;
 			control.Bounds = new Rectangle(68, top, 96, 20);
 			control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			Controls.Add(label);
-			Controls.Add(control);
+			owner.Controls.Add(label);
+			owner.Controls.Add(control);
 			return control;
 		}
 

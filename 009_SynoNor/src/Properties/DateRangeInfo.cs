@@ -27,19 +27,13 @@ namespace SynoNor.Properties
 			when.Name = "when";
 			when.Bounds = new Rectangle(8, 56, 156, 36);
 			when.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			Label subjectLabel = new Label();
-			subjectLabel.Text = "Subject:";
-			subjectLabel.Bounds = new Rectangle(6, 98, 60, 20);
-			subject = new TextBox();
-			subject.Name = "subject";
-			subject.Bounds = new Rectangle(68, 96, 96, 20);
-			subject.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			subject = AppointmentInfo.Field(this, "subject", "Subject:", 96, new TextBox());
 			create = new Button();
 			create.Name = "create";
 			create.Text = "Create";
 			create.Bounds = new Rectangle(88, 124, 76, 23);
 			create.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-			Controls.AddRange(new Control[] { header, when, subjectLabel, subject, create });
+			Controls.AddRange(new Control[] { header, when, create });
 			subject.KeyDown += new KeyEventHandler(subject_KeyDown);
 			create.Click += new EventHandler(create_Click);
 		}

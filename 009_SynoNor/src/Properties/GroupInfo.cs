@@ -22,17 +22,11 @@ namespace SynoNor.Properties
 			Size = new Size(172, 120);
 			Header header = new Header();
 			header.Text = "Group";
-			Label titleLabel = new Label();
-			titleLabel.Text = "Name:";
-			titleLabel.Bounds = new Rectangle(6, 58, 60, 20);
-			title = new TextBox();
-			title.Name = "title";
-			title.Bounds = new Rectangle(68, 56, 96, 20);
-			title.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+			title = AppointmentInfo.Field(this, "title", "Name:", 56, new TextBox());
 			count = new Label();
 			count.Bounds = new Rectangle(68, 84, 96, 20);
 			count.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			Controls.AddRange(new Control[] { header, titleLabel, title, count });
+			Controls.AddRange(new Control[] { header, count });
 			title.Leave += new EventHandler(OnEdited);
 			title.KeyDown += new KeyEventHandler(title_KeyDown);
 		}
