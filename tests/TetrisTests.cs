@@ -45,6 +45,10 @@ namespace Tests
         [Fact]
         public void GameEndsWhenANewShapeCannotBePut()
         {
+            // The game's timer ticks from its construction on; one falling inside StartGame would put the
+            // shape it makes. Held until StartGame sets it to the level again, as when the window shows later.
+            ((System.Threading.Timer)typeof(TetrisGame).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).Change(System.Threading.Timeout.Infinite, 0);
+            System.Threading.Thread.Sleep(100);
             game.StartGame();
             Assert.Equal(TetrisGame.GameState.Started, game.State);
             // Nine of ten cells in every row: no row is full, and no new shape fits.
