@@ -216,7 +216,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	{
 		readonly UltraCalendarInfo calendarInfo;
 		readonly ArrayList ranges = new ArrayList();
-		bool changing;
+		int changes;
 
 		internal SelectedDateRanges(UltraCalendarInfo calendarInfo) { this.calendarInfo = calendarInfo; }
 
@@ -285,20 +285,16 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		void Apply(Action<SelectedDateRanges> change)
 		{
-			if (changing)
-			{
-				change(this);
-				return;
-			}
 			SelectedDateRanges proposed = CreateSnapShot();
 			change(proposed);
 			BeforeSelectedDateRangeChangeEventArgs e = new BeforeSelectedDateRangeChangeEventArgs(proposed, false, false);
-			changing = true;
-			try { calendarInfo.FireBeforeSelectedDateRangeChange(e); }
-			finally { changing = false; }
-			if (e.Cancel) return;
+			int changesBefore = changes;
+			calendarInfo.FireBeforeSelectedDateRangeChange(e);
+			// A change a Before handler made to the selection (raising the events again) stands in place of this one.
+			if (e.Cancel || changes != changesBefore) return;
 			ranges.Clear();
 			ranges.AddRange(proposed.ranges);
+			changes++;
 			calendarInfo.FireAfterSelectedDateRangeChange();
 		}
 	}
