@@ -593,9 +593,9 @@ namespace SynoNor
 				}
 				case Views.Week:
 				{
-					int dayOfWeek2 = (int)day.DayOfWeek.DayOfTheWeek;
-					// Same Monday anchor as the work week, but with 6 more days to cover a full
-					// seven-day week.
+					// The week view's weeks run Monday to Sunday, so a Sunday (0) counts as the
+					// seventh day of the week shown; 6 more days cover the full seven-day week.
+					int dayOfWeek2 = ((int)day.DayOfWeek.DayOfTheWeek + 6) % 7 + 1;
 					DateTime monday2 = day.Date.AddDays((dayOfWeek2 - 1) * -1);
 					this.calendarTitle1.DateRange(monday2, monday2.AddDays(6));
 					break;
