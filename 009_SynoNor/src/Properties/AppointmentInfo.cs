@@ -143,7 +143,7 @@ namespace SynoNor.Properties
 			location.Text = app.Location;
 			notes.Text = app.Description;
 			startDate.Value = startTime.Value = app.StartDateTime;
-			endDate.Value = endTime.Value = app.EndDateTime;
+			endDate.Value = endTime.Value = app.ApparentEndDateTime;
 			allDay.Checked = app.AllDayEvent;
 			startTime.Enabled = endTime.Enabled = !app.AllDayEvent && !readOnly;
 			loading = false;
@@ -165,11 +165,17 @@ namespace SynoNor.Properties
 				return;
 			DateTime start = startDate.Value.Date + startTime.Value.TimeOfDay;
 			DateTime end = endDate.Value.Date + endTime.Value.TimeOfDay;
+			// an all-day event covers whole days, from the start date through the (apparent) end date
+			if (allDay.Checked)
+			{
+				start = start.Date;
+				end = end.Date;
+			}
 			if (end < start)
 				end = start;
 			Appointment app = appointment;
 			if (app.Subject == subject.Text && app.Location == location.Text && app.Description == notes.Text
-				&& app.AllDayEvent == allDay.Checked && app.StartDateTime == start && app.EndDateTime == end)
+				&& app.AllDayEvent == allDay.Checked && app.StartDateTime == start && app.ApparentEndDateTime == end)
 				return;
 
 			if (BeforeAppointmentChanged != null)
@@ -188,7 +194,7 @@ namespace SynoNor.Properties
 			app.Description = notes.Text;
 			app.AllDayEvent = allDay.Checked;
 			app.StartDateTime = start;
-			app.EndDateTime = end;
+			app.ApparentEndDateTime = end;
 			startTime.Enabled = endTime.Enabled = !allDay.Checked;
 			if (AppointmentChanged != null)
 				AppointmentChanged(this, new AppointmentChangedEventArgs(app, Properties.Panes.Info));

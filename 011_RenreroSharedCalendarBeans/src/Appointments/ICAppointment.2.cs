@@ -41,16 +41,14 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 		}
 
 		/// <summary>
-		/// An all-day event covers whole days, its end the midnight after its last day; a timed event ends at
-		/// least an hour after it starts.
+		/// An all-day event starts at the midnight of its first day (the view's appointment, which sets it, then
+		/// moves the end to the midnight after the end's day); a timed event ends at least an hour after it starts.
 		/// </summary>
 		public void SetReasonableStartAndEndTimes()
 		{
 			if (allDayEvent)
 			{
 				start = start.Date;
-				DateTime lastDay = end.TimeOfDay > TimeSpan.Zero ? end.Date.AddDays(1) : end.Date;
-				end = lastDay > start ? lastDay : start.AddDays(1);
 			}
 			else if (end <= start)
 			{
