@@ -196,12 +196,14 @@ namespace Tests
             Menu("ViewMonth");
             Assert.True(Get<UltraMonthViewSingle>("paneMonth").Visible);
 
+            // the work week made its Monday the active day
+            DateTime active = form.CalInfo.ActiveDay.Date;
             CalendarTitle title = Get<CalendarTitle>("calendarTitle1");
             Child<Button>(title, "btnNext").PerformClick();
-            Assert.Equal(DateTime.Today.AddMonths(1), form.CalInfo.ActiveDay.Date);
+            Assert.Equal(active.AddMonths(1), form.CalInfo.ActiveDay.Date);
             Menu("ViewDay");
             Child<Button>(title, "btnPrev").PerformClick();
-            Assert.Equal(DateTime.Today.AddMonths(1).AddDays(-1), form.CalInfo.ActiveDay.Date);
+            Assert.Equal(active.AddMonths(1).AddDays(-1), form.CalInfo.ActiveDay.Date);
             Menu("ViewToday");
             Assert.Equal(DateTime.Today, form.CalInfo.ActiveDay.Date);
         }
@@ -531,6 +533,79 @@ namespace Tests
             });
             Popup("CalendarMenu", "Export", Get<CalendarTool>("calendarTool").Calendars);
             Assert.Contains("SUMMARY:Dentist", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void WorkWeekShowsTheFiveDaysOfTheSelectedDaysWeek()
+        {
+            Call("SelectDate", new DateTime(2026, 12, 15));
+            Menu("ViewWorkweek");
+            VisibleDaysCollection days = Get<UltraDayView>("paneDay").VisibleDays;
+            Assert.Equal(5, days.Count);
+            Assert.Equal(new DateTime(2026, 12, 14), days[0].Date);
+            Assert.Equal(new DateTime(2026, 12, 18), days[4].Date);
+        }
+
+        [Fact]
+        public void TheWeekTitleOfASundayNamesTheWeekShown()
+        {
+            Call("SelectDate", new DateTime(2026, 12, 13));
+            Menu("ViewWeek");
+            // the week view shows Monday 7 to Sunday 13 December
+            Assert.Equal(new DateTime(2026, 12, 7).ToString("dddd, MM/dd/yy") + " - " + new DateTime(2026, 12, 13).ToString("dddd, MM/dd/yy"), Child<Label>(Get<CalendarTitle>("calendarTitle1"), "lblDate").Text);
+        }
+
+        [Fact]
+        public void AnAllDayEventFromThePaneOrFromSelectedDaysShowsInTheMonthAfterARestart()
+        {
+            DateTime day = new DateTime(2026, 12, 18);
+            Appointment app = NewEvent("Holiday", day.AddHours(10), day.AddHours(11), false);
+            Child<CheckBox>(Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo"), "allDay").Checked = true;
+            Assert.Equal(day, app.StartDateTime);
+            Assert.Equal(day.AddDays(1), app.EndDateTime);
+            // a new event over selected days of the day view is made all day (MainForm.4 NewAppointment)
+            Appointment fromDays = form.CalInfo.AddAppointment(Calendar("Home"), day.AddDays(2), day.AddDays(2), false, "Trip");
+            fromDays.AllDayEvent = true;
+            Assert.Equal(day.AddDays(3), fromDays.EndDateTime);
+
+            Get<Timer>("timerSave").Enabled = false;
+            Call("OnTimerSave", this, EventArgs.Empty);
+            form.Close();
+            MainForm again = Start();
+            try
+            {
+                typeof(MainForm).GetMethod("SelectDate", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(DateTime) }, null).Invoke(again, new object[] { day });
+                UltraMonthViewSingle month = (UltraMonthViewSingle)typeof(MainForm).GetField("paneMonth", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(again);
+                month.Refresh();
+                Appointment kept = again.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Holiday");
+                Assert.NotNull(month.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.SingleDayAppointmentUIElement), kept));
+            }
+            finally
+            {
+                again.Close();
+            }
+        }
+
+        [Fact]
+        public void ACalendarsTickBoxIsDrawnInTheCalendarsColour()
+        {
+            System.Drawing.Color colour = Calendar("Work").Colour;
+            Control box = Descendants(form).Single(c => c is Renrero.Shared.CalendarAgent.CalendarBar.ColouredCheckBox && ((Renrero.Shared.CalendarAgent.CalendarBar.ColouredCheckBox)c).Colour == colour);
+            using (System.Drawing.Bitmap drawn = new System.Drawing.Bitmap(box.Width, box.Height))
+            {
+                box.DrawToBitmap(drawn, new System.Drawing.Rectangle(0, 0, box.Width, box.Height));
+                Assert.Equal(colour.ToArgb(), drawn.GetPixel(box.Width / 2, box.Height / 2).ToArgb());
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control inner in Descendants(child))
+                    yield return inner;
+            }
         }
     }
 }
