@@ -1,6 +1,7 @@
 // Stand-in for the web-service and calendar-feed server the program talks to at the .example host names
 // (publish.php and invite.php on www./<user>.calendarhub.example, updates.example/updatecheck.php, the
-// attach.php feeds): answers the XML-RPC calls from what it is sent and serves the calendars back.
+// attach.php feeds): answers the XML-RPC calls from what it is sent and serves the calendars back; the pages
+// the web tab opens: login.php (sets the login cookies), public_calendar_settings.php, download.html.
 // Start: mono CalendarServer.exe [-port 80] [-feeds FOLDER] [-version V] [-user NAME:PASSWORD[:EMAIL]]...
 // (feeds: the folder attach.php?file=NAME serves from, by default "feeds" beside the program; version: the
 // newest version, which the update check compares with the one it is sent; users: the accounts it knows).
@@ -11,6 +12,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Web;
 using System.Xml;
 
 namespace CalendarServer
@@ -116,8 +118,18 @@ namespace CalendarServer
 					Send(c, 404, "text/plain", Encoding.UTF8.GetBytes("no such file"));
 				return;
 			}
-			Account a = AccountOfHost(req.Url.Host);
 			string[] seg = req.Url.AbsolutePath.Trim('/').Split('/');
+			if (seg[0] == "login.php")
+			{
+				Send(c, 200, "text/plain", Encoding.UTF8.GetBytes(LoginPage(c)));
+				return;
+			}
+			if (seg[0] == "download.html")
+			{
+				Send(c, 200, "text/plain", Encoding.UTF8.GetBytes("Download\nThe newest version is " + version + ".\n"));
+				return;
+			}
+			Account a = AccountOfHost(req.Url.Host);
 			if (a != null && seg.Length == 2 && seg[0] == "attachments")
 			{
 				foreach (Hashtable files in a.Attachments.Values)
@@ -132,10 +144,17 @@ namespace CalendarServer
 				Send(c, 200, "text/plain", Encoding.UTF8.GetBytes(Homepage(a)));
 				return;
 			}
-			Calendar cal = a == null ? null : (Calendar)a.Calendars[seg[0]];
+			bool settings = seg[0] == "public_calendar_settings.php";
+			Calendar cal = a == null ? null : (Calendar)a.Calendars[settings ? PathName(req.QueryString["cal_name"] ?? "") : seg[0]];
 			if (cal == null)
 			{
 				Send(c, 404, "text/plain", Encoding.UTF8.GetBytes("no such calendar"));
+				return;
+			}
+			if (settings)
+			{
+				Send(c, 200, "text/plain", Encoding.UTF8.GetBytes("Settings of the published calendar " + cal.Name + "\naddress: " + Address(a, cal.Name)
+					+ "\npassword: " + (cal.Secure ? "needed (the account's)" : "none, open to everyone") + "\n"));
 				return;
 			}
 			if (cal.Secure && !Authorized(req, a))
@@ -161,6 +180,37 @@ namespace CalendarServer
 		{
 			int dot = host.IndexOf('.');
 			return dot > 0 ? (Account)accounts[host.Substring(0, dot)] : null;
+		}
+
+		/// <summary>The address a published calendar is served at.</summary>
+		static string Address(Account a, string name)
+		{
+			return "http://" + a.Name + ".calendarhub.example/" + PathName(name) + "/";
+		}
+
+		/// <summary>The login page: the browser only fetches addresses, so the user name and password come in
+		/// the address's query; the right ones set the cookies the program reads its login from.</summary>
+		string LoginPage(HttpListenerContext c)
+		{
+			string name = c.Request.QueryString["user"], password = c.Request.QueryString["password"];
+			string how = "To log in, type this address, with your user name and password, into the address box:\n  http://"
+				+ c.Request.Url.Host + "/login.php?user=NAME&password=PASSWORD\n";
+			if (name == null || password == null)
+				return "Log in\n" + how;
+			Account a;
+			try
+			{
+				a = Login(new ArrayList(new string[] { name, password }));
+			}
+			catch (Fault e)
+			{
+				return e.Message + ": not logged in.\n" + how;
+			}
+			// one header each (Mono's HttpListener writes only the last of its response cookies)
+			string[] cookies = { "TimeCueUser", a.Name, "TimeCuePassword", a.Password, "TimeCueExpires", DateTime.UtcNow.AddYears(1).ToString("u", CultureInfo.InvariantCulture) };
+			for (int i = 0; i < cookies.Length; i += 2)
+				c.Response.Headers.Add("Set-Cookie", cookies[i] + "=" + HttpUtility.UrlEncode(cookies[i + 1]));
+			return "Logged in as " + a.Name + ".\n";
 		}
 
 		static bool Authorized(HttpListenerRequest req, Account a)
@@ -220,7 +270,7 @@ namespace CalendarServer
 					cal.Rdf = Latin1(p[4]);
 					cal.Secure = method == "PublishSecureCalendar";
 					a.Calendars[PathName(cal.Name)] = cal;
-					return Struct(0, "http://" + a.Name + ".calendarhub.example/" + PathName(cal.Name) + "/");
+					return Struct(0, Address(a, cal.Name));
 				case "PublishAttachment":
 					if (files == null)
 						a.Attachments[PathName((string)p[2])] = files = new Hashtable();
