@@ -388,6 +388,7 @@ namespace Tests
         {
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
+            Get<CalendarTool>("calendarTool").SelectCalendar(Calendar("Home"));
             WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishedName>(d => d.AcceptButton.PerformClick());
             Menu(key);
             // the web tab shows the published calendar's settings page
@@ -531,6 +532,15 @@ namespace Tests
             });
             Popup("CalendarMenu", "Export", Get<CalendarTool>("calendarTool").Calendars);
             Assert.Contains("SUMMARY:Dentist", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void APublishShowsTheCalendarsSettingsFromTheServerInTheWebTab()
+        {
+            PublishHome("CalendarPublish");
+            TextBox page = Get<Renrero.Shared.BrowserComponent>("browser").Controls.OfType<AxSHDocVw.AxWebBrowser>().Single().Controls.OfType<TextBox>().Single();
+            RunUntil(() => page.Text.StartsWith("Settings of the published calendar " + Calendar("Home").PublishedName));
+            Assert.Contains("address: http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/", page.Text);
         }
     }
 }

@@ -207,5 +207,39 @@ namespace Tests
             Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), next.Expires);
             Assert.Equal("http://ann.calendarhub.example/homepage.php", Renrero.Shared.Utilities.Constants.Homepage);
         }
+
+        /// <summary>Has the browser go to an address and runs the message loop until the page is loaded there.</summary>
+        static void Load(BrowserComponent browser, string url)
+        {
+            browser.Navigate(url);
+            AxSHDocVw.AxWebBrowser page = Child<AxSHDocVw.AxWebBrowser>(browser);
+            for (DateTime end = DateTime.Now.AddSeconds(20); page.LocationURL != url && DateTime.Now < end; )
+                Application.DoEvents();
+            Assert.Equal(url, page.LocationURL);
+        }
+
+        [Fact]
+        public void TheServicesLoginPageLogsTheUserInWithTheRightPasswordOnly()
+        {
+            User.Instance.Username = "";
+            User.Instance.Password = "";
+            using (Form form = new Form())
+            {
+                BrowserComponent browser = new BrowserComponent("http://community.calendarhub.example/login.php");
+                form.Controls.Add(browser);
+                UserChangedEventArgs changed = null;
+                browser.UserInfoChanged += (s, e) => changed = e;
+                form.Show();
+
+                Load(browser, "http://community.calendarhub.example/login.php?user=tester&password=wrong");
+                Assert.Equal("", User.Instance.Username);
+                Assert.Null(changed);
+                Load(browser, "http://community.calendarhub.example/login.php?user=tester&password=secret");
+                Assert.Equal("tester", User.Instance.Username);
+                Assert.Equal("secret", User.Instance.Password);
+                Assert.True(User.Instance.Expires > DateTime.UtcNow);
+                Assert.True(changed.NewUser);
+            }
+        }
     }
 }
