@@ -390,6 +390,7 @@ namespace Tests
         {
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Username = "tester";
             Renrero.Shared.BaseLayer.Utilities.User.Instance.Password = "secret";
+            Get<CalendarTool>("calendarTool").SelectCalendar(Calendar("Home"));
             WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishedName>(d => d.AcceptButton.PerformClick());
             Menu(key);
             // the web tab shows the published calendar's settings page
@@ -606,6 +607,15 @@ namespace Tests
                 foreach (Control inner in Descendants(child))
                     yield return inner;
             }
+        }
+
+        [Fact]
+        public void APublishShowsTheCalendarsSettingsFromTheServerInTheWebTab()
+        {
+            PublishHome("CalendarPublish");
+            TextBox page = Get<Renrero.Shared.BrowserComponent>("browser").Controls.OfType<AxSHDocVw.AxWebBrowser>().Single().Controls.OfType<TextBox>().Single();
+            RunUntil(() => page.Text.StartsWith("Settings of the published calendar " + Calendar("Home").PublishedName));
+            Assert.Contains("address: http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/", page.Text);
         }
     }
 }
