@@ -358,6 +358,14 @@ namespace SynoNor
 			}
 		}
 
+		private void CalInfo_AppointmentChanged(object sender, Renrero.Shared.CalendarAgent.Calendars.AppointmentChangedEventArgs e)
+		{
+			// a move or resize in a view: the properties pane shows the event as it now is (its own edits
+			// are made with the focus in it)
+			if (e.Appointment == this.properties.View && !this.properties.ContainsFocus)
+				this.properties.View = e.Appointment;
+		}
+
         private void CalInfo_AppointmentSelected(object sender, AppointmentSelectedEventArgs e)
         {
             this.SelectDate(e.Appointment.StartDate);

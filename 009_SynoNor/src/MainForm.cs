@@ -210,6 +210,7 @@ namespace SynoNor
 			//
 			CalInfo.AfterSelectedDateRangeChange              += new System.EventHandler(this.CalInfo_AfterSelectedDateRangeChange);
 			CalInfo.AfterSelectedAppointmentsChange           += new System.EventHandler(this.CalInfo_AfterSelectedAppointmentsChange);
+			CalInfo.AppointmentChanged                        += new Renrero.Shared.CalendarAgent.Calendars.CalendarInfo.OnAppointmentChanged(this.CalInfo_AppointmentChanged);
             this.CalInfo.AlarmAppointmentSelected             += new ReminderView.OnAppointmentSelected( this.CalInfo_AppointmentSelected );
 			this.calendarTool.PaneYear.VisibleMonthsChanged   += new EventHandler(this.PaneYear_VisibleMonthsChanged);
 			this.calendarTool.PaneYear.Click                  += new EventHandler(this.CalInfo_PaneYearClicked);
