@@ -617,5 +617,50 @@ namespace Tests
             RunUntil(() => page.Text.StartsWith("Settings of the published calendar " + Calendar("Home").PublishedName));
             Assert.Contains("address: http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/", page.Text);
         }
+
+        static void Mouse(Control control, string handler, System.Drawing.Point at, int clicks = 1)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, at.X, at.Y, 0) });
+        }
+
+        static System.Drawing.Point Center(System.Drawing.Rectangle r)
+        {
+            return new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
+        /// <summary>Drags with the mouse in the day view from one point to the time slot that starts at a time.</summary>
+        static void DragInDayView(UltraDayView view, System.Drawing.Point from, DateTime to)
+        {
+            Infragistics.Win.UIElement slot = null;
+            foreach (Infragistics.Win.UIElement day in view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.DayAreaUIElement)).ChildElements)
+                foreach (Infragistics.Win.UIElement e in day.ChildElements)
+                    if (e is Infragistics.Win.UltraWinSchedule.DayView.TimeSlotUIElement && ((Infragistics.Win.UltraWinSchedule.DayView.TimeSlotUIElement)e).StartDateTime == to)
+                        slot = e;
+            Mouse(view, "OnMouseDown", from);
+            Mouse(view, "OnMouseMove", new System.Drawing.Point(from.X, from.Y + 8), 0);
+            Mouse(view, "OnMouseMove", Center(slot.Rect), 0);
+            Mouse(view, "OnMouseUp", Center(slot.Rect));
+        }
+
+        [Fact]
+        public void AfterADragInTheDayViewThePaneShowsAndKeepsTheNewTimes()
+        {
+            DateTime day = new DateTime(2026, 12, 16);
+            Appointment app = NewEvent("Meeting", day.AddHours(10), day.AddHours(11), false);
+            Call("SelectDate", day);
+            Menu("ViewDay");
+            UltraDayView view = Get<UltraDayView>("paneDay");
+            view.Refresh();
+            DragInDayView(view, Center(view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), app).Rect), day.AddHours(14));
+            Assert.Equal(day.AddHours(14), app.StartDateTime);
+            SynoNor.Properties.AppointmentInfo info = Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo");
+            Assert.Same(app, Pane.View);
+            Assert.Equal(day.AddHours(14), Child<DateTimePicker>(info, "startTime").Value);
+            // a later edit in the pane keeps them
+            Child<TextBox>(info, "subject").Text = "Meeting (moved)";
+            Edited(info);
+            Assert.Equal(day.AddHours(14), app.StartDateTime);
+            Assert.Equal(day.AddHours(15), app.EndDateTime);
+        }
     }
 }
