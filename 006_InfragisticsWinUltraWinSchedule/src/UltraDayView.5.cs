@@ -397,8 +397,8 @@ namespace Infragistics.Win.UltraWinSchedule
 				{
 					if (!appt.Locked)
 					{
-						// Use object Cloning process to create a new duplicate Appointment object, use the Binder to convert the type to the base Appointment class
-                        duplicateAppt = DisposableObject.CloneSerializableObject(appt, new Infragistics.Win.UltraWinSchedule.Serialization.Binder()) as Appointment;
+						// A copy of the appointment and its model, in the same calendar (a serialized clone has no model)
+                        duplicateAppt = new Appointment(appt);
 
 						duplicateAppt.InitCalendarInfo(this.CalendarInfo);
 
@@ -419,6 +419,8 @@ namespace Infragistics.Win.UltraWinSchedule
 						this.appointmentDragData.DuplicatedAppointments.Add(duplicateAppt);
 
 						this.CalendarInfo.Appointments.Add(duplicateAppt);
+						// the copy joins its calendar's stored appointments until the drag turns back into a move
+						duplicateAppt.Calendar.Appointments.Add(duplicateAppt.Model);
 					}
 				}
 			}
@@ -426,9 +428,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				if (this.appointmentDragData.DuplicatedAppointments.Count < 1) return;
 
-				foreach (object o in this.appointmentDragData.DuplicatedAppointments)
+				foreach (Appointment o in this.appointmentDragData.DuplicatedAppointments)
 				{
-					this.CalendarInfo.Appointments.Remove((Appointment)o);
+					this.CalendarInfo.Appointments.Remove(o);
+					o.Calendar.Appointments.Remove(o.Model);
 				}
 
 				this.appointmentDragData.DuplicatedAppointments.Clear();

@@ -543,6 +543,8 @@ namespace Infragistics.Win.UltraWinSchedule
 				if ( containsLegitAppointments == false)
 					return false;
 
+				this.appointmentDragData = new AppointmentDragData( this, item as Appointment);
+
 				// The Ctrl state is read once here, at drag start.
 				if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
 				{
@@ -552,8 +554,6 @@ namespace Infragistics.Win.UltraWinSchedule
 				}
 				else
 					Cursor.Current = this.DragCursor;
-
-				this.appointmentDragData = new AppointmentDragData( this, item as Appointment);
 
 				// The starting slot is the reference that later drag moves are measured against.
 				this.appointmentDragData.LastTimeSlot = this.TimeSlotNearestPoint(mousePosition, false);
