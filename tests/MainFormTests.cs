@@ -662,5 +662,34 @@ namespace Tests
             Assert.Equal(day.AddHours(14), app.StartDateTime);
             Assert.Equal(day.AddHours(15), app.EndDateTime);
         }
+
+        /// <summary>Presses or lets go the Control key as Mono's X11 keyboard records it (what ModifierKeys reads).</summary>
+        static void ControlKey(bool down)
+        {
+            object keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            ((byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(keyboard))[(int)Keys.ControlKey] = (byte)(down ? 0x80 : 0);
+        }
+
+        [Fact]
+        public void ACtrlDragInTheDayViewCopiesTheEventIntoItsCalendar()
+        {
+            DateTime day = new DateTime(2026, 12, 16);
+            Appointment app = NewEvent("Meeting", day.AddHours(10), day.AddHours(11), false);
+            Call("SelectAppointment", (Appointment)null);
+            Call("SelectDate", day);
+            Menu("ViewDay");
+            UltraDayView view = Get<UltraDayView>("paneDay");
+            view.Refresh();
+            ControlKey(true);
+            try
+            {
+                DragInDayView(view, Center(view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), app).Rect), day.AddHours(14));
+            }
+            finally
+            {
+                ControlKey(false);
+            }
+            Assert.Equal(new[] { day.AddHours(10), day.AddHours(14) }, Calendar("Home").Appointments.Cast<ICAppointment>().Where(a => a.Subject == "Meeting").Select(a => a.StartDateTime).OrderBy(d => d));
+        }
     }
 }
