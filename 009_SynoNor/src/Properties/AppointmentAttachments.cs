@@ -202,7 +202,7 @@ namespace SynoNor.Properties
 					}
 					else
 					{
-						appointment.AppendAttachment("file:///" + name);
+						appointment.AppendAttachment(new Uri(name).AbsoluteUri);
 					}
 				}
 
@@ -242,7 +242,7 @@ namespace SynoNor.Properties
 
 				foreach(string name in dlg.FileNames)
 				{
-					names[i] = "file:///" + name;
+					names[i] = new Uri(name).AbsoluteUri;
 					i++;
 				}
 
