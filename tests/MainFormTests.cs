@@ -691,5 +691,21 @@ namespace Tests
             }
             Assert.Equal(new[] { day.AddHours(10), day.AddHours(14) }, Calendar("Home").Appointments.Cast<ICAppointment>().Where(a => a.Subject == "Meeting").Select(a => a.StartDateTime).OrderBy(d => d));
         }
+
+        [Fact]
+        public void AFileAddedOnTheAttachmentsTabGetsItsFileAddress()
+        {
+            Appointment app = NewEvent("Review", DateTime.Today.AddDays(2).AddHours(9), DateTime.Today.AddDays(2).AddHours(10), false);
+            string file = Path.Combine(Path.GetTempPath(), "agenda " + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "agenda");
+            WhenShown<Form>(d =>
+            {
+                d.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                ((Button)d.AcceptButton).PerformClick();
+            });
+            SynoNor.Properties.AppointmentAttachments attachments = Panel<SynoNor.Properties.AppointmentAttachments>("appointmentAttachments");
+            attachments.GetType().GetMethod("btnAdd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(attachments, new object[] { attachments, EventArgs.Empty });
+            Assert.Equal(file, app.Attachments.Cast<Attachment>().Single().File.LocalPath);
+        }
     }
 }
