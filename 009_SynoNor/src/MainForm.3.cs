@@ -719,9 +719,7 @@ namespace SynoNor
 
 		private void SubscribeCalendar(string url, ICGroup group, bool share)
 		{
-			// The url is passed on, but the group argument is not used. The group selected in the
-			// calendar tool is always used instead.
-			PubSubUtility.Instance.Subscribe(url, this.calendarTool.SelectedGroup, share, true,
+			PubSubUtility.Instance.Subscribe(url, group, share, true,
 				new PubSubUtility.FinishedSubscribingDelegate(this.OnSubscribeComplete), this);
 		}
 		
