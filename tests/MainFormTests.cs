@@ -707,5 +707,23 @@ namespace Tests
             attachments.GetType().GetMethod("btnAdd_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(attachments, new object[] { attachments, EventArgs.Empty });
             Assert.Equal(file, app.Attachments.Cast<Attachment>().Single().File.LocalPath);
         }
+
+        [Fact]
+        public void SubscribingPutsTheCalendarIntoTheGroupChosenInTheDialog()
+        {
+            string file = "club" + Guid.NewGuid().ToString("N") + ".ics";
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "feeds", file);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nX-WR-CALNAME:Club\r\nBEGIN:VEVENT\r\nUID:1@club\r\nDTSTART:20270105T100000\r\nDTEND:20270105T110000\r\nSUMMARY:Club night\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            Renrero.Shared.CalendarBeans.Groups.ICGroup chosen = CalendarEngine.Instance.Groups.Cast<Renrero.Shared.CalendarBeans.Groups.ICGroup>().First(g => g != Get<CalendarTool>("calendarTool").SelectedGroup);
+            WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.SubscribeDialog>(d =>
+            {
+                d.CalendarURL = "http://feeds.calendarhub.example/Sherpa/attach.php?file=" + file;
+                d.Controls.OfType<ComboBox>().Single().SelectedItem = chosen;
+                d.DialogResult = DialogResult.OK;
+            });
+            Menu("Subscribe");
+            RunUntil(() => chosen.Calendars.Cast<ICCalendar>().Any(c => c.Subscribed && c.Appointments.Cast<ICAppointment>().Any(a => a.Subject == "Club night")));
+        }
     }
 }
