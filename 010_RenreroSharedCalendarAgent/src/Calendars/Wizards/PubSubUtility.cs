@@ -226,6 +226,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 			DialogResult result = auth.ShowDialog();
 			if (result == DialogResult.Cancel)
 			{
+				form.Finish();
 				if (onFinished != null)
 					onFinished(this, new FinishedSubscribingEventArgs(null, false));
 			}
@@ -261,6 +262,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars.Wizards
 			DialogResult result = auth.ShowDialog();
 			if (result == DialogResult.Cancel)
 			{
+				form.Finish();
 				if (onFinished != null)
 					onFinished(this, new FinishedSubscribingEventArgs(null, false));
 			}
