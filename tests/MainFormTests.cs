@@ -725,5 +725,33 @@ namespace Tests
             Menu("Subscribe");
             RunUntil(() => chosen.Calendars.Cast<ICCalendar>().Any(c => c.Subscribed && c.Appointments.Cast<ICAppointment>().Any(a => a.Subject == "Club night")));
         }
+
+        [Fact]
+        public void CancellingTheLoginOfAProtectedCalendarClosesTheSubscribeProgress()
+        {
+            NewEvent("Private", DateTime.Today.AddDays(6).AddHours(20), DateTime.Today.AddDays(6).AddHours(21), false);
+            PublishHome("CalendarPublishSecure");
+            string url = "http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/";
+            WhenShown<Renrero.Shared.CalendarAgent.Calendars.Wizards.SubscribeDialog>(d => { d.CalendarURL = url; d.DialogResult = DialogResult.OK; });
+            Menu("Subscribe");
+            // the login is cancelled, and the program says it could not subscribe
+            WhenShown<Renrero.Shared.WebAuthentication>(d => d.DialogResult = DialogResult.Cancel);
+            string told = null;
+            Timer boxes = new Timer { Interval = 100 };
+            boxes.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    told = box.Text;
+                    box.Close();
+                }
+            };
+            boxes.Start();
+            for (DateTime end = DateTime.Now.AddSeconds(20); told == null && DateTime.Now < end; )
+                Application.DoEvents();
+            boxes.Dispose();
+            Assert.Equal("Calendar Subscribe", told);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is Renrero.Shared.CalendarAgent.Calendars.Wizards.PublishingForm && f.Visible);
+        }
     }
 }
