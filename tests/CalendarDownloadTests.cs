@@ -28,16 +28,22 @@ namespace Tests
             return CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>().ToArray();
         }
 
-        /// <summary>Runs the program on this process's database (its settings folder holds it), presses Enter in the
-        /// window of that title once it shows, and waits for the program to end; a program still waiting is ended.</summary>
-        static void Run(string arguments, string window)
+        /// <summary>A program of bin/ to start on this process's database (its settings folder holds it).</summary>
+        internal static ProcessStartInfo OnThisDatabase(string program, string arguments)
         {
             string config = Path.Combine(Path.GetTempPath(), "download" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(config, "Renrero"));
             Process.Start("ln", "-s \"" + Path.GetFullPath(DBDriver.Database.Replace(@"\", "/")) + "\" \"" + Path.Combine(config, "Renrero", "calendars.tdbd") + "\"").WaitForExit();
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "CalendarDownload.exe") + "\" " + arguments) { UseShellExecute = false };
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(bin, program) + "\" " + arguments) { UseShellExecute = false };
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = config;
-            using (Process program = Process.Start(start))
+            return start;
+        }
+
+        /// <summary>Runs the program on this process's database, presses Enter in the window of that title once it
+        /// shows, and waits for the program to end; a program still waiting is ended.</summary>
+        internal static void Run(string arguments, string window)
+        {
+            using (Process program = Process.Start(OnThisDatabase("CalendarDownload.exe", arguments)))
             using (Process press = Process.Start("xdotool", "search --sync --onlyvisible --name \"^" + window + "$\" windowfocus --sync key Return"))
                 try
                 {

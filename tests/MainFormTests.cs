@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinSchedule;
 using Infragistics.Win.UltraWinToolbars;
+using Renrero.Shared.CalendarAgent.CalendarBar;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Appointments;
 using Renrero.Shared.CalendarBeans.Calendars;
@@ -90,7 +91,7 @@ namespace Tests
         }
 
         /// <summary>Acts on the next dialog of type T as soon as it shows (a modal dialog would wait for the user).</summary>
-        static void WhenShown<T>(Action<T> act) where T : Form
+        internal static void WhenShown<T>(Action<T> act) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 100;
@@ -108,7 +109,7 @@ namespace Tests
 
         /// <summary>Runs the message loop (the background jobs answer through it) until the condition holds,
         /// for 20 seconds at the most.</summary>
-        static void RunUntil(Func<bool> done)
+        internal static void RunUntil(Func<bool> done)
         {
             ApplicationContext context = new ApplicationContext();
             DateTime end = DateTime.Now.AddSeconds(20);
@@ -531,6 +532,18 @@ namespace Tests
             });
             Popup("CalendarMenu", "Export", Get<CalendarTool>("calendarTool").Calendars);
             Assert.Contains("SUMMARY:Dentist", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void ACalendarTheSubscribeHelperAddsShowsInTheOpenWindowAtOnce()
+        {
+            string name = "Trip" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string file = ICalTests.TempFile("trip.ics", "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nX-WR-CALNAME:" + name + "\r\nBEGIN:VEVENT\r\nUID:" + name
+                + "\r\nDTSTART:20261224T100000\r\nDTEND:20261224T110000\r\nSUMMARY:Flight\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            CalendarDownloadTests.Run("\"" + new Uri(file) + "\"", "Subscribe to Calendar");
+            CalendarBar bar = Get<CalendarTool>("calendarTool").Calendars;
+            ArrayList groups = (ArrayList)typeof(CalendarBar).GetField("groups", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+            RunUntil(() => groups.Cast<CalendarGroup>().SelectMany(g => g.Items.Cast<CalendarItem>()).Any(i => i.Calendar.Name == name));
         }
     }
 }
