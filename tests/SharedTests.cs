@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -11,6 +12,7 @@ using Renrero.Shared.BaseLayer.Utilities;
 using Renrero.Shared.Controls;
 using Renrero.Shared.GroupsBar;
 using Renrero.Shared.TimePicker;
+using Renrero.Shared.Utilities;
 using Xunit;
 
 namespace Tests
@@ -206,6 +208,29 @@ namespace Tests
             Assert.Equal("ann@mail.example", next.Email);
             Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), next.Expires);
             Assert.Equal("http://ann.calendarhub.example/homepage.php", Renrero.Shared.Utilities.Constants.Homepage);
+        }
+
+        [Fact]
+        public void ASecondCalendarEndsAtOnceWhileTheFirstRuns()
+        {
+            string calendar = "\"" + System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(SharedTests).Assembly.Location), "Calendar.exe") + "\"";
+            using (Process first = Process.Start("mono", calendar))
+                try
+                {
+                    using (Process window = Process.Start("xdotool", "search --sync --onlyvisible --name \"^lorraRia - Unregistered$\""))
+                        Assert.True(window.WaitForExit(60000), "the first Calendar shows no window");
+                    using (Process second = Process.Start("mono", calendar))
+                        Assert.True(second.WaitForExit(20000), "the second Calendar still runs");
+                    using (ProgramSingleton guard = new ProgramSingleton("sherpacalendarappmutex"))
+                        Assert.False(guard.IsSingleInstance);
+                }
+                finally
+                {
+                    first.Kill();
+                    first.WaitForExit();
+                }
+            using (ProgramSingleton guard = new ProgramSingleton("sherpacalendarappmutex"))
+                Assert.True(guard.IsSingleInstance);
         }
     }
 }

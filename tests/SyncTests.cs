@@ -404,5 +404,54 @@ namespace Tests
             }
             Assert.Equal("False", Registry.CurrentUser.OpenSubKey(PDHotSyncUtility.State).GetValue("Running"));
         }
+
+        /// <summary>A HotSync in a process of its own (stubs/HotSync on this process's database) while the program's
+        /// window is open here: the window takes the conduit's messages meanwhile, until done holds.</summary>
+        static void HotSyncBeside(Func<bool> done)
+        {
+            using (Process hotSync = Process.Start(CalendarDownloadTests.OnThisDatabase("HotSync.exe", "-handheld \"" + Handheld.DataFile + "\" -type eSyncFast")))
+                MainFormTests.RunUntil(() => hotSync.HasExited && done());
+        }
+
+        [Fact]
+        public void AHotSyncWhileTheProgramRunsGetsItsUnsavedChangeAndShowsTheHandheldsInItsWindow()
+        {
+            Fresh();
+            Run("SherpaConduitInstaller.exe", "-s");
+            OnHandheld(NewRecord("Dentist", new DateTime(2026, 12, 15, 9, 30, 0)));
+            // the program holds its one-copy guard while its window is open, as Program does
+            using (ProgramSingleton program = new ProgramSingleton("sherpacalendarappmutex"))
+            using (SynoNor.MainForm form = new SynoNor.MainForm())
+                try
+                {
+                    form.Show();
+                    // With Palm registers the calendar conduit once the program runs (its start restores the one it replaced)
+                    Assert.True(new InitSync().RegisterCalendarConduit());
+                    System.Windows.Forms.Timer palmMessage = (System.Windows.Forms.Timer)typeof(SynoNor.MainForm).GetField("timerPalmMsg", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                    Func<string, bool> shown = subject => CalendarEngine.Instance.Palm != null && CalendarEngine.Instance.Palm.Appointments.Cast<ICAppointment>().Any(a => a.Subject == subject);
+                    HotSyncBeside(() => shown("Dentist") && palmMessage.Enabled);
+                    string told = null;
+                    MainFormTests.WhenShown<System.Windows.Forms.Form>(d => { told = d.Text; d.Close(); });
+                    typeof(SynoNor.MainForm).GetMethod("timerPalmMsg_Tick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+                    Assert.Equal("Palm Calendar", told);
+
+                    ICAppointment lunch = new ICAppointment(CalendarEngine.Instance.Palm);
+                    lunch.AllDayEvent = false;
+                    lunch.Subject = "Lunch";
+                    lunch.StartDateTime = new DateTime(2026, 12, 17, 12, 0, 0);
+                    lunch.EndDateTime = lunch.StartDateTime.AddHours(1);
+                    CalendarEngine.Instance.Palm.Add(lunch);
+                    PDDateBookDbHHRecord2 dentist = HHRecord("Dentist");
+                    dentist.Description = "Dentist at 11";
+                    OnHandheld(dentist);
+                    HotSyncBeside(() => shown("Dentist at 11"));
+                    Assert.False(HHRecord("Lunch").IsDirty);
+                }
+                finally
+                {
+                    form.Close();
+                    Run("SherpaConduitInstaller.exe", "-s -u");
+                }
+        }
     }
 }

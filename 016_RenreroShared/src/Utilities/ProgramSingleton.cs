@@ -1,6 +1,7 @@
 namespace Renrero.Shared.Utilities
 {
 	using System;
+	using System.IO;
 	using System.Runtime.InteropServices;
 	using System.Threading;
 	using System.Reflection;
@@ -23,6 +24,7 @@ namespace Renrero.Shared.Utilities
 
 		private Mutex _processSync;
 		private bool _owned = false;
+		private FileStream _lock;
 		
 		public ProgramSingleton()
 		{
@@ -33,6 +35,20 @@ namespace Renrero.Shared.Utilities
 		public ProgramSingleton(string identifier)
 		{
 			_processSync = new Mutex(true, identifier, out _owned);
+			// Under Mono a named mutex is seen by its own process alone: a lock on a file named after it, in the
+			// user's local data folder, is held as long as the mutex, so that a copy in another process sees it.
+			if (_owned)
+			{
+				_lock = new FileStream(Path.Combine(Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)).FullName, identifier), FileMode.OpenOrCreate);
+				try
+				{
+					_lock.Lock(0, 1);
+				}
+				catch (IOException)
+				{
+					Release();
+				}
+			}
 		}
 		~ProgramSingleton()
 		{
@@ -62,6 +78,8 @@ namespace Renrero.Shared.Utilities
 			{
 				_processSync.ReleaseMutex();
 				_owned = false;
+				if (_lock != null)
+					_lock.Close();
 			}
 		}
 
