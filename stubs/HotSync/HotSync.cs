@@ -5,7 +5,9 @@
 //   HotSync.exe -handheld FILE [-type eSyncFast|eSyncSlow|eHandheldToPC|eChooseCopyPCtoHandheld] [-configure]
 //               [-conduit date]  a HotSync with the handheld FILE: each registered conduit (or only the one named)
 //                               is created from the class its COM registration names, asked for its name, configured
-//                               with -configure (its settings dialog chooses the sync type), then run (BeginProcess)
+//                               with -configure (its settings dialog chooses the sync type; the one it returns as
+//                               permanent is kept), then run (BeginProcess) with the type of -type, else the one
+//                               its settings dialog chose (the kept permanent one, at first eSyncFast)
 using System;
 using System.IO;
 using System.Reflection;
@@ -16,17 +18,18 @@ using PDStandardLib;
 class HotSync
 {
 	const string Core = @"Software\U.S. Robotics\Pilot Desktop\Core";
+	/// <summary>The permanent sync type of each conduit, by creator id, as its settings dialog last returned it.</summary>
+	const string SyncTypes = @"Software\U.S. Robotics\Pilot Desktop\HotSync\SyncTypes";
 
 	static int Main(string[] args)
 	{
-		string handheld = null, only = null;
-		ESyncTypes type = ESyncTypes.eSyncFast;
+		string handheld = null, only = null, type = null;
 		bool configure = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "-setup") return Setup(args[++i]);
 			else if (args[i] == "-handheld") handheld = Path.GetFullPath(args[++i]);
-			else if (args[i] == "-type") type = (ESyncTypes)Enum.Parse(typeof(ESyncTypes), args[++i]);
+			else if (args[i] == "-type") type = args[++i];
 			else if (args[i] == "-conduit") only = args[++i];
 			else if (args[i] == "-configure") configure = true;
 		}
@@ -53,17 +56,22 @@ class HotSync
 						continue;
 					}
 					Console.WriteLine(id + ": " + info.DisplayName + " (" + conduit.GetConduitInfo(EGetConduitInfo.GCI_DEFAULT_DISPLAY_STRING, info.CreatorID, 0, Environment.UserName) + ")");
-					int now = (int)type;
-					if (configure)
+					using (RegistryKey kept = Registry.CurrentUser.CreateSubKey(SyncTypes))
 					{
-						int perm = now, temp = now, pref = 0;
-						conduit.CfgConduit(info.CreatorID, 0, Environment.UserName, Path.GetDirectoryName(handheld), ref perm, ref temp, ref now, ref pref);
+						int perm = (int)kept.GetValue(id, (int)ESyncTypes.eSyncFast);
+						int now = type == null ? perm : (int)Enum.Parse(typeof(ESyncTypes), type);
+						if (configure)
+						{
+							int temp = now, pref = 0;
+							conduit.CfgConduit(info.CreatorID, 0, Environment.UserName, Path.GetDirectoryName(handheld), ref perm, ref temp, ref now, ref pref);
+							kept.SetValue(id, perm);
+						}
+						PDHotsyncInfo.Current = new PDHotsyncInfo();
+						PDHotsyncInfo.Current.SyncType = (ESyncTypes)now;
+						PDHotsyncInfo.Current.CreatorID = info.CreatorID;
+						conduit.BeginProcess();
+						Console.WriteLine(id + ": " + (ESyncTypes)now + " done");
 					}
-					PDHotsyncInfo.Current = new PDHotsyncInfo();
-					PDHotsyncInfo.Current.SyncType = (ESyncTypes)now;
-					PDHotsyncInfo.Current.CreatorID = info.CreatorID;
-					conduit.BeginProcess();
-					Console.WriteLine(id + ": " + (ESyncTypes)now + " done");
 				}
 			RecordAdapter dateBook = (RecordAdapter)new PDDatabaseQueryClass().OpenRecordDatabase("DatebookDB", "PDStandard.PDDateBookDbHHRecordAdapter2", EAccessModes.eRead);
 			Console.WriteLine("handheld DateBook: " + dateBook.RecordCount + " records");
