@@ -566,5 +566,22 @@ namespace Tests
                 Assert.False(app.Visible || app.IsDisposed);
             }
         }
+
+        [Fact]
+        public void TheRemindersWindowShowsWholeInTheWorkingAreaWithItsWholeTime()
+        {
+            Fresh();
+            ICAppointment model = CalendarEngine.Instance.NewAppointment(Cal("Home"), new DateTime(2026, 12, 13, 18, 30, 0), new DateTime(2026, 12, 13, 19, 0, 0), false);
+            using (ReminderView balloon = new ReminderView())
+            {
+                balloon.Show(new Appointment(model));
+                // a window manager's frame pushes the window placed in the corner right and down
+                balloon.Location = new Point(balloon.Left + 2, balloon.Top + 29);
+                Assert.True(Screen.GetWorkingArea(balloon).Contains(balloon.Bounds));
+                ListView rows = balloon.Controls.OfType<ListView>().Single();
+                string time = rows.Items[0].SubItems[1].Text;
+                Assert.InRange(rows.Columns[1].Width, TextRenderer.MeasureText(time, rows.Font, Size.Empty, TextFormatFlags.NoPadding).Width, rows.ClientSize.Width - rows.Columns[0].Width);
+            }
+        }
     }
 }

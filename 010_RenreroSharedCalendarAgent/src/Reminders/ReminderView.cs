@@ -72,8 +72,8 @@ namespace Renrero.Shared.CalendarAgent.Reminders
 			{
 				ListViewItem row = new ListViewItem(new string[] {"", ""});
 				row.Tag = appointment;
-				Fill(row);
 				list.Items.Add(row);
+				Fill(row);
 			}
 			Show();
 		}
@@ -108,6 +108,19 @@ namespace Renrero.Shared.CalendarAgent.Reminders
 		}
 
 		/// <summary>
+		/// A window manager's frame pushes the window placed in the working area's corner right and down,
+		/// past the area's edge: it is placed again, higher and further left by as much, to show whole.
+		/// </summary>
+		protected override void OnLocationChanged(EventArgs e)
+		{
+			base.OnLocationChanged(e);
+			Rectangle area = Screen.GetWorkingArea(this);
+			int right = Right - area.Right, below = Bottom - area.Bottom;
+			if (right > 0 || below > 0)
+				Location = new Point(Math.Min(Left, area.Right - Width - right), Math.Min(Top, area.Bottom - Height - below));
+		}
+
+		/// <summary>
 		/// Closing the window only hides it; the list is kept.
 		/// </summary>
 		protected override void OnFormClosing(FormClosingEventArgs e)
@@ -130,11 +143,14 @@ namespace Renrero.Shared.CalendarAgent.Reminders
 			return null;
 		}
 
-		private static void Fill(ListViewItem row)
+		private void Fill(ListViewItem row)
 		{
 			Appointment appointment = (Appointment)row.Tag;
 			row.SubItems[0].Text = appointment.Subject;
 			row.SubItems[1].Text = appointment.StartDateTime.ToString("g");
+			// the time column as wide as its longest time, the subject column the rest
+			list.AutoResizeColumn(1, ColumnHeaderAutoResizeStyle.ColumnContent);
+			list.Columns[0].Width = list.ClientSize.Width - list.Columns[1].Width;
 		}
 
 		private Appointment Chosen
