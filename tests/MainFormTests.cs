@@ -617,5 +617,27 @@ namespace Tests
             RunUntil(() => page.Text.StartsWith("Settings of the published calendar " + Calendar("Home").PublishedName));
             Assert.Contains("address: http://tester.calendarhub.example/" + Calendar("Home").PublishedName + "/", page.Text);
         }
+
+        [Fact]
+        public void ADueEventEditedKeepsOneRowInTheRemindersThroughTheUpdatesReload()
+        {
+            DateTime start = DateTime.Now.AddMinutes(30).AddSeconds(2);
+            NewEvent("Call", start, start.AddHours(1), false);
+            SynoNor.Properties.AppointmentAlarms alarms = Panel<SynoNor.Properties.AppointmentAlarms>("appointmentAlarms");
+            Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
+            Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
+            ListView rows = ((Form)typeof(Renrero.Shared.CalendarAgent.Calendars.CalendarInfo).GetField("balloon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.CalInfo)).Controls.OfType<ListView>().Single();
+            RunUntil(() => rows.Items.Count == 1);
+
+            // edited in the pane, then the calendars' update (every 31 minutes) makes the appointments anew
+            SynoNor.Properties.AppointmentInfo info = Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo");
+            Child<TextBox>(info, "subject").Text = "Call Ann";
+            Edited(info);
+            Call("OnFinishedSubscribing", this, new Renrero.Shared.CalendarAgent.Calendars.Wizards.FinishedSubscribingEventArgs(null, true));
+            DateTime wait = DateTime.Now.AddSeconds(2);
+            RunUntil(() => DateTime.Now > wait);
+            Assert.Same(form.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Call Ann"), rows.Items.Cast<ListViewItem>().Single().Tag);
+        }
     }
 }

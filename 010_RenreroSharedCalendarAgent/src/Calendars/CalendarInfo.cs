@@ -275,6 +275,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars
             CalendarEngine.Instance.ReloadAll(saveFirst);
 
             // The engine reloads first, and the view then rebuilds from the engine's new groups.
+            LetGoOfReminders(null);
             this.Appointments.LoadGroups(CalendarEngine.Instance.Groups);
             FireReloaded();
         }
@@ -413,6 +414,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars
 
         public void FinishedSubscribing(ICCalendar calendar)
         {
+            LetGoOfReminders(calendar);
             if (calendar != null)
             {
                 // Removing and re-adding the calendar reloads its appointments after subscribing.
@@ -422,6 +424,18 @@ namespace Renrero.Shared.CalendarAgent.Calendars
             }
             else
                 this.Appointments.LoadGroups(Groups);
+        }
+
+        /// <summary>
+        /// The balloon lets go of the appointments of the calendar (of every calendar for null) before they
+        /// are made anew: a reminder still due comes again at once with the new appointment, so that an
+        /// event keeps one row.
+        /// </summary>
+        private void LetGoOfReminders(ICCalendar calendar)
+        {
+            foreach (Appointment appointment in this.Appointments)
+                if (calendar == null || appointment.Calendar == calendar)
+                    balloon.RemoveAppointment(appointment);
         }
 
         public void AfterImport(ICCalendar newCal, ICGroup group)
