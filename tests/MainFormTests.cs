@@ -331,7 +331,8 @@ namespace Tests
             Get<TextBox>("searchTextBox").Text = "welcome";
             Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome to eventSherpa"));
 
-            WhenShown<AdvancedSearch>(d => { Child<TextBox>(d, "text").Text = "dentist"; d.DialogResult = DialogResult.OK; });
+            // typed as it opens, into the field that has the focus
+            WhenShown<AdvancedSearch>(d => { d.ActiveControl.Text = "dentist"; d.DialogResult = DialogResult.OK; });
             Menu("SearchAdvanced");
             Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Dentist"));
             Assert.DoesNotContain(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome"));

@@ -50,11 +50,11 @@ namespace SynoNor
 			calendar.DisplayMember = "Name";
 			calendar.SelectedIndex = 0;
 
+			// added first, the text takes the focus (the tab order follows the order added)
+			Controls.AddRange(new Control[] { textLabel, text, calendarLabel, calendar });
 			marked = Check("marked", "Only the marked calendars", 70);
 			subscribed = Check("subscribed", "Subscribed calendars", 94);
 			published = Check("published", "Published calendars", 118);
-
-			Controls.AddRange(new Control[] { textLabel, text, calendarLabel, calendar });
 			Dialogs.Dialog.AddButtons(this, 155);
 		}
 
