@@ -179,6 +179,9 @@ namespace Tests
             Assert.InRange(first - Get<UltraMonthViewSingle>("paneMonth").FirstVisibleDay.Date, TimeSpan.Zero, TimeSpan.FromDays(6));
             Assert.Equal(DateTime.Today, ((SynoNor.Properties.ICDateRange)Pane.View).StartDate.Date);
             Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "Welcome to eventSherpa");
+            // the first new event (Ctrl+E) goes on today
+            Menu("EventAdd");
+            Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "New Event" && a.StartDateTime.Date == DateTime.Today);
         }
 
         [Fact]

@@ -221,8 +221,10 @@ namespace SynoNor
 			this.calendarTabs1.SetParent(this);
 			this.calendarTabs1.CurrentTab                     = 0;
 			this.calendarTool.HookUp(this.CalInfo);
-			// The active day starts at today's date, taken from the local clock.
+			// The active day starts at today's date, taken from the local clock, and is selected: a new
+			// event (Ctrl+E) goes on the selected day.
 			this.CalInfo.ActiveDay = this.CalInfo.GetDay(DateTime.Now, true);
+			this.CalInfo.SelectedDateRanges.Add(this.CalInfo.ActiveDay.Date);
 			this.ReadjustMonthView();
 
             //
