@@ -631,7 +631,8 @@ namespace Tests
             Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
             Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
             typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
-            ListView rows = ((Form)typeof(Renrero.Shared.CalendarAgent.Calendars.CalendarInfo).GetField("balloon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.CalInfo)).Controls.OfType<ListView>().Single();
+            Form balloon = (Form)typeof(Renrero.Shared.CalendarAgent.Calendars.CalendarInfo).GetField("balloon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.CalInfo);
+            ListView rows = balloon.Controls.OfType<ListView>().Single();
             RunUntil(() => rows.Items.Count == 1);
 
             // edited in the pane, then the calendars' update (every 31 minutes) makes the appointments anew
@@ -642,6 +643,8 @@ namespace Tests
             DateTime wait = DateTime.Now.AddSeconds(2);
             RunUntil(() => DateTime.Now > wait);
             Assert.Same(form.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Call Ann"), rows.Items.Cast<ListViewItem>().Single().Tag);
+            rows.Items[0].Selected = true;
+            balloon.Controls.OfType<Button>().Single(b => b.Text == "Dismiss").PerformClick();
         }
     }
 }
