@@ -180,6 +180,9 @@ namespace Tests
             Assert.InRange(first - Get<UltraMonthViewSingle>("paneMonth").FirstVisibleDay.Date, TimeSpan.Zero, TimeSpan.FromDays(6));
             Assert.Equal(DateTime.Today, ((SynoNor.Properties.ICDateRange)Pane.View).StartDate.Date);
             Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "Welcome to eventSherpa");
+            // the first new event (Ctrl+E) goes on today
+            Menu("EventAdd");
+            Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "New Event" && a.StartDateTime.Date == DateTime.Today);
         }
 
         [Fact]
@@ -332,7 +335,8 @@ namespace Tests
             Get<TextBox>("searchTextBox").Text = "welcome";
             Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome to eventSherpa"));
 
-            WhenShown<AdvancedSearch>(d => { Child<TextBox>(d, "text").Text = "dentist"; d.DialogResult = DialogResult.OK; });
+            // typed as it opens, into the field that has the focus
+            WhenShown<AdvancedSearch>(d => { d.ActiveControl.Text = "dentist"; d.DialogResult = DialogResult.OK; });
             Menu("SearchAdvanced");
             Assert.Contains(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Dentist"));
             Assert.DoesNotContain(results.Items.Cast<ListViewItem>(), i => i.Text.Contains("Welcome"));
@@ -767,6 +771,31 @@ namespace Tests
             CalendarBar bar = Get<CalendarTool>("calendarTool").Calendars;
             ArrayList groups = (ArrayList)typeof(CalendarBar).GetField("groups", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
             RunUntil(() => groups.Cast<CalendarGroup>().SelectMany(g => g.Items.Cast<CalendarItem>()).Any(i => i.Calendar.Name == name));
+        }
+
+        [Fact]
+        public void ADueEventEditedKeepsOneRowInTheRemindersThroughTheUpdatesReload()
+        {
+            DateTime start = DateTime.Now.AddMinutes(30).AddSeconds(2);
+            NewEvent("Call", start, start.AddHours(1), false);
+            SynoNor.Properties.AppointmentAlarms alarms = Panel<SynoNor.Properties.AppointmentAlarms>("appointmentAlarms");
+            Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
+            Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
+            Form balloon = (Form)typeof(Renrero.Shared.CalendarAgent.Calendars.CalendarInfo).GetField("balloon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.CalInfo);
+            ListView rows = balloon.Controls.OfType<ListView>().Single();
+            RunUntil(() => rows.Items.Count == 1);
+
+            // edited in the pane, then the calendars' update (every 31 minutes) makes the appointments anew
+            SynoNor.Properties.AppointmentInfo info = Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo");
+            Child<TextBox>(info, "subject").Text = "Call Ann";
+            Edited(info);
+            Call("OnFinishedSubscribing", this, new Renrero.Shared.CalendarAgent.Calendars.Wizards.FinishedSubscribingEventArgs(null, true));
+            DateTime wait = DateTime.Now.AddSeconds(2);
+            RunUntil(() => DateTime.Now > wait);
+            Assert.Same(form.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Call Ann"), rows.Items.Cast<ListViewItem>().Single().Tag);
+            rows.Items[0].Selected = true;
+            balloon.Controls.OfType<Button>().Single(b => b.Text == "Dismiss").PerformClick();
         }
     }
 }
