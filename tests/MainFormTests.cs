@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinToolbars;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Appointments;
 using Renrero.Shared.CalendarBeans.Calendars;
+using Renrero.Shared.CalendarBeans.Contacts;
 using Renrero.Shared.DAO;
 using SynoNor;
 using Xunit;
@@ -531,6 +532,41 @@ namespace Tests
             });
             Popup("CalendarMenu", "Export", Get<CalendarTool>("calendarTool").Calendars);
             Assert.Contains("SUMMARY:Dentist", File.ReadAllText(file));
+        }
+
+        /// <summary>The properties pane's Invitees tab, chosen.</summary>
+        SynoNor.Properties.AppointmentInvitees InviteesTab()
+        {
+            Panel<TabControl>("tabsControl").SelectedTab = Panel<TabPage>("tabInvitees");
+            Application.DoEvents();
+            return Panel<SynoNor.Properties.AppointmentInvitees>("appointmentInvitees");
+        }
+
+        [Fact]
+        public void TheInviteesTabShowsItsButtonsInThePaneAndSendSendsTheInvitation()
+        {
+            WebServicesTests.LogIn();
+            Appointment app = NewEvent("Barbecue", DateTime.Today.AddDays(2).AddHours(18), DateTime.Today.AddDays(2).AddHours(21), false);
+            string guest = "guest" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@mail.example";
+            app.Model.AddInvitee(new Invitee(guest));
+            Pane.View = app;
+            SynoNor.Properties.AppointmentInvitees invitees = InviteesTab();
+
+            // each button inside the pane, where a click reaches it (not under the invitee list)
+            System.Drawing.Rectangle pane = Pane.RectangleToScreen(Pane.ClientRectangle);
+            foreach (string name in new[] { "btnInviteeAdd", "btnInviteeSend" })
+            {
+                Button button = Child<Button>(invitees, name);
+                System.Drawing.Rectangle shown = button.RectangleToScreen(button.ClientRectangle);
+                Control clicked = invitees.GetChildAtPoint(invitees.PointToClient(new System.Drawing.Point(shown.X + shown.Width / 2, shown.Y + shown.Height / 2)));
+                Assert.True(pane.Contains(shown) && clicked.Contains(button), name);
+            }
+            WhenShown<SynoNor.Properties.Evite>(d => { WhenShown<Form>(told => told.Close()); d.DialogResult = DialogResult.OK; });
+            Child<Button>(invitees, "btnInviteeSend").PerformClick();
+            Assert.Contains("invitation: tester@mail.example -> " + guest + ": Barbecue", new System.Net.WebClient().DownloadString(Renrero.Shared.Utilities.Constants.Homepage));
+            // the date it was sent shows just above the buttons
+            Label sent = Child<Label>(invitees, "inviteDate");
+            Assert.True(sent.Visible && sent.Bottom <= Child<Panel>(invitees, "panel1").Top && sent.Top > Child<ListView>(invitees, "lstInvites").Bottom);
         }
     }
 }

@@ -661,6 +661,10 @@ namespace SynoNor.Properties
 			if (this.appointment.Model.InviteDate != DateTime.MinValue)
 			{
 				this.inviteDate.Text = this.appointment.Model.InviteDate.ToShortDateString();
+				// Mono leaves a hidden anchored control where it stood when the tab was sized for the pane: the row
+				// goes back just above the buttons
+				this.hilightInviteDate.Top = this.panel1.Top - 24;
+				this.labelInviteDateTitle.Top = this.inviteDate.Top = this.panel1.Top - 23;
 				this.inviteDate.Visible = true;
 				this.labelInviteDateTitle.Visible = true;
 				this.hilightInviteDate.Visible = true;

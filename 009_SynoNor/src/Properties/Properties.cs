@@ -162,6 +162,8 @@ namespace SynoNor.Properties
 			LoadImages();
 
 			this.tabInvitees = new TabPage();
+			// sized as the other tabs, so the editor docked into it does not first shrink below its list
+			this.tabInvitees.Size = new System.Drawing.Size(392, 509);
 			this.appointmentInvitees = new AppointmentInvitees();
 			this.appointmentInvitees.Dock = DockStyle.Fill;
 			this.tabInvitees.Controls.Add(this.appointmentInvitees);
