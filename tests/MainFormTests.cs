@@ -249,15 +249,24 @@ namespace Tests
             Child<CheckBox>(info, "allDay").Checked = true;
             Assert.True(app.AllDayEvent);
 
+            KeptAcrossARestart("Dentist (moved)", kept =>
+            {
+                Assert.True(kept.AllDayEvent);
+                Assert.Equal(start.Date, kept.StartDateTime.Date);
+            });
+        }
+
+        /// <summary>Saves as the save timer does, starts the program again and checks the event of that subject on
+        /// the Home calendar as it was kept.</summary>
+        void KeptAcrossARestart(string subject, Action<ICAppointment> check)
+        {
             Get<Timer>("timerSave").Enabled = false;
             Call("OnTimerSave", this, EventArgs.Empty);
             form.Close();
             MainForm again = Start();
             try
             {
-                ICAppointment kept = Calendar("Home").Appointments.Cast<ICAppointment>().Single(a => a.Subject == "Dentist (moved)");
-                Assert.True(kept.AllDayEvent);
-                Assert.Equal(start.Date, kept.StartDateTime.Date);
+                check(Calendar("Home").Appointments.Cast<ICAppointment>().Single(a => a.Subject == subject));
             }
             finally
             {
@@ -567,6 +576,47 @@ namespace Tests
             // the date it was sent shows just above the buttons
             Label sent = Child<Label>(invitees, "inviteDate");
             Assert.True(sent.Visible && sent.Bottom <= Child<Panel>(invitees, "panel1").Top && sent.Top > Child<ListView>(invitees, "lstInvites").Bottom);
+        }
+
+        [Fact]
+        public void AddToAttendeesAddsTheChosenContactOrAGroupsToTheEventsInviteesAndTheyAreSaved()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Contact ann = new Contact("Ann", "Lee", "ann" + id + "@mail.example"), bob = new Contact("Bob", "Stone", "bob" + id + "@mail.example");
+            Group friends = new Group("Friends " + id);
+            ContactEngine.Instance.AddContact(ann);
+            ContactEngine.Instance.AddContact(bob);
+            ContactEngine.Instance.AddGroup(friends);
+            ContactEngine.Instance.AddContactToGroup(friends, ann);
+            ContactEngine.Instance.AddContactToGroup(friends, bob);
+            Appointment app = NewEvent("Picnic", DateTime.Today.AddDays(3).AddHours(12), DateTime.Today.AddDays(3).AddHours(15), false);
+            if (Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Alive)
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Dispose();
+            SynoNor.Properties.AppointmentInvitees invitees = InviteesTab();
+            Child<Button>(invitees, "btnInviteeAdd").PerformClick();
+            Renrero.Shared.CalendarAgent.Contacts.ContactsApp contacts = Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance;
+            try
+            {
+                Application.DoEvents();
+                Renrero.Shared.GroupsBar.GroupsBar bar = (Renrero.Shared.GroupsBar.GroupsBar)contacts.Controls.Find("groupsBar1", true).Single();
+                MethodInfo add = typeof(Renrero.Shared.CalendarAgent.Contacts.ContactsApp).GetMethod("bmbAttendee_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<string[]> invited = () => app.Model.Invitees.Cast<Invitee>().Select(i => i.Email).ToArray();
+
+                // Ann chosen, then the Friends group (Ann and Bob): Bob joins, Ann stays once
+                bar.Groups.OfType<Renrero.Shared.CalendarAgent.Contacts.PermGroup>().Single().Items.Cast<Renrero.Shared.CalendarAgent.Contacts.ContactGroupItem>().Single(i => i.Contact == ann).Selected = true;
+                add.Invoke(contacts, new object[] { contacts, EventArgs.Empty });
+                Assert.Equal(new[] { ann.Email }, invited());
+                bar.Groups.Cast<Renrero.Shared.GroupsBar.GroupsBarGroup>().Single(g => g.Group == friends).Selected = true;
+                add.Invoke(contacts, new object[] { contacts, EventArgs.Empty });
+                Assert.Equal(new[] { ann.Email, bob.Email }, invited());
+                Assert.Equal(2, invitees.Controls.Find("lstInvites", true).OfType<ListView>().Single().Items.Count);
+            }
+            finally
+            {
+                contacts.Dispose();
+            }
+
+            KeptAcrossARestart("Picnic", kept => Assert.Equal(new[] { ann.Email, bob.Email }, kept.Invitees.Cast<Invitee>().Select(i => i.Email)));
         }
     }
 }

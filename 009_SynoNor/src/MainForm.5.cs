@@ -92,11 +92,19 @@ namespace SynoNor
 
         private void properties_RequestContacts(object sender, System.EventArgs e)
         {
-            // the contacts window, to drag contacts onto the invitees of the event shown
+            // the contacts window, whose contacts are dragged or added (Add to Attendees) to the invitees of the event shown
+            Renrero.Shared.CalendarAgent.Contacts.ContactsApp contacts = Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance;
             Appointment app = properties.View as Appointment;
             if (app != null)
-                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.AppointmentDesc = app.Subject;
-            Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.ShowContactsApp();
+                contacts.AppointmentDesc = app.Subject;
+            contacts.AttendeeButtonClicked -= new Renrero.Shared.CalendarAgent.Contacts.ContactsApp.OnAttendeeButtonClicked(this.contacts_AttendeeButtonClicked);
+            contacts.AttendeeButtonClicked += new Renrero.Shared.CalendarAgent.Contacts.ContactsApp.OnAttendeeButtonClicked(this.contacts_AttendeeButtonClicked);
+            contacts.ShowContactsApp();
+        }
+
+        private void contacts_AttendeeButtonClicked(object sender, System.EventArgs e)
+        {
+            properties.AddInvitees(((Renrero.Shared.CalendarAgent.Contacts.ContactsApp)sender).GetAttendees());
         }
 
         public void ReloadAll(bool saveFirst)

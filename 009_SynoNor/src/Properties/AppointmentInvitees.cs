@@ -436,30 +436,40 @@ namespace SynoNor.Properties
 			if (e.Data.GetDataPresent( typeof( GroupsBarDragObject ) ))
 			{
 				GroupsBarDragObject drag = (GroupsBarDragObject) e.Data.GetData( typeof( GroupsBarDragObject ) );
-				// A null Item means a whole group was dragged. Addresses with no known contact are
-				// skipped.
+				ContactList contacts = new ContactList();
+				// A null Item means a whole group was dragged.
 				if (drag.Item == null)
 				{
 					// We have a whole group
 					Group group = (Group) drag.OldGroup.Group;
 					foreach (string email in group.EmailList)
-					{
-						Contact contact = ContactEngine.Instance.LookupContact( email );
-
-						if (contact != null)
-							this.appointment.Model.AddInvitee( contact );
-					}
+						contacts.Add( ContactEngine.Instance.LookupContact( email ) );
 				} 
 				else 
 				{
-					Contact contact = (Contact) drag.Item.ItemData;
-					this.appointment.Model.AddInvitee( contact );
+					contacts.Add( (Contact) drag.Item.ItemData );
 				}
-			
-				this.SetAppointment();
-				if (AppointmentChanged != null)
-					AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Properties.Panes.Invitees ) );
+				this.AddInvitees( contacts );
 			}
+		}
+
+		/// <summary>
+		/// The contacts join the invitees, as when they are dropped on the list (a read-only list takes none);
+		/// addresses with no known contact (null) are skipped.
+		/// </summary>
+		public void AddInvitees( ContactList contacts )
+		{
+			if (this.readOnly)
+				return;
+			foreach (Contact contact in contacts)
+			{
+				if (contact != null)
+					this.appointment.Model.AddInvitee( contact );
+			}
+
+			this.SetAppointment();
+			if (AppointmentChanged != null)
+				AppointmentChanged( this, new AppointmentChangedEventArgs( this.appointment, Properties.Panes.Invitees ) );
 		}
 
 		private void btnInviteeSend_Click( object sender, EventArgs e )

@@ -727,6 +727,13 @@ namespace SynoNor.Properties
 			SetView(appointment);
 		}
 
+		/// <summary>The contacts join the invitees of the event shown, as when they are dropped on its invitee list.</summary>
+		public void AddInvitees(Renrero.Shared.CalendarBeans.Contacts.ContactList contacts)
+		{
+			if (view is Infragistics.Win.UltraWinSchedule.Appointment)
+				this.appointmentInvitees.AddInvitees(contacts);
+		}
+
 		public void RefreshCalendarList()
 		{
 			this.appointmentInfo.RefreshCalendarList();
