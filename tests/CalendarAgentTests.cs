@@ -566,5 +566,48 @@ namespace Tests
                 Assert.False(app.Visible || app.IsDisposed);
             }
         }
+
+        /// <summary>A new contacts window (the one kept hidden by an earlier test goes), shown as Contacts... shows it.</summary>
+        static ContactsApp NewContactsWindow()
+        {
+            if (ContactsApp.Alive)
+                ContactsApp.Instance.Dispose();
+            ContactsApp app = ContactsApp.Instance;
+            app.ShowContactsApp();
+            Application.DoEvents();
+            return app;
+        }
+
+        /// <summary>Whether the control shows whole: inside each of its parents' client area, up to its window.</summary>
+        static bool Shown(Control control)
+        {
+            Rectangle rect = control.RectangleToScreen(control.ClientRectangle);
+            for (Control parent = control.Parent; parent != null; parent = parent.Parent)
+                if (!parent.RectangleToScreen(parent.ClientRectangle).Contains(rect))
+                    return false;
+            return control.Visible;
+        }
+
+        [Fact]
+        public void TheContactsWindowShowsEveryMenuAndItsEditorAtTheSizeItOpensWith()
+        {
+            ContactsApp app = NewContactsWindow();
+            try
+            {
+                ToolStripItem[] menus = app.MainMenuStrip.Items.Cast<ToolStripItem>().ToArray();
+                Assert.Equal(new[] { "File", "Contacts", "Groups", "Import" }, menus.Select(m => m.Text));
+                foreach (ToolStripItem menu in menus)
+                    Assert.True(menu.Visible && app.MainMenuStrip.Parent.ClientRectangle.Contains(menu.Bounds), menu.Text);
+
+                Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+                ContactEditor editor = Field<ContactEditor>(app, "contactEditor");
+                Assert.True(Shown(Field<System.Windows.Forms.TextBox>(editor, "tbLName")));
+                Assert.False(editor.RectangleToScreen(editor.ClientRectangle).IntersectsWith(Field<Control>(app, "contactSplitter").RectangleToScreen(new Rectangle(Point.Empty, Field<Control>(app, "contactSplitter").Size))));
+            }
+            finally
+            {
+                app.Dispose();
+            }
+        }
     }
 }

@@ -542,9 +542,11 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
             // 
             // contactAppPanel
             // 
+            // the editor in front of the splitter, which is in front of the groups bar: docking lays them out
+            // from the back, the bar above the splitter and the editor filling the rest
+            this.contactAppPanel.Controls.Add(this.editPanel);
             this.contactAppPanel.Controls.Add(this.contactSplitter);
             this.contactAppPanel.Controls.Add(this.groupsbarPanel);
-            this.contactAppPanel.Controls.Add(this.editPanel);
             this.contactAppPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.contactAppPanel.Location = new System.Drawing.Point(0, 128);
             this.contactAppPanel.Name = "contactAppPanel";

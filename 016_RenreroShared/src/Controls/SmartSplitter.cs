@@ -674,7 +674,7 @@ namespace Renrero.Shared.Controls
 			{
 				// In horizontal mode the saved extent is reset to the preferred value.
 				extraPositionSaved = preferredExtraPosition;
-				Dock = DockStyle.Top;
+				Dock = DockStyle.Bottom;
 			}
 
 		
@@ -706,7 +706,7 @@ namespace Renrero.Shared.Controls
 			}
 			else
 			{
-				Dock = DockStyle.Bottom;
+				Dock = DockStyle.Top;
 			}
 	
 			// The control sends to the back after its dock is restored, so it takes the docking

@@ -127,6 +127,10 @@ namespace Infragistics.Win.UltraWinToolbars
 				bar.Dock = DockStyle.Top;
 				bar.GripStyle = ToolStripGripStyle.Hidden;
 				bar.Text = toolbar.Text;
+				// the menus that don't fit the width wrap to another row, as the component library's menu bar does
+				if (toolbar.IsMainMenuBar)
+					bar.LayoutStyle = ToolStripLayoutStyle.Flow;
+				bar.SizeChanged += delegate { FitDockArea(top); };
 				AddItems(bar.Items, toolbar.Tools, toolbar.IsMainMenuBar, toolbar.Settings.ToolDisplayStyle == ToolDisplayStyle.TextOnlyAlways, 0);
 				top.Controls.Add(bar);
 				bars.Add(bar);
@@ -134,9 +138,15 @@ namespace Infragistics.Win.UltraWinToolbars
 					((Form)DockWithinContainer).MainMenuStrip = (MenuStrip)bar;
 			}
 			Sync();
+			FitDockArea(top);
+		}
+
+		/// <summary>The top dock area as high as its toolbars, a wrapped menu bar's rows included.</summary>
+		private void FitDockArea(UltraToolbarsDockArea top)
+		{
 			int height = 0;
 			foreach (ToolStrip bar in bars)
-				height += bar.PreferredSize.Height;
+				height += bar.GetPreferredSize(new Size(top.Width, 0)).Height;
 			top.Height = height;
 		}
 
