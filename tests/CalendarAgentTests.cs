@@ -609,5 +609,49 @@ namespace Tests
                 app.Dispose();
             }
         }
+
+        /// <summary>A contact typed into a new entry of All Contacts, kept when the editor is left.</summary>
+        static ContactGroupItem NewContact(ContactsApp app, string first, string email)
+        {
+            Field<PermGroup>(app, "allContacts").Select();
+            Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+            ContactEditor editor = Field<ContactEditor>(app, "contactEditor");
+            Field<System.Windows.Forms.TextBox>(editor, "tbEmailAddress").Text = email;
+            Field<System.Windows.Forms.TextBox>(editor, "tbFName").Text = first;
+            Raise(app, "contactEditor_Leave", editor, EventArgs.Empty);
+            return (ContactGroupItem)Field<Renrero.Shared.GroupsBar.GroupsBar>(app, "groupsBar1").SelectedGroupItem;
+        }
+
+        // Presses the mouse on a contact's name, as a user chooses it.
+        static void Choose(ContactGroupItem item)
+        {
+            typeof(Renrero.Shared.GroupsBar.GroupsBarGroupItem).GetMethod("lblName_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(item, new object[] { item, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+        }
+
+        [Fact]
+        public void AnEditIsKeptWhenAnotherContactIsChosen()
+        {
+            ContactEngine.Instance.Reset();
+            ContactsApp app = NewContactsWindow();
+            try
+            {
+                string bob = "bob" + Guid.NewGuid().ToString("N") + "@mail.example";
+                ContactGroupItem bobItem = NewContact(app, "Bob", bob);
+                ContactGroupItem anna = NewContact(app, "Anna", "anna" + Guid.NewGuid().ToString("N") + "@mail.example");
+
+                Choose(bobItem);
+                System.Windows.Forms.TextBox first = Field<System.Windows.Forms.TextBox>(Field<ContactEditor>(app, "contactEditor"), "tbFName");
+                first.Focus();
+                first.Text = "Robert";
+                Choose(anna);
+                Assert.Equal("Robert", ContactEngine.Instance.LookupContact(bob).FirstName);
+                Assert.Equal("Anna", first.Text);
+            }
+            finally
+            {
+                app.Dispose();
+            }
+        }
     }
 }

@@ -238,6 +238,11 @@ namespace Renrero.Shared.GroupsBar
 
 		private void lblName_MouseDown(object sender, MouseEventArgs e)
 		{
+			// the item becomes the form's active control, as Focus makes it under Windows (under Mono Focus on a
+			// container control moves no active control), so the control left gets its Leave first
+			Form form = FindForm();
+			if (form != null)
+				form.ActiveControl = this;
 			this.Focus();
 
 			this.Selected = true;
