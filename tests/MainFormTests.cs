@@ -618,5 +618,44 @@ namespace Tests
 
             KeptAcrossARestart("Picnic", kept => Assert.Equal(new[] { ann.Email, bob.Email }, kept.Invitees.Cast<Invitee>().Select(i => i.Email)));
         }
+
+        [Fact]
+        public void FileExitEndsTheProgramAfterContactsWereSavedTheirSaveDoneFirst()
+        {
+            form.Close();
+            CalendarEngine.Instance.Dispose();
+            string email = "exit" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@mail.example";
+            System.Threading.Thread worker = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                MainForm program = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f != form && f.Visible);
+                if (program == null)
+                    return;
+                timer.Stop();
+                // a contact kept as the contacts window keeps it when it is closed: on the worker thread
+                ContactEngine.Instance.AddContact(new Contact(email));
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.ShowContactsApp();
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Close();
+                Type threads = typeof(Renrero.Shared.Threading.ThreadManager);
+                worker = (System.Threading.Thread)threads.GetField("worker", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(threads.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+                Items(program.MainMenuStrip.Items).First(i => ((ToolBase)i.Tag).Key == "FileExit").PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            finally
+            {
+                timer.Dispose();
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Dispose();
+                // the program closed the database at its end: it is opened again for the tests after this one
+                typeof(TurboDBDriver).GetMethod("Connect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DBDriver.Instance, new object[] { DBDriver.Database });
+            }
+            Assert.True(worker.Join(5000), "the worker thread still runs");
+            Assert.Equal(1, DBDriver.Instance.Select("SELECT * FROM Contact WHERE email = \"" + email + "\"").Rows.Count);
+        }
     }
 }

@@ -5,6 +5,7 @@ using Microsoft.Win32;
 using Renrero.Shared.BaseLayer.Utilities;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.Diagnostics;
+using Renrero.Shared.Threading;
 using Renrero.Shared.Utilities;
 
 namespace SynoNor
@@ -42,6 +43,10 @@ namespace SynoNor
 				}
 				finally
 				{
+					// the saves still queued (contacts) are written, then the worker thread, which would keep the
+					// program running, ends
+					ThreadManager.WaitUntilEmpty();
+					ThreadManager.Dispose();
 					Renrero.Shared.DAO.DBDriver.Instance.Dispose();
 					Log.Close();
 				}
