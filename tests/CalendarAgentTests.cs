@@ -653,5 +653,27 @@ namespace Tests
                 app.Dispose();
             }
         }
+
+        [Fact]
+        public void AKeyPressedInAMessageBoxOfTheContactsWindowIsHarmless()
+        {
+            ContactsApp app = NewContactsWindow();
+            try
+            {
+                Field<PermGroup>(app, "allContacts").Select();
+                Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+                ContactGroupItem item = (ContactGroupItem)Field<Renrero.Shared.GroupsBar.GroupsBar>(app, "groupsBar1").SelectedGroupItem;
+                // I (the shortcut of a third button, Ignore, that this box lacks), then Enter for its OK, as a user types
+                // them; the box is shown when the empty address is left
+                Timer press = Answer<Form>(box => System.Diagnostics.Process.Start("xdotool", "windowfocus --sync " + box.Handle + " key i Return"), "MessageBoxForm");
+                Raise(Field<ContactEditor>(app, "contactEditor"), "tbEmailAddress_Leave", app, EventArgs.Empty);
+                press.Dispose();
+                Assert.DoesNotContain(item, Field<PermGroup>(app, "allContacts").Items.Cast<object>());
+            }
+            finally
+            {
+                app.Dispose();
+            }
+        }
     }
 }

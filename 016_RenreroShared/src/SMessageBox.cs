@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Renrero.Shared
@@ -8,6 +9,30 @@ namespace Renrero.Shared
 	public class SMessageBox
 	{
 		private SMessageBox() {}
+
+		/// <summary>
+		/// Mono's message box takes I (also with Alt) as the shortcut of its third button, Ignore, and reads that
+		/// button's text even when the box has fewer than three buttons (OK, OK and Cancel, Yes and No, whatever
+		/// the owner or caption): the key throws out of the box's message loop and ends the program. Such a key
+		/// is dropped before it reaches the box, as Windows ignores it there.
+		/// </summary>
+		private class IgnoreKeyFilter : IMessageFilter
+		{
+			public bool PreFilterMessage(ref Message m)
+			{
+				const int WM_CHAR = 0x102, WM_SYSCHAR = 0x106;
+				if ((m.Msg != WM_CHAR && m.Msg != WM_SYSCHAR) || char.ToUpper((char)(int)(long)m.WParam) != 'I')
+					return false;
+				Control target = Control.FromChildHandle(m.HWnd);
+				Form box = target == null ? null : target.FindForm();
+				return box != null && box.GetType().Name == "MessageBoxForm" && box.Controls.OfType<Button>().Count() < 3;
+			}
+		}
+
+		static SMessageBox()
+		{
+			Application.AddMessageFilter(new IgnoreKeyFilter());
+		}
 
 		public static DialogResult Show(string text)
 		{
