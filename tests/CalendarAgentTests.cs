@@ -651,6 +651,7 @@ namespace Tests
             finally
             {
                 app.Dispose();
+                ContactEngine.Instance.Reset();
             }
         }
 

@@ -614,6 +614,8 @@ namespace Tests
             finally
             {
                 contacts.Dispose();
+                // the contacts of this test leave the contacts kept in memory
+                ContactEngine.Instance.Reset();
             }
 
             KeptAcrossARestart("Picnic", kept => Assert.Equal(new[] { ann.Email, bob.Email }, kept.Invitees.Cast<Invitee>().Select(i => i.Email)));
@@ -651,6 +653,7 @@ namespace Tests
             {
                 timer.Dispose();
                 Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Dispose();
+                ContactEngine.Instance.Reset();
                 // the program closed the database at its end: it is opened again for the tests after this one
                 typeof(TurboDBDriver).GetMethod("Connect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DBDriver.Instance, new object[] { DBDriver.Database });
             }
