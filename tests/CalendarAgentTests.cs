@@ -583,5 +583,115 @@ namespace Tests
                 Assert.InRange(rows.Columns[1].Width, TextRenderer.MeasureText(time, rows.Font, Size.Empty, TextFormatFlags.NoPadding).Width, rows.ClientSize.Width - rows.Columns[0].Width);
             }
         }
+
+        /// <summary>A new contacts window (the one kept hidden by an earlier test goes), shown as Contacts... shows it.</summary>
+        static ContactsApp NewContactsWindow()
+        {
+            if (ContactsApp.Alive)
+                ContactsApp.Instance.Dispose();
+            ContactsApp app = ContactsApp.Instance;
+            app.ShowContactsApp();
+            Application.DoEvents();
+            return app;
+        }
+
+        /// <summary>Whether the control shows whole: inside each of its parents' client area, up to its window.</summary>
+        static bool Shown(Control control)
+        {
+            Rectangle rect = control.RectangleToScreen(control.ClientRectangle);
+            for (Control parent = control.Parent; parent != null; parent = parent.Parent)
+                if (!parent.RectangleToScreen(parent.ClientRectangle).Contains(rect))
+                    return false;
+            return control.Visible;
+        }
+
+        [Fact]
+        public void TheContactsWindowShowsEveryMenuAndItsEditorAtTheSizeItOpensWith()
+        {
+            ContactsApp app = NewContactsWindow();
+            try
+            {
+                ToolStripItem[] menus = app.MainMenuStrip.Items.Cast<ToolStripItem>().ToArray();
+                Assert.Equal(new[] { "File", "Contacts", "Groups", "Import" }, menus.Select(m => m.Text));
+                foreach (ToolStripItem menu in menus)
+                    Assert.True(menu.Visible && app.MainMenuStrip.Parent.ClientRectangle.Contains(menu.Bounds), menu.Text);
+
+                Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+                ContactEditor editor = Field<ContactEditor>(app, "contactEditor");
+                Assert.True(Shown(Field<System.Windows.Forms.TextBox>(editor, "tbLName")));
+                Assert.False(editor.RectangleToScreen(editor.ClientRectangle).IntersectsWith(Field<Control>(app, "contactSplitter").RectangleToScreen(new Rectangle(Point.Empty, Field<Control>(app, "contactSplitter").Size))));
+            }
+            finally
+            {
+                app.Dispose();
+            }
+        }
+
+        /// <summary>A contact typed into a new entry of All Contacts, kept when the editor is left.</summary>
+        static ContactGroupItem NewContact(ContactsApp app, string first, string email)
+        {
+            Field<PermGroup>(app, "allContacts").Select();
+            Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+            ContactEditor editor = Field<ContactEditor>(app, "contactEditor");
+            Field<System.Windows.Forms.TextBox>(editor, "tbEmailAddress").Text = email;
+            Field<System.Windows.Forms.TextBox>(editor, "tbFName").Text = first;
+            Raise(app, "contactEditor_Leave", editor, EventArgs.Empty);
+            return (ContactGroupItem)Field<Renrero.Shared.GroupsBar.GroupsBar>(app, "groupsBar1").SelectedGroupItem;
+        }
+
+        // Presses the mouse on a contact's name, as a user chooses it.
+        static void Choose(ContactGroupItem item)
+        {
+            typeof(Renrero.Shared.GroupsBar.GroupsBarGroupItem).GetMethod("lblName_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(item, new object[] { item, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+        }
+
+        [Fact]
+        public void AnEditIsKeptWhenAnotherContactIsChosen()
+        {
+            ContactEngine.Instance.Reset();
+            ContactsApp app = NewContactsWindow();
+            try
+            {
+                string bob = "bob" + Guid.NewGuid().ToString("N") + "@mail.example";
+                ContactGroupItem bobItem = NewContact(app, "Bob", bob);
+                ContactGroupItem anna = NewContact(app, "Anna", "anna" + Guid.NewGuid().ToString("N") + "@mail.example");
+
+                Choose(bobItem);
+                System.Windows.Forms.TextBox first = Field<System.Windows.Forms.TextBox>(Field<ContactEditor>(app, "contactEditor"), "tbFName");
+                first.Focus();
+                first.Text = "Robert";
+                Choose(anna);
+                Assert.Equal("Robert", ContactEngine.Instance.LookupContact(bob).FirstName);
+                Assert.Equal("Anna", first.Text);
+            }
+            finally
+            {
+                app.Dispose();
+                ContactEngine.Instance.Reset();
+            }
+        }
+
+        [Fact]
+        public void AKeyPressedInAMessageBoxOfTheContactsWindowIsHarmless()
+        {
+            ContactsApp app = NewContactsWindow();
+            try
+            {
+                Field<PermGroup>(app, "allContacts").Select();
+                Raise(app, "bmbAddContact_Click", app, EventArgs.Empty);
+                ContactGroupItem item = (ContactGroupItem)Field<Renrero.Shared.GroupsBar.GroupsBar>(app, "groupsBar1").SelectedGroupItem;
+                // I (the shortcut of a third button, Ignore, that this box lacks), then Enter for its OK, as a user types
+                // them; the box is shown when the empty address is left
+                Timer press = Answer<Form>(box => System.Diagnostics.Process.Start("xdotool", "windowfocus --sync " + box.Handle + " key i Return"), "MessageBoxForm");
+                Raise(Field<ContactEditor>(app, "contactEditor"), "tbEmailAddress_Leave", app, EventArgs.Empty);
+                press.Dispose();
+                Assert.DoesNotContain(item, Field<PermGroup>(app, "allContacts").Items.Cast<object>());
+            }
+            finally
+            {
+                app.Dispose();
+            }
+        }
     }
 }

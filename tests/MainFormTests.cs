@@ -10,6 +10,7 @@ using Renrero.Shared.CalendarAgent.CalendarBar;
 using Renrero.Shared.CalendarBeans;
 using Renrero.Shared.CalendarBeans.Appointments;
 using Renrero.Shared.CalendarBeans.Calendars;
+using Renrero.Shared.CalendarBeans.Contacts;
 using Renrero.Shared.DAO;
 using SynoNor;
 using Xunit;
@@ -254,15 +255,24 @@ namespace Tests
             Child<CheckBox>(info, "allDay").Checked = true;
             Assert.True(app.AllDayEvent);
 
+            KeptAcrossARestart("Dentist (moved)", kept =>
+            {
+                Assert.True(kept.AllDayEvent);
+                Assert.Equal(start.Date, kept.StartDateTime.Date);
+            });
+        }
+
+        /// <summary>Saves as the save timer does, starts the program again and checks the event of that subject on
+        /// the Home calendar as it was kept.</summary>
+        void KeptAcrossARestart(string subject, Action<ICAppointment> check)
+        {
             Get<Timer>("timerSave").Enabled = false;
             Call("OnTimerSave", this, EventArgs.Empty);
             form.Close();
             MainForm again = Start();
             try
             {
-                ICAppointment kept = Calendar("Home").Appointments.Cast<ICAppointment>().Single(a => a.Subject == "Dentist (moved)");
-                Assert.True(kept.AllDayEvent);
-                Assert.Equal(start.Date, kept.StartDateTime.Date);
+                check(Calendar("Home").Appointments.Cast<ICAppointment>().Single(a => a.Subject == subject));
             }
             finally
             {
@@ -796,6 +806,124 @@ namespace Tests
             Assert.Same(form.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Call Ann"), rows.Items.Cast<ListViewItem>().Single().Tag);
             rows.Items[0].Selected = true;
             balloon.Controls.OfType<Button>().Single(b => b.Text == "Dismiss").PerformClick();
+        }
+
+        /// <summary>The properties pane's Invitees tab, chosen.</summary>
+        SynoNor.Properties.AppointmentInvitees InviteesTab()
+        {
+            Panel<TabControl>("tabsControl").SelectedTab = Panel<TabPage>("tabInvitees");
+            Application.DoEvents();
+            return Panel<SynoNor.Properties.AppointmentInvitees>("appointmentInvitees");
+        }
+
+        [Fact]
+        public void TheInviteesTabShowsItsButtonsInThePaneAndSendSendsTheInvitation()
+        {
+            WebServicesTests.LogIn();
+            Appointment app = NewEvent("Barbecue", DateTime.Today.AddDays(2).AddHours(18), DateTime.Today.AddDays(2).AddHours(21), false);
+            string guest = "guest" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@mail.example";
+            app.Model.AddInvitee(new Invitee(guest));
+            Pane.View = app;
+            SynoNor.Properties.AppointmentInvitees invitees = InviteesTab();
+
+            // each button inside the pane, where a click reaches it (not under the invitee list)
+            System.Drawing.Rectangle pane = Pane.RectangleToScreen(Pane.ClientRectangle);
+            foreach (string name in new[] { "btnInviteeAdd", "btnInviteeSend" })
+            {
+                Button button = Child<Button>(invitees, name);
+                System.Drawing.Rectangle shown = button.RectangleToScreen(button.ClientRectangle);
+                Control clicked = invitees.GetChildAtPoint(invitees.PointToClient(new System.Drawing.Point(shown.X + shown.Width / 2, shown.Y + shown.Height / 2)));
+                Assert.True(pane.Contains(shown) && clicked.Contains(button), name);
+            }
+            WhenShown<SynoNor.Properties.Evite>(d => { WhenShown<Form>(told => told.Close()); d.DialogResult = DialogResult.OK; });
+            Child<Button>(invitees, "btnInviteeSend").PerformClick();
+            Assert.Contains("invitation: tester@mail.example -> " + guest + ": Barbecue", new System.Net.WebClient().DownloadString(Renrero.Shared.Utilities.Constants.Homepage));
+            // the date it was sent shows just above the buttons
+            Label sent = Child<Label>(invitees, "inviteDate");
+            Assert.True(sent.Visible && sent.Bottom <= Child<Panel>(invitees, "panel1").Top && sent.Top > Child<ListView>(invitees, "lstInvites").Bottom);
+        }
+
+        [Fact]
+        public void AddToAttendeesAddsTheChosenContactOrAGroupsToTheEventsInviteesAndTheyAreSaved()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Contact ann = new Contact("Ann", "Lee", "ann" + id + "@mail.example"), bob = new Contact("Bob", "Stone", "bob" + id + "@mail.example");
+            Group friends = new Group("Friends " + id);
+            ContactEngine.Instance.AddContact(ann);
+            ContactEngine.Instance.AddContact(bob);
+            ContactEngine.Instance.AddGroup(friends);
+            ContactEngine.Instance.AddContactToGroup(friends, ann);
+            ContactEngine.Instance.AddContactToGroup(friends, bob);
+            Appointment app = NewEvent("Picnic", DateTime.Today.AddDays(3).AddHours(12), DateTime.Today.AddDays(3).AddHours(15), false);
+            if (Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Alive)
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Dispose();
+            SynoNor.Properties.AppointmentInvitees invitees = InviteesTab();
+            Child<Button>(invitees, "btnInviteeAdd").PerformClick();
+            Renrero.Shared.CalendarAgent.Contacts.ContactsApp contacts = Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance;
+            try
+            {
+                Application.DoEvents();
+                Renrero.Shared.GroupsBar.GroupsBar bar = (Renrero.Shared.GroupsBar.GroupsBar)contacts.Controls.Find("groupsBar1", true).Single();
+                MethodInfo add = typeof(Renrero.Shared.CalendarAgent.Contacts.ContactsApp).GetMethod("bmbAttendee_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<string[]> invited = () => app.Model.Invitees.Cast<Invitee>().Select(i => i.Email).ToArray();
+
+                // Ann chosen, then the Friends group (Ann and Bob): Bob joins, Ann stays once
+                bar.Groups.OfType<Renrero.Shared.CalendarAgent.Contacts.PermGroup>().Single().Items.Cast<Renrero.Shared.CalendarAgent.Contacts.ContactGroupItem>().Single(i => i.Contact == ann).Selected = true;
+                add.Invoke(contacts, new object[] { contacts, EventArgs.Empty });
+                Assert.Equal(new[] { ann.Email }, invited());
+                bar.Groups.Cast<Renrero.Shared.GroupsBar.GroupsBarGroup>().Single(g => g.Group == friends).Selected = true;
+                add.Invoke(contacts, new object[] { contacts, EventArgs.Empty });
+                Assert.Equal(new[] { ann.Email, bob.Email }, invited());
+                Assert.Equal(2, invitees.Controls.Find("lstInvites", true).OfType<ListView>().Single().Items.Count);
+            }
+            finally
+            {
+                contacts.Dispose();
+                // the contacts of this test leave the contacts kept in memory
+                ContactEngine.Instance.Reset();
+            }
+
+            KeptAcrossARestart("Picnic", kept => Assert.Equal(new[] { ann.Email, bob.Email }, kept.Invitees.Cast<Invitee>().Select(i => i.Email)));
+        }
+
+        [Fact]
+        public void FileExitEndsTheProgramAfterContactsWereSavedTheirSaveDoneFirst()
+        {
+            form.Close();
+            CalendarEngine.Instance.Dispose();
+            string email = "exit" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@mail.example";
+            System.Threading.Thread worker = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                MainForm program = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f != form && f.Visible);
+                if (program == null)
+                    return;
+                timer.Stop();
+                // a contact kept as the contacts window keeps it when it is closed: on the worker thread
+                ContactEngine.Instance.AddContact(new Contact(email));
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.ShowContactsApp();
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Close();
+                Type threads = typeof(Renrero.Shared.Threading.ThreadManager);
+                worker = (System.Threading.Thread)threads.GetField("worker", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(threads.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+                Items(program.MainMenuStrip.Items).First(i => ((ToolBase)i.Tag).Key == "FileExit").PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            }
+            finally
+            {
+                timer.Dispose();
+                Renrero.Shared.CalendarAgent.Contacts.ContactsApp.Instance.Dispose();
+                ContactEngine.Instance.Reset();
+                // the program closed the database at its end: it is opened again for the tests after this one
+                typeof(TurboDBDriver).GetMethod("Connect", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DBDriver.Instance, new object[] { DBDriver.Database });
+            }
+            Assert.True(worker.Join(5000), "the worker thread still runs");
+            Assert.Equal(1, DBDriver.Instance.Select("SELECT * FROM Contact WHERE email = \"" + email + "\"").Rows.Count);
         }
     }
 }

@@ -162,6 +162,8 @@ namespace SynoNor.Properties
 			LoadImages();
 
 			this.tabInvitees = new TabPage();
+			// sized as the other tabs, so the editor docked into it does not first shrink below its list
+			this.tabInvitees.Size = new System.Drawing.Size(392, 509);
 			this.appointmentInvitees = new AppointmentInvitees();
 			this.appointmentInvitees.Dock = DockStyle.Fill;
 			this.tabInvitees.Controls.Add(this.appointmentInvitees);
@@ -723,6 +725,13 @@ namespace SynoNor.Properties
 			}
 
 			SetView(appointment);
+		}
+
+		/// <summary>The contacts join the invitees of the event shown, as when they are dropped on its invitee list.</summary>
+		public void AddInvitees(Renrero.Shared.CalendarBeans.Contacts.ContactList contacts)
+		{
+			if (view is Infragistics.Win.UltraWinSchedule.Appointment)
+				this.appointmentInvitees.AddInvitees(contacts);
 		}
 
 		public void RefreshCalendarList()
