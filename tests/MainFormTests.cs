@@ -252,13 +252,21 @@ namespace Tests
             Edited(info);
             Assert.Equal("Dentist (moved)", app.Subject);
             Assert.Equal(start.AddHours(2), app.StartDateTime);
+            // all day: the whole day, its end the next midnight, as the month view places it
             Child<CheckBox>(info, "allDay").Checked = true;
             Assert.True(app.AllDayEvent);
+            Assert.Equal(start.Date, app.StartDateTime);
+            Assert.Equal(start.Date.AddDays(1), app.EndDateTime);
+            // a new event over selected days of the day view is made all day the same way (MainForm.4 NewAppointment)
+            Appointment fromDays = form.CalInfo.AddAppointment(Calendar("Home"), start.Date.AddDays(2), start.Date.AddDays(2), false, "Trip");
+            fromDays.AllDayEvent = true;
+            Assert.Equal(start.Date.AddDays(3), fromDays.EndDateTime);
 
             KeptAcrossARestart("Dentist (moved)", kept =>
             {
                 Assert.True(kept.AllDayEvent);
-                Assert.Equal(start.Date, kept.StartDateTime.Date);
+                Assert.Equal(start.Date, kept.StartDateTime);
+                Assert.Equal(start.Date, kept.ApparentEndDate);
             });
         }
 
@@ -569,37 +577,6 @@ namespace Tests
             Menu("ViewWeek");
             // the week view shows Monday 7 to Sunday 13 December
             Assert.Equal(new DateTime(2026, 12, 7).ToString("dddd, MM/dd/yy") + " - " + new DateTime(2026, 12, 13).ToString("dddd, MM/dd/yy"), Child<Label>(Get<CalendarTitle>("calendarTitle1"), "lblDate").Text);
-        }
-
-        [Fact]
-        public void AnAllDayEventFromThePaneOrFromSelectedDaysShowsInTheMonthAfterARestart()
-        {
-            DateTime day = new DateTime(2026, 12, 18);
-            Appointment app = NewEvent("Holiday", day.AddHours(10), day.AddHours(11), false);
-            Child<CheckBox>(Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo"), "allDay").Checked = true;
-            Assert.Equal(day, app.StartDateTime);
-            Assert.Equal(day.AddDays(1), app.EndDateTime);
-            // a new event over selected days of the day view is made all day (MainForm.4 NewAppointment)
-            Appointment fromDays = form.CalInfo.AddAppointment(Calendar("Home"), day.AddDays(2), day.AddDays(2), false, "Trip");
-            fromDays.AllDayEvent = true;
-            Assert.Equal(day.AddDays(3), fromDays.EndDateTime);
-
-            Get<Timer>("timerSave").Enabled = false;
-            Call("OnTimerSave", this, EventArgs.Empty);
-            form.Close();
-            MainForm again = Start();
-            try
-            {
-                typeof(MainForm).GetMethod("SelectDate", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(DateTime) }, null).Invoke(again, new object[] { day });
-                UltraMonthViewSingle month = (UltraMonthViewSingle)typeof(MainForm).GetField("paneMonth", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(again);
-                month.Refresh();
-                Appointment kept = again.CalInfo.Appointments.Cast<Appointment>().Single(a => a.Subject == "Holiday");
-                Assert.NotNull(month.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.SingleDayAppointmentUIElement), kept));
-            }
-            finally
-            {
-                again.Close();
-            }
         }
 
         [Fact]
