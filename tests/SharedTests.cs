@@ -251,7 +251,8 @@ namespace Tests
             using (Process first = Process.Start("mono", calendar))
                 try
                 {
-                    using (Process window = Process.Start("xdotool", "search --sync --onlyvisible --name \"^lorraRia - Unregistered$\""))
+                    // its main window, titled with the login an earlier test may have saved
+                    using (Process window = Process.Start("xdotool", "search --sync --onlyvisible --name \"^lorraRia - (Unregistered|Registered to .*)$\""))
                         Assert.True(window.WaitForExit(60000), "the first Calendar shows no window");
                     using (Process second = Process.Start("mono", calendar))
                         Assert.True(second.WaitForExit(20000), "the second Calendar still runs");
