@@ -224,7 +224,7 @@ namespace Tests
             month.Refresh();
             Infragistics.Win.UIElement shown = month.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.MonthViewSingle.SingleDayAppointmentUIElement), app);
             System.Drawing.Point at = new System.Drawing.Point(shown.Rect.X + shown.Rect.Width / 2, shown.Rect.Y + shown.Rect.Height / 2);
-            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(month, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+            Mouse(month, "OnMouseDown", at);
             Assert.Same(app, Pane.View);
         }
 
@@ -309,8 +309,8 @@ namespace Tests
             Assert.DoesNotContain(Calendar("Home").Appointments.Cast<ICAppointment>(), a => a.Subject == "Standup");
         }
 
-        [Fact]
-        public void AlarmIsSetInItsPaneAndItsBalloonLeadsToTheEvent()
+        /// <summary>A new event "Call" half an hour ahead whose alarm, set in its pane to half an hour before it, is due.</summary>
+        Appointment NewEventWithItsAlarmDue()
         {
             DateTime start = DateTime.Now.AddMinutes(30).AddSeconds(2);
             Appointment app = NewEvent("Call", start, start.AddHours(1), false);
@@ -318,6 +318,14 @@ namespace Tests
             Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
             Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
             typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
+            return app;
+        }
+
+        [Fact]
+        public void AlarmIsSetInItsPaneAndItsBalloonLeadsToTheEvent()
+        {
+            Appointment app = NewEventWithItsAlarmDue();
+            DateTime start = app.StartDateTime;
             Assert.True(app.Reminder.Enabled);
             Assert.Equal(30, app.Reminder.DisplayInterval);
 
@@ -622,9 +630,14 @@ namespace Tests
             return new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
         }
 
-        /// <summary>Drags with the mouse in the day view from one point to the time slot that starts at a time.</summary>
-        static void DragInDayView(UltraDayView view, System.Drawing.Point from, DateTime to)
+        /// <summary>Drags the event with the mouse in the day view of its day to the time slot that starts at a time.</summary>
+        void DragInDayView(Appointment app, DateTime to)
         {
+            Call("SelectDate", app.StartDateTime.Date);
+            Menu("ViewDay");
+            UltraDayView view = Get<UltraDayView>("paneDay");
+            view.Refresh();
+            System.Drawing.Point from = Center(view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), app).Rect);
             Infragistics.Win.UIElement slot = null;
             foreach (Infragistics.Win.UIElement day in view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.DayAreaUIElement)).ChildElements)
                 foreach (Infragistics.Win.UIElement e in day.ChildElements)
@@ -641,11 +654,7 @@ namespace Tests
         {
             DateTime day = new DateTime(2026, 12, 16);
             Appointment app = NewEvent("Meeting", day.AddHours(10), day.AddHours(11), false);
-            Call("SelectDate", day);
-            Menu("ViewDay");
-            UltraDayView view = Get<UltraDayView>("paneDay");
-            view.Refresh();
-            DragInDayView(view, Center(view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), app).Rect), day.AddHours(14));
+            DragInDayView(app, day.AddHours(14));
             Assert.Equal(day.AddHours(14), app.StartDateTime);
             SynoNor.Properties.AppointmentInfo info = Panel<SynoNor.Properties.AppointmentInfo>("appointmentInfo");
             Assert.Same(app, Pane.View);
@@ -670,14 +679,10 @@ namespace Tests
             DateTime day = new DateTime(2026, 12, 16);
             Appointment app = NewEvent("Meeting", day.AddHours(10), day.AddHours(11), false);
             Call("SelectAppointment", (Appointment)null);
-            Call("SelectDate", day);
-            Menu("ViewDay");
-            UltraDayView view = Get<UltraDayView>("paneDay");
-            view.Refresh();
             ControlKey(true);
             try
             {
-                DragInDayView(view, Center(view.UIElement.GetDescendant(typeof(Infragistics.Win.UltraWinSchedule.DayView.AppointmentUIElement), app).Rect), day.AddHours(14));
+                DragInDayView(app, day.AddHours(14));
             }
             finally
             {
@@ -763,12 +768,7 @@ namespace Tests
         [Fact]
         public void ADueEventEditedKeepsOneRowInTheRemindersThroughTheUpdatesReload()
         {
-            DateTime start = DateTime.Now.AddMinutes(30).AddSeconds(2);
-            NewEvent("Call", start, start.AddHours(1), false);
-            SynoNor.Properties.AppointmentAlarms alarms = Panel<SynoNor.Properties.AppointmentAlarms>("appointmentAlarms");
-            Child<CheckBox>(alarms, "chkAlarmEnabled").Checked = true;
-            Child<NumericUpDown>(alarms, "lstAlarmTime").Value = 30;
-            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(alarms, new object[] { EventArgs.Empty });
+            NewEventWithItsAlarmDue();
             Form balloon = (Form)typeof(Renrero.Shared.CalendarAgent.Calendars.CalendarInfo).GetField("balloon", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.CalInfo);
             ListView rows = balloon.Controls.OfType<ListView>().Single();
             RunUntil(() => rows.Items.Count == 1);
