@@ -754,8 +754,9 @@ namespace Tests
         }
 
         [Fact]
-        public void ACalendarTheSubscribeHelperAddsShowsInTheOpenWindowAtOnce()
+        public void ACalendarTheSubscribeHelperAddsShowsInTheOpenWindowAtOnceBesideItsUnsavedEvents()
         {
+            NewEvent("Unsaved", DateTime.Today.AddHours(8), DateTime.Today.AddHours(9), false);
             string name = "Trip" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string file = ICalTests.TempFile("trip.ics", "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nX-WR-CALNAME:" + name + "\r\nBEGIN:VEVENT\r\nUID:" + name
                 + "\r\nDTSTART:20261224T100000\r\nDTEND:20261224T110000\r\nSUMMARY:Flight\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
@@ -763,6 +764,8 @@ namespace Tests
             CalendarBar bar = Get<CalendarTool>("calendarTool").Calendars;
             ArrayList groups = (ArrayList)typeof(CalendarBar).GetField("groups", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
             RunUntil(() => groups.Cast<CalendarGroup>().SelectMany(g => g.Items.Cast<CalendarItem>()).Any(i => i.Calendar.Name == name));
+            Assert.Contains(form.CalInfo.Appointments.Cast<Appointment>(), a => a.Subject == "Unsaved");
+            KeptAcrossARestart("Unsaved", kept => Assert.Contains(CalendarEngine.Instance.GetCalendars().Cast<ICCalendar>(), c => c.Name == name));
         }
 
         [Fact]

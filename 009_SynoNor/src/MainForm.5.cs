@@ -727,14 +727,14 @@ namespace SynoNor
 
         /// <summary>
         /// The messages other programs broadcast to the calendar: a calendar subscribed by the subscribe
-        /// helper (reload), the Palm conduit about to sync (save, and say when) and done with the calendar
+        /// helper (save what is not saved yet, then reload), the Palm conduit about to sync (save, and say when) and done with the calendar
         /// (reload, then tell of a new Palm calendar).
         /// </summary>
         protected override void WndProc(ref Message m)
         {
             if (m.Msg == Renrero.Shared.Messages.Messages.MSG_SUBSCRIBED)
             {
-                ReloadAll(false);
+                ReloadAll(true);
             }
             else if (m.Msg == Renrero.Shared.Messages.Messages.MSG_BEFORESYNCING)
             {
