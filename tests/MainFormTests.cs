@@ -499,9 +499,15 @@ namespace Tests
             Send(Renrero.Shared.Messages.Messages.MSG_SYNCING, Renrero.Shared.Messages.Messages.Syncing.finishedCalendar);
             Assert.Equal(2, reloads);
             Assert.True(Get<Timer>("timerPalmMsg").Enabled);
+            // the next sync ends while the message box holds the window
             string told = null;
-            WhenShown<Form>(d => { told = d.Text; d.Close(); });
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler caught = (s, e) => thrown = e.Exception;
+            Application.ThreadException += caught;
+            WhenShown<Form>(d => { told = d.Text; Send(Renrero.Shared.Messages.Messages.MSG_SYNCING, Renrero.Shared.Messages.Messages.Syncing.finishedCalendar); d.Close(); });
             Call("timerPalmMsg_Tick", this, EventArgs.Empty);
+            Application.ThreadException -= caught;
+            Assert.Null(thrown);
             Assert.Equal("Palm Calendar", told);
             Assert.Equal("False", Renrero.Shared.Utilities.UseRegistry.GetFromRegistry(Renrero.Shared.Utilities.UseRegistry.KeyType.LocalMachine, "Software\\Renrero\\synoNor\\palmCalendar", "PalmJustCreated"));
         }

@@ -616,8 +616,9 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		{
 			if (group != null)
 			{
-				this.Controls.Remove (group);
 				groups.Remove(group);
+				// Dispose destroys the group's window, then takes it off the bar. Taken off first, the group
+				// repaints itself with no bar when a message box holds the bar disabled (its enabled state changes).
 				group.Dispose();
 			}
 		}
