@@ -727,8 +727,8 @@ namespace SynoNor
 
         /// <summary>
         /// The messages other programs broadcast to the calendar: a calendar subscribed by the subscribe
-        /// helper (save what is not saved yet, then reload), the Palm conduit about to sync (save, and say when) and done with the calendar
-        /// (reload, then tell of a new Palm calendar).
+        /// helper (save what is not saved yet, then reload), the Palm conduit about to sync (save, and say
+        /// when) and done with the calendar (reload, then tell of a new Palm calendar).
         /// </summary>
         protected override void WndProc(ref Message m)
         {
