@@ -276,12 +276,13 @@ namespace FenviRia.TurboDB
 		///</remarks>
 		public object ExecuteScalar()
 		{
-			// The reader is not closed here. Only the first column of the first row is returned,
+			// The reader is closed before returning. Only the first column of the first row is returned,
 			// and null means there were no rows.
-			IDataReader r = ExecuteReader();
-			if (r.Read())
-				return r[0];
-			return null;
+			using (IDataReader r = ExecuteReader()) {
+				if (r.Read())
+					return r[0];
+				return null;
+			}
 		}
 
 		/// <summary>
