@@ -361,7 +361,7 @@ namespace FenviRia.TurboDB
 			tableHdl = 0;
 
 			// Closes the connection too only when the command asked for CloseConnection.
-			if ((commandBehavior & CommandBehavior.CloseConnection) == CommandBehavior.CloseConnection)
+			if (connection != null && (commandBehavior & CommandBehavior.CloseConnection) == CommandBehavior.CloseConnection)
 				connection.Close();
 			connection = null;
 		}
@@ -525,6 +525,7 @@ namespace FenviRia.TurboDB
 			{
 				if (TransferRunning())
 					EndTransfer();
+				lastField = -1;
 
 				// The first Read goes to the first record, later reads move one forward. Any
 				// transfer is ended first because the record changes.
@@ -625,7 +626,7 @@ namespace FenviRia.TurboDB
 		public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
 		{
 			// First do we need to stop another transfer?
-			if (currentTransferField >= 0 && currentTransferField != i)
+			if (currentTransferField >= 0 && (currentTransferField != i || currentTransferPos != fieldOffset))
 				EndTransfer();
 
 			// If there is no transfer, we need to start one.
@@ -642,8 +643,8 @@ namespace FenviRia.TurboDB
 			}
 			else
 			{
-				result = currentTransferSize - currentTransferPos;
-				TransferBytes(fieldOffset, buffer, bufferoffset, length);
+				result = Math.Min(length, currentTransferSize - currentTransferPos);
+				TransferBytes(fieldOffset, buffer, bufferoffset, (int) result);
 			}
 
 			lastField = i;
@@ -744,7 +745,7 @@ namespace FenviRia.TurboDB
 		{
 			double result = 0;
 			int null_;
-			TurboDBEngine.TdbTableGetRecordField(tableHdl, buffer, i + 1, TurboDBEngine.fmtReal, out result, 4, out null_);
+			TurboDBEngine.TdbTableGetRecordField(tableHdl, buffer, i + 1, TurboDBEngine.fmtReal, out result, 8, out null_);
 
 			lastField = i;
 			wasNull = null_ == 0;
@@ -756,7 +757,7 @@ namespace FenviRia.TurboDB
 		{
 			double result = 0;
 			int null_;
-			TurboDBEngine.TdbTableGetRecordField(tableHdl, buffer, i + 1, TurboDBEngine.fmtReal, out result, 4, out null_);
+			TurboDBEngine.TdbTableGetRecordField(tableHdl, buffer, i + 1, TurboDBEngine.fmtReal, out result, 8, out null_);
 
 			lastField = i;
 			wasNull = null_ == 0;
@@ -960,7 +961,7 @@ namespace FenviRia.TurboDB
 				{
 					result = new StringBuilder(255);
 					TurboDBEngine.TdbTableGetRecordField(tableHdl, buffer, i + 1, TurboDBEngine.fmtChar, result, 256, out null_);
-					if(fieldDefs[i].FldType == 17)
+					if(fieldDefs[i].FldType == 17 && result.Length >= 4)
 						result = result.Replace('_', ' ').Remove(result.Length - 4,4);
 					else if (fieldDefs[i].FldType == TurboDBEngine.dbFloat)
 						result = result.Replace('.', ',');
