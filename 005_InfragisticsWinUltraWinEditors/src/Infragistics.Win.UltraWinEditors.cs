@@ -2240,11 +2240,13 @@ namespace Infragistics.Win.UltraWinEditors
 			try
 			{
 				// The owning form is preferred as the container for the tab search. The direct
-				// parent is used only if looking up the form throws.
+				// parent is used if no form is found or if looking up the form throws.
 				Form f = GetParentForm( control );
 
 				if ( null != f )
 					ctl = f;
+				else
+					ctl = control.Parent;
 			}
 			catch ( Exception )
 			{
