@@ -849,11 +849,11 @@ namespace Infragistics.Win.UltraWinEditors
 		/// <param name="editor">Editor involved.</param>
 		public void OnLeaveEditor( EmbeddableEditorBase editor )
 		{
-            // Edit mode is tested on the inner OptionSetEditor but exited on Editor, which is the
-            // separately created provided editor.
+            // Edit mode is tested and exited on the inner OptionSetEditor, not on the separately
+            // created provided editor.
             if (this.OptionSetEditor.IsInEditMode) 
 			{
-				this.Editor.ExitEditMode( true, true );
+				this.OptionSetEditor.ExitEditMode( true, true );
 				this.UIElement.DirtyChildElements( );
 			}
 		}
