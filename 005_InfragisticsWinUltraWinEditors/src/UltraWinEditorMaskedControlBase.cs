@@ -209,8 +209,8 @@ namespace Infragistics.Win.UltraWinEditors
 			set
 			{
 				object tempVal = value;
-				// A null value assigned here throws, because Equals is called on it.
-				if ( ! tempVal.Equals ( this.GetValue() ) )
+				// A null value is compared with the current value like any other value.
+				if ( ! object.Equals ( tempVal, this.GetValue() ) )
 				{
 					// In edit mode only the editor text changes; the value is committed later by
 					// the editor.
