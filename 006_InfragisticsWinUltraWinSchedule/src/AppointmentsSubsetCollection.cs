@@ -89,11 +89,11 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
-		/// This does not refresh the subset first, so the index refers to the contents as they were
-		/// last built.
+		/// The subset is brought up to date first, so the index refers to the current appointments.
 		/// </summary>
 		public void RemoveAt(int index)
 		{
+			this.VerifyCollectionIsUpToDate();
 			Appointment appt = (Appointment)GetItem(index);
 			this.owningCalendarInfo.Appointments.Remove(appt);
 
@@ -152,15 +152,15 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
-		/// Each removal from the owner can change its version. Reading this.Count or this[i] then
-		/// rebuilds the subset during the loop, which shifts the indexes.
+		/// Each removal from the owner can change its version. The loop reads the built list
+		/// directly, since this.Count or this[i] would rebuild the subset and shift the indexes.
 		/// </summary>
 		public void Clear()
 		{			
 			this.VerifyCollectionIsUpToDate();
-			for(int i = 0; i < this.Count; i++)
+			for(int i = 0; i < base.Count; i++)
 			{
-				this.owningCalendarInfo.Appointments.Remove(this[i]);
+				this.owningCalendarInfo.Appointments.Remove((Appointment)GetItem(i));
 			}
 			this.InternalClear();
 		}
