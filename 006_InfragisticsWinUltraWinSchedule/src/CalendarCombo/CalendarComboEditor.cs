@@ -108,7 +108,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 			if (this.CalendarComboControl.DropDownAlignRight)
 			    dropPoint = ceUI.OwnerControl.PointToScreen(ceUI.OwnerControl.Visible ? new Point( editorRect.Right, editorRect.Bottom ): new Point( 0, 0 ));
 			else
-			    dropPoint = ceUI.OwnerControl.PointToScreen(ceUI.OwnerControl.Visible ? new Point( 0, editorRect.Bottom ): new Point( 0, 0 ));
+			    dropPoint = ceUI.OwnerControl.PointToScreen(ceUI.OwnerControl.Visible ? new Point( editorRect.Left, editorRect.Bottom ): new Point( 0, 0 ));
 
 			// When the owner control is hidden, the calendar drops at the control's origin with
 			// nothing excluded.
@@ -154,7 +154,12 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 				CancelEventArgs te = new CancelEventArgs( );
 				this.CalendarComboControl.FireEvent( CalendarComboEventIds.BeforeDropDown, te );
 				if ( te.Cancel )
+				{
+					TextBox.DisableOwnerOnLeaveNotification = false;
+					if ( null != buttonUIElement )
+						buttonUIElement.ButtonState = UIElementButtonState.Normal;
 					return false;
+				}
 			}
 
 			if ( this.calendarComboControl.CalendarDropDownUIElement.Rect != this.CalendarComboControl.InternalCalendarDropDownControl.ClientRectangle )
