@@ -108,6 +108,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public AppointmentAction()
 		{
+			Reset();
 		}
 		internal AppointmentAction (UltraCalendarInfo owningCalendarInfo, Appointment owningAppointment)
 		{
@@ -179,8 +180,6 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			if ( ShouldSerializeParameters() )
 				Utils.SerializeProperty( info, "Parameters", parameters );
-
-			info.AddValue( "Parameters", parameters );
 
 			SerializeTag( info );
 
