@@ -277,7 +277,7 @@ namespace Infragistics.Win.UltraWinSchedule {
 				if ( this.headerAppearance == null )
 				{
 					this.headerAppearance = new AppearanceHolder();
-					this.headerAppearance.Appearance.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+					this.headerAppearance.SubObjectPropChanged += this.SubObjectPropChangeHandler;
 				}
 
 				if ( this.CalendarLook != null )
@@ -404,7 +404,7 @@ namespace Infragistics.Win.UltraWinSchedule {
 			if( this.HasAppearance && propChange.Source == appearance.RootAppearance )
 				this.NotifyPropChange( PropertyIds.Appearance, propChange );
 
-			if( this.HasHeaderAppearance && propChange.Source == headerAppearance.RootAppearance )
+			if( this.HasHeaderAppearance && null != propChange.FindTrigger( headerAppearance.RootAppearance ) )
 				this.NotifyPropChange( PropertyIds.HeaderAppearance, propChange );
 		}
 
