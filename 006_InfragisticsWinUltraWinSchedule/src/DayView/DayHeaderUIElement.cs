@@ -415,18 +415,22 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 					// verify the format for all of the visible columns
 					// performance hit, but there's not much we can do about it or
 					// we end up with pieces showing in the visible columns that didn't fit.
+					string dayFormat = format;
 					for (int j = 0; j < this.DayView.VisibleDays.Count; ++j)
 					{
-						// The names are applied to a copy for measuring. The shared format is only
-						// rewritten once the copy is known to fit.
+						// The names are applied to a copy for measuring. The format for this header's
+						// day is only rewritten once the copy is known to fit.
 						str = format; // A copy of format
 						this.DayView.ApplyDayOfWeekDescriptionToFormatString(this.DayView.VisibleDays[j].Day.Date, ref str);
 						this.DayView.ApplyMonthOfYearDescriptionToFormatString(this.DayView.VisibleDays[j].Day.Date, ref str);
 
 						if (graphics.MeasureString(this.DayView.VisibleDays[j].Day.Date.ToString(str), font).ToSize().Width <= availableSpace)
 						{
-							this.DayView.ApplyDayOfWeekDescriptionToFormatString(this.DayView.VisibleDays[j].Day.Date, ref format);
-							this.DayView.ApplyMonthOfYearDescriptionToFormatString(this.DayView.VisibleDays[j].Day.Date, ref format);
+							if (j == this.VisibleDayIndex)
+							{
+								this.DayView.ApplyDayOfWeekDescriptionToFormatString(this.DayView.VisibleDays[j].Day.Date, ref dayFormat);
+								this.DayView.ApplyMonthOfYearDescriptionToFormatString(this.DayView.VisibleDays[j].Day.Date, ref dayFormat);
+							}
 						}
 						else
 						{
@@ -438,7 +442,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 					// A format is accepted only when no visible day overflowed.
 					if (resetFormat == false)
-						return format;
+						return dayFormat;
 				}
 				// We're really hosed...just fall back on the short format
 				format = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
