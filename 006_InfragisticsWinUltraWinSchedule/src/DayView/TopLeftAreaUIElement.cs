@@ -81,8 +81,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			// Create an image element that is sized and aligned according to the resolved appearance.
 			Rectangle rect;
             AppearanceData appData;
-			AppearancePropFlags requestedProps = AppearancePropFlags.FontName|AppearancePropFlags.FontSize|
-				AppearancePropFlags.FontStrikeout;
+			AppearancePropFlags requestedProps = AppearancePropFlags.Image|AppearancePropFlags.ImageHAlign|
+				AppearancePropFlags.ImageVAlign;
 
             appData = default(AppearanceData);
 			this.InitAppearance( ref appData, ref requestedProps );
