@@ -260,9 +260,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 				// Dotted or dashed borders on two neighbours would overlap on the shared line, so
 				// the left edge is dropped when both show them.
 				if( this.DisplaysSpecialBorders( ) && this.PreviousDayDisplaysSpecialBorders( ) )
-					return Border3DSide.Top | Border3DSide.Right | Border3DSide.Bottom;
+					return this.borderSides & ~Border3DSide.Left;
 
-                return Border3DSide.All;
+                return this.borderSides;
 			}
 		}
 	
