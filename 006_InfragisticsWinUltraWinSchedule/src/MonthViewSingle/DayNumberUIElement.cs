@@ -207,15 +207,14 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             // Save a reference to it if needed for positioning the text.
             //
             ImageUIElement imageElement = null;
-            // The image slot is added even when the resolved image is null, so imageElement can be
-            // null when the collection and the aligner receive it.
             if( appData.HasPropertyBeenSet( AppearancePropFlags.Image ) )
             {
                 Image image = (Image)appData.Image;
                 if( image != null )
                     imageElement = new ImageUIElement( this, image );
 
-                this.ChildElements.Add( imageElement );
+                if( imageElement != null )
+                    this.ChildElements.Add( imageElement );
                 
                 // Align the elements right away, since we do have the control.
                 //

@@ -242,9 +242,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				{
 					imageElement = new ImageUIElement( this, image );
 				}
-				// Add the element even if it's null. This will preserve it's position.
-				//
-				this.ChildElements.Add( imageElement );
+				if( imageElement != null )
+					this.ChildElements.Add( imageElement );
 				//
 				// Align the elements right away, since we have the control
 				//

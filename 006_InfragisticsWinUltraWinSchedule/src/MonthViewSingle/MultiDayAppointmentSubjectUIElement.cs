@@ -143,8 +143,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 					imageElement = new ImageUIElement( this, image );
 
 				// When the Image property is set but holds null, imageElement stays null and is
-				// still added; the text layout below then treats it as if there were no image.
-				this.ChildElements.Add( imageElement );
+				// not added; the text layout below then treats it as if there were no image.
+				if ( imageElement != null )
+					this.ChildElements.Add( imageElement );
 
 				// Align the image
 				// 

@@ -218,12 +218,14 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				Image image = (Image)appData.Image;
 
 				if ( null != image )
+				{
 					imageEl = new ImageUIElement( this, (Image)image );
 
-				// This runs whenever the Image property was set, even when imageEl stayed null.
-				this.ChildElements.Add( imageEl );
+					// This runs only when an image element was created.
+					this.ChildElements.Add( imageEl );
 
-				view.AlignImageUIElement( imageEl, view.ConvertHAlignVAlignToContentAlignment( appData.ImageHAlign, appData.ImageVAlign ) );
+					view.AlignImageUIElement( imageEl, view.ConvertHAlignVAlignToContentAlignment( appData.ImageHAlign, appData.ImageVAlign ) );
+				}
 			}
 			
 			Font font = view.Font;

@@ -123,9 +123,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				{
 					tmpImageUIElement = new ImageUIElement( this, tmpImage );
 				}
-				// If the image property was set but resolves to null, a null element is added and
-				// aligned here.
-				this.ChildElements.Add( tmpImageUIElement );
+				if ( tmpImageUIElement != null )
+					this.ChildElements.Add( tmpImageUIElement );
 				monthView.AlignImageUIElement( tmpImageUIElement, monthView.ConvertHAlignVAlignToContentAlignment( tmpAppearance.ImageHAlign, tmpAppearance.ImageVAlign ) );	
 			}
 

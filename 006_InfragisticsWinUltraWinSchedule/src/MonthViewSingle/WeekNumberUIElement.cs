@@ -123,8 +123,6 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             monthView.ResolveWeekHeaderAppearance(this.firstVisibleDayInWeek.Date, 
                 ref appearance, ref flags);
 
-			// An Image value that has been set but is null still adds a null entry to
-			// ChildElements, and that null is then passed to AlignImageUIElement.
 			if (appearance.HasPropertyBeenSet(AppearancePropFlags.Image))
 			{
 				ImageUIElement imgElem = null;
@@ -135,7 +133,8 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 					imgElem = new ImageUIElement(this, (Image)image);
 				}
 
-				this.ChildElements.Add(imgElem);
+				if (imgElem != null)
+					this.ChildElements.Add(imgElem);
                 monthView.AlignImageUIElement(imgElem, 
                     monthView.ConvertHAlignVAlignToContentAlignment(
                         appearance.ImageHAlign, appearance.ImageVAlign));
