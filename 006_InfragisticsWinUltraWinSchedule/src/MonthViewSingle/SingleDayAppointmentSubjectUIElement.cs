@@ -181,11 +181,13 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				Image image = (Image)appData.Image;
 
 				if ( null != image )
+				{
 					imageEl = new ImageUIElement( this, (Image)image );
 
-				this.ChildElements.Add( imageEl );
+					this.ChildElements.Add( imageEl );
 
-				view.AlignImageUIElement( imageEl, view.ConvertHAlignVAlignToContentAlignment( appData.ImageHAlign, appData.ImageVAlign ) );
+					view.AlignImageUIElement( imageEl, view.ConvertHAlignVAlignToContentAlignment( appData.ImageHAlign, appData.ImageVAlign ) );
+				}
 			}
 			
 			Font font = view.Font;
