@@ -261,6 +261,7 @@ namespace Infragistics.Win.UltraWinSchedule
                 if (this.date != UltraCalendarInfo.RemoveTime(value))
                 {
                     this.date = UltraCalendarInfo.RemoveTime(value);
+                    this.day = null;
                     this.NotifyPropChange(PropertyIds.Date);
                 }
             }
@@ -602,8 +603,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			get 
 			{ 
-				// A note is selectable only when it is both locked and hidden.
-				if (this.Locked && !this.Visible)
+				// A note is selectable only when it is both unlocked and visible.
+				if (!this.Locked && this.Visible)
 					return true;
 				else
 					return false;
@@ -1115,7 +1116,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 				// Its only the date change that affects the sorting of the collection.
 				// 
-                if (PropertyIds.Date == id)
+                if (PropertyIds.Date == id || PropertyIds.Day == id)
 					this.CollectionChanged();
 			}
 
@@ -1157,10 +1158,9 @@ namespace Infragistics.Win.UltraWinSchedule
 
             this.AddNoteHelper(note);
 
-			// Re-walks every note to set its calendar info and subscribe it to change events.
-			// AddNoteHelper has already subscribed this note, so the note ends up with more than
-			// one handler.
-			this.InitCalendarInfo( CalendarInfo );
+			// Sets this note's calendar info. AddNoteHelper has already subscribed it to change
+			// events.
+			note.InitCalendarInfo( CalendarInfo );
 
 			NoteEventArgs e1 = new NoteEventArgs( note );
 			this.owningCalendarInfo.FireAfterNoteAdded( e1 );
@@ -1417,8 +1417,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <param name="index">The index of the item to remove from the collection.</param> 
 		public void RemoveAt( int index )
 		{
-			// This reads the cached list without checking the version first, so the index refers
-			// to whatever the subset held at its last rebuild.
+			// The subset is brought up to date first, so the index refers to the current notes.
+			this.VerifyCollectionIsUpToDate();
 			Note note = (Note)this.GetItem( index );
 			this.owningCalendarInfo.Notes.Remove( note );
 
@@ -1617,10 +1617,15 @@ namespace Infragistics.Win.UltraWinSchedule
 			if(x == y)
 				return 0;
 
-            // The comparison is not symmetric. Two appointments with equal start times each
-            // compare as less than the other, and a non-appointment always compares as greater.
-            if (x is Appointment && y is Appointment && ((x as Appointment).StartDateTime <= (y as Appointment).StartDateTime))
-                return -1;
+            // Two appointments are ordered by start time, then by the order they were added in,
+            // and a non-appointment always compares as greater.
+            if (x is Appointment && y is Appointment)
+            {
+                int result = (x as Appointment).StartDateTime.CompareTo((y as Appointment).StartDateTime);
+                if (result == 0)
+                    result = (x as Appointment).OriginalIndex.CompareTo((y as Appointment).OriginalIndex);
+                return result;
+            }
             else
                 return 1;
 		}
