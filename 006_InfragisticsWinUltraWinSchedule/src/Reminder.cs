@@ -107,6 +107,13 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public Reminder() : base()
 		{
+			this.dialogText = dialogTextDefault;
+			this.displayInterval = displayIntervalDefault;
+			this.displayIntervalUnits = displayIntervalUnitsDefault;
+			this.enabled = enabledDefault;
+			this.snoozeIntervalUnits = snoozeIntervalUnitsDefault;
+			this.snoozeInterval = snoozeIntervalDefault;
+			this.snoozed = snoozedDefault;
 		}
 
 		/// <summary>
