@@ -78,7 +78,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ( b == null )
 				return object.ReferenceEquals( a, null );
 
-			if ( b.GetType() != typeof(SelectableTimeSlot) )
+			if ( object.ReferenceEquals( a, null ) || b.GetType() != typeof(SelectableTimeSlot) )
 				return false;
 
 			return a.StartDateTime == ((SelectableTimeSlot)b).StartDateTime && a.EndDateTime == ((SelectableTimeSlot)b).EndDateTime;
@@ -100,7 +100,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ( b == null )
 				return !object.ReferenceEquals( a, null );
 
-			if ( b.GetType() != typeof(SelectableTimeSlot) )
+			if ( object.ReferenceEquals( a, null ) || b.GetType() != typeof(SelectableTimeSlot) )
 				return true;
 
 			return a.StartDateTime != ((SelectableTimeSlot)b).StartDateTime || a.EndDateTime != ((SelectableTimeSlot)b).EndDateTime;
