@@ -969,6 +969,8 @@ namespace Infragistics.Win.UltraWinSchedule
                     if (this.nonWorkingHourTimeSlotAppearanceHolder == null)
                     {
                         this.nonWorkingHourTimeSlotAppearanceHolder = new AppearanceHolder();
+
+                        this.nonWorkingHourTimeSlotAppearanceHolder.SubObjectPropChanged += this.SubObjectPropChangeHandler;
                     }
 
 					// Make sure the AppearanceCollection containing appearances hooked into the
