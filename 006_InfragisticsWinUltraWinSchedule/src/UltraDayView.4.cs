@@ -880,7 +880,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				TimeSpan difference = lastAppointment.StartDateTime.Subtract(nd);
 				int numberOfMinutes = (int)difference.TotalMinutes;
 				int index = this.FirstVisibleTimeSlotIndex + (numberOfMinutes / interval);
-				timeSlotUI = this.TimeSlotFromDateAndIndex(lastAppointment.EndDateTime, index);
+				timeSlotUI = this.TimeSlotFromDateAndIndex(lastAppointment.StartDateTime, index);
 				this.EnsureTimeSlotVisible(index, false);
 			}
 			SelectableTimeSlot sts = null;
