@@ -195,6 +195,10 @@ namespace Tests
             Assert.Equal(Monday.AddDays(1).AddHours(10.5).AddMinutes(-1), view.SelectedTimeSlotRange.EndDateTime);
             view.Key(Keys.Left);
             Assert.Equal(Monday.Date, view.SelectedTimeSlotRange.StartDateTime.Date);
+            // past the first visible day the three days scroll back one
+            view.Key(Keys.Left);
+            Assert.Equal(Monday.AddDays(-1), view.VisibleDays.FirstVisibleDay.Date);
+            Assert.Equal(3, view.VisibleDays.Count);
         }
 
         [Fact]

@@ -620,12 +620,12 @@ namespace Infragistics.Win.UltraWinSchedule
 				// The new day is added before the edge day is removed, so with a single visible
 				// day the selected ranges are never empty in between. GetNearestEnabledDate steps
 				// over disabled dates.
-				this.CalendarInfo.SelectedDateRanges.Add(this.GetNearestEnabledDate(this.VisibleDays.LastVisibleDay.Date, true));
+				this.CalendarInfo.SelectedDateRanges.Add(this.GetNearestEnabledDate(this.VisibleDays.LastVisibleDay.Date.AddDays(1), true));
                 this.CalendarInfo.SelectedDateRanges.Remove(this.VisibleDays.FirstVisibleDay.Date);
 			}
 			else
 			{				
-                this.CalendarInfo.SelectedDateRanges.Add(this.GetNearestEnabledDate(this.VisibleDays.FirstVisibleDay.Date, false));
+                this.CalendarInfo.SelectedDateRanges.Add(this.GetNearestEnabledDate(this.VisibleDays.FirstVisibleDay.Date.AddDays(-1), false));
                 this.CalendarInfo.SelectedDateRanges.Remove(this.VisibleDays.LastVisibleDay.Date);
 
 			}
