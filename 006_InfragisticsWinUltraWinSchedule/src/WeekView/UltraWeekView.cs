@@ -159,13 +159,16 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 				if ( image != null )
 					imageElement = new ImageUIElement( this, image );				
 				
-				// The element will ignore a null image without throwing any exceptions.
-				this.ChildElements.Add( imageElement );
-				// Alignment runs after the element is added, so its Rect is known when the text
-				// rectangle is computed below.
-				ucv.AlignImageUIElement( imageElement, 
-					ucv.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, 
-					appearance.ImageVAlign ) );
+				// The element is only added and aligned when the image resolves.
+				if ( imageElement != null )
+				{
+					this.ChildElements.Add( imageElement );
+					// Alignment runs after the element is added, so its Rect is known when the text
+					// rectangle is computed below.
+					ucv.AlignImageUIElement( imageElement, 
+						ucv.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, 
+						appearance.ImageVAlign ) );
+				}
 			}
 
 			// The resolved font is only used to test for bold or italic; it is not assigned to the
