@@ -408,6 +408,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AnUpdateWhileOfflineFreesTheSaveLockAndTheUpdateTimerTriesAgain()
+        {
+            string hosts = File.ReadAllText("/etc/hosts");
+            try
+            {
+                File.WriteAllText("/etc/hosts", hosts.Replace("www.calendarhost.example", ""));
+                Call("OnTimerSubscribe", this, EventArgs.Empty);
+            }
+            finally
+            {
+                File.WriteAllText("/etc/hosts", hosts);
+            }
+            Assert.False(CalendarBar.SaveLock);
+            Assert.True(Get<Timer>("timerSubscribe").Enabled);
+        }
+
+        [Fact]
         public void AboutShowsTheVersion()
         {
             string text = null;

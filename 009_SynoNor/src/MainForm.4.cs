@@ -321,7 +321,7 @@ namespace SynoNor
         {
             // SaveLock keeps a second subscription update from starting while one runs. It stays
             // set until OnFinishedSubscribing clears it, and when the network is unavailable
-            // nothing clears it here.
+            // it is cleared here at once.
             if (CalendarBar.SaveLock)
             {
                 return;
@@ -333,9 +333,18 @@ namespace SynoNor
             {
                 PubSubUtility.Instance.UpdateSubscribed(calInfo.Calendars, new PubSubUtility.FinishedSubscribingDelegate(OnFinishedSubscribing), this);
             }
-            else if (!quiet)
+            else
             {
-                SMessageBox.Show("You must be connected to the Internet before updating your subscribed calendars.", "Update Subscribed");
+                CalendarBar.SaveLock = false;
+                if (Preferences.Instance.UpdateInterval != 0)
+                {
+                    timerSubscribe.Interval = Preferences.Instance.UpdateInterval * 60000;
+                    timerSubscribe.Start();
+                }
+                if (!quiet)
+                {
+                    SMessageBox.Show("You must be connected to the Internet before updating your subscribed calendars.", "Update Subscribed");
+                }
             }
         }
 
