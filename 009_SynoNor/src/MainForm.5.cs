@@ -396,12 +396,18 @@ namespace SynoNor
             // on all code that operates on that data.
             CalendarBar.SaveLock = true;
 
-            Cursor = Cursors.WaitCursor;
-            Renrero.Shared.CalendarBeans.CalendarEngine.Instance.SaveAll();
-            Cursor = Cursors.Default;
+            try
+            {
+                Cursor = Cursors.WaitCursor;
+                Renrero.Shared.CalendarBeans.CalendarEngine.Instance.SaveAll();
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
 
-            // release the lock and allow background tasks to proceed
-            CalendarBar.SaveLock = false;
+                // release the lock and allow background tasks to proceed
+                CalendarBar.SaveLock = false;
+            }
         }
 
         private void zoomIn(object sender, System.EventArgs e)
@@ -764,7 +770,7 @@ namespace SynoNor
         {
             if (drawParams.Element is ToolbarUIElement)
             {
-                return DrawPhase.AfterDrawChildElements;
+                return DrawPhase.BeforeDrawBackColor;
             }
             return DrawPhase.None;
         }
@@ -776,10 +782,10 @@ namespace SynoNor
             System.Drawing.Imaging.ImageAttributes att = new System.Drawing.Imaging.ImageAttributes();
             att.SetWrapMode(System.Drawing.Drawing2D.WrapMode.Tile);
 
-            // Filling after the child elements are drawn paints the flat background over the whole
-            // toolbar rectangle. Returning true tells the draw filter that this phase has been
+            // Filling before the back colour is drawn paints the flat background over the whole
+            // toolbar rectangle, beneath the child elements. Returning true tells the draw filter that this phase has been
             // handled.
-            if (drawParams.Element is ToolbarUIElement && (drawParams.DrawPhase & DrawPhase.AfterDrawChildElements) == DrawPhase.AfterDrawChildElements)
+            if (drawParams.Element is ToolbarUIElement && (drawPhase & DrawPhase.BeforeDrawBackColor) == DrawPhase.BeforeDrawBackColor)
             {
                 drawParams.Graphics.FillRectangle(this.backBrush, r);
             }
