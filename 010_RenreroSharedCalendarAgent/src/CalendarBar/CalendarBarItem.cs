@@ -12,8 +12,8 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 	public class CalendarBarItem : System.Windows.Forms.UserControl, ISelectable
 	{
 		/// <summary>
-		/// The menu hit test in the mouse handlers compares e.X against this offset from the left
-		/// edge, while PaintMenu draws the arrow this far in from the right edge.
+		/// The menu hit test in the mouse handlers compares e.X against this offset from the right
+		/// edge, where PaintMenu draws the arrow this far in from the right edge.
 		/// </summary>
 		protected const int menuOffsetX = 11;
 		protected const int menuOffsetY = 0;
@@ -169,7 +169,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
             base.OnMouseDown(e);
-			if (e.X >= CalendarBarItem.menuOffsetX)
+			if (e.X >= Width - CalendarBarItem.menuOffsetX)
 			{
 				this.OnMenuClicked();
 			}
@@ -181,12 +181,12 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 
 			// Invalidates only when the hover state flips, which avoids a repaint on every mouse
 			// move.
-			if (e.X >= CalendarBarItem.menuOffsetX && !menu)
+			if (e.X >= Width - CalendarBarItem.menuOffsetX && !menu)
 			{
 				menu = true;
 				Invalidate(false);
 			}
-			else if (e.X < CalendarBarItem.menuOffsetX && menu)
+			else if (e.X < Width - CalendarBarItem.menuOffsetX && menu)
 			{
 				menu = false;
 				Invalidate(false);
