@@ -1315,14 +1315,15 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
                 {
                     Contact contact = ContactEngine.Instance.LookupContact(email);
                     // Contacts already shown in the group are skipped, so repeated imports do not
-                    // duplicate entries. A contact new to the group also gets its own entry in All
-                    // Contacts.
+                    // duplicate entries. A contact new to the group also gets an entry in All
+                    // Contacts unless it is already shown there.
                     if (contact != null && GroupContainsItemData(gbg,contact) == null)
                     {
                         ContactGroupItem groupContact = new ContactGroupItem(contact);
                         ContactGroupItem allContact = new ContactGroupItem(contact);
                         this.AddItem(gbg, groupContact);
-                        this.AddItem(this.allContacts, allContact);
+                        if (GroupContainsItemData(this.allContacts, contact) == null)
+                            this.AddItem(this.allContacts, allContact);
                     }
                 }
                 this.groupsBar1.EndUpdate();
