@@ -396,10 +396,12 @@ namespace Renrero.Shared.CalendarAgent.Filters
 		}
 
 		/// <summary>
-		/// Fails if called before any DayHeaderUIElement has set dayHeaderParent.
+		/// Does nothing if called before any DayHeaderUIElement has set dayHeaderParent.
 		/// </summary>
 		private void InvalidateDayHeaders()
 		{
+			if (dayHeaderParent == null)
+				return;
 			foreach (Object e in dayHeaderParent.ChildElements)
 			{
 				if (e is DayHeaderUIElement)
