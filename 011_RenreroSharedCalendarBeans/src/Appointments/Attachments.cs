@@ -31,6 +31,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				foreach( Attachment attach in attachments ) {
 					attach.Web = value;
 				}
+				dirty.Web = value;
 			}
 		}
 
@@ -48,8 +49,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				foreach( Attachment attach in attachments ) {
 					attach.Database = value;
 				}
-				// Only this setter also updates the collection's own flag. The Web and All setters
-				// change the members alone.
+				// This setter also updates the collection's own flag, as do the Web and All setters.
 				dirty.Database = value;
 			}
 		}
@@ -57,8 +57,11 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 		public bool All
 		{
 			get {
+				if( dirty.All ) {
+					return true;
+				}
 				foreach( Attachment attach in attachments ) {
-					if( dirty.All || attach.All ) {
+					if( attach.All ) {
 						return true;
 					}
 				}
@@ -68,6 +71,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				foreach( Attachment attach in attachments ) {
 					attach.All = value;
 				}
+				dirty.All = value;
 			}
 		}
 		#endregion
