@@ -182,6 +182,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ASlowSyncKeepsAllDayMonthlyAndNewlyDescribedAppointmentsOnce()
+        {
+            Fresh();
+            PalmCalendar();
+            ICAppointment holiday = AddOnPC("Holiday", new DateTime(2026, 12, 24));
+            holiday.AllDayEvent = true;
+            holiday.ApparentEndDateTime = new DateTime(2026, 12, 24);
+            CalendarEngine.Instance.SaveAll();
+            AddOnPC("Rent", new DateTime(2026, 12, 1, 9, 0, 0)).RecurrenceRule = new ICRecurrence(ICRecurrence.Freq.Monthly, 1);
+            CalendarEngine.Instance.SaveAll();
+            OnHandheld(NewRecord("Call", new DateTime(2026, 12, 2, 9, 0, 0)));
+            HotSync(ESyncTypes.eSyncFast);
+
+            // the user describes on the PC the call made on the handheld, whose record has no notes
+            PC("Call").Description = "Ask about the forms";
+            CalendarEngine.Instance.SaveAll();
+            HotSync(ESyncTypes.eSyncSlow);
+
+            Assert.Equal(new[] { "Call", "Holiday", "Rent" }, OnPC().Select(a => a.Subject).OrderBy(s => s));
+            Assert.Equal(new[] { "Call", "Holiday", "Rent" }, HHRecords().Select(r => r.Description).OrderBy(s => s));
+        }
+
+        [Fact]
         public void HandheldToPCReplacesThePalmCalendarWithTheHandheldsRecords()
         {
             Fresh();

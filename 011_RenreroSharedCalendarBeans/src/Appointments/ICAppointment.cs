@@ -737,7 +737,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				DateTime dtstart;
 				DateTime dtend;
 				
-				// The time is converted from this appointment's zone to the local zone, but it is
+				// The time is converted from the local zone to this appointment's zone, and it is
 				// labelled with TZ's TZID below.
 				if(TZ != null && ICTimeZone.Local != null)
 				{
@@ -1072,7 +1072,8 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 					
 						data.StartTime = data.StartTime.AddDays(diff);
 						data.EndTime = data.EndTime.AddDays(diff);
-						data.RepeatEndDate = data.RepeatEndDate.AddDays(diff);
+						if(data.RepeatEndDate > DateTime.MinValue)
+							data.RepeatEndDate = data.RepeatEndDate.AddDays(diff);
 						
 						Log.WriteLine(LogLevel.DEBUGGING, " startdate is " + data.StartTime.ToString());
 						Log.WriteLine(LogLevel.DEBUGGING, " enddate is " + data.RepeatEndDate.ToString());
@@ -1123,7 +1124,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				return false;
 			}
 
-			if(dateBookRecord.EndTime != EndDateTime)
+			if(dateBookRecord.EndTime != ApparentEndDateTime)
 			{
 				return false;
 			}
@@ -1138,7 +1139,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			// the records unequal.
 			if(dateBookRecord.Notes == null && !Description.Equals(""))
 			{
-				if(!dateBookRecord.Notes.Equals(Description))
+				if(!Description.Equals(dateBookRecord.Notes))
 				{
 					return false; 
 				}	
@@ -1202,9 +1203,24 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				{
 					return false;
 				}
-				// The record's end date is compared with EndingOn directly, even though Export may
-				// have set it from Duration or shifted it for a MonthDate repeat.
-				if(dateBookRecord.RepeatEndDate != RecurrenceRule.EndingOn)
+				// The record's end date is compared with the end date Export writes, taken from
+				// Duration or EndingOn and shifted for a MonthDate repeat.
+				DateTime repeatEndDate = RecurrenceRule.EndingOn;
+				if(RecurrenceRule.Duration > 0)
+				{
+					repeatEndDate = PalmConvert.GetEndDate(StartDateTime,RecurrenceRule.Frequency, RecurrenceRule.Duration);
+				}
+				else if(RecurrenceRule.EndingOn > DateTime.MinValue)
+				{
+					repeatEndDate = PalmConvert.CheckTime(RecurrenceRule.EndingOn);
+				}
+				if(repeatEndDate > DateTime.MinValue
+					&& PalmConvert.Freq2RepeatType(RecurrenceRule.Frequency, RecurrenceRule).Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDate)
+					&& RecurrenceRule.MonthDays != null && RecurrenceRule.MonthDays.Length > 0)
+				{
+					repeatEndDate = repeatEndDate.AddDays(PalmConvert.DayDifference(PalmConvert.CheckTime(StartDateTime), RecurrenceRule.MonthDays[0]));
+				}
+				if(dateBookRecord.RepeatEndDate != repeatEndDate)
 				{
 					return false;
 				}
@@ -1225,15 +1241,15 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 						return false;
 					}
 				}
-				if(RecurrenceRule.Frequency == ICRecurrence.Freq.Monthly) 
+				if(RecurrenceRule.Frequency == ICRecurrence.Freq.Monthly && dateBookRecord.RepeatType == PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDay) 
 				{
 					//either of days and daysmask may or will be empty
 					//the palm - days are the deadly ones
 					//attempt to convert DaySpec to Palm coordinates - the others probably wont convert
 					PDStandardLib.EPDDayIndex dayDay;
 					PDStandardLib.EPDWeekIndex  daySpecMonthModifier;
-					// This reads Days[0] for every monthly rule, so the rule must hold at least
-					// one day spec or indexing throws.
+					// This reads Days[0] only for a MonthDay repeat, which, as in Export, must hold
+					// at least one day spec.
 					PalmConvert.ConvertDaySpec4MonthlyByDay(RecurrenceRule.Days[0],out dayDay, out daySpecMonthModifier);
 						
 					if( dateBookRecord.WeekIndexForMonthlyRepeatByDay != daySpecMonthModifier)
