@@ -104,8 +104,8 @@ namespace Renrero.Shared.CalendarBeans.Appointments
         #region Public Methods
 
 		/// <summary>
-		/// Returns a new collection with no calendar, so appointments added to it get their
-		/// Calendar set to null by Add.
+		/// Returns a new collection with no calendar; matched appointments keep their own
+		/// Calendar.
 		/// </summary>
 		public ICAppointments Search(SearchCriteria search)
 		{
@@ -116,7 +116,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
                 {
                     if(search.Search(appt))
                     {
-                        results.Add(appt);
+                        results.appointments.Add(appt);
                     }
                 }
             }
