@@ -43,9 +43,8 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 
 		public bool Contains( Invitee contact )
 		{
-			// Compares by the contact's email, which for a known contact may differ in case from
-			// the invitee's own email.
-			return Contains( contact.Contact );
+			// Compares by the invitee's own email, the same value the list is searched on.
+			return ContainsAttendeeWithEmail( contact.Email );
 		}
 
 		public bool Contains( Contact contact )
