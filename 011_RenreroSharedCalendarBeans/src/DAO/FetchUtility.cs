@@ -133,6 +133,7 @@ namespace Renrero.Shared.CalendarBeans.DAO
         // no retry limit, so it repeats until the server accepts or the user cancels.
         if (wex.Response is System.Net.HttpWebResponse && ((System.Net.HttpWebResponse)wex.Response).StatusCode == System.Net.HttpStatusCode.Unauthorized)
         {
+          wex.Response.Close();
           // Ask again.
           AuthorizeInfo info = progress.Authorize(message);
         
@@ -150,10 +151,13 @@ namespace Renrero.Shared.CalendarBeans.DAO
           // A 304 is reported as success with no calendar, which
           // FinishedFetchingEventArgs.NotModified reads as "not modified".
           theArgs = new FinishedFetchingEventArgs(url);
+          wex.Response.Close();
         }
         else 
         {
           theArgs = new FinishedFetchingEventArgs();
+          if (wex.Response != null)
+            wex.Response.Close();
         }
       }
       catch
