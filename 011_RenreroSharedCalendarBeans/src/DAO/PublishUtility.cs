@@ -86,7 +86,14 @@ namespace Renrero.Shared.CalendarBeans.DAO
       
       // One final call to send subscription list.
       CalendarPublisher publisher = new CalendarPublisher();
-      publisher.SendSubscriptionList();
+      try
+      {
+        publisher.SendSubscriptionList();
+      }
+      catch(Exception e)
+      {
+        Log.WriteLine(LogLevel.Error, "Failed to send subscription list. Error: " + e.Message);
+      }
 
       if(onFinished != null)
         onFinished(null, null);
@@ -233,12 +240,20 @@ namespace Renrero.Shared.CalendarBeans.DAO
     /// </summary>
     private static void OnSendSubscriptionList(FinishedSendSubscriptionListDelegate onFinished, IFetchProgress progress)    
     {
-      // Exceptions from the web service are not caught here, so on failure onFinished is not
-      // called.
-      CalendarPublisher publisher = new CalendarPublisher();
-      WebServiceResponse response = publisher.SendSubscriptionList();
+      // Exceptions from the web service are reported to onFinished as a failed send.
+      FinishedSendingSubscribedListEventArgs args;
+      try
+      {
+        CalendarPublisher publisher = new CalendarPublisher();
+        WebServiceResponse response = publisher.SendSubscriptionList();
 
-      FinishedSendingSubscribedListEventArgs args = new FinishedSendingSubscribedListEventArgs(response.code == 0, response.message);
+        args = new FinishedSendingSubscribedListEventArgs(response.code == 0, response.message);
+      }
+      catch(Exception e)
+      {
+        Log.WriteLine(LogLevel.Error, "Failed to send subscription list. Error: " + e.Message);
+        args = new FinishedSendingSubscribedListEventArgs(false, e.Message);
+      }
 
       if (onFinished != null)
       {
