@@ -151,10 +151,10 @@ namespace Renrero.Shared.CalendarBeans.Dirty
 
 		public void Clear()
 		{
-			// Also empties the deleted list, so children removed before the clear are never
-			// deleted from the database.
+			// Queues every child for deletion and keeps children removed before the clear
+			// in the deleted list.
+			deleted.AddRange(Children);
 			Children.Clear();
-			deleted.Clear();
 			OnDirty();
 		}
 
