@@ -169,7 +169,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
             // count from the last day of the month
             int days = DateTime.DaysInMonth(year, month);
             // remember that monthDay is negative
-            return new DateTime(year, month, days + monthDay);
+            return new DateTime(year, month, days + monthDay + 1);
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
 				// of the interval for the month to produce its date; for a start in January with
 				// interval 3, April (offset 3) qualifies.
 				int adjInterval = date - monthMarker;
-				if (adjInterval<0) adjInterval=0; // only add to dates in the future
+				if (adjInterval<0) return res; // only add to dates in the future
 				
 				// if the interval is acceptable, add the date
 				if (adjInterval % interval==0)
