@@ -206,6 +206,12 @@ namespace Tests
             ICRecurrence byDate = new ICRecurrence(ICRecurrence.Freq.Monthly, 1);
             byDate.MonthDays = new[] { 31 };
             Recurring(engine, "by date", monday, byDate);
+            ICRecurrence lastDay = new ICRecurrence(ICRecurrence.Freq.Monthly, 1);
+            lastDay.MonthDays = new[] { -1 };
+            Recurring(engine, "last day", monday, lastDay);
+            ICRecurrence fromFebruary = new ICRecurrence(ICRecurrence.Freq.Monthly, 1);
+            fromFebruary.MonthDays = new[] { 31 };
+            Recurring(engine, "from February", new DateTime(2026, 2, 10, 8, 0, 0), fromFebruary);
             ICRecurrence byDay = new ICRecurrence(ICRecurrence.Freq.Monthly, 1);
             byDay.Days = new[] { new ICDaySpec(DayOfWeek.Friday, -1) };
             Recurring(engine, "by day", monday, byDay);
@@ -220,6 +226,8 @@ namespace Tests
             Assert.Equal(Days("2026-01-07", "2026-01-09"), Dates(get("daily"), 10));
             Assert.Equal(Days("2026-01-08", "2026-01-12", "2026-01-15"), Dates(get("weekly"), 10));
             Assert.Equal(Days("2026-01-31", "2026-03-31", "2026-05-31"), Dates(get("by date"), 3));
+            Assert.Equal(Days("2026-01-31", "2026-02-28", "2026-03-31"), Dates(get("last day"), 3));
+            Assert.Equal(Days("2026-03-31", "2026-05-31", "2026-07-31"), Dates(get("from February"), 3));
             Assert.Equal(Days("2026-01-30", "2026-02-27", "2026-03-27"), Dates(get("by day"), 3));
             Assert.Equal(Days("2027-01-05", "2028-01-05"), Dates(get("yearly"), 2));
             Assert.False(get("once").Recurs);

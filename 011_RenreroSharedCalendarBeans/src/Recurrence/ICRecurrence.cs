@@ -1184,7 +1184,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
                 foreach (int dayMonth in dayMonths)
                 {
                     // Invalid parameters added
-                    if (dayMonth > DateTime.DaysInMonth(startDate.Year, startDate.Month))
+                    if (forYear == startDate.Year && forMonth == startDate.Month && dayMonth > DateTime.DaysInMonth(startDate.Year, startDate.Month))
                     {
                         continue;
                     }
@@ -1381,12 +1381,13 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
             // Jul.
             int occurences = diff / interval + 1;
 
-            DateTime day1 = ICDaySpec.GetMonthDayDate(date1.Year, date1.Month, day);
+            bool inMonth1 = day <= DateTime.DaysInMonth(date1.Year, date1.Month);
+            DateTime day1 = inMonth1 ? ICDaySpec.GetMonthDayDate(date1.Year, date1.Month, day) : date1;
             DateTime day2 = ICDaySpec.GetMonthDayDate(date2.Year, date2.Month, day);
 
-            // Takes one back when the occurrence in date1's month came before date1, or when date2
-            // is earlier than that occurrence.
-            if (date1 > day1 || date2 < day1)
+            // Takes one back when date1's month has no such day, when the occurrence in date1's
+            // month came before date1, or when date2 is earlier than that occurrence.
+            if (!inMonth1 || date1 > day1 || date2 < day1)
             {
                 occurences--;
             }
