@@ -440,6 +440,12 @@ namespace Renrero.Shared.CalendarBeans.Reminders
 				this.Dirty.All = true;
 			}
 
+			if(description != reminder.description) 
+			{
+				description = reminder.description;
+				this.Dirty.All = true;
+			}
+
 			if(Enabled != reminder.Enabled) 
 			{
 				Enabled = reminder.Enabled;
