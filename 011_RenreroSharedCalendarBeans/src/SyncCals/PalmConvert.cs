@@ -291,9 +291,9 @@ public class PalmConvert
 	{
 		DateTime result = new DateTime();
 		result = startTime.AddDays( (double) numDays );
-		// Only the month fields are compared, so the year is ignored. Example: 15 Dec plus 30 days
-		// is 14 Jan, giving 1 - 12 = -11.
-		return result.Month - startTime.Month;
+		// The year and month fields are both compared. Example: 15 Dec plus 30 days
+		// is 14 Jan, giving 12 + 1 - 12 = 1.
+		return ( result.Year - startTime.Year ) * 12 + result.Month - startTime.Month;
 	}
 
 	// week -> 0 = 1st (or first week) ... 3 = fourth week, 
@@ -390,8 +390,12 @@ public class PalmConvert
 			Log.WriteLine( LogLevel.BROKEN , " the month day specified is larger than the number of days in the month ");
 			return 0;
 		}
-		// A negative monthDay passes the check but is not counted from the month end. Example:
+		// A negative monthDay is counted from the month end, -1 being the last day. Example:
 		// monthDay 20 with a start on the 5th gives 15.
+		if ( monthDay < 0 )
+		{
+			monthDay = days + monthDay + 1;
+		}
 		return ( monthDay - startTime.Day );
 	}	
 }
