@@ -30,7 +30,14 @@ namespace Renrero.Shared.BaseLayer.Utilities
 
 		~ProgramSingleton()
 		{
-			Release();
+			try
+			{
+				Release();
+			}
+			catch( ApplicationException )
+			{
+				// The finalizer thread does not own the mutex; the system frees it when the owning thread ends.
+			}
 		}
 
 		public bool IsSingleInstance
