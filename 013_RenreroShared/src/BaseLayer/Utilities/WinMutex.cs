@@ -25,7 +25,14 @@ namespace Renrero.Shared.BaseLayer.Utilities
 
 		~WinMutex()
 		{
-			Release();
+			try
+			{
+				Release();
+			}
+			catch( ApplicationException )
+			{
+				// The finalizer thread does not own the mutex; the system frees it when the owning thread ends.
+			}
 		}
 
 		public void Release()
@@ -40,12 +47,16 @@ namespace Renrero.Shared.BaseLayer.Utilities
 		public void Wait( int millis )
 		{
 			// Passing true exits the synchronization context before the wait.
-			_processSync.WaitOne( millis, true );
+			if( _processSync.WaitOne( millis, true ) )
+			{
+				_owned = true;
+			}
 		}
 
 		public void Wait()
 		{
 			_processSync.WaitOne();
+			_owned = true;
 		}
 
 		#region IDisposable Members
