@@ -628,8 +628,8 @@ namespace Renrero.Shared.Controls
 		/// </summary>
 		private void SetOpen() 
 		{
-			// Opening needs a dock that was saved by an earlier close. If none was saved, the else
-			// branch runs even when open is true.
+			// Opening needs a dock that was saved by an earlier close. If none was saved, setting
+			// open to true does nothing.
 			if (open && savedDock != DockStyle.None) 
 			{
 				if (dockedControl != null) 
@@ -637,7 +637,7 @@ namespace Renrero.Shared.Controls
 					OpenSplitter();
 				}
 			} 
-			else 
+			else if (!open) 
 			{
 				if (dockedControl != null) 
 				{
