@@ -115,6 +115,7 @@ namespace Renrero.Shared.GroupsBar
 			// Toggles through the marker, so the new state lives in the IMarkable rather than in
 			// this control.
 			Marked = !Marked;
+			Invalidate();
 		}
 
 		private static void LoadBitmaps()
