@@ -129,9 +129,9 @@ namespace Renrero.Shared.GroupsBar
 			base.OnMouseDown (e);
 			Focus();
 
-			// Any press at X of 11 or more counts as a menu click, so that test covers all but the
-			// leftmost 11 pixels of the item.
-			if (e.X >= menuOffsetX)
+			// Any press at X of Width - 11 or more counts as a menu click, so that test covers only
+			// the rightmost 11 pixels of the item, where the menu image is drawn.
+			if (e.X >= Width - menuOffsetX)
 				OnMenuClicked();
 		}
 
@@ -141,13 +141,13 @@ namespace Renrero.Shared.GroupsBar
 
 			// Repaints only when the hover state changes, so every mouse move does not force a
 			// redraw.
-			if (e.X >= menuOffsetX && !menu)
+			if (e.X >= Width - menuOffsetX && !menu)
 			{
 				menu = true;
 				Invalidate(false);
 			}
 
-			else if (e.X < menuOffsetX && menu)
+			else if (e.X < Width - menuOffsetX && menu)
 			{
 				menu = false;
 				Invalidate(false);
