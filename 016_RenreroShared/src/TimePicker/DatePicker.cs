@@ -72,6 +72,10 @@ namespace Renrero.Shared.TimePicker
 			{
 				components.Dispose();
 			}
+			if( disposing && dateSelector != null )
+			{
+				dateSelector.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 
