@@ -892,7 +892,7 @@ namespace Renrero.Shared.TimePicker
 
 	private void RightClickHours(object sender, System.Windows.Forms.MouseEventArgs e)
 	{
-		if (e.Button == MouseButtons.Right)
+		if (e.Button == MouseButtons.Right && sender is Button)
 		{
 			Button b = (Button)sender; 
 			this.LeftClickHour(sender, e);
