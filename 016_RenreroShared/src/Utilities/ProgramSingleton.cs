@@ -52,7 +52,14 @@ namespace Renrero.Shared.Utilities
 		}
 		~ProgramSingleton()
 		{
-			Release();
+			// The finalizer thread never owns the mutex, so ReleaseMutex throws here.
+			try
+			{
+				Release();
+			}
+			catch (ApplicationException)
+			{
+			}
 		}
 		public bool IsSingleInstance
 		{ 
