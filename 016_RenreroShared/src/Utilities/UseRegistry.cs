@@ -26,13 +26,22 @@ namespace Renrero.Shared.Utilities
 
 		public static bool DoesSubKeyExist(KeyType keyType, string subkeyPath)
 		{
-			RegistryKey key = OpenKey(keyType, subkeyPath);
+			RegistryKey key = null;
+			try
+			{
+				key = OpenKeyReadOnly(keyType, subkeyPath);
+			}
+			catch (Exception e)
+			{
+				Log.WriteLine(LogLevel.ERROR, "Exception raised examining registry: " + e.Message);
+			}
 
 			if (key == null)
 			{
 				return false;
 			}
 
+			key.Close();
 			return true;
 		}
 
@@ -128,7 +137,7 @@ namespace Renrero.Shared.Utilities
 		{
 			try
 			{
-				RegistryKey key = OpenKey(keyType, subkeyPath); 
+				RegistryKey key = OpenKeyReadOnly(keyType, subkeyPath); 
 				if(key != null)
 				{
 					string[] keyNames = key.GetValueNames();
@@ -189,7 +198,7 @@ namespace Renrero.Shared.Utilities
 			object subKeyValue = null;
 			try
 			{
-				RegistryKey key = OpenKey(keyType, subkeyPath); 
+				RegistryKey key = OpenKeyReadOnly(keyType, subkeyPath); 
 
 				if(key != null)
 				{
@@ -222,6 +231,10 @@ namespace Renrero.Shared.Utilities
 				default:
 					return Registry.CurrentUser.OpenSubKey(subkeyPath, true);
 			}
+		}
+		private static RegistryKey OpenKeyReadOnly(KeyType keyType, string subkeyPath)
+		{
+			return OpenKey(keyType).OpenSubKey(subkeyPath, false);
 		}
 		/// <summary>
 		/// Returns a hive root. Callers must not close it.
