@@ -268,8 +268,8 @@ namespace Renrero.Synchronize
 			{
 				return RegisterSynoNorConduits();
 			}
-			// If the calendar is not requested, the method returns true at once and the contact
-			// conduit is never looked at.
+			// If the calendar is not requested, only the contact conduit is registered when it
+			// is requested.
 			if (conduitsToRegister.Contains(ConduitMgr.CalendarID))
 			{
 				if(!RegisterCalendarConduit())
@@ -279,7 +279,7 @@ namespace Renrero.Synchronize
 			}
 			else
 			{
-				return true;
+				return !conduitsToRegister.Contains(ConduitMgr.ContactID) || RegisterContactConduit();
 			}
 			if (conduitsToRegister.Contains(ConduitMgr.ContactID))
 			{
