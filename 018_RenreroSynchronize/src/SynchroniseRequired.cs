@@ -93,10 +93,9 @@ namespace Renrero.Synchronize
 			{
 				if ((type & Synchronize.SynchroniseRequired.Types.Database) == Synchronize.SynchroniseRequired.Types.Database)
 					return false;
-				// Requires every flag including Database, which was already rejected above, so
-				// this getter only returns false.
+				// Requires every flag other than Database, which was already rejected above.
 				foreach(int e in Enum.GetValues(typeof(Types)))
-					if (((int) type & e) != e) return false;
+					if (e != (int) Types.Database && ((int) type & e) != e) return false;
 				return true;
 			}
 			set
@@ -105,7 +104,7 @@ namespace Renrero.Synchronize
 				{
 					foreach(int e in Enum.GetValues(typeof(Types)))
 					{
-						if ((Type & Types.Database) != Types.Database)
+						if ((Types) e != Types.Database)
 						{
 							Type |= (Types) e;
 						}
@@ -130,9 +129,8 @@ namespace Renrero.Synchronize
 			{
 				foreach(int e in Enum.GetValues(typeof(Types)))
 				{
-					foreach (Types t in External)
-						if ((int) t == e &&  ((int) type & e) != e) 
-							return false;
+					if (Array.IndexOf(External, (Types) e) < 0 && ((int) type & e) != e) 
+						return false;
 				}
 				return true;				
 			}
@@ -140,8 +138,7 @@ namespace Renrero.Synchronize
 			{
 				foreach(int e in Enum.GetValues(typeof(Types)))
 				{
-					foreach (Types t in External)
-						if ((int) t == e)
+					if (Array.IndexOf(External, (Types) e) < 0)
 						{
 							if (value)
 							{
