@@ -103,6 +103,11 @@ namespace Tetris
         {
             if (state != GameState.Started)
                 return;
+			if (board.InvokeRequired)
+			{
+				board.BeginInvoke(new TimerCallback(GameTick), new object[] { status });
+				return;
+			}
 			board.MoveDown();
 
 			board.Invalidate();
