@@ -33,7 +33,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 010 (CalendarAgent) as the main window joins it: CalendarInfo on the engine (011) bound to the views (006),
+    /// Renrero.Shared.CalendarAgent (CalendarAgent) as the main window joins it: CalendarInfo on the engine (Renrero.Shared.CalendarBeans) bound to the views (Infragistics.Win.UltraWinSchedule),
     /// the calendar bar, the filters, publishing and subscribing against the stand-in server, reminders and the
     /// contacts window, driven as a user drives them.
     /// </summary>

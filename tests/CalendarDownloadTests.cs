@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The subscribe helper (001) started as a user starts it, `CalendarDownload.exe ADDRESS`, on the calendar database
+    /// The subscribe helper (Renrero.Applications.CalendarDownload) started as a user starts it, `CalendarDownload.exe ADDRESS`, on the calendar database
     /// the main program keeps: its dialog is answered by a key press on this display (xdotool), as a user answers it.
     /// </summary>
     public class CalendarDownloadTests

@@ -17,7 +17,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The calendar engine (011) as the program uses it, on the calendar database (one temp file for the process).
+    /// The calendar engine (Renrero.Shared.CalendarBeans) as the program uses it, on the calendar database (one temp file for the process).
     /// </summary>
     public class CalendarTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The calendar database through 012's driver (002's provider on the engine stand-in), in temp folders.
+    /// The calendar database through Renrero.Shared.DAO's driver (FenviRia.TurboDB's provider on the engine stand-in), in temp folders.
     /// </summary>
     public class DataTests
     {

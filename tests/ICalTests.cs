@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// iCal and RDF files imported and exported through 011's CalendarEngine, as the program's Import and Export do.
+    /// iCal and RDF files imported and exported through Renrero.Shared.CalendarBeans's CalendarEngine, as the program's Import and Export do.
     /// </summary>
     public class ICalTests
     {

@@ -19,7 +19,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The contact importer plug-ins (014, 015), loaded and driven the way the contacts window (010 ContactsApp) does:
+    /// The contact importer plug-ins (ImporterMessenger, ImporterOutlookExpress), loaded and driven the way the contacts window (Renrero.Shared.CalendarAgent ContactsApp) does:
     /// every "*Importer.dll" in the program folder, keyed by ToString(), BeginImport with a progress, and on the
     /// finish event the imported contacts go into ContactEngine and the importer's group.
     /// </summary>

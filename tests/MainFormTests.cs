@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The main window (009) as the program starts it (the engine loaded, then MainForm), used through its
+    /// The main window (SynoNor) as the program starts it (the engine loaded, then MainForm), used through its
     /// menus, panes and properties pane, on a calendar database of its own.
     /// </summary>
     public class MainFormTests : IDisposable

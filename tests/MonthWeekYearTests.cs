@@ -17,7 +17,7 @@ using YearDay = Infragistics.Win.UltraWinSchedule.MonthViewMulti.DayUIElement;
 namespace Tests
 {
     /// <summary>
-    /// The month, week and year views (006) on a calendar info whose appointments are the engine's (011), driven
+    /// The month, week and year views (Infragistics.Win.UltraWinSchedule) on a calendar info whose appointments are the engine's (Renrero.Shared.CalendarBeans), driven
     /// as a user does: mouse messages and keys go to the controls, which route them through their elements.
     /// </summary>
     public class MonthWeekYearTests : IDisposable

@@ -16,7 +16,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The day view (006) on a calendar info whose appointments are the engine's (011), driven as a user does:
+    /// The day view (Infragistics.Win.UltraWinSchedule) on a calendar info whose appointments are the engine's (Renrero.Shared.CalendarBeans), driven as a user does:
     /// mouse messages and keys go to the control, which routes them through its elements.
     /// </summary>
     public class ScheduleTests : IDisposable

@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 016 (Shared): its controls driven as a user drives them (a press, a click or a drop reaches
+    /// Renrero.Shared (Shared): its controls driven as a user drives them (a press, a click or a drop reaches
     /// the control's own handler), and its utilities as their callers use them.
     /// </summary>
     public class SharedTests

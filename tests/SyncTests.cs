@@ -20,7 +20,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Palm sync (017's conduit, 018's conduit management, 004's installer) on the Palm Desktop stand-in: the tests
+    /// Palm sync (Renrero.SyncEngine's conduit, Renrero.Synchronize's conduit management, SherpaConduitInstaller's installer) on the Palm Desktop stand-in: the tests
     /// are the HotSync host here, giving the conduit a handheld data file and a sync type, as stubs/HotSync does.
     /// </summary>
     public class SyncTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Publishing, subscribing, invitations and the update check through 011 as the program calls them, against the
+    /// Publishing, subscribing, invitations and the update check through Renrero.Shared.CalendarBeans as the program calls them, against the
     /// stand-in server (stubs/CalendarServer) that .ci/run starts with the account tester:secret:tester@mail.example
     /// and version 2.1, its feed folder bin/feeds.
     /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for the messenger service client library DotMSN (only the members 014's MessengerImporter calls).
+// Stand-in for the messenger service client library DotMSN (only the members ImporterMessenger's MessengerImporter calls).
 // The messenger service itself can't be had: the account's contact list is the local text file named by the
 // environment variable DOTMSN_CONTACTS, one contact a line, "name<TAB>e-mail" (a line without a tab is a contact
 // with no e-mail address). Connect succeeds when that file exists; the user and password are not checked.

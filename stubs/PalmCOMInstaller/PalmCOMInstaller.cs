@@ -1,4 +1,4 @@
-// Stand-in for Palm's PalmCOMInstaller.exe, which the conduit installer (018 InstallConduit) starts from its own
+// Stand-in for Palm's PalmCOMInstaller.exe, which the conduit installer (Renrero.Synchronize InstallConduit) starts from its own
 // folder (or -p) to install Palm Desktop's COM libraries into the HotSync folder: it copies the stand-ins of those
 // libraries (Interop.PDStandardLib.dll, Interop.PDDirectLib.dll, beside it) there as ComStandard.dll and
 // ComDirect.dll, which regsvr32 then registers. Its silent flags (-s -a -s) are accepted: it asks nothing.

@@ -1,5 +1,5 @@
-// Stand-in for the TurboDB database engine, the native library behind FenviRia.TurboDB (002), which can't be had:
-// the entry points, constants and helpers 002 calls, as a small engine over SQLite (Mono.Data.Sqlite + libsqlite3).
+// Stand-in for the TurboDB database engine, the native library behind FenviRia.TurboDB, which can't be had:
+// the entry points, constants and helpers FenviRia.TurboDB calls, as a small engine over SQLite (Mono.Data.Sqlite + libsqlite3).
 // It takes TurboDB's SQL as the project sends it and translates what SQLite spells differently.
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace FenviRia.TurboDB
 {
 	public static class TurboDBEngine
 	{
-		// Field types. The numbers 002 uses directly: 8 enum, 10 link, 12 relation, 16 integer, 17 date and time,
+		// Field types. The numbers FenviRia.TurboDB uses directly: 8 enum, 10 link, 12 relation, 16 integer, 17 date and time,
 		// 18 wide string, 19 wide memo.
 		public const int dbText = 1, dbWord = 2, dbFloat = 3, dbByte = 4, dbLogical = 5, dbDate = 6, dbMemo = 7,
 			dbAutoinc = 9, dbBlob = 11, dbTime = 13, dbRecver = 15, dbGuid = 20;

@@ -1,5 +1,5 @@
 // Stand-in for the Windows Address Book COM library WABLib (interop assembly Interop.WABLib; only the members
-// 015's OutlookExpressImporter calls). The address book is a local tab-separated text file: Open("") opens the
+// ImporterOutlookExpress's OutlookExpressImporter calls). The address book is a local tab-separated text file: Open("") opens the
 // one named by the environment variable WAB_FILE, Open(path) that file. Its first line names the fields
 // (e.g. "Name<TAB>Surname<TAB>HomeEmail"), each further line is one entry. Open and Select return 0 on failure.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the .NET Framework's regasm.exe, which the conduit installer (018 InstallConduit) starts to register
+// Stand-in for the .NET Framework's regasm.exe, which the conduit installer (Renrero.Synchronize InstallConduit) starts to register
 // SyncEngine.dll for COM: each public creatable class of the assembly gets its ProgID (its full name) under
 // HKEY_CLASSES_ROOT, holding the assembly's path (CodeBase) and the class name, where HotSync finds the conduit.
 // /u removes them; /silent is accepted. Exit code 0 on success, errors on standard error.

@@ -1,4 +1,4 @@
-// Stand-in for Windows' regsvr32.exe, which the conduit installer (018 InstallConduit) starts to register Palm
+// Stand-in for Windows' regsvr32.exe, which the conduit installer (Renrero.Synchronize InstallConduit) starts to register Palm
 // Desktop's COM libraries ComStandard.dll and ComDirect.dll (here the stand-ins of stubs/PalmDesktop, put in the
 // HotSync folder by stubs/PalmCOMInstaller): each public class gets the ProgID the library gives it, the library's
 // name less "Lib" and the class name (PDStandard.PDDateBookDbHHRecord2), under HKEY_CLASSES_ROOT with the library's

@@ -25,7 +25,7 @@ namespace Renrero.Shared.CalendarBeans.DAO.Test
     {
       TestFetchProgress progress = new TestFetchProgress();
       FetchUtility.Fetch(
-        new Uri(System.IO.Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../011_RenreroSharedCalendarBeans/src/ICalParser/testcases/Home.ics")).ToString(), 
+        new Uri(System.IO.Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "/../Renrero.Shared.CalendarBeans/src/ICalParser/testcases/Home.ics")).ToString(), 
         "", 
         "", 
         "",
