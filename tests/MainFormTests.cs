@@ -257,7 +257,7 @@ namespace Tests
             Assert.True(app.AllDayEvent);
             Assert.Equal(start.Date, app.StartDateTime);
             Assert.Equal(start.Date.AddDays(1), app.EndDateTime);
-            // a new event over selected days of the day view is made all day the same way (MainForm.4 NewAppointment)
+            // a new event over selected days of the day view is made all day the same way (MainForm.Commands NewAppointment)
             Appointment fromDays = form.CalInfo.AddAppointment(Calendar("Home"), start.Date.AddDays(2), start.Date.AddDays(2), false, "Trip");
             fromDays.AllDayEvent = true;
             Assert.Equal(start.Date.AddDays(3), fromDays.EndDateTime);
