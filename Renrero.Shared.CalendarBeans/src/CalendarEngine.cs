@@ -291,8 +291,8 @@ namespace Renrero.Shared.CalendarBeans
 				// if only got the palm cal then treat this as a first run - user just upgraded from 099
 				if (calendars.Count == 1)
 				{
-					ICCalendar whoCal = (ICCalendar)calendars[0];
-					if (whoCal.Type.Equals(ICCalendar.Types.Palm))
+					ICCalendar onlyCalendar = (ICCalendar)calendars[0];
+					if (onlyCalendar.Type.Equals(ICCalendar.Types.Palm))
 						firstrun = true;
 				}
 				// add the calendars to the right groups
@@ -329,7 +329,7 @@ namespace Renrero.Shared.CalendarBeans
 				ICGroup group = Groups[0];
 
 				// get default calendar
-				ICCalendar defaultCal = new ICCalendar("eventSherpa", ICCalendar.Types.System, group.ID);
+				ICCalendar systemCal = new ICCalendar("eventSherpa", ICCalendar.Types.System, group.ID);
 				
 
 				// get internal message loopback 
@@ -338,21 +338,21 @@ namespace Renrero.Shared.CalendarBeans
 
 				ICGroup personalGroup = (Groups.Count > 1) ? Groups[1] : Groups[0];
 
-				ICCalendar defaultCal2 = new ICCalendar("Home", personalGroup.ID);
+				ICCalendar homeCal = new ICCalendar("Home", personalGroup.ID);
 				ICCalendar workCal = new ICCalendar("Work", personalGroup.ID);
 					
 				// add a welcome message
 				DateTime welcomeDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 12, 0, 0);
-				ICAppointment welcomeMessage = new ICAppointment("Welcome to eventSherpa", welcomeDate, welcomeDate.AddHours(4) , false, defaultCal2);
+				ICAppointment welcomeMessage = new ICAppointment("Welcome to eventSherpa", welcomeDate, welcomeDate.AddHours(4) , false, homeCal);
 				
-				defaultCal2.Appointments.Add(welcomeMessage);
+				homeCal.Appointments.Add(welcomeMessage);
 
 				// subscribe to the first calendar
-				defaultCal.SubscribedLocation = "webcal://calendars.example/feeds/attach.php?file=calendar.ics";
+				systemCal.SubscribedLocation = "webcal://calendars.example/feeds/attach.php?file=calendar.ics";
 
-				AddCalendar(personalGroup, defaultCal2);
+				AddCalendar(personalGroup, homeCal);
 				AddCalendar(personalGroup, workCal);
-				AddCalendar(group, defaultCal);
+				AddCalendar(group, systemCal);
 				AddCalendar(group, internalcal);
 			}
 			loaded = true;

@@ -389,10 +389,10 @@ namespace Renrero.Shared.DAO
                 if (index != -1)
                 {
                     string licloc = str.Substring(0, index);
-                    string str4 = str.Substring(index + 1);
-                    if (str4 != licloc)
+                    string targetName = str.Substring(index + 1);
+                    if (targetName != licloc)
                     {
-                        this.InsertLicloc(this.GetLiclocTz(str4), licloc, query);
+                        this.InsertLicloc(this.GetLiclocTz(targetName), licloc, query);
                     }
                 }
                 str = reader.ReadLine();

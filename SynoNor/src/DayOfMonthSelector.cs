@@ -59,7 +59,7 @@ namespace SynoNor
 			set { SetDays(value, 0); }
 		}
 		
-		private Properties.Properties.OnAppointmentChanged aq;
+		private Properties.Properties.OnAppointmentChanged appointmentChanged;
 		public event Properties.Properties.OnAppointmentChanged AppointmentChanged
 		{
 			// Add and remove lock on the instance, so concurrent subscriptions do not lose a
@@ -67,12 +67,12 @@ namespace SynoNor
 			[System.Runtime.CompilerServices.MethodImpl(	System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add
 			{
-				aq = (Properties.Properties.OnAppointmentChanged) Delegate.Combine(aq, value);
+				appointmentChanged = (Properties.Properties.OnAppointmentChanged) Delegate.Combine(appointmentChanged, value);
 			}
 			[System.Runtime.CompilerServices.MethodImpl(	System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove
 			{
-				aq = (Properties.Properties.OnAppointmentChanged) Delegate.Remove(aq, value);
+				appointmentChanged = (Properties.Properties.OnAppointmentChanged) Delegate.Remove(appointmentChanged, value);
 			}
 		}
 
@@ -955,8 +955,8 @@ namespace SynoNor
 				}
 
 				// Send messages so that we get live updates.
-				if (aq != null)
-					aq(this, new Properties.AppointmentChangedEventArgs(null, Properties.Properties.Panes.Recurrance)); 
+				if (appointmentChanged != null)
+					appointmentChanged(this, new Properties.AppointmentChangedEventArgs(null, Properties.Properties.Panes.Recurrance)); 
 			}
 		}
 

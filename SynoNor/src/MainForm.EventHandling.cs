@@ -45,7 +45,7 @@ namespace SynoNor
 		#endregion
 		#region Menu Toolbar Event Handling
 		
-		private void ultraToolbarsManager1_ToolClick(object sender, ToolClickEventArgs e)
+		private void toolbarManager_ToolClick(object sender, ToolClickEventArgs e)
 		{
 			string menuClicked = e.Tool.Key;
 			switch(menuClicked)

@@ -676,7 +676,7 @@ namespace SynoNor
             _ButtonTool_69,
             _ButtonTool_70});
 			this.toolbarManager.UseLargeImagesOnToolbar = true;
-			this.toolbarManager.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.ultraToolbarsManager1_ToolClick);
+			this.toolbarManager.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.toolbarManager_ToolClick);
 			// 
 			// _MainForm_Toolbars_Dock_Area_Left
 			// 

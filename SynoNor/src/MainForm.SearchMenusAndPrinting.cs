@@ -145,17 +145,17 @@ namespace SynoNor
             // only, so minutes are ignored.
             DateTime start = new DateTime(day.Year, day.Month, day.Day, 0, 0, 0, 0);
             DateTime end = new DateTime(day.Year, day.Month, day.Day, 23, 59, 59, 999);
-            DateTime foo = DateTime.MinValue;
+            DateTime firstStart = DateTime.MinValue;
 
             AppointmentsSubsetCollection apps = CalInfo.GetAppointmentsInRange(start, end);
             if (apps.Count > 0)
-                foo = apps[0].StartDateTime;
+                firstStart = apps[0].StartDateTime;
 
-            if (foo != DateTime.MinValue)
+            if (firstStart != DateTime.MinValue)
             {
                 foreach (TimeSlot timeSlot in paneDay.TimeSlots)
                 {
-                    if (timeSlot.StartTime.Hour == foo.Hour)
+                    if (timeSlot.StartTime.Hour == firstStart.Hour)
                     {
                         this.paneDay.FirstVisibleTimeSlot = timeSlot;
                         return;

@@ -173,7 +173,7 @@ namespace Tetris
         protected bool IsRowComplete()
         {
 			int numRows = 0;
-			int rowsDeleted = -1;
+			int deletedRow = -1;
             // Scans from the bottom row upwards.
             for (int i = lines.Length-1; i > 0; i--)
             {
@@ -193,10 +193,10 @@ namespace Tetris
 					Sound.Play("sounds\\EraseLine.wav");
                     // Ein Zeile abgeräumt
 					numRows++;
-					rowsDeleted = i;
+					deletedRow = i;
 
 					if (BeforeRowDeleted != null)
-						BeforeRowDeleted(this, new RowsDeletedEventArgs(rowsDeleted, numRows));
+						BeforeRowDeleted(this, new RowsDeletedEventArgs(deletedRow, numRows));
 
 					// Ten steps of 50 ms alternate the row with a blank one, blocking the caller
 					// for about half a second.
@@ -245,7 +245,7 @@ namespace Tetris
 				/* Der index der tiefsten komplette Zeile wird im Event
 				 * zurückgegeben, da alle kompletten Zeilen auf einmal
 				 * abgeräumt werden */
-				AfterRowsDeleted(this, new RowsDeletedEventArgs(rowsDeleted, numRows));
+				AfterRowsDeleted(this, new RowsDeletedEventArgs(deletedRow, numRows));
 			}
 
 			return numRows > 0;

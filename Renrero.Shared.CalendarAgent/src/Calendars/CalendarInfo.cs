@@ -536,7 +536,7 @@ namespace Renrero.Shared.CalendarAgent.Calendars
             FireGroupRemoved(group);
         }
 
-        #region infraGestics functions
+        #region Infragistics functions
         private void CalendarInfo_BeforeActiveDayChanged(object sender, Infragistics.Win.UltraWinSchedule.BeforeActiveDayChangedEventArgs e)
         {
         }

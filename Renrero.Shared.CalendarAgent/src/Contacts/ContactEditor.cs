@@ -308,7 +308,7 @@ namespace Renrero.Shared.CalendarAgent.Contacts
 			else
 			{
 				// Only a valid address is checked against other contacts.
-				String existing=IsOtherExistingEmail();
+				String existing=OtherContactWithEmail();
 				if (existing!=null)
 				{
 					changed=false;
@@ -322,7 +322,7 @@ namespace Renrero.Shared.CalendarAgent.Contacts
 		/// Returns the other contact's text when the typed address belongs to a different, not
 		/// deleted contact, otherwise null; with no contact shown it always returns null.
 		/// </summary>
-		public string IsOtherExistingEmail()
+		public string OtherContactWithEmail()
 		{
 			Contact matched=ContactEngine.Instance.LookupContact(tbEmailAddress.Text);
 			if (matched != null && this.ContactGroupItem!=null && this.ContactGroupItem.Contact!=null &&  !matched.Deleted && matched.DisplayedEmail!=this.ContactGroupItem.Contact.DisplayedEmail)

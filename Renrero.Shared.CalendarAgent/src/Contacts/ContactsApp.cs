@@ -1608,8 +1608,8 @@ namespace Renrero.Shared.CalendarAgent.Contacts {
             {
                 try
                 {
-                    Assembly ass = Assembly.LoadFrom(dll);
-                    foreach (Type type in ass.GetTypes())
+                    Assembly assembly = Assembly.LoadFrom(dll);
+                    foreach (Type type in assembly.GetTypes())
                     {
                         try
                         {

@@ -164,23 +164,23 @@ namespace Renrero.Shared.CalendarAgent.Filters
 			}
 
 			// draw the string for the day view appointment
-			Rectangle stringrctsector_ = new Rectangle(rct.Left+BubblePadX,rct.Top+BubblePadY,toolsLeft-rct.Left-BubblePadX,barmiddle.Height-BubblePadY);
-			Font boldFont_ = new Font(drawParams.Font,FontStyle.Bold);
-			string startTime_ = data.StartDateTime.ToString("t");
-			int timesize_ = (int) drawParams.Graphics.MeasureString(startTime_, boldFont_, rct.Width).Width;
+			Rectangle textRect = new Rectangle(rct.Left+BubblePadX,rct.Top+BubblePadY,toolsLeft-rct.Left-BubblePadX,barmiddle.Height-BubblePadY);
+			Font boldFont = new Font(drawParams.Font,FontStyle.Bold);
+			string startTime = data.StartDateTime.ToString("t");
+			int timeWidth = (int) drawParams.Graphics.MeasureString(startTime, boldFont, rct.Width).Width;
 			
 			// The bold start time is drawn only when it fits in the header band left of the tools.
 			// It is measured with rct.Width as its maximum width.
-			if ( timesize_ <= stringrctsector_.Width ) 
+			if ( timeWidth <= textRect.Width ) 
 			{
 				
-				RectangleF rctTxt2_ = new RectangleF(stringrctsector_.Left, stringrctsector_.Top, timesize_+1, stringrctsector_.Height);
-				drawParams.Graphics.DrawString(startTime_, boldFont_, Brushes.Black, rctTxt2_);
+				RectangleF timeRect = new RectangleF(textRect.Left, textRect.Top, timeWidth+1, textRect.Height);
+				drawParams.Graphics.DrawString(startTime, boldFont, Brushes.Black, timeRect);
 
 			}
 
 			// The subject sits one header-bar height lower, in the coloured body below the bar.
-			RectangleF	rctTxt = new RectangleF(stringrctsector_.Left,stringrctsector_.Y+barmiddle.Height,rct.Width-4, rct.Height-(barmiddle.Height+BubblePadY));
+			RectangleF	rctTxt = new RectangleF(textRect.Left,textRect.Y+barmiddle.Height,rct.Width-4, rct.Height-(barmiddle.Height+BubblePadY));
 			
 			// Draw the bottom part of the string with the subject
 			drawParams.Graphics.DrawString(data.Subject, drawParams.Font, AppointmentTextBrush(data), rctTxt); 

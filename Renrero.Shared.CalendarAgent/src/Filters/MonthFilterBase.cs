@@ -37,7 +37,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 		/// <summary>
 		/// Tile wrap mode so the overflow image repeats across the indicator rectangle.
 		/// </summary>
-		protected static ImageAttributes i;
+		protected static ImageAttributes tileAttributes;
 
 
 		protected static StringFormat format;
@@ -63,8 +63,8 @@ namespace Renrero.Shared.CalendarAgent.Filters
 			format.LineAlignment = StringAlignment.Center;
 			format.Alignment = StringAlignment.Far;
 
-			i = new ImageAttributes();
-			i.SetWrapMode(System.Drawing.Drawing2D.WrapMode.Tile);
+			tileAttributes = new ImageAttributes();
+			tileAttributes.SetWrapMode(System.Drawing.Drawing2D.WrapMode.Tile);
 		}
 
 		public MonthFilterBase()
@@ -129,7 +129,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 				// elements still draw.
 				if ( (drawParams.DrawPhase & DrawPhase.AfterDrawImageBackground) == DrawPhase.AfterDrawImageBackground )
 				{
-					drawParams.DrawImage( overflow, drawParams.Element.Rect, false,i );
+					drawParams.DrawImage( overflow, drawParams.Element.Rect, false,tileAttributes );
 				}
 			}
 

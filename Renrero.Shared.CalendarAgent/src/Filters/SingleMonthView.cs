@@ -60,7 +60,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 				// PreDrawBackground
 				if ((drawParams.DrawPhase & DrawPhase.PreDrawBackground) == DrawPhase.PreDrawBackground)
 				{
-                    drawParams.DrawImage(MonthFilterBase.dayofweek, drawParams.Element.Rect, true, MonthFilterBase.i);
+                    drawParams.DrawImage(MonthFilterBase.dayofweek, drawParams.Element.Rect, true, MonthFilterBase.tileAttributes);
 				}
 				return true;
 			}
@@ -117,15 +117,15 @@ namespace Renrero.Shared.CalendarAgent.Filters
 				Day day = drawParams.Element.GetContext(typeof(Day)) as Day;
                 if (day.Date == System.DateTime.Now.Date)
                 {
-                    drawParams.DrawImage(MonthFilterBase.dayHeaderToday, newRect, true, MonthFilterBase.i);
+                    drawParams.DrawImage(MonthFilterBase.dayHeaderToday, newRect, true, MonthFilterBase.tileAttributes);
                 }
                 else if (day.Selected)
                 {
-                    drawParams.DrawImage(MonthFilterBase.dayHeaderSelected, newRect, true, MonthFilterBase.i);
+                    drawParams.DrawImage(MonthFilterBase.dayHeaderSelected, newRect, true, MonthFilterBase.tileAttributes);
                 }
                 else
                 {
-                    drawParams.DrawImage(MonthFilterBase.dayHeader, newRect, true, MonthFilterBase.i);
+                    drawParams.DrawImage(MonthFilterBase.dayHeader, newRect, true, MonthFilterBase.tileAttributes);
                 }
 				// Narrows the text area by 8 pixels so the day number stays clear of the right
 				// edge of the header image.

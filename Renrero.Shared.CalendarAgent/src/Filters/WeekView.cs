@@ -74,15 +74,15 @@ namespace Renrero.Shared.CalendarAgent.Filters
 				// selection, so a selected today shows the today header with a selected border.
 				if (day.Date == DateTime.Now.Date)
                 {
-                    drawParams.DrawImage(WeekView.dayHeaderToday, rect, true, WeekView.i);
+                    drawParams.DrawImage(WeekView.dayHeaderToday, rect, true, WeekView.tileAttributes);
                 }
                 else if (day.Selected)
                 {
-                    drawParams.DrawImage(WeekView.dayHeaderSelected, rect, true, WeekView.i);
+                    drawParams.DrawImage(WeekView.dayHeaderSelected, rect, true, WeekView.tileAttributes);
                 }
                 else
                 {
-                    drawParams.DrawImage(WeekView.dayHeader, rect, true, WeekView.i);
+                    drawParams.DrawImage(WeekView.dayHeader, rect, true, WeekView.tileAttributes);
                 }
 
 				rect.Width -=8;

@@ -16,7 +16,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 	{
 		private bool copied;
 		private Attachments attachments;
-		private Guid copy;
+		private Guid copyOf;
 		private ICCalendar calendar;
 		private Invitee organizer;
 		private int sequence;
@@ -276,8 +276,8 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 
 		public Guid CopyOf
 		{
-			set	{copy = value;}
-			get	{return copy;}
+			set	{copyOf = value;}
+			get	{return copyOf;}
 		}
 
 		public bool HalfHourOrLess
@@ -462,7 +462,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			anomolyID = new object();
 			recurrenceId = DateTime.MinValue;
 			id = Guid.Empty;
-			copy = Guid.Empty;
+			copyOf = Guid.Empty;
 			uid = Guid.NewGuid().ToString(); //new Uid for each new appointment
 			newRecord = false;
 			sequence = 0;
@@ -668,7 +668,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				throw new ApplicationException("The appointment that this is a copy of MUST have a valid ID");
 			}
 	
-			copy.copy = Calendar.ID;
+			copy.copyOf = Calendar.ID;
 			copy.uid = uid;			
 						
 			return copy;
@@ -1047,13 +1047,13 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 								" MonthByDay event the event will only occur on first week specified ";
 						Log.WriteLine(LogLevel.IMPORTANT_INFO, text);
 					}
-					PDStandardLib.EPDDayIndex dayDay;
+					PDStandardLib.EPDDayIndex repeatDay;
 					PDStandardLib.EPDWeekIndex daySpecMonthModifier;
 					// Days[0] is read with no null or length check, so a MonthDay repeat type
 					// needs at least one day spec on the rule.
-					PalmConvert.ConvertDaySpec4MonthlyByDay(RecurrenceRule.Days[0], out dayDay, out daySpecMonthModifier);
+					PalmConvert.ConvertDaySpec4MonthlyByDay(RecurrenceRule.Days[0], out repeatDay, out daySpecMonthModifier);
 					
-					data.RepeatDay = dayDay; //the day of the week to be displayed on the cal
+					data.RepeatDay = repeatDay; //the day of the week to be displayed on the cal
 					data.WeekIndexForMonthlyRepeatByDay = daySpecMonthModifier;
 				}
 				else if(data.RepeatType.Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDate)) 
@@ -1246,17 +1246,17 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 					//either of days and daysmask may or will be empty
 					//the palm - days are the deadly ones
 					//attempt to convert DaySpec to Palm coordinates - the others probably wont convert
-					PDStandardLib.EPDDayIndex dayDay;
+					PDStandardLib.EPDDayIndex repeatDay;
 					PDStandardLib.EPDWeekIndex  daySpecMonthModifier;
 					// This reads Days[0] only for a MonthDay repeat, which, as in Export, must hold
 					// at least one day spec.
-					PalmConvert.ConvertDaySpec4MonthlyByDay(RecurrenceRule.Days[0],out dayDay, out daySpecMonthModifier);
+					PalmConvert.ConvertDaySpec4MonthlyByDay(RecurrenceRule.Days[0],out repeatDay, out daySpecMonthModifier);
 						
 					if( dateBookRecord.WeekIndexForMonthlyRepeatByDay != daySpecMonthModifier)
 					{					
 						return false;
 					}
-					if( dateBookRecord.RepeatDay != dayDay) 
+					if( dateBookRecord.RepeatDay != repeatDay) 
 					{	
 						return false;
 					}

@@ -600,15 +600,15 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
             return DaySpecsEquals(recurrence.daySpecs);
         }
 
-        private bool DaySpecsEquals(ICDaySpec[] rds)
+        private bool DaySpecsEquals(ICDaySpec[] otherDaySpecs)
         {
             // When exactly one side is null the specs differ. When both are null they are treated
             // as equal.
-            if (rds == null && daySpecs != null)
+            if (otherDaySpecs == null && daySpecs != null)
             {
                 return false;
             }
-            else if (rds != null && daySpecs == null)
+            else if (otherDaySpecs != null && daySpecs == null)
             {
                 return false;
             }
@@ -618,14 +618,14 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
             {
                 // Compares as sets when the lengths match. Each local spec must appear somewhere
                 // in the other array, and duplicates are not counted, so [A,A] equals [A,B].
-                if (daySpecs.Length == rds.Length)
+                if (daySpecs.Length == otherDaySpecs.Length)
                 {
                     foreach (ICDaySpec ds in daySpecs)
                     {
                         bool found = false;
-                        foreach (ICDaySpec n_ds in rds)
+                        foreach (ICDaySpec otherSpec in otherDaySpecs)
                         {
-                            if (ds.Equals(n_ds))
+                            if (ds.Equals(otherSpec))
                             {
                                 found = true;
                                 break;

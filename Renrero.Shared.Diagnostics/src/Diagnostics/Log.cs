@@ -54,10 +54,10 @@ namespace Renrero.Shared.Diagnostics
                 // Parsing ignores case, so "warn" and "WARN" both work. An empty or missing value
                 // keeps the current level, and an unknown name throws inside the try and is
                 // ignored.
-                string yn = (string)rkConfig.GetValue("LogLevel", "");
+                string levelName = (string)rkConfig.GetValue("LogLevel", "");
                 rkConfig.Close();
-                if (yn.Length > 0)
-                    LogLevel = (LogLevel)Enum.Parse(typeof(LogLevel), yn, true);
+                if (levelName.Length > 0)
+                    LogLevel = (LogLevel)Enum.Parse(typeof(LogLevel), levelName, true);
             }
             catch
             {

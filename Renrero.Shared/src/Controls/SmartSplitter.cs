@@ -320,7 +320,7 @@ namespace Renrero.Shared.Controls
 		{
 			// A press on the button only marks the click; the toggle waits for the mouse-up so
 			// that releasing away from the button cancels it.
-			if (inDaZone(e.X, e.Y)) 
+			if (IsInResizerArea(e.X, e.Y)) 
 			{
 				clicking = true;			
 				State = ResizerState.Down;
@@ -366,7 +366,7 @@ namespace Renrero.Shared.Controls
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			// A drag that started outside the button and ends over it is never taken as a click.
-			if (inDaZone(e.X, e.Y) && !resizing)
+			if (IsInResizerArea(e.X, e.Y) && !resizing)
 			{
 				Open = !Open;
 				State = ResizerState.Over;
@@ -389,7 +389,7 @@ namespace Renrero.Shared.Controls
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			// are we dragging or in open state
-			if (inDaZone(e.X, e.Y) && !resizing)
+			if (IsInResizerArea(e.X, e.Y) && !resizing)
 			{
 				if (clicking) 
 				{
@@ -493,7 +493,7 @@ namespace Renrero.Shared.Controls
 
 			if (IsVertical) 
 			{
-				// Only vertical splitters draw the buddy image, which matches the area inDaZone
+				// Only vertical splitters draw the buddy image, which matches the area IsInResizerArea
 				// accepts for clicks.
 				e.Graphics.DrawImage(buddyImages[(int)State], buddyRect);
 				
@@ -600,12 +600,12 @@ namespace Renrero.Shared.Controls
 			Open = !open;
 		}
 
-		private bool inDaZone(Point coord) 
+		private bool IsInResizerArea(Point coord) 
 		{ 
-			return inDaZone(coord.X, coord.Y);
+			return IsInResizerArea(coord.X, coord.Y);
 		}
 
-		private bool inDaZone(int x, int y) 
+		private bool IsInResizerArea(int x, int y) 
 		{
 			if (IsVertical) 
 			{

@@ -168,7 +168,7 @@ namespace SynoNor.Properties
 			this.appointmentInvitees.Dock = DockStyle.Fill;
 			this.tabInvitees.Controls.Add(this.appointmentInvitees);
 			this.appointmentInvitees.AppointmentChanged += new OnAppointmentChanged(this.appointmentInfo_AppointmentChanged);
-			this.appointmentInvitees.ContactsClicked += new AppointmentInvitees.OnContactsClicked(this.appointmentAlarms_RequestContacts);
+			this.appointmentInvitees.ContactsClicked += new AppointmentInvitees.OnContactsClicked(this.appointmentInvitees_ContactsClicked);
 
 			// Calendar changes from these two editors are raised as CalInfoCalendarChanged, not
 			// CalendarChanged.
@@ -967,7 +967,7 @@ namespace SynoNor.Properties
 			}
 		}
 
-		private void appointmentAlarms_RequestContacts(object sender,System.EventArgs e)
+		private void appointmentInvitees_ContactsClicked(object sender,System.EventArgs e)
 		{
 			if (RequestContacts != null)
 			{
