@@ -96,18 +96,18 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public void SetBusy(ICCalendar cal, DateTime date, bool multiDay) 
 		{
-			Hashtable mths = (Hashtable)cals[cal];
-			if(mths == null)
-				mths = AddCalendar(cal);
+			Hashtable monthMasks = (Hashtable)cals[cal];
+			if(monthMasks == null)
+				monthMasks = AddCalendar(cal);
 
-			Renrero.Shared.Utilities.FastMonth fmk = new Renrero.Shared.Utilities.FastMonth(date);
+			Renrero.Shared.Utilities.FastMonth monthKey = new Renrero.Shared.Utilities.FastMonth(date);
 
-			if(!mths.Contains(fmk))
-				mths[fmk] = new MonthMask();
+			if(!monthMasks.Contains(monthKey))
+				monthMasks[monthKey] = new MonthMask();
 			
 			uint dayMask = DayMask(date.Day);
 
-			MonthMask m = (MonthMask)mths[fmk];
+			MonthMask m = (MonthMask)monthMasks[monthKey];
 			if(multiDay)
 				m.MultiMask |= dayMask;
 			else
@@ -116,16 +116,16 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		public void ClearBusy(ICCalendar cal, DateTime date) 
 		{
-			Hashtable mths = (Hashtable)cals[cal];
-			if(mths == null)
+			Hashtable monthMasks = (Hashtable)cals[cal];
+			if(monthMasks == null)
 				return;
-			Renrero.Shared.Utilities.FastMonth fmk = new Renrero.Shared.Utilities.FastMonth(date);
+			Renrero.Shared.Utilities.FastMonth monthKey = new Renrero.Shared.Utilities.FastMonth(date);
 
-			if(mths.Contains(fmk))
+			if(monthMasks.Contains(monthKey))
 			{
 				uint dayMask = DayMask(date.Day);
 			
-				MonthMask m = (MonthMask)mths[fmk];
+				MonthMask m = (MonthMask)monthMasks[monthKey];
 				m.MultiMask &= ~dayMask;
 				m.SingleMask &= ~dayMask;
 			}
@@ -141,9 +141,9 @@ namespace Infragistics.Win.UltraWinSchedule
 				// Calendars the user has not checked are skipped.
 				if(!cal.Checked)
 					continue;
-				Hashtable mths = (Hashtable)cals[cal];
-				Renrero.Shared.Utilities.FastMonth fmk = new Renrero.Shared.Utilities.FastMonth(start.Date);
-				if(mths.Contains(fmk) && (((MonthMask)mths[fmk]).Mask & rangeMask) != 0)
+				Hashtable monthMasks = (Hashtable)cals[cal];
+				Renrero.Shared.Utilities.FastMonth monthKey = new Renrero.Shared.Utilities.FastMonth(start.Date);
+				if(monthMasks.Contains(monthKey) && (((MonthMask)monthMasks[monthKey]).Mask & rangeMask) != 0)
 					return true;
 			}
 			return false;
@@ -154,9 +154,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			uint rangeMask = RangeMask(start.Day, end.Day);
 			foreach(ICCalendar cal in cals.Keys)
 			{
-				Hashtable mths = (Hashtable)cals[cal];
-				Renrero.Shared.Utilities.FastMonth fmk = new Renrero.Shared.Utilities.FastMonth(start.Date);
-				if(mths.Contains(fmk) && (((MonthMask)mths[fmk]).Mask & rangeMask) != 0)
+				Hashtable monthMasks = (Hashtable)cals[cal];
+				Renrero.Shared.Utilities.FastMonth monthKey = new Renrero.Shared.Utilities.FastMonth(start.Date);
+				if(monthMasks.Contains(monthKey) && (((MonthMask)monthMasks[monthKey]).Mask & rangeMask) != 0)
 					return true;
 			}
 			return false;
@@ -180,9 +180,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			uint dayMask = DayMask(date.Day);
 			foreach(ICCalendar cal in cals.Keys)
 			{
-				Hashtable mths = (Hashtable)cals[cal];
-				Renrero.Shared.Utilities.FastMonth fmk = new Renrero.Shared.Utilities.FastMonth(date.Date);
-				if(mths.Contains(fmk) && (((MonthMask)mths[fmk]).MultiMask & dayMask) != 0)
+				Hashtable monthMasks = (Hashtable)cals[cal];
+				Renrero.Shared.Utilities.FastMonth monthKey = new Renrero.Shared.Utilities.FastMonth(date.Date);
+				if(monthMasks.Contains(monthKey) && (((MonthMask)monthMasks[monthKey]).MultiMask & dayMask) != 0)
 					return true;
 			}
 			return false;

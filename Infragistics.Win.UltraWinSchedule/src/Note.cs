@@ -826,9 +826,9 @@ namespace Infragistics.Win.UltraWinSchedule
 				// under their index names ("0", "1", ...), so they cannot be matched by name.
 				if ( typeof(Note) == entry.ObjectType )
 				{
-					Note oi = (Note)Utils.DeserializeProperty( entry, typeof(Note), null );
+					Note note = (Note)Utils.DeserializeProperty( entry, typeof(Note), null );
 
-					if ( null != oi )
+					if ( null != note )
 					{
 						// Don't use the Add method since that tries to do sorting as the note
 						// is added; it's wasted effort and it can cause exceptions to happen
@@ -837,7 +837,7 @@ namespace Infragistics.Win.UltraWinSchedule
 						if ( null == this.deserializedItems )
 							this.deserializedItems = new ArrayList( this.initialCapacity );
 
-						this.deserializedItems.Add( oi );
+						this.deserializedItems.Add( note );
 					}
 				}
 				else

@@ -639,13 +639,13 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.appointmentDragData.LastAllDayEventAreaDragDate = dayUI.Date;
 
 
-			DayUIElement b4DayUI = (DayUIElement)this.appointmentDragData.LastTimeSlot.
+			DayUIElement lastDragDayUI = (DayUIElement)this.appointmentDragData.LastTimeSlot.
 				GetAncestor(typeof(DayUIElement));
 			// we are now going to dragging the last selected appointment but
 			// from the all day event area element now, we need to make sure
 			// that we reassign the Last selected time slot so that our selected
 			// appointments can look at it.
-			if (b4DayUI.Date != dayUI.Date)
+			if (lastDragDayUI.Date != dayUI.Date)
 			{
 				TimeSlotUIElement timeSlotUI;
 				int timeSlotChildIndex;

@@ -204,27 +204,27 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			Point mousePoint = this.PointToClient(Control.MousePosition);
 
-			DayAreaUIElement dauie = this.UIElement.GetDescendant(typeof(DayAreaUIElement)) as DayAreaUIElement;
-			bool bScrolledStuff = false;
+			DayAreaUIElement dayAreaUI = this.UIElement.GetDescendant(typeof(DayAreaUIElement)) as DayAreaUIElement;
+			bool scrolled = false;
 
-			if (mousePoint.Y < dauie.Rect.Top + this.TimeSlotHeight)
+			if (mousePoint.Y < dayAreaUI.Rect.Top + this.TimeSlotHeight)
 			{
 				if (this.FirstVisibleTimeSlotIndex > 0)
 				{ 
 					this.ScrollBy(-1);
-					bScrolledStuff = true;
+					scrolled = true;
 				}
 			}
 			else if (this.LastVisibleTimeSlotIndex < this.TotalTimeSlots - 1)
 			{
 				this.ScrollBy(1);
-				bScrolledStuff = true;
+				scrolled = true;
 			}
 
 			// After a scroll the slot under the pointer has changed, so the selection or resize
 			// range is extended to it here. An appointment drag is excluded because
 			// DragAppointments tracks its own slot.
-			if (bScrolledStuff && this.timeSlotPivot != null && this.appointmentDragData == null &&
+			if (scrolled && this.timeSlotPivot != null && this.appointmentDragData == null &&
 				(this.selectingTimeSlots || this.AppointmentResizeData.Resizing))
 			{
 				SelectableTimeSlot selectableTimeSlot = (SelectableTimeSlot)this.TimeSlotNearestPoint(mousePoint, false).SelectableItem;
@@ -256,7 +256,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if ((this.timeSlotPivot != null && this.selectingTimeSlots || 
 				this.appointmentDragData != null || this.AppointmentResizeData.Resizing))
 			{
-				DayAreaUIElement dauie = this.UIElement.GetDescendant(typeof(DayAreaUIElement)) as DayAreaUIElement;
+				DayAreaUIElement dayAreaUI = this.UIElement.GetDescendant(typeof(DayAreaUIElement)) as DayAreaUIElement;
 
 				Rectangle topHitRect = this.UIElement.RectInsideBorders;
 
@@ -264,13 +264,13 @@ namespace Infragistics.Win.UltraWinSchedule
 				// high at the top and bottom of the day area. Example: TimeSlotHeight 20 and a day
 				// area from Y=50 to 450 give strips 50–70 and 430–450.
 				topHitRect.Width -= this.ScrollBarWidth;
-				topHitRect.Y = dauie.RectInsideBorders.Y;
+				topHitRect.Y = dayAreaUI.RectInsideBorders.Y;
 				topHitRect.Height = this.TimeSlotHeight;
 
 				Rectangle bottomHitRect = this.UIElement.RectInsideBorders;
 
 				bottomHitRect.Width -= this.ScrollBarWidth;
-				bottomHitRect.Y = dauie.RectInsideBorders.Bottom - this.TimeSlotHeight;
+				bottomHitRect.Y = dayAreaUI.RectInsideBorders.Bottom - this.TimeSlotHeight;
 				bottomHitRect.Height = this.TimeSlotHeight;
 
 				// Scrolling is not requested when already at the first or last slot in that
@@ -472,11 +472,11 @@ namespace Infragistics.Win.UltraWinSchedule
 				if (lastItemST == null)
 					return null;
 
-				TimeSlotUIElement tsUIElm = this.TimeSlotNearestPoint(point, true);
+				TimeSlotUIElement timeSlotUI = this.TimeSlotNearestPoint(point, true);
 
 				// Outside every slot, the last slot reached by this drag is kept, then the pivot,
 				// so the range does not collapse.
-				if (tsUIElm == null)
+				if (timeSlotUI == null)
 				{
 					if (this.lastTimeSlotSelectedViaDrag != null)
 						return this.lastTimeSlotSelectedViaDrag;
@@ -484,7 +484,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					return this.timeSlotPivot;
 				}
 
-				SelectableTimeSlot SelectableTimeSlot = (SelectableTimeSlot)tsUIElm.SelectableItem;
+				SelectableTimeSlot SelectableTimeSlot = (SelectableTimeSlot)timeSlotUI.SelectableItem;
 
 				// The Type is carried over so a resize drag stays a resize and a selection stays a
 				// selection.
@@ -501,21 +501,21 @@ namespace Infragistics.Win.UltraWinSchedule
 				if (lastItemDay == null)
 					return null;
 
-				DayAreaUIElement dauie = this.UIElement.GetDescendant(typeof(DayAreaUIElement)) as DayAreaUIElement;
+				DayAreaUIElement dayAreaUI = this.UIElement.GetDescendant(typeof(DayAreaUIElement)) as DayAreaUIElement;
 
 				// Points left or right of the day area clamp to the first or last visible day.
-				if (point.X < dauie.Rect.Left)
+				if (point.X < dayAreaUI.Rect.Left)
 					return this.VisibleDays.FirstVisibleDay;
-				else if (point.X > dauie.Rect.Right)
+				else if (point.X > dayAreaUI.Rect.Right)
 					return this.VisibleDays.LastVisibleDay;
 
 				// The child index is used as the VisibleDays index, so children must be in the
 				// same order as the visible days.
-				for (int i = 0; i < dauie.ChildElements.Count; ++i)
+				for (int i = 0; i < dayAreaUI.ChildElements.Count; ++i)
 				{
-					DayUIElement dUIElem = dauie.ChildElements[i] as DayUIElement;
+					DayUIElement dayUI = dayAreaUI.ChildElements[i] as DayUIElement;
 
-					if (dUIElem != null && dUIElem.IsXCoordinateInElement(point.X))
+					if (dayUI != null && dayUI.IsXCoordinateInElement(point.X))
 						return this.VisibleDays[i];
 				}
                 

@@ -181,7 +181,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
         private void AddChildUIElements()
         {
-            UltraMonthViewSingle mgr = (UltraMonthViewSingle)this.Control;
+            UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
             DayUIElement dayElement = (DayUIElement)this.Parent;
 
             // Set up an appearance using the header appearance resolved
@@ -198,7 +198,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
             // Resolve the appearance for the type of day header.
             //
-            mgr.ResolveDayHeaderAppearance(
+            monthView.ResolveDayHeaderAppearance(
                 dayElement.Date, 
                 ref appData,
                 ref requestedProps );
@@ -218,9 +218,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                 
                 // Align the elements right away, since we do have the control.
                 //
-                mgr.AlignImageUIElement( 
+                monthView.AlignImageUIElement( 
                     imageElement, 
-                    mgr.ConvertHAlignVAlignToContentAlignment(
+                    monthView.ConvertHAlignVAlignToContentAlignment(
                     appData.ImageHAlign,
                     appData.ImageVAlign ));
             }
@@ -228,7 +228,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             // Create the element used to draw the date's "day portion."
             //
             TextUIElement dateTextElement = new TextUIElement( this, this.text );
-            Font font = mgr.Font;
+            Font font = monthView.Font;
             Font tempFont = null;
             // A temporary font is created only when the appearance carries font data; otherwise
             // the control's own font is used and must not be disposed.

@@ -57,10 +57,10 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			// a single line border that is shared with the monthview activity area should not
 			// have to be drawn by the DayOfWeekHeaderAreaUIElement... that border should be
 			// drawn by the activity area instead
-			UltraMonthViewSingle mgr = (UltraMonthViewSingle)this.Control;
+			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
 			// Only single-line styles (dashed, dotted, solid) can share an edge with the
 			// neighbouring area; any other style makes each header draw all of its own borders.
-			UIElementBorderStyle borderstyle = mgr.GetResolvedBorderStyleDayOfWeekHeader();
+			UIElementBorderStyle borderstyle = monthView.GetResolvedBorderStyleDayOfWeekHeader();
 			if( borderstyle == UIElementBorderStyle.Dashed )
 				return true;
 			else if( borderstyle == UIElementBorderStyle.Dotted )
@@ -191,9 +191,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			get
 			{
 		
-				UltraMonthViewSingle mgr = (UltraMonthViewSingle)this.Control;
+				UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
 
-                return mgr.GetResolvedBorderStyleDayOfWeekHeader();
+                return monthView.GetResolvedBorderStyleDayOfWeekHeader();
 			}
 		}
 
@@ -216,7 +216,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			if( this.childElementsCollection != null )
 				this.childElementsCollection.Clear();
 
-			UltraMonthViewSingle mgr = (UltraMonthViewSingle)this.Control;
+			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
 			
 			// Resolve appearance for day of week header.
 			//
@@ -225,7 +225,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			// available for layout.
 			AppearancePropFlags requestedProps = (AppearancePropFlags)0x3FFFFFFFFL;
 
-			mgr.ResolveDayOfWeekHeaderAppearance( 
+			monthView.ResolveDayOfWeekHeaderAppearance( 
 				ref this.dayOfWeek,
 				ref appData, 
 				ref requestedProps );
@@ -247,9 +247,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 				//
 				// Align the elements right away, since we have the control
 				//
-				mgr.AlignImageUIElement( 
+				monthView.AlignImageUIElement( 
 					imageElement, 
-					mgr.ConvertHAlignVAlignToContentAlignment(
+					monthView.ConvertHAlignVAlignToContentAlignment(
 					appData.ImageHAlign,
 					appData.ImageVAlign ));
 			}
@@ -261,7 +261,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			// header's rect.
 			this.ChildElements.Add( textElement );
 
-			Font font = mgr.Font;
+			Font font = monthView.Font;
 			Font tempFont = null;
 			if( appData.HasFontData )
 			{
@@ -272,10 +272,10 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 			// Align the text element.
 			//
-			mgr.AlignTextUIElement( 
+			monthView.AlignTextUIElement( 
 				textElement, 
 				font,
-				mgr.ConvertHAlignVAlignToContentAlignment(
+				monthView.ConvertHAlignVAlignToContentAlignment(
 				appData.TextHAlign,
 				appData.TextVAlign ));
 
@@ -292,10 +292,10 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		protected override void InitAppearance(	ref	AppearanceData	appearance,
 			ref AppearancePropFlags	requestedProps )
 		{
-			UltraMonthViewSingle mgr = (UltraMonthViewSingle)this.Control;
+			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
 			// Resolve appearance for day of week header.
 			//
-			mgr.ResolveDayOfWeekHeaderAppearance( 
+			monthView.ResolveDayOfWeekHeaderAppearance( 
 				ref this.dayOfWeek,
 				ref appearance, 
 				ref requestedProps );

@@ -48,12 +48,12 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
         {
             // Comparing the day and header appearances only matters when the day is not selected;
             // a selected day always paints its header back color.
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
             DayUIElement dayElement = (DayUIElement)this.Parent;
 
             // A selected date always paints the resolved header back color, so the appearance
             // comparison below is skipped.
-            if (ucv.CalendarInfo.SelectedDateRanges.Exists(dayElement.Date))
+            if (weekView.CalendarInfo.SelectedDateRanges.Exists(dayElement.Date))
             {
                 base.DrawBackColor(ref drawParams);
                 return;
@@ -69,12 +69,12 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             // results cover the same properties and can be compared with Equals.
             AppearancePropFlags dayPropFlags = (AppearancePropFlags)0x1C110001L;
 
-            ucv.ResolveDayAppearance( dayElement.Date, ref dayAppearance, ref dayPropFlags );
+            weekView.ResolveDayAppearance( dayElement.Date, ref dayAppearance, ref dayPropFlags );
 
             // The resolve call takes the flags by ref and may clear the ones it filled, so the
             // mask is reset before the header appearance is resolved.
             dayPropFlags = (AppearancePropFlags)0x1C110001L;
-            ucv.ResolveDayHeaderAppearance( dayElement.Date, ref dayHeaderAppearance, ref dayPropFlags );
+            weekView.ResolveDayHeaderAppearance( dayElement.Date, ref dayHeaderAppearance, ref dayPropFlags );
 
             // When the header would resolve to exactly the day's appearance, the parent day
             // element has already painted that color, so painting it again is skipped.
@@ -91,13 +91,13 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
         {
             get
             {
-                UltraWeekView ucv = (UltraWeekView)this.Control;
+                UltraWeekView weekView = (UltraWeekView)this.Control;
                 DayUIElement dayElement = (DayUIElement)this.Parent;
 
                 Day activatedDay = null;
                 // GetDay is called with false so that checking focus does not create a Day for a
                 // date that has none; a null result means no focus rectangle.
-                activatedDay = ucv.CalendarInfo.GetDay( dayElement.Date, false );
+                activatedDay = weekView.CalendarInfo.GetDay( dayElement.Date, false );
 
                 if ( activatedDay != null && activatedDay.Activated )
                     return true;
@@ -112,8 +112,8 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
         {
             get
             {
-                UltraWeekView ucv = (UltraWeekView)this.Control;
-                return ucv.GetResolvedBorderStyleDayHeader();
+                UltraWeekView weekView = (UltraWeekView)this.Control;
+                return weekView.GetResolvedBorderStyleDayHeader();
             }
         }
 
@@ -138,7 +138,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
 		private void AddChildUIElements()
 		{
-			UltraWeekView ucv = (UltraWeekView)this.Control;
+			UltraWeekView weekView = (UltraWeekView)this.Control;
             DayUIElement dayElement = (DayUIElement)this.Parent;
 
 			AppearanceData appearance = new AppearanceData();
@@ -165,8 +165,8 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 					this.ChildElements.Add( imageElement );
 					// Alignment runs after the element is added, so its Rect is known when the text
 					// rectangle is computed below.
-					ucv.AlignImageUIElement( imageElement, 
-						ucv.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, 
+					weekView.AlignImageUIElement( imageElement, 
+						weekView.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, 
 						appearance.ImageVAlign ) );
 				}
 			}
@@ -174,7 +174,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			// The resolved font is only used to test for bold or italic; it is not assigned to the
 			// text element.
 			TextUIElement textElement = new TextUIElement(this, this.displayString);  
-			Font font = ucv.Font;
+			Font font = weekView.Font;
 			Font resolvedFont = null;
 
 			if (appearance.HasFontData)
@@ -250,14 +250,14 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
 			DayUIElement dayElement = (DayUIElement)this.Parent;
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
 			// Selected days resolve the selected header appearance, so a selected header can
 			// differ from the plain day header.
-			if ( ucv.IsDaySelected( dayElement.Date ) )
-				ucv.ResolveSelectedDayHeaderAppearance( dayElement.Date, ref appearance, ref requestedProps );
+			if ( weekView.IsDaySelected( dayElement.Date ) )
+				weekView.ResolveSelectedDayHeaderAppearance( dayElement.Date, ref appearance, ref requestedProps );
 			else
-				ucv.ResolveDayHeaderAppearance( dayElement.Date, ref appearance, ref requestedProps );
+				weekView.ResolveDayHeaderAppearance( dayElement.Date, ref appearance, ref requestedProps );
 			
 		}
 
@@ -454,9 +454,9 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <param name="requestedProps"></param>
 		protected override void InitAppearance(ref AppearanceData appearance, ref AppearancePropFlags requestedProps)
 		{
-			UltraWeekView ucv = (UltraWeekView)this.Control;
+			UltraWeekView weekView = (UltraWeekView)this.Control;
 
-            ucv.ResolveDayAppearance( this.Date, ref appearance, ref requestedProps );
+            weekView.ResolveDayAppearance( this.Date, ref appearance, ref requestedProps );
 		}
 
 		#endregion //Overridden members
@@ -469,12 +469,12 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <returns></returns>
 		private string GetDisplayString()
 		{
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 			string returnString = string.Empty;
 
 			// Default picks the longest year-less format that fits the width; Full, Medium and
 			// Short force one level regardless of width.
-			if ( ucv.DayDisplayStyle == DayDisplayStyleEnum.Default )
+			if ( weekView.DayDisplayStyle == DayDisplayStyleEnum.Default )
 			{
 				String s = this.GetFormatString();
 
@@ -491,7 +491,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
 				return returnString;
 			}
-            else if ( ucv.DayDisplayStyle == DayDisplayStyleEnum.Full )
+            else if ( weekView.DayDisplayStyle == DayDisplayStyleEnum.Full )
 			{
 				// Full, Medium and Short all start from the culture's long date pattern with the
 				// year removed.
@@ -507,14 +507,14 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 				UltraScheduleControlBase.StripLiteralsOffEndsOfDateFormatString(ref defaultLongDateFormat);
 
 				// get orriginal name
-				ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
-				ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+				weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+				weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
 
 				// Day is really a Date with an increased scope, so get its string
 				//
 				return this.Date.ToString(defaultLongDateFormat);
 			}
-            else if (ucv.DayDisplayStyle == DayDisplayStyleEnum.Medium)
+            else if (weekView.DayDisplayStyle == DayDisplayStyleEnum.Medium)
             {
                 // This is the origninal format
                 //
@@ -540,14 +540,14 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 				UltraScheduleControlBase.ReplaceIfNotInsideLiteralString("dddd", "ddd", ref defaultLongDateFormat);
                 UltraScheduleControlBase.StripLiteralsOffEndsOfDateFormatString(ref defaultLongDateFormat);
 				
-				ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
-				ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+				weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+				weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
 				
                 // Day is really a Date with an increased scope, so get its string
                 //
                 return this.Date.ToString(defaultLongDateFormat);
             }
-			else if ( ucv.DayDisplayStyle == DayDisplayStyleEnum.Short )
+			else if ( weekView.DayDisplayStyle == DayDisplayStyleEnum.Short )
 			{
 				string defaultLongDateFormat = CultureInfo.CurrentCulture.DateTimeFormat.LongDatePattern;
 
@@ -578,8 +578,8 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
                 UltraScheduleControlBase.ReplaceIfNotInsideLiteralString("  ", " ", ref defaultLongDateFormat);
  
 				
-				ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
-				ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+				weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+				weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
 				
                 // Day is really a Date with an increased scope, so get its string
 				return this.Date.ToString(defaultLongDateFormat);
@@ -597,7 +597,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
         {            
             // The as-cast is not null-checked, so this must only run while the element belongs to
             // an UltraWeekView.
-            UltraWeekView ucv = this.Control as UltraWeekView;
+            UltraWeekView weekView = this.Control as UltraWeekView;
 
             // This is the origninal xxx, January 01, 2001 format
             string defaultLongDateFormat = CultureInfo.CurrentCulture.DateTimeFormat.LongDatePattern;
@@ -623,15 +623,15 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             result = defaultLongDateFormat;
 
             // Apply user formatted date strings (e.g. "Birthdays" instead of the date)
-            ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref result);
-            ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref result);
+            weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref result);
+            weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref result);
 
             // Day is really a Date with an increased scope, so get its string
             string dayDateString = this.Date.ToString(result);
 
             // let's see if the format date string will fit
             //
-            Size sz = ucv.MeasureString(dayDateString, this);
+            Size sz = weekView.MeasureString(dayDateString, this);
 
             // see if the size is okay
             int size = sz.Width + this.defaultPadding;
@@ -640,8 +640,8 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             if (size <= this.RectInsideBorders.Width)
             {                 
                 // Apply user formatted date strings (e.g. "Birthdays" instead of the date)
-                ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
-                ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+                weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+                weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
                 return defaultLongDateFormat;
             }
 
@@ -653,23 +653,23 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             result = defaultLongDateFormat;
 
             // Apply user formatted date strings (e.g. "Birthdays" instead of the date)
-            ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref result);
-            ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref result);
+            weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref result);
+            weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref result);
 
             // Day is really a Date with an increased scope, so get its string
             dayDateString = this.Date.ToString(result);
 
             // let's see if the format date string will fit
             //
-            sz = ucv.MeasureString(dayDateString, this);
+            sz = weekView.MeasureString(dayDateString, this);
 
             // see if the size is okay
             size = sz.Width + this.defaultPadding;
             if (size <= this.RectInsideBorders.Width)
             {
                 // Apply user formatted date strings (e.g. "Birthdays" instead of the date)
-                ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
-                ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+                weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+                weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
                 return defaultLongDateFormat;
             }
 
@@ -686,23 +686,23 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             result = defaultLongDateFormat;
 
             // Apply user formatted date strings (e.g. "Birthdays" instead of the date)
-            ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref result);
-            ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref result);
+            weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref result);
+            weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref result);
 
             // Day is really a Date with an increased scope, so get its string
             dayDateString = this.Date.ToString(result);
 
             // let's see if the format date string will fit
             //
-            sz = ucv.MeasureString(dayDateString, this);
+            sz = weekView.MeasureString(dayDateString, this);
 
             // see if the size is okay
             size = sz.Width + this.defaultPadding;
             if (size <= this.RectInsideBorders.Width)
             {
                 // Apply user formatted date strings (e.g. "Birthdays" instead of the date)
-                ucv.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
-                ucv.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+                weekView.ApplyDayOfWeekDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
+                weekView.ApplyMonthOfYearDescriptionToFormatString(this.Date, ref defaultLongDateFormat);
                 return defaultLongDateFormat;
             }
 
@@ -716,7 +716,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
         /// <returns></returns>
         private Border3DSide GetBorderSides()
         {
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
             WeekAreaUIElement weekArea = (WeekAreaUIElement)this.Parent;
             // All sides start on; the branches below switch off edges that a neighbouring day
             // already draws.
@@ -724,7 +724,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             
             // When the control itself draws no border, the outer edges are left to the days on the
             // last column and row.
-            if (ucv.BorderStyle == UIElementBorderStyle.None)
+            if (weekView.BorderStyle == UIElementBorderStyle.None)
             {
                 if (this.col != weekArea.GetNumberOfColumns() - 1)
                     sides &= ~Border3DSide.Right;
@@ -779,10 +779,10 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
             dayNumberUIElement.Rect = rect;
             this.ChildElements.Add(dayNumberUIElement);
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
             // Enabled is set after the header is added, so a disabled date still shows its heading
             // but the whole day is disabled.
-            if (!ucv.CalendarInfo.IsDateEnabled(this.Date))
+            if (!weekView.CalendarInfo.IsDateEnabled(this.Date))
             {
                 this.Enabled = false;
                 return;
@@ -804,9 +804,9 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             if (!holiday.Visible)
                 return;
 
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
-            if (ucv.IsMultiDayHoliday(holiday))
+            if (weekView.IsMultiDayHoliday(holiday))
                 AddMultiDayHolidayUIElement(holiday);
             else
                 AddSingleDayHolidayUIElement(holiday);
@@ -823,9 +823,9 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             if (!appointment.Visible)
                 return;
 
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
-            if (ucv.IsMultiDayAppointment(appointment))
+            if (weekView.IsMultiDayAppointment(appointment))
                 AddMultiDayAppointmentUIElement(appointment);
             else
                 AddSingleDayAppointmentUIElement(appointment);
@@ -842,9 +842,9 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             if (!note.Visible)
                 return;
 
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
-            int noteHeight = ucv.GetNoteRectHeight(note);
+            int noteHeight = weekView.GetNoteRectHeight(note);
             // When an activity does not fit in the remaining height, it is skipped and the
             // overflow marker flag is set instead; later, smaller activities may still be added.
             if (noteHeight > this.ActivityArea.Height)
@@ -867,18 +867,18 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
         private void AddMultiDayHolidayUIElement(Holiday holiday)
         {
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
-            int holidayHeight = ucv.GetHolidayRectHeight(holiday);
+            int holidayHeight = weekView.GetHolidayRectHeight(holiday);
             if (holidayHeight > this.ActivityArea.Height)
             {
                 this.MoreActivityIndicatorVisible = true;
                 return;
             }
 
-            DateTime startDate = ucv.RemoveTime(holiday.StartDate);
-            DateTime endDate = ucv.RemoveTime(holiday.EndDate);
-            DateTime thisDate = ucv.RemoveTime(this.Date);
+            DateTime startDate = weekView.RemoveTime(holiday.StartDate);
+            DateTime endDate = weekView.RemoveTime(holiday.EndDate);
+            DateTime thisDate = weekView.RemoveTime(this.Date);
 
             bool startsHere = false;
             bool endsHere = false;
@@ -899,9 +899,9 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
         private void AddSingleDayHolidayUIElement(Holiday holiday)
         {
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
-            int holidayHeight = ucv.GetHolidayRectHeight(holiday);
+            int holidayHeight = weekView.GetHolidayRectHeight(holiday);
             if (holidayHeight > this.ActivityArea.Height)
             {
                 this.MoreActivityIndicatorVisible = true;
@@ -917,7 +917,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
         private void AddMultiDayAppointmentUIElement(Appointment appointment)
         {
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
             int appointmentHeight = 16;  //hardcoded because multiday appointments currently have a seperate setting
             if (appointmentHeight > this.ActivityArea.Height)
             {
@@ -925,9 +925,9 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
                 return;
             }
 
-            DateTime startDate = ucv.RemoveTime(appointment.StartDateTime);
-            DateTime endDate = ucv.RemoveTime(appointment.EndDateTime);
-            DateTime thisDate = ucv.RemoveTime(this.Date);
+            DateTime startDate = weekView.RemoveTime(appointment.StartDateTime);
+            DateTime endDate = weekView.RemoveTime(appointment.EndDateTime);
+            DateTime thisDate = weekView.RemoveTime(this.Date);
 
             // An appointment ending exactly at midnight does not reach into that day, so its last
             // drawn day is the one before; a zero-length appointment keeps its day.
@@ -961,7 +961,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
         private void AddSingleDayAppointmentUIElement(Appointment appointment)
         {
-            UltraWeekView ucv = (UltraWeekView)this.Control;
+            UltraWeekView weekView = (UltraWeekView)this.Control;
 
             int appointmentHeight = 16; //hardcoded because multiday appointments currently have a seperate setting
             if (appointmentHeight > this.ActivityArea.Height)
@@ -988,8 +988,8 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
         private bool DoesActivityIncludeThisDay(object activity)
         {
-            UltraWeekView ucv = (UltraWeekView)this.Control;
-            DateTime thisDate = ucv.RemoveTime(this.Date);
+            UltraWeekView weekView = (UltraWeekView)this.Control;
+            DateTime thisDate = weekView.RemoveTime(this.Date);
             if (activity is Holiday)
             {
                 Holiday holiday = activity as Holiday;
@@ -1010,7 +1010,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
                         return false;
                 }
 
-                if (thisDate >= ucv.RemoveTime(appointment.StartDateTime) && thisDate <= ucv.RemoveTime(appointment.EndDateTime))
+                if (thisDate >= weekView.RemoveTime(appointment.StartDateTime) && thisDate <= weekView.RemoveTime(appointment.EndDateTime))
                     return true;
             }
 
@@ -1018,7 +1018,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             {
                 Note note = activity as Note;
                 // A note belongs only to the single date it carries, with the time ignored.
-                if (ucv.RemoveTime(note.Date) == thisDate)
+                if (weekView.RemoveTime(note.Date) == thisDate)
                     return true;
             }
             return false;
@@ -1055,13 +1055,13 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
         private int GetImageHeight()
         {
-            UltraWeekView ucv = this.Control as UltraWeekView;
-            if (ucv == null)
+            UltraWeekView weekView = this.Control as UltraWeekView;
+            if (weekView == null)
                 return 0;
 
             AppearanceData appearance = new AppearanceData();
             AppearancePropFlags requestedProps = AppearancePropFlags.Image;
-            ucv.ResolveDayHeaderAppearance(this.Date, ref appearance, ref requestedProps);
+            weekView.ResolveDayHeaderAppearance(this.Date, ref appearance, ref requestedProps);
             Image image = appearance.Image as Image;
 
             // No image gives a height of 0.
