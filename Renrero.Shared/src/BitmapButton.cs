@@ -153,7 +153,7 @@ namespace Renrero.Shared
 
 			//if the button is pressed and the escape key is pressed, cancel the press
 			//and redraw
-			if(mousePressed && e.KeyChar == (char)27)
+			if(mousePressed && e.KeyChar == (char)Keys.Escape)
 			{
 				mousePressed = false;
 				Invalidate();

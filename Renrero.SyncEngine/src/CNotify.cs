@@ -118,7 +118,7 @@ namespace Renrero.SyncEngine
 								if(retCount > 20)
 								{
 									Log.WriteLine(LogLevel.WARNING, " Synchronization timeout because calendar not ready to sync ");
-									Messenger.BroadcastMessage(Messages.MSG_SYNCING, 2, 0);
+									Messenger.BroadcastMessage(Messages.MSG_SYNCING, (int)Messages.Syncing.finishedCalendar, 0);
 									return false;
 								}
 
@@ -132,7 +132,7 @@ namespace Renrero.SyncEngine
 					if(Control.Instance().DB.Equals("date"))
 					{
 						//send message that we are engaging in the sync
-						Messenger.BroadcastMessage(Messages.MSG_SYNCING, 0, 0);
+						Messenger.BroadcastMessage(Messages.MSG_SYNCING, (int)Messages.Syncing.busyCalendar, 0);
 
 						Log.WriteLine(LogLevel.STATE, " DateBook Sync "); 
 						factory = Renrero.Shared.CalendarBeans.CalendarEngine.Instance;
@@ -153,13 +153,13 @@ namespace Renrero.SyncEngine
 						//update the registry to reflect the date/time of last sucessful sync
 						Control.Instance().SetLastSyncDateInRegistry();
 
-						Messenger.BroadcastMessage(Messages.MSG_SYNCING, 2, 0);
+						Messenger.BroadcastMessage(Messages.MSG_SYNCING, (int)Messages.Syncing.finishedCalendar, 0);
 						Log.WriteLine(LogLevel.STATE, " Synchronization completed ");
 
 					}
 					else
 					{
-						Messenger.BroadcastMessage(Messages.MSG_SYNCING, 2, 0);
+						Messenger.BroadcastMessage(Messages.MSG_SYNCING, (int)Messages.Syncing.finishedCalendar, 0);
 						Log.WriteLine(LogLevel.STATE, " Synchronization was not completed ");
 					}
 
@@ -175,7 +175,7 @@ namespace Renrero.SyncEngine
 				{
 					Log.WriteLine(LogLevel.ERROR, "Error in Begin Process " + e.Message + " stacktrace: " + e.StackTrace);
 					Shared.SMessageBox.Show("Error during sync initialization: " + e.Message, "Palm Synchronization Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-					Messenger.BroadcastMessage(Messages.MSG_SYNCING, 2, 0);
+					Messenger.BroadcastMessage(Messages.MSG_SYNCING, (int)Messages.Syncing.finishedCalendar, 0);
 					Release();
 					return false;
 				}

@@ -143,13 +143,13 @@ namespace Renrero.Synchronize
 				error = (PDDirectLib.EPDDirectErrors)ce.ErrorCode;
 				// These two error codes both mean no conduit for the creator ID, so a null return
 				// means no conduit; any other COM error is rethrown as a general Exception.
-				if(((int)error).Equals(unchecked((int)0x80042019))==true)
+				if(error == PDDirectLib.EPDDirectErrors.PD_E_NORAISE_NO_MATCH)
 				{
 					// synchronization object is invalid or no conduit exists for creatorID
 					Log.WriteLine(LogLevel.ERROR," creator id is either invalid or no conduit exists for creatorid message is "+error.ToString());
 					return null;
 				}
-				else if(((int)error).Equals(unchecked((int)0x8004201F))==true)
+				else if(error == PDDirectLib.EPDDirectErrors.PD_E_NORAISE_ILLEGAL_STATE)
 				{
 					// synchronization object is invalid or no conduit exists for creatorID
 					Log.WriteLine(LogLevel.ERROR," creator id is either invalid or no conduit exists for creatorid message is "+error.ToString());

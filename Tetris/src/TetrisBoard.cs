@@ -114,8 +114,8 @@ namespace Tetris
                 for (int j = 0; j < curLine.Size; j++)
                 {
                     // Cells are 24 pixels, shifted by 1 to stay inside the border rectangle.
-                    int y = i * 24 + 1;
-                    int x = j * 24 + 1;
+                    int y = i * Block.BlockSize + 1;
+                    int x = j * Block.BlockSize + 1;
                     blockDrawer.Draw(g, curLine[j], x, y);
                 }
             }
@@ -156,7 +156,7 @@ namespace Tetris
 				// was cleared.
 				if (!IsRowComplete())
 				{
-					Sound.Play("sounds\\NewBlock.wav");
+					Sound.Play(Sound.NewBlock);
 				}
 
 				if (AfterShapePut != null)
@@ -190,7 +190,7 @@ namespace Tetris
 
                 if (allFilled)
                 {
-					Sound.Play("sounds\\EraseLine.wav");
+					Sound.Play(Sound.EraseLine);
                     // Ein Zeile abgeräumt
 					numRows++;
 					deletedRow = i;
@@ -317,7 +317,7 @@ namespace Tetris
 			}
 			else if (e.KeyCode == Keys.Space)
 			{
-				Sound.Play("sounds\\FastDrop.wav");
+				Sound.Play(Sound.FastDrop);
 				// do fast move down
 				while (this.MoveDown())
 				{
@@ -353,7 +353,7 @@ namespace Tetris
                         int x = i + shapeX;
                         int y = j + shapeY;
                         // Chance #1: Wir sind hinter den Rändern
-                        if (x < 0 || x >= 10)
+                        if (x < 0 || x >= Line.LineSize)
                             return false;
                         // Chance #2: Wir sind über der letzten Zeile
                         if (y < 0 || y >= NumLines)

@@ -120,7 +120,7 @@ namespace Tetris
 		/// </summary>
 		private void EndGame()
 		{
-			Sound.Play("sounds\\GameOver.wav");
+			Sound.Play(Sound.GameOver);
 			state = GameState.Stopped;
 
 			scoreBox.ShowMessage("Game Over", 5000);

@@ -194,7 +194,7 @@ namespace Renrero.Shared.CalendarAgent.ColourPicker
 
 			// Eight or fewer colours, including none, still keep one row so the form never
 			// collapses to zero height.
-			if(colours.Count <= 8)
+			if(colours.Count <= numCols)
 				numRows  = 1;
 
 			Height = numRows * cellHeight;

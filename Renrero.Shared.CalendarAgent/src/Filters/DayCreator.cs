@@ -31,7 +31,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 				// needed afterwards.
 				AppointmentToolbar tb = new AppointmentToolbar(
 					parent,
-					40, 
+					(int)AppointmentToolbar.Actions.OpenSend, 
 					AppointmentToolbar.Sizes.Medium,
 					this,
 					false);
@@ -41,7 +41,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 			{
 				AppointmentToolbar tb = new AppointmentToolbar(
 					parent,
-					40, 
+					(int)AppointmentToolbar.Actions.OpenSend, 
 					AppointmentToolbar.Sizes.Small,
 					this,
 					false);
