@@ -26,7 +26,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// if the appointment does not appear on the passed in date.</returns>
 		internal UIElement GetUIElementFromAppointment(Appointment appointment, DateTime date)
 		{
-			DayAreaUIElement dayAreaUI = (DayAreaUIElement)((UIElement)ControlUIElement).GetDescendant(typeof(DayAreaUIElement));
+			DayAreaUIElement dayAreaUI = (DayAreaUIElement)ControlUIElement.GetDescendant(typeof(DayAreaUIElement));
 			DayUIElement dayUI = null;
 			AppointmentUIElement apptUI = null;
 			int i;
@@ -58,7 +58,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			
 			// Appointments not found among the timed day columns are then searched for in the
 			// all-day area.
-			AllDayEventAreaUIElement allDayArea = (AllDayEventAreaUIElement)((UIElement)ControlUIElement).GetDescendant(typeof(AllDayEventAreaUIElement));
+			AllDayEventAreaUIElement allDayArea = (AllDayEventAreaUIElement)ControlUIElement.GetDescendant(typeof(AllDayEventAreaUIElement));
 			AllDayEventUIElement allDayUI = null;
 			for (i = 0; i < allDayArea.ChildElements.Count; i++)
 			{
@@ -333,7 +333,7 @@ namespace Infragistics.Win.UltraWinSchedule
             int indexOffset;
 			int i;
 			
-			DayAreaUIElement dayAreaUI = (DayAreaUIElement)((UIElement)ControlUIElement).GetDescendant(typeof(DayAreaUIElement));
+			DayAreaUIElement dayAreaUI = (DayAreaUIElement)ControlUIElement.GetDescendant(typeof(DayAreaUIElement));
 			if (dayAreaUI == null)
 			{
 				return null;
@@ -350,7 +350,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				// While dragging, the point must fall inside the day area's rows and left of the
 				// scrollbar, otherwise no slot is returned.
-				intersection = ((UIElement)ControlUIElement).RectInsideBorders;
+				intersection = ControlUIElement.RectInsideBorders;
 				intersection.Width -= this.ScrollBarWidth;
 				intersection.Y = dayAreaUI.RectInsideBorders.Y;
 				intersection.Height = dayAreaUI.RectInsideBorders.Height;
@@ -412,7 +412,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				this.SelectedVisibleDays.Clear();
 				if (repaint)
 				{
-					((UIElement)ControlUIElement).GetDescendant(typeof(HeadingAreaUIElement)).Invalidate(true);
+					ControlUIElement.GetDescendant(typeof(HeadingAreaUIElement)).Invalidate(true);
 				}
 			}
 
@@ -427,7 +427,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					this.CalendarInfo.SelectedAppointments.Clear();
 					if (repaint)
 					{
-						((UIElement)ControlUIElement).GetDescendant(typeof(DayAreaUIElement)).Invalidate(true);
+						ControlUIElement.GetDescendant(typeof(DayAreaUIElement)).Invalidate(true);
 					}
 				}
 			}
@@ -437,7 +437,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				this.selectedTimeSlotRange = null;
 				if (repaint)
 				{
-					((UIElement)ControlUIElement).GetDescendant(typeof(DayAreaUIElement)).Invalidate(true);
+					ControlUIElement.GetDescendant(typeof(DayAreaUIElement)).Invalidate(true);
 				}
 			}
 
@@ -447,7 +447,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 				if (repaint)
 				{
-					((UIElement)ControlUIElement).GetDescendant(typeof(DayAreaUIElement)).Invalidate(true);
+					ControlUIElement.GetDescendant(typeof(DayAreaUIElement)).Invalidate(true);
 				}
 			}
 		}
@@ -466,7 +466,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// any DayUIElement's horizontal range then a null reference will be returned.</returns>
 		private DayUIElement DayNearestPoint(Point point)
 		{
-			DayAreaUIElement dayAreaUI = (DayAreaUIElement)((UIElement)ControlUIElement).GetDescendant(typeof(DayAreaUIElement));
+			DayAreaUIElement dayAreaUI = (DayAreaUIElement)ControlUIElement.GetDescendant(typeof(DayAreaUIElement));
 			if (dayAreaUI != null)
 			{
 				DayUIElement dayUI = null;
@@ -516,7 +516,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			bool inAllDayArea = false;
 			AllDayEventAreaUIElement allDayArea =
-				((UIElement)this.ControlUIElement).GetDescendant(typeof(AllDayEventAreaUIElement))
+				this.ControlUIElement.GetDescendant(typeof(AllDayEventAreaUIElement))
 				as AllDayEventAreaUIElement;
 
 			if (allDayArea != null &&
@@ -678,7 +678,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// Recalculated only when the day count or the control width has changed since the last
 			// pass.
 			if ((this.dayExtraWidthBasedOnCount != this.VisibleDays.Count) ||
-				(this.dayExtraWidthBasedOnControlWidth != ((UIElement)this.ControlUIElement).RectInsideBorders.Width))
+				(this.dayExtraWidthBasedOnControlWidth != this.ControlUIElement.RectInsideBorders.Width))
 			{
 				for (int i = 0; i < VisibleDaysCollection.MAX_VISIBLE_DAYS; i++)
 				{
@@ -700,7 +700,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					}
 				}
 				this.dayExtraWidthBasedOnCount = visibleDays.Count;
-				this.dayExtraWidthBasedOnControlWidth = ((UIElement)this.ControlUIElement).RectInsideBorders.Width;
+				this.dayExtraWidthBasedOnControlWidth = this.ControlUIElement.RectInsideBorders.Width;
 
 			}
 		}
@@ -952,7 +952,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				else if (this.SelectedTimeSlotRange.EndDateTimeAsSelectedByUser.Date == this.VisibleDays.LastVisibleDay.Date)
 				{
 					this.ScrollVisibleDays(true, false, false);
-					dayAreaUI = (DayAreaUIElement)((UIElement)this.ControlUIElement).GetDescendant(typeof(DayAreaUIElement));
+					dayAreaUI = (DayAreaUIElement)this.ControlUIElement.GetDescendant(typeof(DayAreaUIElement));
 					dayAreaUI.DirtyChildElements(false);
 					dayAreaUI.VerifyChildElements(true);
 				}

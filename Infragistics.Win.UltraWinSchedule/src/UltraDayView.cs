@@ -1171,7 +1171,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 				// dirty the control area so that we can see the drag copy cursor appear
 				//
-				((UIElement)this.ControlUIElement).DirtyChildElements( true );
+				this.ControlUIElement.DirtyChildElements( true );
 				// Update paints the dirtied elements immediately, so the copy feedback appears
 				// before the cursor is changed.
 				this.Update( );
@@ -1205,7 +1205,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 				// dirty the control area so that we can see the drag  appear
 				//
-				((UIElement)this.ControlUIElement).DirtyChildElements( true );
+				this.ControlUIElement.DirtyChildElements( true );
 				// As in OnKeyDown, the repaint is forced before the cursor is switched back to the
 				// plain drag cursor.
 				this.Update( );

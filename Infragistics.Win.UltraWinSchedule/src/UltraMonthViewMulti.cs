@@ -125,7 +125,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			DateTime month = FirstMonth.AddMonths(months);
 			if (month < CalendarInfo.MinDate || month > CalendarInfo.MaxDate) return;
 			firstMonth = month;
-			((UIElement)ControlUIElement).DirtyChildElements(true);
+			ControlUIElement.DirtyChildElements(true);
 			UpdateVisibleMonths();
 		}
 
@@ -139,10 +139,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (newInfo != null) newInfo.CalendarInfoChanged += CalendarInfoChanged;
 			firstMonth = DateTime.MinValue;
 			VisibleMonths.list.Clear();
-			((UIElement)ControlUIElement).DirtyChildElements(true);
+			ControlUIElement.DirtyChildElements(true);
 		}
 
-		protected override void OnCalendarLookAttach(UltraCalendarLook newLook, UltraCalendarLook oldLook) { ((UIElement)ControlUIElement).DirtyChildElements(true); }
+		protected override void OnCalendarLookAttach(UltraCalendarLook newLook, UltraCalendarLook oldLook) { ControlUIElement.DirtyChildElements(true); }
 
 		/// <summary>The calendar changed: the active day is brought into view, the days drawn again.</summary>
 		void CalendarInfoChanged(object sender, CalendarInfoChangedEventArgs e)
@@ -151,7 +151,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			int shown = MonthSizeInfo.Columns * MonthSizeInfo.Rows;
 			if (PropertyIds.ActiveDay.Equals(e.PropChangeInfo.PropId) && (active < FirstMonth || active >= FirstMonth.AddMonths(shown)))
 				ScrollMonths((active.Year - FirstMonth.Year) * 12 + active.Month - FirstMonth.Month);
-			((UIElement)ControlUIElement).DirtyChildElements(true);
+			ControlUIElement.DirtyChildElements(true);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

@@ -121,7 +121,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (date == firstVisibleDay) return;
 			firstVisibleDay = date;
 			SyncScrollBar();
-			((UIElement)ControlUIElement).DirtyChildElements(true);
+			ControlUIElement.DirtyChildElements(true);
 		}
 
 		/// <summary>Scrolls by weeks, up or down, telling BeforeScroll first when asked (it may cancel).</summary>

@@ -105,10 +105,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			CalendarLookChanged(newLook, null);
 		}
 
-		void CalendarLookChanged(object sender, CalendarLookChangedEventArgs e) { ((UIElement)ControlUIElement).DirtyChildElements(true); }
+		void CalendarLookChanged(object sender, CalendarLookChangedEventArgs e) { ControlUIElement.DirtyChildElements(true); }
 
 		/// <summary>The calendar changed (appointments, selection, active day): the days are laid out again.</summary>
-		protected virtual void CalendarInfoChanged(object sender, CalendarInfoChangedEventArgs e) { ((UIElement)ControlUIElement).DirtyChildElements(true); }
+		protected virtual void CalendarInfoChanged(object sender, CalendarInfoChangedEventArgs e) { ControlUIElement.DirtyChildElements(true); }
 
 		#endregion
 

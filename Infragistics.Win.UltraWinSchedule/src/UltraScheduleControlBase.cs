@@ -94,7 +94,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <summary>A sub-object changed: the display is laid out and drawn again.</summary>
 		protected virtual void OnSubObjectPropChanged(PropChangeInfo propChangeInfo)
 		{
-			if (IsHandleCreated) ((UIElement)ControlUIElement).DirtyChildElements(true);
+			if (IsHandleCreated) ControlUIElement.DirtyChildElements(true);
 		}
 
 		protected void NotifyPropChange(PropertyIds propId) { NotifyPropChange(propId, null); }
@@ -102,7 +102,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <summary>A property of the control changed: the display is laid out and drawn again.</summary>
 		protected virtual void NotifyPropChange(PropertyIds propId, PropChangeInfo trigger)
 		{
-			if (IsHandleCreated) ((UIElement)ControlUIElement).DirtyChildElements(true);
+			if (IsHandleCreated) ControlUIElement.DirtyChildElements(true);
 		}
 
 		#endregion

@@ -950,7 +950,7 @@ namespace Renrero.Shared.CalendarBeans
 				return false;
 			}
 			ICCalendar synccal = (ICCalendar)list;
-			ICAppointments cals = ((ICCalendar) synccal).Appointments;
+			ICAppointments cals = synccal.Appointments;
 			return cals.RemoveDuringSync();
 		}
 

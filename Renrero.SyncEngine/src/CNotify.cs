@@ -37,7 +37,7 @@ namespace Renrero.SyncEngine
 				//Get the sync type for the current sync type , we have the
 				// CfgConduit used so that customers use this conduit
 				syncNew = (int)syncForm.SyncType;
-				syncPref = (int)syncForm.SyncPref;
+				syncPref = syncForm.SyncPref;
 
 				if(syncForm.ChkDefault.Checked)
 					syncPerm = syncNew;
@@ -56,7 +56,7 @@ namespace Renrero.SyncEngine
 				//Get the sync type for the current sync type , we have the
 				// CfgConduit used so that customers use this conduit
 				syncType = (int)syncForm.SyncType;
-				syncPref = (int)syncForm.SyncPref;
+				syncPref = syncForm.SyncPref;
 			}
 		}
 

@@ -80,7 +80,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
 			if (hasImage)
 			{
-				image = (Image)appearance.Image;
+				image = appearance.Image;
 				ImageUIElement imageElement = new ImageUIElement(this, image);
 
 				if (appearance.ImageHAlign == HAlign.Default)

@@ -91,7 +91,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 			if ( appData.Image==null || !(appData.Image is Image)) 
 				return;
 
-			Image image = (Image)appData.Image;
+			Image image = appData.Image;
 
 			HAlign hAlign = HAlign.Default;
 			VAlign vAlign = VAlign.Default;

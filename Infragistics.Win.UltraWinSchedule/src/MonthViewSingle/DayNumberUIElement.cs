@@ -209,7 +209,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             ImageUIElement imageElement = null;
             if( appData.HasPropertyBeenSet( AppearancePropFlags.Image ) )
             {
-                Image image = (Image)appData.Image;
+                Image image = appData.Image;
                 if( image != null )
                     imageElement = new ImageUIElement( this, image );
 

@@ -236,7 +236,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			ImageUIElement imageElement = null;
 			if( appData.HasPropertyBeenSet( AppearancePropFlags.Image ) )
 			{
-				Image image = (Image)appData.Image;
+				Image image = appData.Image;
 				imageElement = null;
 				if( image != null )
 				{

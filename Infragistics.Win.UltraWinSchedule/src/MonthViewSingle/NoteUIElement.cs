@@ -245,7 +245,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			
 			if ( appData.HasPropertyBeenSet( AppearancePropFlags.Image ) )
 			{
-				Image image = (Image)appData.Image;
+				Image image = appData.Image;
 
 				if ( null != image )
 				{

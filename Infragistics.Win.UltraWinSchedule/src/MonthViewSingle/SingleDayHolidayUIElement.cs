@@ -118,7 +118,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			// The image element is created only when an image was set and is not null.
 			if ( tmpAppearance.HasPropertyBeenSet( AppearancePropFlags.Image	) )
 			{
-				Image tmpImage = (Image)tmpAppearance.Image;
+				Image tmpImage = tmpAppearance.Image;
 				if ( tmpImage != null )
 				{
 					tmpImageUIElement = new ImageUIElement( this, tmpImage );

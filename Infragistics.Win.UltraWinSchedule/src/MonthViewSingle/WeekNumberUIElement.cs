@@ -126,7 +126,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			if (appearance.HasPropertyBeenSet(AppearancePropFlags.Image))
 			{
 				ImageUIElement imgElem = null;
-				Image image = (Image)appearance.Image;
+				Image image = appearance.Image;
 
 				if (image != null)
 				{                     

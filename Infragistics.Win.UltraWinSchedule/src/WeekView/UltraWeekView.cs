@@ -154,7 +154,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			// otherwise the text takes the whole area inside the borders.
 			if ( appearance.HasPropertyBeenSet( AppearancePropFlags.Image ) )
 			{
-				Image image = (Image) appearance.Image;
+				Image image = appearance.Image;
 				
 				if ( image != null )
 					imageElement = new ImageUIElement( this, image );				

@@ -234,7 +234,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 			Rectangle insideAreaRct;
 				
 			// draw the string
-			SizeF sizeRect	= drawParams.Graphics.MeasureString(data.Subject,(Font) drawParams.Font);
+			SizeF sizeRect	= drawParams.Graphics.MeasureString(data.Subject,drawParams.Font);
 
 			int sizeWS = (int) sizeRect.Width;
 
@@ -287,7 +287,7 @@ namespace Renrero.Shared.CalendarAgent.Filters
 				// Draw the subject after the start time
 				RectangleF	rctTxt = new RectangleF(startPoint, insideAreaRct.Y+1, insideAreaRct.Right-startPoint, insideAreaRct.Height-2);
 
-				drawParams.Graphics.DrawString(data.Subject, (Font) drawParams.Font, AppointmentTextBrush(data), rctTxt); 
+				drawParams.Graphics.DrawString(data.Subject, drawParams.Font, AppointmentTextBrush(data), rctTxt); 
 			}
 
 

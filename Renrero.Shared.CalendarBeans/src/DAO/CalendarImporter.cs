@@ -93,8 +93,8 @@ namespace Renrero.Shared.CalendarBeans.DAO {
 					((HttpWebRequest)req).IfModifiedSince = modified;
 				    }
 				    // Credentials are sent only when both username and password are non-empty.
-				    if(((ICCalendarBean)calendar).AuthenticationUsername.Length > 0 && ((ICCalendarBean)calendar).AuthenticationPassword.Length > 0) {
-					req.Credentials = new NetworkCredential(((ICCalendarBean)calendar).AuthenticationUsername, ((ICCalendarBean)calendar).AuthenticationPassword);
+				    if((calendar).AuthenticationUsername.Length > 0 && (calendar).AuthenticationPassword.Length > 0) {
+					req.Credentials = new NetworkCredential((calendar).AuthenticationUsername, (calendar).AuthenticationPassword);
 				    }
 				    resp = req.GetResponse();
 				    sr = new StreamReader(resp.GetResponseStream());
@@ -104,9 +104,9 @@ namespace Renrero.Shared.CalendarBeans.DAO {
 				// After trimming, text starting with 'B' (as in BEGIN:VCALENDAR) is treated as
 				// iCalendar; anything else, including empty input, goes to the RDF parser.
 				if (c != -1 && char.ToUpper((char)c) == 'B') {
-					importICSCalendar(s, null, (ICCalendarBean)calendar);
+					importICSCalendar(s, null, calendar);
 				} else {
-					importRDFCalendar(s, null, (ICCalendarBean)calendar);
+					importRDFCalendar(s, null, calendar);
 				}
 			} catch (WebException ex) {
 				// A 401 is rethrown so the caller can ask for credentials; every other failure is

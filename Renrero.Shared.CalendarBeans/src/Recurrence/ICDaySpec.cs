@@ -99,7 +99,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
 					this.modifier==((ICDaySpec)rhs).Modifier;
 			}
 			if (rhs is string)
-				return ((string)this.ToString()) == (string)rhs;
+				return this.ToString() == (string)rhs;
 		    return false;
 		}
 

@@ -866,7 +866,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
             {
                 foreach (int i in dayMonthSpecs)
                 {
-                    sb.Append((string)i.ToString()).Append(',');
+                    sb.Append(i.ToString()).Append(',');
                 }
 
                 sb.Remove(sb.Length - 1, 1);
@@ -883,7 +883,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
             {
                 foreach (int i in monthSpecs)
                 {
-                    sb.Append((string)i.ToString()).Append(',');
+                    sb.Append(i.ToString()).Append(',');
                 }
 
                 sb.Remove(sb.Length - 1, 1);

@@ -351,7 +351,7 @@ namespace Renrero.Shared.GroupsBar
 		protected virtual void toolbarManager_ToolClick(object sender, ToolClickEventArgs e)
 		{
 			if (handleToolBarClick != null)
-				handleToolBarClick((string)e.Tool.Key, this.SelectedGroup, this.SelectedGroupItem);
+				handleToolBarClick(e.Tool.Key, this.SelectedGroup, this.SelectedGroupItem);
 		}
 
 		private void group_ShowProperties(object sender, ShowPropertiesEventArgs e)
