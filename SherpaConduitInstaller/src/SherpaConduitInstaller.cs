@@ -19,8 +19,7 @@ namespace SherpaConduitInstaller
       // ends normally instead of crashing.
       try
       {
-        InstallConduit calendar = new InstallConduit();
-        calendar.Install(args);
+        new InstallConduit().Install(args);
       }
       catch (Exception e)
       {

@@ -18,7 +18,6 @@ namespace Tetris
 			colors[ 4 ] = Color.Turquoise;
 			colors[ 5 ] = Color.Red;
 			
-			int roundedSize = Block.BlockSize;
 			for ( int i = 0; i < colors.Length; i++ )
 			{
 				// Index 0 stands for empty and gets no image; Draw rejects val 0 before it would
@@ -35,13 +34,13 @@ namespace Tetris
 				// here and reused in every Draw.
 				Brush b = new System.Drawing.Drawing2D.LinearGradientBrush
 				(
-						new RectangleF ( 0, 0, roundedSize, roundedSize ),
+						new RectangleF ( 0, 0, Block.BlockSize, Block.BlockSize ),
 						colors[i],
 				        Color.White,
 				        System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal
 						);
 
-				g.FillRectangle(b, 0, 0, roundedSize, roundedSize);
+				g.FillRectangle(b, 0, 0, Block.BlockSize, Block.BlockSize);
 			}
 		}
 		

@@ -141,7 +141,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			}
             
             // create a text element for the element
-            string weekOfYear = new string(this.weekNumber.ToString().ToCharArray());
+            string weekOfYear = this.weekNumber.ToString();
 			TextUIElement textElem = new TextUIElement(this, weekOfYear);
 
             Font font = monthView.Font;

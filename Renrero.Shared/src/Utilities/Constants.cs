@@ -157,11 +157,7 @@ namespace Renrero.Shared.Utilities
 			// Runs last, so any character other than letters, digits, '_', '-' and '.' is dropped
 			// after the collapsing steps.
 			name = Regex.Replace(name,@"[^\w_\-.]","");
-			string suffix = name + "/";
-
-			string tempval = BaseUrl + "/" + suffix;
-
-			return tempval;
+			return BaseUrl + "/" + name + "/";
 
 
 
