@@ -129,32 +129,32 @@ namespace FenviRia.TurboDB
 		private string FindIdFields(DataTable schemaTable)
 		{
 			string result="";
-			int k=0;
+			int keyKind=0;
 			foreach(DataRow row in schemaTable.Rows)
 			{
 				if((bool)row["IsRowVersion"])
 				{
 					// prefer RowVersion field 
-					k=3;
+					keyKind=3;
 					result=(string)row["ColumnName"];
 					break;
 				}
 				else if((bool)row["IsUnique"])
 				{
 					//prefer strict unique field
-					k=2;
+					keyKind=2;
 					result=(string)row["ColumnName"];
 					break;
 				}
 				else if((bool)row["IsKey"])
 				{	
-					// Once a key column is found, k stays 1 and later key columns are appended.
-					if(k==0)
+					// Once a key column is found, keyKind stays 1 and later key columns are appended.
+					if(keyKind==0)
 					{
-						k=1;
+						keyKind=1;
 						result=(string)row["ColumnName"];
 					}
-					else if(k==1)
+					else if(keyKind==1)
 					{
 						result+=", "+row["ColumnName"];
 					}

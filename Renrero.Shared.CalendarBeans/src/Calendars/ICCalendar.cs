@@ -56,7 +56,7 @@ namespace Renrero.Shared.CalendarBeans.Calendars
         #region Events
 		
         public delegate void OnUpdate(object sender, UpdateEventArgs e);
-		private OnUpdate h;
+		private OnUpdate updateHandlers;
 		/// <summary>
 		/// Handlers are combined under a lock on this instance so concurrent subscribers do not
 		/// lose each other.
@@ -67,13 +67,13 @@ namespace Renrero.Shared.CalendarBeans.Calendars
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				h += value;
+				updateHandlers += value;
 			}
 			// Make the removal of a handler thread safe
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				h -= value;
+				updateHandlers -= value;
 			}
 		}
         #endregion
@@ -791,7 +791,7 @@ namespace Renrero.Shared.CalendarBeans.Calendars
             //Grab a copy of the updated appointments
             ICCalendar tmp = new ICCalendar(defaultCalendarName, AuthenticationUsername, AuthenticationPassword);
             // Clears update handlers so the temporary calendar raises no events to listeners.
-            tmp.h = null;
+            tmp.updateHandlers = null;
             CalendarImporterResult result = CalendarImporter.ImportCalendar(SubscribedLocation, tmp);
             return result.Successful ? tmp : null;
         }
@@ -955,8 +955,8 @@ namespace Renrero.Shared.CalendarBeans.Calendars
 
 		public void NotifyUpdate(UpdateEventArgs.Types type, string message)
 		{
-			if (h != null)
-				h(this, new UpdateEventArgs(type, message));
+			if (updateHandlers != null)
+				updateHandlers(this, new UpdateEventArgs(type, message));
 		}
 		public void NotifyUpdate(UpdateEventArgs.Types type)
 		{

@@ -395,8 +395,8 @@ namespace Renrero.Shared
 		{
 			if( !DesignMode && page != null ) 
 			{
-				object bullshit = null;
-				axWebBrowser.Navigate( page.ToString(), ref bullshit, ref bullshit, ref bullshit, ref bullshit );
+				object missing = null;
+				axWebBrowser.Navigate( page.ToString(), ref missing, ref missing, ref missing, ref missing );
 			}
 		}
 		
@@ -603,13 +603,13 @@ namespace Renrero.Shared
 
 		private void NavigateToOfflinePage()
 		{
-			object bullShit = null; 
+			object missing = null; 
 			Uri target = new Uri(Constants.OfflinePage);
 			this.axWebBrowser.Navigate(Constants.OfflinePage.ToString(),
-										ref bullShit, 
-										ref bullShit, 
-										ref bullShit, 
-										ref bullShit );
+										ref missing, 
+										ref missing, 
+										ref missing, 
+										ref missing );
 		}
 
 		private void OnDoubleClickUrl(object sender, System.EventArgs e)
