@@ -1027,14 +1027,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				{
 					data.DaysMaskForWeeklyRepeat = PalmConvert.DaySpec2WeekMask(RecurrenceRule.Days);
 				}
-				if(RecurrenceRule.Duration > 0)
-				{
-					data.RepeatEndDate = PalmConvert.GetEndDate(StartDateTime,RecurrenceRule.Frequency, RecurrenceRule.Duration);
-				}
-				else if(RecurrenceRule.EndingOn > DateTime.MinValue)
-				{
-					data.RepeatEndDate = PalmConvert.CheckTime(RecurrenceRule.EndingOn);					
-				}
+				data.RepeatEndDate = PalmRepeatEndDate();
 				
 				data.RepeatFrequency = (short) RecurrenceRule.Interval;
 				data.RepeatType = PalmConvert.Freq2RepeatType(RecurrenceRule.Frequency, RecurrenceRule);
@@ -1065,15 +1058,13 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 							string text = " only the first day in the recurrence rule can be mapped to palm  ";
 							Log.WriteLine(LogLevel.IMPORTANT_INFO,text);
 						}
-						// For a MonthDate repeat the record's start, end and repeat end are all
-						// shifted by the same number of days, so the first occurrence lands on the
-						// rule's first month day while the duration and span are kept.
+						// For a MonthDate repeat the record's start and end are shifted by the same
+						// number of days as its repeat end (PalmRepeatEndDate), so the first occurrence
+						// lands on the rule's first month day while the duration and span are kept.
 						int diff = PalmConvert.DayDifference(data.StartTime, RecurrenceRule.MonthDays[0]);
 					
 						data.StartTime = data.StartTime.AddDays(diff);
 						data.EndTime = data.EndTime.AddDays(diff);
-						if(data.RepeatEndDate > DateTime.MinValue)
-							data.RepeatEndDate = data.RepeatEndDate.AddDays(diff);
 						
 						Log.WriteLine(LogLevel.DEBUGGING, " startdate is " + data.StartTime.ToString());
 						Log.WriteLine(LogLevel.DEBUGGING, " enddate is " + data.RepeatEndDate.ToString());
@@ -1108,6 +1099,30 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			syncInfo.PalmID = id;
 			syncInfo.Palm = false;
 			syncInfo.Database = true;
+		}
+
+		/// <summary>
+		/// The repeat end date of the handheld record Export writes: from Duration or EndingOn (MinValue for
+		/// none), shifted for a MonthDate repeat as the record's start is.
+		/// </summary>
+		private DateTime PalmRepeatEndDate()
+		{
+			DateTime repeatEndDate = DateTime.MinValue;
+			if(RecurrenceRule.Duration > 0)
+			{
+				repeatEndDate = PalmConvert.GetEndDate(StartDateTime,RecurrenceRule.Frequency, RecurrenceRule.Duration);
+			}
+			else if(RecurrenceRule.EndingOn > DateTime.MinValue)
+			{
+				repeatEndDate = PalmConvert.CheckTime(RecurrenceRule.EndingOn);
+			}
+			if(repeatEndDate > DateTime.MinValue
+				&& PalmConvert.Freq2RepeatType(RecurrenceRule.Frequency, RecurrenceRule).Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDate)
+				&& RecurrenceRule.MonthDays != null && RecurrenceRule.MonthDays.Length > 0)
+			{
+				repeatEndDate = repeatEndDate.AddDays(PalmConvert.DayDifference(PalmConvert.CheckTime(StartDateTime), RecurrenceRule.MonthDays[0]));
+			}
+			return repeatEndDate;
 		}
 
 		public bool Equals(IData data)
@@ -1203,24 +1218,8 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 				{
 					return false;
 				}
-				// The record's end date is compared with the end date Export writes, taken from
-				// Duration or EndingOn and shifted for a MonthDate repeat.
-				DateTime repeatEndDate = RecurrenceRule.EndingOn;
-				if(RecurrenceRule.Duration > 0)
-				{
-					repeatEndDate = PalmConvert.GetEndDate(StartDateTime,RecurrenceRule.Frequency, RecurrenceRule.Duration);
-				}
-				else if(RecurrenceRule.EndingOn > DateTime.MinValue)
-				{
-					repeatEndDate = PalmConvert.CheckTime(RecurrenceRule.EndingOn);
-				}
-				if(repeatEndDate > DateTime.MinValue
-					&& PalmConvert.Freq2RepeatType(RecurrenceRule.Frequency, RecurrenceRule).Equals(PDStandardLib.EPDRepeatType.epdRepeatMonthlyByDate)
-					&& RecurrenceRule.MonthDays != null && RecurrenceRule.MonthDays.Length > 0)
-				{
-					repeatEndDate = repeatEndDate.AddDays(PalmConvert.DayDifference(PalmConvert.CheckTime(StartDateTime), RecurrenceRule.MonthDays[0]));
-				}
-				if(dateBookRecord.RepeatEndDate != repeatEndDate)
+				// The record's end date is compared with the end date Export writes.
+				if(dateBookRecord.RepeatEndDate != PalmRepeatEndDate())
 				{
 					return false;
 				}
