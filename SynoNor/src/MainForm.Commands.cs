@@ -298,6 +298,12 @@ namespace SynoNor
 			// interval is set, because zero means periodic updates are off.
 			CalendarBar.SaveLock = false;
 			calInfo.FinishedSubscribing(null);
+			RestartUpdateTimer();
+		}
+
+		/// <summary>Starts the periodic update again, unless an interval of zero has turned it off.</summary>
+		private void RestartUpdateTimer()
+		{
 			if (Preferences.Instance.UpdateInterval != 0)
 			{
 				timerSubscribe.Interval = Preferences.Instance.UpdateInterval * 60000;
@@ -336,11 +342,7 @@ namespace SynoNor
             else
             {
                 CalendarBar.SaveLock = false;
-                if (Preferences.Instance.UpdateInterval != 0)
-                {
-                    timerSubscribe.Interval = Preferences.Instance.UpdateInterval * 60000;
-                    timerSubscribe.Start();
-                }
+                RestartUpdateTimer();
                 if (!quiet)
                 {
                     SMessageBox.Show("You must be connected to the Internet before updating your subscribed calendars.", "Update Subscribed");
