@@ -410,16 +410,7 @@ namespace Tests
         [Fact]
         public void AnUpdateWhileOfflineFreesTheSaveLockAndTheUpdateTimerTriesAgain()
         {
-            string hosts = File.ReadAllText("/etc/hosts");
-            try
-            {
-                File.WriteAllText("/etc/hosts", hosts.Replace("www.calendarhost.example", ""));
-                Call("OnTimerSubscribe", this, EventArgs.Empty);
-            }
-            finally
-            {
-                File.WriteAllText("/etc/hosts", hosts);
-            }
+            WebServicesTests.Offline(() => Call("OnTimerSubscribe", this, EventArgs.Empty));
             Assert.False(CalendarBar.SaveLock);
             Assert.True(Get<Timer>("timerSubscribe").Enabled);
         }

@@ -154,23 +154,32 @@ namespace Tests
             Assert.Equal("Invalid username or password", r.message);
         }
 
-        [Fact]
-        public void WithoutTheNetworkNothingIsSent()
+        /// <summary>Runs the action with the network unavailable: the program's network check looks up www.calendarhost.example.</summary>
+        internal static void Offline(Action act)
         {
             string hosts = File.ReadAllText("/etc/hosts");
             try
             {
                 File.WriteAllText("/etc/hosts", hosts.Replace("www.calendarhost.example", ""));
-                PublishingResponse r = new CalendarPublisher(Constants.PublishServer, "tester", "secret").Publish("BEGIN:VCALENDAR", "", "Offline");
-                Assert.Equal(-1, r.code);
-                Assert.Equal("You must be connected first.", r.message);
-                Assert.False(new UpdateCheck().Update("eventSherpa", "2.0a"));
-                Assert.Null(CalendarEngine.Instance.SubscribeCalendar("http://feeds.calendarhub.example/Sherpa/attach.php?file=calendar.ics"));
+                act();
             }
             finally
             {
                 File.WriteAllText("/etc/hosts", hosts);
             }
+        }
+
+        [Fact]
+        public void WithoutTheNetworkNothingIsSent()
+        {
+            Offline(() =>
+            {
+                PublishingResponse r = new CalendarPublisher(Constants.PublishServer, "tester", "secret").Publish("BEGIN:VCALENDAR", "", "Offline");
+                Assert.Equal(-1, r.code);
+                Assert.Equal("You must be connected first.", r.message);
+                Assert.False(new UpdateCheck().Update("eventSherpa", "2.0a"));
+                Assert.Null(CalendarEngine.Instance.SubscribeCalendar("http://feeds.calendarhub.example/Sherpa/attach.php?file=calendar.ics"));
+            });
         }
     }
 }
