@@ -341,6 +341,8 @@ namespace Tests
             Assert.Equal("Europe/Paris", paris.LicLoc);
             Assert.Equal(new DateTime(2026, 1, 10, 13, 0, 0), paris.ToLocalTime(new DateTime(2026, 1, 10, 12, 0, 0), ICTimeZone.GMT));
             Assert.Equal(new DateTime(2026, 7, 1, 14, 0, 0), paris.ToLocalTime(new DateTime(2026, 7, 1, 12, 0, 0), ICTimeZone.GMT));
+            ICTimeZone newfoundland = new ICTimeZone(0, "America/St_Johns", "America/St_Johns", new ICTimeZone.ZoneInfo(Guid.Empty, "NST", -330, -330, DateTime.MinValue), null);
+            Assert.Equal(new DateTime(2026, 1, 10, 8, 30, 0), newfoundland.ToLocalTime(new DateTime(2026, 1, 10, 12, 0, 0)));
             Assert.Null(TimeZoneDAO.Instance.Load("Nowhere/City"));
             Assert.Equal("GMT", ((ICTimeZone)TimeZoneDAO.Instance.Load()).Tzid);
         }

@@ -45,9 +45,9 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
                 this.offsetFrom = (short)row["zfrom"];
                 this.offsetTo = (short)row["zto"];
                 // Offsets are stored as signed HHMM integers, so -0530 is -530: hours come out as
-                // -5 and minutes as 30, with the sign carried only by the hours.
+                // -5 and minutes as -30, both with the offset's sign.
                 this.offsetToHours = offsetTo / 100;
-                this.offsetToMinutes = Math.Abs(offsetTo % 100);
+                this.offsetToMinutes = offsetTo % 100;
 
                 this.startDate = (DateTime)row["date"];
 
@@ -84,7 +84,7 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
                 this.offsetFrom = _from;
                 this.offsetTo = _to;
                 this.offsetToHours = offsetTo / 100;
-                this.offsetToMinutes = Math.Abs(offsetTo % 100);
+                this.offsetToMinutes = offsetTo % 100;
                 this.startDate = _start;
 
                 if (_freq != null)
