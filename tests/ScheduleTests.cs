@@ -245,5 +245,24 @@ namespace Tests
             }
             Assert.Same(Of(info, model), info.Reminded);
         }
+
+        [Fact]
+        public void AnAppointmentWithoutACalendarKeepsItsColourIsReadBackJoinsACalendarInfoAndCopiesAnotherOnesAction()
+        {
+            Appointment lunch = new Appointment(Monday.AddHours(12), Monday.AddHours(13)) { Subject = "Lunch", BarColor = Color.Green };
+            Assert.Equal(Color.Green, lunch.BarColor);
+            Appointment read = Appointment.FromBytes(lunch.Save());
+            Assert.Equal("Lunch", read.Subject);
+            Assert.Equal(Monday.AddHours(12), read.StartDateTime);
+
+            UltraCalendarInfo info = new UltraCalendarInfo();
+            read.Calendar = Home();
+            read.CalendarInfo = info;
+            Assert.Contains(read, info.Appointments.Cast<Appointment>());
+            Assert.Same(read, read.Action.Appointment);
+            read.Action = lunch.Action;
+            Assert.NotSame(lunch.Action, read.Action);
+            Assert.Same(lunch, lunch.Action.Appointment);
+        }
     }
 }

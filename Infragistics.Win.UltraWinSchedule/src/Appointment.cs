@@ -639,6 +639,8 @@ namespace Infragistics.Win.UltraWinSchedule
             this.timeElapsedEventHandler = null;
             this.isBeingReparented = false;
             this.originalIndex = 0;
+            // a timed model, as Reset moves the start past an all-day model's empty end
+            this.model = new ICAppointment( "", DateTime.MinValue, DateTime.MinValue, false, null );
 
 			this.Reset( );
 
@@ -784,8 +786,8 @@ namespace Infragistics.Win.UltraWinSchedule
                         // Clone the action instead of using the existing one
                         // if the action is already being used by someone else.
                         // 
-                        if (  value != null && action.CalendarInfo != null && action.CalendarInfo != this.CalendarInfo 
-                            || action.Appointment != null && action.Appointment != this )
+                        if (  value != null && ( value.CalendarInfo != null && value.CalendarInfo != this.CalendarInfo 
+                            || value.Appointment != null && value.Appointment != this ) )
                             action = value.Clone( );
                         else
                             action = value;
@@ -935,7 +937,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		}
 
 		/// <summary>
-		/// Gets or sets the bar color of the appointment. The getter returns the colour of the appointment's calendar.
+		/// Gets or sets the bar color of the appointment. The getter returns the colour of the appointment's calendar,
+		/// or the colour set here while it has none.
 		/// </summary>
 		[LocalizedDescription( "LD_Appointment_P_BarColor" )]
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Visible )]
@@ -944,7 +947,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
             get
             {
-                return this.Calendar.Colour;
+                return this.Calendar != null ? this.Calendar.Colour : barColor;
             }
 			set
 			{
@@ -1409,7 +1412,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
                     // Fire the PropChanged notification if a reparenting happened.
                     // 
-                    if ( CalendarInfo.ReparentAppointment( this, value ) )
+                    if ( value.ReparentAppointment( this, value ) )
                         this.NotifyPropChange( PropertyIds.CalendarInfo );
 				}
 			}
@@ -2151,9 +2154,10 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		void IDeserializationCallback.OnDeserialization( object sender )
 		{
-			// The reminder is not active, so there is no timer for the finalizer to detach.
+			// The reminder is not active (a read appointment has no calendar info yet), so there is no
+			// timer for the finalizer to detach.
 			//
-			if ( null != this.reminder && ! ActiveReminders.Contains( this.reminder ) )
+			if ( null != this.reminder && ( null == this.owningCalendarInfo || ! ActiveReminders.Contains( this.reminder ) ) )
 			    GC.SuppressFinalize( this );
 		}
 
