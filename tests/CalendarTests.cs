@@ -131,7 +131,13 @@ namespace Tests
             Invitee ann = (Invitee)meeting.Invitees[0];
             Assert.Equal("ann@work.example", ann.Email);
             Assert.Equal(Invitee.PartStatus.Accepted, ann.Status);
-            Assert.Equal(new Uri(file), meeting.Attachments.Cast<Attachment>().Single().File);
+            Attachment attached = meeting.Attachments.Cast<Attachment>().Single();
+            Assert.Equal(new Uri(file), attached.File);
+            Assert.False(attached.IsModifiedFile);
+            File.WriteAllText(file, "changed");
+            Assert.True(attached.IsModifiedFile);
+            Assert.NotEqual(new Attachment(new Uri(file + "1")).FilepathHash, new Attachment(new Uri(file + "2")).FilepathHash);
+            Assert.NotEqual(attached.FilepathHash, new Attachment(new Uri(file + "\u0416")).FilepathHash);
             string invitation = meeting.ToICalFragment();
             Assert.Contains("METHOD:REQUEST\r\n", invitation);
             Assert.Contains("ORGANIZER:MAILTO:boss@work.example\r\n", invitation);

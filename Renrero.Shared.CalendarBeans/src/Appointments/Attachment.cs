@@ -240,8 +240,8 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 		private byte[] StringToByteArray( string s ) 
 		{
 			byte[] b = new byte[s.Length];
-			for( int i = 0 ; i < s.Length - 1 ; i++) {
-				b[i] = Convert.ToByte( s[i] );
+			for( int i = 0 ; i < s.Length ; i++) {
+				b[i] = (byte) s[i];
 			}
 
 			return b;
@@ -275,7 +275,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 
 		private string GenerateHash() {
 			try {
-				FileStream fStream = new FileStream( this.file.ToString().Substring( 8 ), FileMode.Open );
+				FileStream fStream = new FileStream( this.file.LocalPath, FileMode.Open, FileAccess.Read );
 
 				byte[ ] byteArray = new byte[fStream.Length];
 

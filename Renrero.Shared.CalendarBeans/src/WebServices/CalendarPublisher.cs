@@ -108,7 +108,7 @@ namespace Renrero.Shared.CalendarBeans.WebServices
 			try 
 			{
 				//	Open file for reading
-				System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
+				System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				// The buffer is sized from the stream length and filled with a single Read call,
 				// so the whole file is held in memory before it is Base64 encoded.
 				byte[] buff = new byte[fileStream.Length];
