@@ -222,6 +222,10 @@ namespace Tests
             byDay.Days = new[] { new ICDaySpec(DayOfWeek.Friday, -1) };
             Recurring(engine, "by day", monday, byDay);
             Recurring(engine, "yearly", monday, new ICRecurrence(ICRecurrence.Freq.Yearly, 1));
+            ICRecurrence inMonths = new ICRecurrence(ICRecurrence.Freq.Yearly, 1);
+            inMonths.Months = new[] { 1, 6 };
+            inMonths.Duration = 3;
+            Recurring(engine, "in months", monday, inMonths);
             ICAppointment once = Recurring(engine, "once", monday, new ICRecurrence());
             Assert.False(once.Recurs);
             engine.SaveAll();
@@ -236,6 +240,7 @@ namespace Tests
             Assert.Equal(Days("2026-03-31", "2026-05-31", "2026-07-31"), Dates(get("from February"), 3));
             Assert.Equal(Days("2026-01-30", "2026-02-27", "2026-03-27"), Dates(get("by day"), 3));
             Assert.Equal(Days("2027-01-05", "2028-01-05"), Dates(get("yearly"), 2));
+            Assert.Equal(Days("2026-06-05", "2027-01-05"), Dates(get("in months"), 10));
             Assert.False(get("once").Recurs);
 
             ICAppointment weeklyAppointment = get("weekly");

@@ -1315,6 +1315,19 @@ namespace Renrero.Shared.CalendarBeans.Recurrence
                 }
                 else
                 {
+                    // As for a day rule above: with a month list, a listed month up to the start's
+                    // has no occurrence of its own in the start year (the start counts as the first),
+                    // and a listed month before this one has already had this year's.
+                    if (monthSpecs != null && month <= startDate.Month)
+                    {
+                        --occurencesBeforeMonth;
+                    }
+
+                    if (monthSpecs != null && month < forMonth)
+                    {
+                        ++occurencesBeforeMonth;
+                    }
+
                     // This test uses forMonth, not the month from the loop. When the day does not
                     // exist in this month, nothing is added.
                     if (DateTime.DaysInMonth(forYear, forMonth) >= startDate.Day)
