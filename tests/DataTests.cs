@@ -96,7 +96,9 @@ namespace Tests
             DataRow row = driver.Select("SELECT * FROM Event").Rows[0];
             Assert.Equal(dismissed, row["al_dismissed"]);
             Assert.Equal("WEEKLY", row["freq"]);
+            driver.ExecuteCommand("UPDATE Version SET version = 4");
             driver.Dispose();
+            Assert.Throws<IOException>(() => new TurboDBDriver(db));
         }
 
         [Fact]

@@ -28,7 +28,8 @@ namespace Renrero.Shared.DAO
             this.locks = null;
 
             dbCreator = creator;
-            this.Connect(database);
+            if (!this.Connect(database))
+                throw new IOException("Could not open database " + database);
         }
 
         /// <summary>
@@ -258,7 +259,7 @@ namespace Renrero.Shared.DAO
         }
 
         /// <summary>
-        /// Does not join the lock transaction, unlike ExecuteCommand.
+        /// Joins the lock transaction, as ExecuteCommand does.
         /// </summary>
         public bool ClearTable(string tableName)
         {
@@ -267,6 +268,8 @@ namespace Renrero.Shared.DAO
             this.ClearError();
             string command = string.Format("DELETE FROM {0}", tableName);
             FenviRia.TurboDB.TurboDBCommand cmd = new FenviRia.TurboDB.TurboDBCommand(command, this.connection);
+            if (this.locks != null)
+                cmd.Transaction = this.locks;
             bool flag = false;
             try
             {
