@@ -362,12 +362,12 @@ namespace Renrero.SyncEngine
 				{
 					do
 					{
-						id = data.UniqueId;
-
-						item = items.GetItem(id, device);
-
 						if (data != null) 
 						{
+							id = data.UniqueId;
+
+							item = items.GetItem(id, device);
+
 							if(data.IsDeleted)
 							{                   
 								if(item != null)
