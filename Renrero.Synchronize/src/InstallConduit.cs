@@ -249,8 +249,14 @@ namespace Renrero.Synchronize
 				if (fromUninstall) {
 					if (hotsyncPath == null) {
 						return false;
+					} else if (!this.RemoveFiles(hotsyncPath)) {
+						// set only when not silent, and not when RemoveFiles has already asked to exit HotSync
+						if (errMsg != "") {
+							SMessageBox.Show(errMsg, "Conduit Installation", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+						}
+						errMsg = "";
+						return false;
 					} else {
-						this.RemoveFiles(hotsyncPath);
 						return true;
 					}
 				}
