@@ -333,7 +333,7 @@ namespace SynoNor
 					int i = 0;
 					// Looks for the selected day whose weekday matches the start of the time-slot
 					// selection. If none matches, the loop ends with i equal to Count, and the
-					// index on the next line is then out of range.
+					// active day stays as it is.
 					for (i = 0; i < CalInfo.SelectedDateRanges[0].Days.Count; i++)
 					{
 						System.DayOfWeek d = CalInfo.SelectedDateRanges[0].Days[i].Date.DayOfWeek;
@@ -342,8 +342,11 @@ namespace SynoNor
 							break;
 					}
 
-					Day newDay = CalInfo.SelectedDateRanges[0].Days[i];
-					this.calInfo.ActiveDay = newDay;
+					if (i < CalInfo.SelectedDateRanges[0].Days.Count)
+					{
+						Day newDay = CalInfo.SelectedDateRanges[0].Days[i];
+						this.calInfo.ActiveDay = newDay;
+					}
 				}
 			}
 		}
