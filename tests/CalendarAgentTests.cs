@@ -361,6 +361,13 @@ namespace Tests
 
             Press(Item(bar, "eventSherpa"), 1);
             Assert.True(Offered(bar, "CalendarUpdateSubscribed"));
+            // ticked off while its update runs, the update still ends (here with no feed to read) and frees the lock
+            using (Answer<Form>(box => box.DialogResult = DialogResult.OK, "MessageBoxForm"))
+            {
+                Choose(bar, "CalendarUpdateSubscribed");
+                Raise(Field<ColouredCheckBox>(Item(bar, "eventSherpa"), "cb"), "OnClick", EventArgs.Empty);
+                WaitFor(() => !CalendarBar.SaveLock);
+            }
             Assert.False(Offered(bar, "CalendarDelete"));
             Assert.False(Offered(bar, "CalendarPublish"));
             Press(Item(bar, "Palm"), 1);

@@ -728,8 +728,8 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		private void OnFinishedPublishing(object sender, FinishedPublishingEventArgs e)
 		{
 			// The menu is refreshed with the current selection's Marked state before listeners are
-			// notified.
-			UpdateToolMenu(e.ICCalendar, SelectedCalendar.Marked);
+			// notified; with no selection (the calendar was ticked off meanwhile) it is unmarked.
+			UpdateToolMenu(e.ICCalendar, SelectedCalendar != null && SelectedCalendar.Marked);
 
 			if (finishedPublishing != null)
 				finishedPublishing(this, e);
@@ -739,7 +739,7 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 		{
 			// The calendar is handed back to CalendarInfo and the lock is released whether or not
 			// the update succeeded.
-			UpdateToolMenu(e.Calendar, SelectedCalendar.Marked);
+			UpdateToolMenu(e.Calendar, SelectedCalendar != null && SelectedCalendar.Marked);
 			this.calInfo.FinishedSubscribing(e.Calendar);
 			SaveLock = false;
 			if (!e.Succeeded)
@@ -765,8 +765,9 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			if (finishedUnPublishing != null)
 				finishedUnPublishing(this, e);
 
-			UpdateToolMenu(e.ICCalendar, SelectedCalendar.Marked);
-			SelectedCalendar.UpdateInfo();
+			UpdateToolMenu(e.ICCalendar, SelectedCalendar != null && SelectedCalendar.Marked);
+			if (SelectedCalendar != null)
+				SelectedCalendar.UpdateInfo();
 			this.Update();
 		}
 
