@@ -307,6 +307,13 @@ namespace Tests
             WhenShown<SynoNor.Dialogs.ModRecurrenceDialog>(d => { Child<RadioButton>(d, "rbAll").Checked = true; d.DialogResult = DialogResult.OK; });
             Popup("AppointmentMenu", "AppointmentDelete");
             Assert.DoesNotContain(Calendar("Home").Appointments.Cast<ICAppointment>(), a => a.Subject == "Standup");
+
+            // an event from the handheld that does not repeat has no rule
+            Appointment walk = NewEvent("Walk", DateTime.Today.AddHours(18), DateTime.Today.AddHours(19), false);
+            walk.Model.RecurrenceRule = null;
+            Pane.View = walk;
+            Child<Infragistics.Win.UltraWinEditors.UltraComboEditor>(recurrence, "lstRecurType").SelectedIndex = 1;
+            Assert.True(walk.Recurs);
         }
 
         /// <summary>A new event "Call" half an hour ahead whose alarm, set in its pane to half an hour before it, is due.</summary>

@@ -846,7 +846,9 @@ namespace SynoNor.Properties {
 			if (!haltmessaging) {
 				// Changing the frequency resets the rule before setting the new frequency, so
 				// days, months and other parts of the old frequency do not carry over; reselecting
-				// the same frequency keeps them.
+				// the same frequency keeps them. An event that has no rule (one from the handheld
+				// that does not repeat) gets one first.
+				if (appointment.RecurrenceRule == null) appointment.Model.RecurrenceRule = new ICRecurrence ();
 				if (appointment.RecurrenceRule != null && (ICRecurrence.Freq) lstRecurType.SelectedItem.DataValue != appointment.RecurrenceRule.Frequency) {
 					appointment.RecurrenceRule.Reset ();
 					appointment.RecurrenceRule.Frequency = (ICRecurrence.Freq) lstRecurType.SelectedItem.DataValue;
