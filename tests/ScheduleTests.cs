@@ -43,10 +43,10 @@ namespace Tests
         /// <summary>A calendar that records the reminders that reach its hook, and shows none.</summary>
         class RemindedCalendar : UltraCalendarInfo
         {
-            public Appointment Reminded;
+            public readonly System.Collections.Generic.List<Appointment> Reminded = new System.Collections.Generic.List<Appointment>();
             protected override void OnBeforeDisplayReminderDialog(CancelableAppointmentEventArgs e)
             {
-                Reminded = e.Appointment;
+                Reminded.Add(e.Appointment);
                 e.Cancel = true;
             }
         }
@@ -234,16 +234,31 @@ namespace Tests
             model.Reminder.Enabled = true;
             model.Reminder.DisplayInterval = 2;
             model.Reminder.DisplayIntervalUnits = ICDisplayIntervalUnits.Minutes;
+            // so do daily events that start tomorrow, their reminders a day ahead: one switched on before it is
+            // shown, one switched on through its next day, as the properties pane does
+            ICAppointment daily = Daily(model.Calendar, 1), later = Daily(model.Calendar, 2);
+            daily.Reminder.Enabled = true;
             RemindedCalendar info = new RemindedCalendar();
             Show(info, DateTime.Today, 1);
+            later.Reminder.Enabled = true;
+            info.Appointments.GetNextRecurrence(Of(info, later), DateTime.Now).NotifyChangedReminder();
 
             DateTime deadline = DateTime.Now.AddSeconds(20);
-            while (info.Reminded == null && DateTime.Now < deadline)
+            while (info.Reminded.Count < 3 && DateTime.Now < deadline)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(50);
             }
-            Assert.Same(Of(info, model), info.Reminded);
+            Assert.Equal(new[] { Of(info, model), Of(info, daily), Of(info, later) }, info.Reminded.OrderBy(a => a.StartDateTime));
+        }
+
+        static ICAppointment Daily(ICCalendar calendar, int seconds)
+        {
+            ICAppointment daily = CalendarEngine.Instance.NewAppointment(calendar, DateTime.Now.AddDays(1).AddSeconds(seconds), DateTime.Now.AddDays(1).AddMinutes(30), false);
+            daily.RecurrenceRule = new Renrero.Shared.CalendarBeans.Recurrence.ICRecurrence(Renrero.Shared.CalendarBeans.Recurrence.ICRecurrence.Freq.Daily, 1);
+            daily.Reminder.DisplayInterval = 1;
+            daily.Reminder.DisplayIntervalUnits = ICDisplayIntervalUnits.Days;
+            return daily;
         }
 
         [Fact]

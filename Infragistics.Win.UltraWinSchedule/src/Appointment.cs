@@ -1615,11 +1615,12 @@ namespace Infragistics.Win.UltraWinSchedule
                 {
                     // Only change the owner if the start date of the appointment is in the past
                     // and the start date of the current owner of the reminder is less than or
-                    // equal to the appt's start date time.
+                    // equal to the appt's start date time; the owner, or a recurrence of the
+                    // recurring appointment that owns it, goes on either way.
                     // 
                     if ( this.startDateTime < DateTime.Now && this.startDateTime >= this.reminder.Owner.StartDateTime )
 						reminder.Owner = model;
-                    else
+                    else if ( this.reminder.Owner != ( IsRecurrence ? Recurrence.model : model ) )
                         return;
                 }
                
