@@ -265,6 +265,7 @@ namespace Tests
         public void AnAppointmentWithoutACalendarKeepsItsColourIsReadBackJoinsACalendarInfoAndCopiesAnotherOnesAction()
         {
             Appointment lunch = new Appointment(Monday.AddHours(12), Monday.AddHours(13)) { Subject = "Lunch", BarColor = Color.Green };
+            Assert.True(lunch.Model.Database && lunch.Model.All);
             Assert.Equal(Color.Green, lunch.BarColor);
             Appointment read = Appointment.FromBytes(lunch.Save());
             Assert.Equal("Lunch", read.Subject);

@@ -51,8 +51,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			{
 				// Reading this getter has side effects on a Palm calendar: pending Palm flags on
 				// the recurrence or reminder move onto syncInfo and are cleared on the children.
-				// It throws if Calendar is null.
-				if(Calendar.Type.Equals(ICCalendar.Types.Palm))
+				if(calendar != null && Calendar.Type.Equals(ICCalendar.Types.Palm))
 				{
 					// HasReminder is tested before Reminder, because the Reminder getter creates a
 					// reminder whenever none exists.
@@ -96,7 +95,7 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 			{				
 				// This repeats the same Palm flag transfer as All, so reading either getter clears
 				// the children's Palm flags.
-				if(Calendar.Type.Equals(ICCalendar.Types.Palm))
+				if(calendar != null && Calendar.Type.Equals(ICCalendar.Types.Palm))
 				{
 					if((Recurs && recurrenceRule!= null && recurrenceRule.Palm) || (HasReminder && Reminder.Enabled && reminder != null && reminder.Palm))
 					{
