@@ -101,7 +101,7 @@ namespace Tests
             engine = Reloaded();
             Assert.Equal(new[] { "eventSherpa", "My Calendars", "New Group1" }, engine.Groups.Cast<ICGroup>().Select(g => g.Title));
             Assert.Equal(new[] { "eventSherpa", "Internal", "Home" }, engine.GetCalendars().Cast<ICCalendar>().Select(c => c.Name));
-            Assert.Null(DBDriver.Instance.Select("SELECT * FROM Event WHERE summary = \"Training\""));
+            Assert.Empty(DBDriver.Instance.Select("SELECT * FROM Event WHERE summary = \"Training\"").Rows);
         }
 
         [Fact]

@@ -71,7 +71,7 @@ namespace Tests
             Assert.Equal("Home", driver.LoadTable("Calendar").Rows[0]["name"]);
             Assert.Equal("Family", driver.Select("SELECT grp FROM CalGroup WHERE grid = " + Dao.Quote(group)).Rows[0]["grp"]);
             Assert.Equal(1, driver.ExecuteCommand("DELETE FROM Calendar WHERE calid = " + Dao.Quote(id)));
-            Assert.Null(driver.LoadTable("Calendar"));
+            Assert.Empty(driver.LoadTables("Calendar").Tables["Calendar"].Rows);
             driver.Dispose();
         }
 

@@ -175,9 +175,8 @@ namespace Renrero.Shared.DAO
             try
             {
                 int rows = adapter.Fill(table);
-                // An empty result is also returned as null, so callers cannot tell zero rows from
-                // an error.
-                if (rows <= 0)
+                // An empty result is returned as an empty table; null means an error.
+                if (rows < 0)
                     table = null;
             }
             catch (Exception e)
