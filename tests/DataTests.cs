@@ -143,6 +143,10 @@ namespace Tests
             Assert.Contains("no such table: Nowhere", driver.LastError);
             Assert.Null(driver.LoadTable("Nowhere"));
             Assert.Contains("Table Nowhere not found", driver.LastError);
+            // a table another lock holds is refused, not taken as locked
+            driver.LockTables(false, "Attachment");
+            Assert.Throws<IOException>(() => driver.LockTables(false, "Attachment"));
+            driver.UnlockTables();
             driver.Dispose();
         }
     }

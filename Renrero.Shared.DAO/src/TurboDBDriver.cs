@@ -199,10 +199,12 @@ namespace Renrero.Shared.DAO
 
             foreach (string tableName in tables)
             {
-                // A lock that fails is only logged, and the other tables are still locked.
+                // A lock that fails is logged and thrown, so the caller does not go on unprotected;
+                // the tables locked before it stay locked until UnlockTables.
                 if (!((FenviRia.TurboDB.TurboDBTransaction) this.locks).LockTable(tableName, read ? FenviRia.TurboDB.TurboDBLockType.Read : FenviRia.TurboDB.TurboDBLockType.Write))
                 {
                     Log.WriteLine(LogLevel.Error, "Failed to lock table {0}", tableName);
+                    throw new IOException("Failed to lock table " + tableName);
                 }
             }
         }
