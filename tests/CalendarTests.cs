@@ -138,6 +138,7 @@ namespace Tests
             Assert.True(attached.IsModifiedFile);
             Assert.NotEqual(new Attachment(new Uri(file + "1")).FilepathHash, new Attachment(new Uri(file + "2")).FilepathHash);
             Assert.NotEqual(attached.FilepathHash, new Attachment(new Uri(file + "\u0416")).FilepathHash);
+            Assert.EndsWith(@"\attachments\plan{1}.txt" + "\r\n", new Attachment(new Uri("file:///tmp/plan{1}.txt")).ToICal());
             string invitation = meeting.ToICalFragment();
             Assert.Contains("METHOD:REQUEST\r\n", invitation);
             Assert.Contains("ORGANIZER:MAILTO:boss@work.example\r\n", invitation);

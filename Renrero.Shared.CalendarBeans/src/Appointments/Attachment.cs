@@ -312,9 +312,9 @@ namespace Renrero.Shared.CalendarBeans.Appointments
 		/// <param name="iCal">StringBuilder ref to append to</param>
 		public void ToICal( StringBuilder iCal )
 		{	
-			// The line ends in CRLF, as iCalendar content lines require. No format arguments are
-			// passed.
-			iCal.AppendFormat( "ATTACH:" + Constants.BaseUrl + @"\attachments\" + FileName + "\r\n" , new object[0] );
+			// The line ends in CRLF, as iCalendar content lines require. The name is a format
+			// argument, so a brace in it is written as it is.
+			iCal.AppendFormat( "ATTACH:{0}\r\n", Constants.BaseUrl + @"\attachments\" + FileName );
 		}
 
 		public bool Update()
