@@ -358,6 +358,10 @@ namespace Tests
             Assert.True(Offered(bar, "CalendarPublish"));
             Assert.True(Offered(bar, "CalendarDelete"));
             Assert.False(Offered(bar, "CalendarSynchronize"));
+            bar.Editable = false;
+            Press(Item(bar, "Home"), 1);
+            Assert.False(Offered(bar, "CalendarAdd") || Offered(bar, "CalendarDelete"));
+            bar.Editable = true;
 
             Press(Item(bar, "eventSherpa"), 1);
             Assert.True(Offered(bar, "CalendarUpdateSubscribed"));

@@ -1087,6 +1087,9 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 				// Group is offered.
 				toolbarManager.Tools["GroupAdd"].SharedProps.Visible = true;
 			}
+			// A bar that is not editable keeps the add and delete tools hidden.
+			if (!editable)
+				SetEditable();
 		}
 
 		/// <summary>
