@@ -384,6 +384,10 @@ namespace Tests
 
             Press(Item(bar, "Work"), 2);
             Assert.Same(Cal("Work"), properties);
+            // the label's double click that follows the second press asks for nothing more
+            properties = null;
+            Raise(Field<SelectableLabel>(Item(bar, "Work"), "lblName"), "OnDoubleClick", EventArgs.Empty);
+            Assert.Null(properties);
 
             // Dragging Work onto Home puts it right after (under) Home, the group's name above them; dragging it
             // onto another group moves it there.
@@ -651,10 +655,10 @@ namespace Tests
         }
 
         // Presses the mouse on a contact's name, as a user chooses it.
-        static void Choose(ContactGroupItem item)
+        static void Choose(ContactGroupItem item, int clicks = 1)
         {
             typeof(Renrero.Shared.GroupsBar.GroupsBarGroupItem).GetMethod("lblName_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(item, new object[] { item, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0) });
+                .Invoke(item, new object[] { item, new MouseEventArgs(MouseButtons.Left, clicks, 2, 2, 0) });
         }
 
         [Fact]
@@ -675,6 +679,12 @@ namespace Tests
                 Choose(anna);
                 Assert.Equal("Robert", ContactEngine.Instance.LookupContact(bob).FirstName);
                 Assert.Equal("Anna", first.Text);
+                // a double click on a name asks for its properties once
+                int shown = 0;
+                anna.ShowProperties += delegate { shown++; };
+                Choose(anna, 2);
+                Raise(anna.Controls.OfType<Renrero.Shared.GroupsBar.SelectableLabel>().Single(), "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(1, shown);
             }
             finally
             {

@@ -225,7 +225,6 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 			this.lblName.TabIndex = 1;
 			this.lblName.Text = "Name";
 			this.lblName.UnSelectedColour = System.Drawing.Color.Transparent;
-			this.lblName.DoubleClick += new System.EventHandler(this.lblName_DoubleClick);
 			this.lblName.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lblName_MouseMove);
 			this.lblName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lblName_MouseDown);
 			// 
@@ -265,8 +264,8 @@ namespace Renrero.Shared.CalendarAgent.CalendarBar
 				if(e.Button==MouseButtons.Right) this.CalendarSelected(this, new CalendarSelectedEventArgs(this, Calendar, true, this.lblName.PointToScreen(new Point(e.X, e.Y))));
 				else this.CalendarSelected(this, new CalendarSelectedEventArgs(this, Calendar));
 			}
-			// A second press arrives here as Clicks greater than 1, and lblName_DoubleClick can
-			// also fire for it, so properties may be requested twice.
+			// A second press arrives here as Clicks greater than 1; properties are asked for here
+			// alone, as the label's DoubleClick follows the same press.
 			if(e.Clicks>1)
 			{
 				// Double Click

@@ -214,7 +214,6 @@ namespace Renrero.Shared.GroupsBar
 			this.lblName.TabIndex = 1;
 			this.lblName.Text = "Name";
 			this.lblName.UnSelectedColour = System.Drawing.Color.Transparent;
-            this.lblName.DoubleClick += new System.EventHandler(this.lblName_DoubleClick);
 			this.lblName.MouseMove += new System.Windows.Forms.MouseEventHandler(this.lblName_MouseMove);
 			this.lblName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.lblName_MouseDown);
 			this.paneInfo.Anchor = AnchorStyles.Top | AnchorStyles.Right;
